@@ -32,7 +32,7 @@ public class PhoneHelper : ViewBase
     private AndroidJavaClass m_NewJaveObj;
     private string m_EmailAdd = "support@mail.example";
     public bool m_IsCheckVer;
-    private string m_CheckVerAdd = "http://203.0.113.10/slot/loading2";
+    public string m_CheckVerAdd = "http://203.0.113.10/slot/loading2";
     public string m_CheckVerId = "21345";
     private string m_PublicKey = string.Empty;
     private string m_maintainText = string.Empty;

@@ -1,0 +1,80 @@
+// The start: what Unity does at launch (the first scene's kept object, the scenes), and the
+// commands a player gives, one a line. Program.cs feeds it standard input; the tests call it.
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+public static class GameStart
+{
+    //设置：新的世界，常驻对象
+    public static GameObject Setup(string dataPath)
+    {
+        Engine.Reset(dataPath);
+        GameObject control = new GameObject("ControlManager");
+        GameObject.DontDestroyOnLoad(control);
+        control.AddComponent<EventManager>();
+        return control;
+    }
+
+    //执行一条命令，返回要打印的屏幕内容
+    public static string Command(string line)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return string.Empty;
+        switch (words[0])
+        {
+            case "run":
+                Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+                return string.Empty;
+            case "click":
+                GameObject target = GameObject.Find(words[1]);
+                if (target == null) return "no active object " + words[1] + "\n";
+                if (words.Length > 3) target.SendMessage(words[2], words[3]);
+                else target.SendMessage(words[2]);
+                Engine.Step();
+                return string.Empty;
+            case "key":
+                if (words.Length < 2 || words[1] != "escape") return "unknown key\n";
+                Engine.PressKey(KeyCode.Escape);
+                Engine.Step();
+                return string.Empty;
+            case "show":
+                return Show(words.Length > 1 ? words[1] : null);
+            default:
+                return "unknown command " + words[0] + "\n";
+        }
+    }
+
+    //显示活动对象及其文字、图片、进度
+    public static string Show(string name)
+    {
+        StringBuilder sb = new StringBuilder();
+        if (name != null)
+        {
+            GameObject obj = GameObject.Find(name);
+            if (obj == null) return "no active object " + name + "\n";
+            Show(obj.transform, 0, sb);
+        }
+        else
+        {
+            foreach (GameObject root in Engine.Roots())
+                if (root.activeSelf) Show(root.transform, 0, sb);
+        }
+        return sb.ToString();
+    }
+
+    static void Show(Transform t, int depth, StringBuilder sb)
+    {
+        sb.Append(' ', depth * 2).Append(t.gameObject.name);
+        UILabel label = t.GetComponent<UILabel>();
+        if (label != null && label.enabled) sb.Append(" \"").Append(label.text).Append('"');
+        UISprite sprite = t.GetComponent<UISprite>();
+        if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" [").Append(sprite.spriteName).Append(']');
+        UISlider slider = t.GetComponent<UISlider>();
+        if (slider != null) sb.Append(" (").Append(slider.sliderValue.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture)).Append(')');
+        sb.Append('\n');
+        foreach (Transform child in t)
+            if (child.gameObject.activeSelf) Show(child, depth + 1, sb);
+    }
+}

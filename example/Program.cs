@@ -1,0 +1,19 @@
+// Starts the game as Unity would and reads the player's commands from standard input.
+using System;
+using System.IO;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        string dataPath = Path.Combine(Path.GetTempPath(), "slots-game-data");
+        Directory.CreateDirectory(dataPath);
+        GameStart.Setup(dataPath);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (line.Trim() == "quit") break;
+            Console.Out.Write(GameStart.Command(line));
+        }
+    }
+}

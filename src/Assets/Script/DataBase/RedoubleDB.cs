@@ -1,0 +1,6 @@
+/*
+ * 加倍盘数据库
+ */
+public class RedoubleDB : DataBase
+{
+}

@@ -1,0 +1,260 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Xml;
+using UnityEngine;
+
+/*
+ * 设置数据库
+ * 设置与新手引导标志存于PlayerPrefs, 活动/公告/首冲由服务器取得
+ */
+public class SettingDB : DataBase
+{
+    #region 数据结构
+    //活动
+    public class ActivityInfo
+    {
+        public string Id = string.Empty;
+        public string ActiveImgAdd = string.Empty;
+        public string GotoImgAdd = string.Empty;
+        public string CloseImgAdd = string.Empty;
+        public float RateFirst;
+        public float Rate;
+        //效果类型(EM_Effect)与数值
+        public int Eff = -1;
+        public int EffVal = -1;
+    }
+    //公告
+    public class NewsInfo
+    {
+        public string NewsTime = string.Empty;
+    }
+    //未完成的支付 (类型 1=猪 2=转盘 3=商店 4=锦标赛)
+    public class PurchaseInfo
+    {
+        public int PurchaseType;
+        public string PurchaseValue1 = string.Empty;
+        public string PurchaseValue2 = string.Empty;
+        public string PurchaseValue3 = string.Empty;
+        public string PurchaseValue4 = string.Empty;
+    }
+    #endregion
+
+    XmlDocument m_xmlDoc = new XmlDocument { XmlResolver = null };
+    List<ActivityInfo> m_ActivityList = new List<ActivityInfo>();
+    List<NewsInfo> m_NewsList = new List<NewsInfo>();
+
+    //评价奖励标志(去评价时设置,回到游戏时领取)
+    public string RateBonus = string.Empty;
+
+    #region PlayerPrefs存储的设置
+    static int GetInt(string key, int def) { return PlayerPrefs.GetInt(key, def); }
+    static void SetInt(string key, int val) { PlayerPrefs.SetInt(key, val); }
+
+    public int V_Effect { get { return GetInt("Effect", 1); } set { SetInt("Effect", value); } }
+    public string V_UsedUserId { get { return PlayerPrefs.GetString("UsedUserId", "0"); } set { PlayerPrefs.SetString("UsedUserId", value); } }
+    public string V_UsedFBId { get { return PlayerPrefs.GetString("UsedFBId", "0"); } }
+    public string V_FBNickName { get { return PlayerPrefs.GetString("FBNickName", "0"); } }
+    public int V_FBState { get { return GetInt("FBState", 0); } }
+    public string V_NewsTime { get { return PlayerPrefs.GetString("NewsTime", "0"); } }
+    public int V_LastShowGroup { get { return GetInt("LastShowGroup", 0); } set { SetInt("LastShowGroup", value); } }
+
+    //统计用的教程步骤(每步只记一次)
+    public string V_TestInfo { get { return PlayerPrefs.GetString("TestInfo", "0"); } }
+    public bool V_TestSttep2 { get { return GetInt("TestSttep2", 1) == 1; } set { SetInt("TestSttep2", value ? 1 : 0); } }
+    public bool V_TestSttep3 { get { return GetInt("TestSttep3", 1) == 1; } set { SetInt("TestSttep3", value ? 1 : 0); } }
+    public bool V_TestSttep5 { get { return GetInt("TestSttep5", 1) == 1; } set { SetInt("TestSttep5", value ? 1 : 0); } }
+    public bool V_TestSttepRes { get { return GetInt("TestSttepRes", 1) == 1; } set { SetInt("TestSttepRes", value ? 1 : 0); } }
+
+    //新手引导
+    public int V_NoviceTips { get { return GetInt("NoviceTips", 0); } set { SetInt("NoviceTips", value); } }
+    public int V_IfNoviceTipsThird { get { return GetInt("IfNoviceTipsThird", 0); } set { SetInt("IfNoviceTipsThird", value); } }
+    public int V_NewNoviceTips { get { return GetInt("NewNoviceTips", 0); } set { SetInt("NewNoviceTips", value); } }
+    public int V_NewIfNoviceTips_00 { get { return GetInt("NewIfNoviceTips_00", 0); } set { SetInt("NewIfNoviceTips_00", value); } }
+    public int V_NewIfNoviceTips_3 { get { return GetInt("NewIfNoviceTips_3", 0); } set { SetInt("NewIfNoviceTips_3", value); } }
+    public int V_NewIfNoviceTips_7 { get { return GetInt("NewIfNoviceTips_7", 0); } set { SetInt("NewIfNoviceTips_7", value); } }
+
+    //引导标志写入磁盘
+    public void SaveNoviceTipsInfo()
+    {
+        PlayerPrefs.Save();
+    }
+
+    public void SaveNewNoviceTipsInfo()
+    {
+        PlayerPrefs.Save();
+    }
+
+    //欢迎语
+    public void F_SaveWel(string wel)
+    {
+        PlayerPrefs.SetString("Welcome", wel);
+    }
+
+    //换服务器后恢复上次显示的关卡组
+    public void LoadMissionInfo2()
+    {
+        m_ControlMgr.m_DBMgr.m_MissionDB.V_GroupScoreIndex = V_LastShowGroup;
+    }
+    #endregion
+
+    #region 未完成的支付
+    public bool IfLastPurchase()
+    {
+        return GetInt("PurchaseType", 0) != 0;
+    }
+
+    public PurchaseInfo GetLastPurchase()
+    {
+        PurchaseInfo info = new PurchaseInfo();
+        info.PurchaseType = GetInt("PurchaseType", 0);
+        info.PurchaseValue1 = PlayerPrefs.GetString("PurchaseValue1", string.Empty);
+        info.PurchaseValue2 = PlayerPrefs.GetString("PurchaseValue2", string.Empty);
+        info.PurchaseValue3 = PlayerPrefs.GetString("PurchaseValue3", string.Empty);
+        info.PurchaseValue4 = PlayerPrefs.GetString("PurchaseValue4", string.Empty);
+        return info;
+    }
+
+    //记录支付(type=0清除)
+    public void F_SaveLastPurchase(int type, string v1, string v2, string v3, string v4)
+    {
+        SetInt("PurchaseType", type);
+        PlayerPrefs.SetString("PurchaseValue1", v1);
+        PlayerPrefs.SetString("PurchaseValue2", v2);
+        PlayerPrefs.SetString("PurchaseValue3", v3);
+        PlayerPrefs.SetString("PurchaseValue4", v4);
+        PlayerPrefs.Save();
+    }
+    #endregion
+
+    #region 离开游戏期间的状态(广告,安装应用)
+    public int V_AppNum { get; set; }
+    public int V_AppFileNum { get; set; }
+    public string V_AppNumType { get; set; } = string.Empty;
+    public int V_AppIfNotEnough { get; set; }
+    public string V_GoogleNum { get; set; } = string.Empty;
+    public string V_GoogleFileNum { get; set; } = string.Empty;
+    public string V_NoAlertCoins { get; set; } = "0";
+    #endregion
+
+    #region 首冲
+    public bool V_IfFirstPurch { get; set; }
+    public float V_Rate { get; set; }
+    public float V_RateFirst { get; set; }
+
+    public void FirstPurch_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/first");
+        V_IfFirstPurch = node != null;
+        if (node != null)
+        {
+            V_Rate = float.Parse(node.Attributes["rate"].Value);
+            V_RateFirst = float.Parse(node.Attributes["ratefirst"].Value);
+        }
+    }
+    #endregion
+
+    #region 活动
+    public int V_ShowActiveIndex { get; set; }
+    public int V_ActivityInfoNum { get { return m_ActivityList.Count; } }
+
+    public ActivityInfo F_GetActiveByIndex(int index)
+    {
+        return m_ActivityList[index];
+    }
+
+    //活动效果值, 没有时-1
+    public int F_GetActiveEff(int effType)
+    {
+        foreach (ActivityInfo info in m_ActivityList)
+        {
+            if (info.Eff == effType)
+            {
+                return info.EffVal;
+            }
+        }
+        return -1;
+    }
+
+    //取得所有活动
+    public void F_GetAllPreferential()
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getActivity", null, Preferential_CallBack, false);
+    }
+
+    private void Preferential_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        m_ActivityList.Clear();
+        foreach (XmlNode node in m_xmlDoc.SelectNodes("root/act"))
+        {
+            ActivityInfo info = new ActivityInfo();
+            info.Id = node.Attributes["id"].Value;
+            info.ActiveImgAdd = node.Attributes["img"].Value;
+            info.GotoImgAdd = node.Attributes["goto"].Value;
+            info.CloseImgAdd = node.Attributes["close"].Value;
+            info.Rate = float.Parse(node.Attributes["rate"].Value);
+            info.RateFirst = float.Parse(node.Attributes["ratefirst"].Value);
+            if (node.Attributes["eff"] != null)
+            {
+                info.Eff = int.Parse(node.Attributes["eff"].Value);
+                info.EffVal = int.Parse(node.Attributes["val"].Value);
+            }
+            m_ActivityList.Add(info);
+        }
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ActiveOk, null, null);
+    }
+    #endregion
+
+    #region 公告
+    public int V_NewInfoNum { get { return m_NewsList.Count; } }
+
+    public NewsInfo F_GetNewByIndex(int index)
+    {
+        return m_NewsList[index];
+    }
+
+    public void F_GetAllNews()
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getNews", null, News_CallBack, false);
+    }
+
+    private void News_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        m_NewsList.Clear();
+        foreach (XmlNode node in m_xmlDoc.SelectNodes("root/news"))
+        {
+            NewsInfo info = new NewsInfo();
+            info.NewsTime = node.Attributes["time"].Value;
+            m_NewsList.Add(info);
+        }
+    }
+    #endregion
+
+    #region 评价
+    //领取评价奖励
+    public void F_GetRateUsResult2()
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("rateUs", null, RateUs_CallBack);
+    }
+
+    private void RateUs_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/rate");
+        if (node != null)
+        {
+            m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPoint(long.Parse(node.Attributes["coins"].Value));
+        }
+    }
+    #endregion
+
+    //定时拉取活动与公告
+    public void F_GetPostInfo()
+    {
+        F_GetAllPreferential();
+        F_GetAllNews();
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Xml;
+using UnityEngine;
+
+/*
+ * VIP数据库
+ */
+public class VIPDB : DataBase
+{
+    public class VipInfo
+    {
+        //VIP等级, -1=不是VIP
+        public int Lv = -1;
+    }
+
+    XmlDocument m_xmlDoc = new XmlDocument { XmlResolver = null };
+    VipInfo m_VipInfo = new VipInfo();
+    public VipInfo V_VipInfo { get { return m_VipInfo; } }
+
+    //vip节点
+    public void VipInfo_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        m_VipInfo.Lv = int.Parse(m_xmlDoc.DocumentElement.Attributes["lv"].Value);
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.VipInfoOk, null, null);
+    }
+}

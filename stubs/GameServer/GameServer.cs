@@ -1,0 +1,203 @@
+// Game server stand-in: a plain HTTP server on 127.0.0.1 answering the client's actions with XML built
+// from the reply templates in replies/ (next to the assembly), keeping one player's coins in memory.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+
+namespace GameServer
+{
+    public static class Server
+    {
+        // the one player
+        public static long Coins = 50000, Diamonds = 50, Exp = 0, Win = 0;
+        public static int Level = 1;
+        // free spins left, by machine (sid)
+        public static Dictionary<string, int> FreeSpins = new Dictionary<string, int>();
+        public static string Uid = "10001";
+
+        static HttpListener s_Listener;
+        static string s_Replies = Path.Combine(AppContext.BaseDirectory, "replies");
+        static string s_Server;
+        static int s_Spins;
+
+        // returns the base URL http://127.0.0.1:PORT/
+        public static string Start(int port = 0)
+        {
+            if (port == 0)
+            {
+                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
+            s_Server = "127.0.0.1:" + port;
+            s_Listener = new HttpListener();
+            s_Listener.Prefixes.Add("http://" + s_Server + "/");
+            s_Listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+            return "http://" + s_Server + "/";
+        }
+
+        public static void Stop()
+        {
+            s_Listener.Close();
+        }
+
+        public static void Main(string[] args)
+        {
+            Console.WriteLine(Start(args.Length > 0 ? int.Parse(args[0]) : 0));
+            Thread.Sleep(Timeout.Infinite);
+        }
+
+        static void Serve()
+        {
+            while (s_Listener.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = s_Listener.GetContext(); }
+                catch (Exception) { return; }
+                byte[] body;
+                string path = ctx.Request.Url.AbsolutePath;
+                if (path.StartsWith("/res/"))
+                {
+                    string file = Path.Combine(s_Replies, "res", Uri.UnescapeDataString(path.Substring(5)));
+                    body = File.Exists(file) ? File.ReadAllBytes(file) : null;
+                    ctx.Response.StatusCode = body == null ? 404 : 200;
+                }
+                else
+                {
+                    Dictionary<string, string> fields = ReadFields(ctx.Request);
+                    string action = path.Substring(path.LastIndexOf('/') + 1);
+                    body = Encoding.UTF8.GetBytes(Reply(action, fields));
+                    ctx.Response.ContentType = "text/xml; charset=utf-8";
+                }
+                if (body != null)
+                {
+                    ctx.Response.OutputStream.Write(body, 0, body.Length);
+                }
+                ctx.Response.Close();
+            }
+        }
+
+        // query string and url-encoded form fields (what WWWForm sends)
+        static Dictionary<string, string> ReadFields(HttpListenerRequest req)
+        {
+            string text = req.Url.Query.TrimStart('?');
+            if (req.HasEntityBody)
+            {
+                text += "&" + new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd();
+            }
+            Dictionary<string, string> fields = new Dictionary<string, string>();
+            foreach (string pair in text.Split('&', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] kv = pair.Split('=', 2);
+                fields[WebUtility.UrlDecode(kv[0])] = kv.Length > 1 ? WebUtility.UrlDecode(kv[1]) : "";
+            }
+            return fields;
+        }
+
+        static string Reply(string action, Dictionary<string, string> fields)
+        {
+            string file = Path.Combine(s_Replies, action + ".xml");
+            string dir = Path.Combine(s_Replies, action);
+            if (action == "spin")
+            {
+                return Spin(fields);
+            }
+            if (File.Exists(file))
+            {
+                return Fill(File.ReadAllText(file), fields);
+            }
+            if (Directory.Exists(dir))
+            {
+                return Fill("<root>" + string.Concat(Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal).Select(File.ReadAllText)) + "</root>", fields);
+            }
+            return "<root/>";
+        }
+
+        // a spin: the next sample board in turn, wins counted in line bets ({bet:N});
+        // the bet is paid unless a free spin is left (no free-spin board then); not enough coins gives no result
+        static string Spin(Dictionary<string, string> fields)
+        {
+            long lineBet = (long)Num(fields, "bet");
+            long cost = lineBet * (long)Num(fields, "line");
+            string sid = Field(fields, "sid");
+            int free;
+            FreeSpins.TryGetValue(sid, out free);
+            if (free == 0 && Coins < cost)
+            {
+                return "<root/>";
+            }
+            // boards of the machine's panel layout (its st in the slots list), 5x3 by default
+            Match st = Regex.Match(File.ReadAllText(Path.Combine(s_Replies, "loading2", "15-slots.xml")), "sid=\"" + sid + "\"[^>]*st=\"(\\w+)");
+            string dir = Path.Combine(s_Replies, "spin", st.Success ? st.Groups[1].Value : "FiveToThree");
+            if (!Directory.Exists(dir))
+            {
+                dir = Path.Combine(s_Replies, "spin", "FiveToThree");
+            }
+            string[] boards = Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal).ToArray();
+            string text;
+            do
+            {
+                text = File.ReadAllText(boards[s_Spins++ % boards.Length]);
+            }
+            while (free > 0 && text.Contains("addfree"));
+            text = Regex.Replace(text, @"\{bet:(\d+)\}", m => (long.Parse(m.Groups[1].Value) * lineBet).ToString());
+            Win = long.Parse(Regex.Match(text, "win=\"(\\d+)\"").Groups[1].Value);
+            Match addFree = Regex.Match(text, "addfree=\"(\\d+)\"");
+            if (free > 0)
+            {
+                free--;
+                cost = 0;
+            }
+            FreeSpins[sid] = free + (addFree.Success ? int.Parse(addFree.Groups[1].Value) : 0);
+            Coins += Win - cost;
+            Exp += cost / 100;
+            return Fill(text, fields);
+        }
+
+        static string Field(Dictionary<string, string> fields, string name)
+        {
+            string v;
+            return fields.TryGetValue(name, out v) ? v : "";
+        }
+
+        static double Num(Dictionary<string, string> fields, string name)
+        {
+            string v = Field(fields, name);
+            return v != "" ? double.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : 0;
+        }
+
+        // placeholders: {coins} {diamonds} {level} {exp} {uid} {bet} {win} {free} {server} {url} {field:NAME} {include:FILE}
+        static string Fill(string text, Dictionary<string, string> fields)
+        {
+            return Regex.Replace(text, @"\{(\w+)(?::([^}]*))?\}", m =>
+            {
+                string arg = m.Groups[2].Value;
+                int free;
+                switch (m.Groups[1].Value)
+                {
+                    case "coins": return Coins.ToString();
+                    case "diamonds": return Diamonds.ToString();
+                    case "level": return Level.ToString();
+                    case "exp": return Exp.ToString();
+                    case "uid": return Uid;
+                    case "bet": return ((long)(Num(fields, "bet") * Math.Max(1, Num(fields, "line")))).ToString();
+                    case "win": return Win.ToString();
+                    case "free": return (FreeSpins.TryGetValue(Field(fields, "sid"), out free) ? free : 0).ToString();
+                    case "server": return s_Server;
+                    case "url": return "http://" + s_Server + "/";
+                    case "field": return WebUtility.HtmlEncode(Field(fields, arg));
+                    case "include": return Fill(File.ReadAllText(Path.Combine(s_Replies, arg)), fields);
+                    default: return m.Value;
+                }
+            });
+        }
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for NGUI (Tasharen) 2.x panels: UIPanel, UIDraggablePanel, UIScrollBar, UICenterOnChild
+using System;
+using UnityEngine;
+
+public class UIPanel : MonoBehaviour
+{
+    public float alpha = 1f;
+}
+
+public class UIScrollBar : MonoBehaviour
+{
+    float m_Value;
+
+    public float scrollValue
+    {
+        get { return m_Value; }
+        set { m_Value = Math.Clamp(value, 0f, 1f); }
+    }
+}
+
+public class UIDraggablePanel : MonoBehaviour
+{
+    public UIScrollBar verticalScrollBar;
+}
+
+// 挂在可拖动面板下的子物体根上，把面板移到某一组子物体居中
+public class UICenterOnChild : MonoBehaviour
+{
+    public int m_ShowGroupIndex;
+
+    // 游戏只用立即居中（instant = true）
+    public void F_SetShowGroupIndex(int index, bool instant)
+    {
+        m_ShowGroupIndex = index;
+        if (index >= transform.childCount) return;
+        Transform panel = transform.parent;
+        panel.localPosition = panel.localPosition - transform.localPosition - transform.GetChild(index).localPosition;
+    }
+}
