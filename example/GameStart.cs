@@ -7,13 +7,38 @@ using UnityEngine;
 
 public static class GameStart
 {
-    //设置：新的世界，常驻对象
-    public static GameObject Setup(string dataPath)
+    //游戏服务器地址
+    public static string ServerUrl;
+    static bool s_OwnServer;
+
+    //登录界面要做的：检查版本，成功后进入大厅
+    class Login : EventHandler
     {
+        public void HandleEventMsg(EM_GAMEEVENT eventId, object p1, object p2)
+        {
+            ViewBase.m_ControlMgr.m_EventMgr.UnregisterEvent(EM_GAMEEVENT.CheckVerOk, this);
+            ViewBase.m_ControlMgr.m_DBMgr.F_ChangeScence("Scence", false, false);
+        }
+    }
+
+    //启动：服务器，新的世界，常驻对象，场景，检查版本
+    public static GameObject Setup(string dataPath, string serverUrl = null)
+    {
+        if (s_OwnServer) GameServer.Server.Stop();
+        s_OwnServer = serverUrl == null;
+        ServerUrl = serverUrl ?? GameServer.Server.Start();
         Engine.Reset(dataPath);
-        GameObject control = new GameObject("ControlManager");
+        ViewBase.m_ControlMgr = null;
+        GameObject control = Engine.LoadView("ControlManager");
         GameObject.DontDestroyOnLoad(control);
-        control.AddComponent<EventManager>();
+        ControlManager manager = control.GetComponent<ControlManager>();
+        manager.m_PhoneHelper.m_CheckVerAdd = ServerUrl.TrimEnd('/') + "/slot/loading2";
+        Engine.RegisterScene("Scence", () => Engine.LoadView("Scenes/Scence"));
+        foreach (string name in new[] { "UserLogin", "Quit", "test", "MiniGame", "PicksDouble", "PicksMutli", "Redouble", "SameDouble" })
+            Engine.RegisterScene(name, () => { });
+        Engine.Step();
+        manager.m_EventMgr.RegisterEvent(EM_GAMEEVENT.CheckVerOk, new Login());
+        manager.m_PhoneHelper.F_CheckNewVersion();
         return control;
     }
 

@@ -1,4 +1,5 @@
 // Starts the game as Unity would and reads the player's commands from standard input.
+// An optional argument is the game server's URL; without it the server stand-in is started.
 using System;
 using System.IO;
 
@@ -8,7 +9,7 @@ public static class Program
     {
         string dataPath = Path.Combine(Path.GetTempPath(), "slots-game-data");
         Directory.CreateDirectory(dataPath);
-        GameStart.Setup(dataPath);
+        GameStart.Setup(dataPath, args.Length > 0 ? args[0] : null);
         string line;
         while ((line = Console.ReadLine()) != null)
         {

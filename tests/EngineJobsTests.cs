@@ -14,7 +14,7 @@ public class EngineJobsTests : World
     [Fact]
     public void EventManager_DeliversRefusesDoublesUnregistersAndClearsOnSceneLoad()
     {
-        EventManager events = GameStart.Setup(DataPath).GetComponent<EventManager>();
+        EventManager events = StartInLobby().GetComponent<EventManager>();
         Engine.RegisterScene("Empty", () => { });
         Engine.Step();
         Listener a = new Listener();
@@ -43,7 +43,7 @@ public class EngineJobsTests : World
     [Fact]
     public void TestMove_FliesToItsEndThenRestartsFrom600x300WithTheNextEase()
     {
-        GameStart.Setup(DataPath);
+        StartInLobby();
         TestMove_pre move = new GameObject("Turbo").AddComponent<TestMove_pre>();
         move.m_end = new Vector3(100, 50, 0);
         move.IndexList = new[] { 0, 5, 9 };
@@ -66,7 +66,7 @@ public class EngineJobsTests : World
     [Fact]
     public void ShowInfo_ClickPlaysForwardHidesAndAfterSixSecondsPlaysBack()
     {
-        GameStart.Setup(DataPath);
+        StartInLobby();
         GameObject badge = new GameObject("Race");
         ShowInfo_pre info = badge.AddComponent<ShowInfo_pre>();
         info.FirstObj = new GameObject("First");
@@ -97,7 +97,7 @@ public class EngineJobsTests : World
     [Fact]
     public void Araw_TriggerStartsWorkAddsTorqueAndFreezesAtZero()
     {
-        GameStart.Setup(DataPath);
+        StartInLobby();
         GameObject arrowObj = new GameObject("Arrow");
         Araw_pre arrow = arrowObj.AddComponent<Araw_pre>();
         arrow.arrow = arrowObj.AddComponent<Rigidbody>();
@@ -107,6 +107,7 @@ public class EngineJobsTests : World
 
         arrowObj.SendMessage("OnTriggerEnter", (Collider)null);
         Engine.Step();
+        Assert.Equal(new Vector3(0, 0, -0.3f), Assert.Single(arrow.arrow.Torques));
         Assert.False(arrow.arrow.freezeRotation);
         arrowObj.transform.localRotation = Quaternion.Euler(0, 0, -10);
         Engine.Step();

@@ -1,6 +1,7 @@
 // Each test runs in a fresh world and a fresh persistent-data folder, one test at a time.
 using System;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -12,6 +13,15 @@ public abstract class World : IDisposable
     protected World()
     {
         Directory.CreateDirectory(DataPath);
+    }
+
+    //启动游戏并等到进入大厅
+    protected GameObject StartInLobby()
+    {
+        GameObject control = GameStart.Setup(DataPath);
+        for (int i = 0; i < 400 && GameObject.Find("Camera") == null; i++) Engine.Step();
+        Engine.Run(1f);
+        return control;
     }
 
     public void Dispose()

@@ -14,11 +14,10 @@ namespace GameServer
 {
     public static class Server
     {
-        // the one player
-        public static long Coins = 50000, Diamonds = 50, Exp = 0, Win = 0;
-        public static int Level = 1;
-        // free spins left, by machine (sid)
-        public static Dictionary<string, int> FreeSpins = new Dictionary<string, int>();
+        // the one player; free spins left by machine (sid)
+        public static long Coins, Diamonds, Exp, Win;
+        public static int Level;
+        public static Dictionary<string, int> FreeSpins;
         public static string Uid = "10001";
 
         static HttpListener s_Listener;
@@ -26,9 +25,16 @@ namespace GameServer
         static string s_Server;
         static int s_Spins;
 
-        // returns the base URL http://127.0.0.1:PORT/
+        // a new player each start; returns the base URL http://127.0.0.1:PORT/
         public static string Start(int port = 0)
         {
+            Coins = 50000;
+            Diamonds = 50;
+            Exp = 0;
+            Win = 0;
+            Level = 1;
+            FreeSpins = new Dictionary<string, int>();
+            s_Spins = 0;
             if (port == 0)
             {
                 TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -70,12 +76,17 @@ namespace GameServer
                     body = File.Exists(file) ? File.ReadAllBytes(file) : null;
                     ctx.Response.StatusCode = body == null ? 404 : 200;
                 }
-                else
+                else if (path.StartsWith("/slot/"))
                 {
                     Dictionary<string, string> fields = ReadFields(ctx.Request);
                     string action = path.Substring(path.LastIndexOf('/') + 1);
                     body = Encoding.UTF8.GetBytes(Reply(action, fields));
                     ctx.Response.ContentType = "text/xml; charset=utf-8";
+                }
+                else
+                {
+                    body = null;
+                    ctx.Response.StatusCode = 404;
                 }
                 if (body != null)
                 {
@@ -85,7 +96,7 @@ namespace GameServer
             }
         }
 
-        // query string and url-encoded form fields (what WWWForm sends)
+        // query string and url-encoded form fields (what the WWWForm stand-in sends)
         static Dictionary<string, string> ReadFields(HttpListenerRequest req)
         {
             string text = req.Url.Query.TrimStart('?');
@@ -104,12 +115,12 @@ namespace GameServer
 
         static string Reply(string action, Dictionary<string, string> fields)
         {
-            string file = Path.Combine(s_Replies, action + ".xml");
-            string dir = Path.Combine(s_Replies, action);
             if (action == "spin")
             {
                 return Spin(fields);
             }
+            string file = Path.Combine(s_Replies, action + ".xml");
+            string dir = Path.Combine(s_Replies, action);
             if (File.Exists(file))
             {
                 return Fill(File.ReadAllText(file), fields);
@@ -157,6 +168,7 @@ namespace GameServer
                 cost = 0;
             }
             FreeSpins[sid] = free + (addFree.Success ? int.Parse(addFree.Groups[1].Value) : 0);
+            // one experience point per 100 coins bet
             Coins += Win - cost;
             Exp += cost / 100;
             return Fill(text, fields);

@@ -53,9 +53,8 @@ namespace UnityEngine
         {
             Object t = Resources.Load(name);
             if (t == null) return null;
-            var go = (GameObject)Object.Instantiate(t);
-            go.name = t.name;
-            return go;
+            Object.s_CloneName = t.name;
+            return (GameObject)Object.Instantiate(t);
         }
 
         public static void Run(float seconds)

@@ -47,6 +47,8 @@ namespace UnityEngine
         public static Object Instantiate(Object original) { return Clone(original); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original); }
 
+        internal static string s_CloneName;
+
         static Object Clone(Object original)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -61,7 +63,8 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             var pairs = new List<KeyValuePair<GameObject, GameObject>>();
             GameObject copy = CopyTree(src, null, map, pairs);
-            copy.name = src.name + "(Clone)";
+            copy.name = s_CloneName ?? src.name + "(Clone)";
+            s_CloneName = null;
             foreach (var p in pairs)
                 for (int i = 0; i < p.Key.m_Components.Count; i++)
                     CopyFields(p.Key.m_Components[i], p.Value.m_Components[i], map, false);

@@ -305,7 +305,7 @@ public class MissionDB : DataBase
      */
     public void F_GetAllSlotsInfo()
     {
-        NetManager.RequestCallbackStringTable tempCallBack = SlotsInfo_CallBack;       
+        NetManager.RequestCallbackStringTable tempCallBack = xml => SlotsInfo_CallBack(xml);       
         m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getSlotInfo", null, tempCallBack);
     }
 

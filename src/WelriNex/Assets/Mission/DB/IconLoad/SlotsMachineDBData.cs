@@ -1,6 +1,4 @@
-using UnityEngine;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
@@ -22,6 +20,11 @@ public partial class SlotsMachineDB
     //面板
     EM_SlotPanelType m_SlotPanel;
     List<int> m_IconEachRow = new List<int>();
+    //每列图标数
+    public List<int> V_IconEachRow
+    {
+        get { return m_IconEachRow; }
+    }
     int m_RowCount;
     int m_IconInRowCount;
     List<int> m_iconStyle = new List<int>();
