@@ -33,6 +33,7 @@ public class LevelDB : DataBase
     int m_Level = 1;
     public int V_Level { get { return m_Level; } }
     long m_Point;
+    public long V_GetNowPoint { get { return m_Point; } }
     long m_Diam;
     long m_Exp;
     bool m_IsFbLogin;
