@@ -34,6 +34,7 @@ public static class GameStart
         ControlManager manager = control.GetComponent<ControlManager>();
         manager.m_PhoneHelper.m_CheckVerAdd = ServerUrl.TrimEnd('/') + "/slot/loading2";
         Engine.RegisterScene("Scence", () => Engine.LoadView("Scenes/Scence"));
+        Engine.RegisterScene("Game", () => Engine.LoadView("Scenes/Game"));
         foreach (string name in new[] { "UserLogin", "Quit", "test", "MiniGame", "PicksDouble", "PicksMutli", "Redouble", "SameDouble" })
             Engine.RegisterScene(name, () => { });
         Engine.Step();
@@ -62,6 +63,21 @@ public static class GameStart
             case "key":
                 if (words.Length < 2 || words[1] != "escape") return "unknown key\n";
                 Engine.PressKey(KeyCode.Escape);
+                Engine.Step();
+                return string.Empty;
+            case "enter":
+                //缺少的关卡列表要做的：设置资源名，进入关卡
+                DBManager db = ViewBase.m_ControlMgr.m_DBMgr;
+                if (db.m_MissionDB.F_GetChapterInfoByName(words[1]) == null) return "no machine " + words[1] + "\n";
+                db.PackName = words[1];
+                db.PackNameRes = words[1];
+                db.PackPath = "ms/" + words[1] + ".assetbundle";
+                db.F_ChangeScence("Game", false, false, false, true);
+                return string.Empty;
+            case "alert":
+                EM_AlertStyle style;
+                if (!Enum.TryParse(words[1], out style)) return "no alert style " + words[1] + "\n";
+                ViewBase.m_ControlMgr.m_AlertMgr.F_ShowAlert(style, words.Length > 2 ? string.Join(" ", words, 2, words.Length - 2) : string.Empty);
                 Engine.Step();
                 return string.Empty;
             case "show":
