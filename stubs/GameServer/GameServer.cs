@@ -119,6 +119,16 @@ namespace GameServer
             {
                 return Spin(fields);
             }
+            // the double game: no result without a win to double; the template wins, doubling the win
+            if (action == "wm")
+            {
+                if (Win == 0)
+                {
+                    return "<root/>";
+                }
+                Coins += Win;
+                Win *= 2;
+            }
             string file = Path.Combine(s_Replies, action + ".xml");
             string dir = Path.Combine(s_Replies, action);
             if (File.Exists(file))
@@ -144,6 +154,11 @@ namespace GameServer
             if (free == 0 && Coins < cost)
             {
                 return "<root/>";
+            }
+            // a time-bar task is started, not spun
+            if (Field(fields, "task") == "true")
+            {
+                return Fill(File.ReadAllText(Path.Combine(s_Replies, "spinTask.xml")), fields);
             }
             // boards of the machine's panel layout (its st in the slots list), 5x3 by default
             Match st = Regex.Match(File.ReadAllText(Path.Combine(s_Replies, "loading2", "15-slots.xml")), "sid=\"" + sid + "\"[^>]*st=\"(\\w+)");
@@ -186,7 +201,7 @@ namespace GameServer
             return v != "" ? double.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : 0;
         }
 
-        // placeholders: {coins} {diamonds} {level} {exp} {uid} {bet} {win} {free} {server} {url} {field:NAME} {include:FILE}
+        // placeholders: {coins} {diamonds} {level} {exp} {uid} {bet} {win} {free[:SID]} {server} {url} {field:NAME} {include:FILE}
         static string Fill(string text, Dictionary<string, string> fields)
         {
             return Regex.Replace(text, @"\{(\w+)(?::([^}]*))?\}", m =>
@@ -202,7 +217,7 @@ namespace GameServer
                     case "uid": return Uid;
                     case "bet": return ((long)(Num(fields, "bet") * Math.Max(1, Num(fields, "line")))).ToString();
                     case "win": return Win.ToString();
-                    case "free": return (FreeSpins.TryGetValue(Field(fields, "sid"), out free) ? free : 0).ToString();
+                    case "free": return (FreeSpins.TryGetValue(arg != "" ? arg : Field(fields, "sid"), out free) ? free : 0).ToString();
                     case "server": return s_Server;
                     case "url": return "http://" + s_Server + "/";
                     case "field": return WebUtility.HtmlEncode(Field(fields, arg));

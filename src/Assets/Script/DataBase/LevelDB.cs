@@ -302,4 +302,17 @@ public class LevelDB : DataBase
         m_Video777 = node == null ? 0 : int.Parse(node.Attributes["num"].Value);
     }
     #endregion
+
+    #region Every core job
+    //当前等级内的经验
+    long m_CutExpNum;
+    public long V_CutExpNum { get { return m_CutExpNum; } }
+
+    //Spin返回的经验: 总经验, 当前等级内的经验
+    public void F_SetPlayerExp(long exp, long cutExp)
+    {
+        m_Exp = exp;
+        m_CutExpNum = cutExp;
+    }
+    #endregion
 }

@@ -1041,9 +1041,9 @@ public partial class SlotsMachineDB : DataBase
         {
             Debuger.LogError("老虎机列信息超出范围，请检查调用位置");
             string strReC = string.Empty;
-            for (int j = 0; j < m_IconEachRow[rowNum]; j++)
+            for (int j = 0; j < m_IconEachRow[0]; j++)
             {
-                if (j < m_IconEachRow[rowNum] - 1)
+                if (j < m_IconEachRow[0] - 1)
                 {
                     strReC += "-1,";
                 }

@@ -298,6 +298,7 @@ public partial class SlotsMachineDB
             }
             m_InFreeSpin = m_NowMission.FreeTime > 0;
             m_IsStartMiniGame = root.Attributes["game"] != null;
+            m_ControlMgr.m_DBMgr.m_LvDB.F_SetPlayerExp(long.Parse(root.Attributes["exp"].Value), long.Parse(root.Attributes["cutexp"].Value));
             m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPoint(m_lastWin);
         }
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.slotsResultOk, null, null);
@@ -310,6 +311,15 @@ public partial class SlotsMachineDB
         {
             lines.Add(line.Split(','));
         }
+    }
+    #endregion
+
+    #region Every core job
+    //每日任务完成的奖励
+    public long V_DailyBarBonusAll
+    {
+        get { return m_DailyBarBonusAll; }
+        set { m_DailyBarBonusAll = (int)value; }
     }
     #endregion
 }

@@ -1,0 +1,298 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class DataTests : World
+{
+    class Seen : EventHandler
+    {
+        public List<object> Got = new List<object>();
+        public void HandleEventMsg(EM_GAMEEVENT eventId, object p1, object p2) { Got.Add(p1 ?? eventId); }
+    }
+
+    DBManager Db { get { return ViewBase.m_ControlMgr.m_DBMgr; } }
+
+    Seen Listen(EM_GAMEEVENT ev)
+    {
+        Seen s = new Seen();
+        ViewBase.m_ControlMgr.m_EventMgr.RegisterEvent(ev, s);
+        return s;
+    }
+
+    //进入关卡并等到加载完
+    void Enter(string machine)
+    {
+        StartInLobby();
+        Assert.Equal("", GameStart.Command("enter " + machine));
+        Engine.Run(7f);
+    }
+
+    [Fact]
+    public void GlobalValues_KeepWhatIsSet_ElseTheDefault()
+    {
+        StartInLobby();
+        Db.F_SetGlobalVal((EM_GlobalKey)1, "7");
+        Assert.Equal("7", Db.F_GetGlobalVal((EM_GlobalKey)1));
+        Assert.Equal("-1", Db.F_GetGlobalVal((EM_GlobalKey)2));
+        Assert.Equal("x", Db.F_GetGlobalVal((EM_GlobalKey)2, "x"));
+    }
+
+    [Fact]
+    public void StrRowNum_CountsBreaks_SkipsColourTags_WideCharsCountTwice()
+    {
+        StartInLobby();
+        Assert.Equal(2, Db.F_GetStrRowNum(5, "abc\\nabc"));
+        Assert.Equal(1, Db.F_GetStrRowNum(2, "[ff0000]abcd[-]"));
+        Assert.Equal(2, Db.F_GetStrRowNum(2, "中文字"));
+        Assert.Equal(1, Db.F_GetStrRowNum(2, ""));
+    }
+
+    [Fact]
+    public void EnterMachine_ShowsItsAtlasIcon_InitsTheSlots_RefusesASecondChange()
+    {
+        StartInLobby();
+        Assert.Equal("no machine Nope\n", GameStart.Command("enter Nope"));
+        GameStart.Command("enter GoldRush");
+        Engine.Run(1f);
+        UISprite icon = GameObject.Find("Img_MissionIcon").GetComponent<Img_MissionIcon_pre>().MissionIcon;
+        Assert.Equal("GoldRush", icon.spriteName);
+        Assert.Contains("PharaohGold", icon.atlas.GetListOfSprites());
+        Assert.NotNull(GameObject.Find("LoadingTip"));
+        Assert.Equal(2001, Db.m_slotsDB.V_NowMission.Id);
+        Db.F_ChangeScence("Scence", false, false);
+        Assert.Equal("Game", Db.V_GetWantScenceName);
+        Engine.Run(6f);
+        Assert.Null(GameObject.Find("Camera"));
+        Assert.Null(GameObject.Find("Img_MissionIcon"));
+        Assert.False(Db.V_IfChangeing);
+    }
+
+    [Fact]
+    public void MachineIcon_NotInTheAtlases_ComesFromItsResourceFile()
+    {
+        StartInLobby();
+        Directory.CreateDirectory(Path.Combine(DataPath, "icon"));
+        File.WriteAllBytes(Path.Combine(DataPath, "icon", "MagicBox.png"), new byte[] { 1, 2, 3 });
+        GameStart.Command("enter MagicBox");
+        Engine.Run(1f);
+        UISprite icon = GameObject.Find("Img_MissionIcon").GetComponent<Img_MissionIcon_pre>().MissionIcon;
+        Assert.Equal("icon/MagicBox.png", icon.spriteName);
+        Assert.NotNull(icon.atlas.spriteMaterial.mainTexture);
+    }
+
+    [Fact]
+    public void ChangeScence_NoticeWaitsForItsEnd_HiddenHidesTheLoading_IconOnlyShowsTheIcon()
+    {
+        StartInLobby();
+        Db.PackNameRes = "WildWest";
+        Db.F_ChangeScence("MiniGame", false, false, true);
+        Engine.Run(1f);
+        Assert.True(Db.LoadingObjLab.activeSelf);
+        Assert.Equal("WildWest", GameObject.Find("Img_MissionIcon").GetComponent<Img_MissionIcon_pre>().MissionIcon.spriteName);
+        Engine.Run(7f);
+        Assert.Null(GameObject.Find("Camera"));
+        Db.F_ChangeScence("Quit", true);
+        Engine.Run(7f);
+        Assert.Equal("100%", Db.LoadingValue.text);
+        Assert.True(Db.V_IfChangeing);
+        Db.F_ChangeScenceEnd();
+        Engine.Run(0.2f);
+        Assert.False(Db.V_IfChangeing);
+        Db.F_ChangeScence("Scence");
+        Engine.Run(1f);
+        Assert.False(Db.LoadingObjFather.activeSelf);
+        Engine.Run(6f);
+        Assert.NotNull(GameObject.Find("Camera"));
+        Db.F_ChangeScence("Game", false, false);
+        Assert.Equal("test", Db.V_GetWantScenceName);
+    }
+
+    [Fact]
+    public void SlotList_GivesChaptersByIdAndName_OpensByLevel_KeepsComingSoon()
+    {
+        StartInLobby();
+        Seen ok = Listen(EM_GAMEEVENT.missionInfoOk);
+        MissionDB missions = Db.m_MissionDB;
+        missions.F_GetAllSlotsInfo();
+        Engine.Step();
+        Assert.Equal(new List<object> { 0 }, ok.Got);
+        Assert.Equal(11, missions.V_MissionNum);
+        Assert.Equal("FruitParty", missions.F_GetChapterInfoById(1002).name);
+        Assert.Equal("FruitParty", missions.F_GetChapterInfoById2(2).name);
+        Assert.Null(missions.F_GetChapterInfoById(999));
+        Assert.Null(missions.F_GetChapterInfoByName("Nope"));
+        MissionDB.MissionInfo fruit = missions.F_GetChapterInfoByName("FruitParty");
+        Assert.Equal(new List<int> { 10, 11 }, fruit.IconOut[0]);
+        Assert.Equal(new List<long> { 100000, 500000, 1000000 }, fruit.AllJackPot);
+        Assert.True(fruit.islcok);
+        missions.CheckIsMissionIsOpen(2);
+        Assert.True(fruit.islcok);
+        missions.CheckIsMissionIsOpen(3);
+        Assert.False(fruit.islcok);
+        missions.F_ChangeMissionFreeSpin(2, true, 5);
+        missions.F_ChangeMissionFreeSpin(99, true, 5);
+        Assert.Equal(5, fruit.FreeTime);
+        Assert.True(missions.F_GetChapterInfoByName("VampireCash").IsCome);
+        missions.AddComingSoon();
+        missions.DelComingSoon("VampireCash");
+        missions.DelComingSoon("Nope");
+        Assert.Equal(new List<string> { "TellersMagic" }, missions.V_ComingSoon);
+    }
+
+    [Fact]
+    public void JackpotAndTournamentNotices_QueueOnce_AndNameTheirMachine()
+    {
+        StartInLobby();
+        MissionDB missions = Db.m_MissionDB;
+        missions.F_GetJackPotInfo();
+        missions.F_GetRaceInfo();
+        Engine.Step();
+        Assert.Equal(530000, missions.F_GetChapterInfoByName("FruitParty").AllJackPot[1]);
+        Assert.True(missions.F_IfScenceJackPotIndex());
+        MissionDB.ScenceJackPotInfo jackpot = missions.F_GetScenceJackPot(missions.F_GetScenceJackPotIndex());
+        Assert.Equal("FruitParty", missions.F_GetChapterInfoById2(jackpot.sid).name);
+        Assert.False(missions.F_IfScenceJackPotIndex());
+        Assert.Equal("", missions.F_GetScenceJackPotIndex());
+        Assert.Equal("LuckySevens", missions.F_GetChapterInfoById2(missions.F_GetScenceTournament(missions.F_GetScenceTournamentIndex()).sid).name);
+        Assert.Null(missions.F_GetScenceTournament("nope"));
+        missions.F_GetJackPotInfo();
+        Engine.Step();
+        Assert.False(missions.F_IfScenceJackPotIndex());
+    }
+
+    [Fact]
+    public void Machine_InitialisedFromItsMission_ReelIconsAndRandomIconsRespectExclusions()
+    {
+        Enter("FruitParty");
+        SlotsMachineDB slots = Db.m_slotsDB;
+        Assert.Equal(25, slots.V_SelectRuleNum);
+        Assert.Equal(5, slots.V_SelMult);
+        Assert.Equal(125, slots.V_PlayCost);
+        Assert.Equal(3, slots.F_GetSlotsRowInfo(4).Split(',').Length);
+        Assert.Equal("-1,-1,-1", slots.F_GetSlotsRowInfo(5));
+        for (int i = 0; i < 50; i++)
+        {
+            Assert.DoesNotContain(slots.F_GetRandomSlotsIcon(0, 0), new[] { 9, 10, 11 });
+            Assert.NotEqual(9, slots.F_GetRandomSlotsIcon(2, 0));
+        }
+    }
+
+    [Fact]
+    public void LinesAndBets_WrapAround_GoThroughTheLevelBets_AndMoneyLimitsTheBet()
+    {
+        Enter("LuckySevens");
+        SlotsMachineDB slots = Db.m_slotsDB;
+        slots.F_SetUseRuleLine(true);
+        Assert.Equal(1, slots.V_SelectRuleNum);
+        slots.F_SetUseRuleLine(false);
+        Assert.Equal(20, slots.V_SelectRuleNum);
+        slots.F_SetSlotsMult(true);
+        Assert.Equal(200, slots.V_PlayCost);
+        slots.F_SetMaxBet();
+        Assert.Equal(2000, slots.V_PlayCost);
+        slots.F_SetSlotsMult(true);
+        Assert.Equal(1, slots.V_SelMult);
+        slots.F_SetSlotsMult(false);
+        Assert.Equal(100, slots.V_SelMult);
+        Db.m_LvDB.F_ChangePlayerPoint(-49000);
+        slots.F_SetCanUseBet();
+        Assert.Equal(50, slots.V_SelMult);
+        Db.m_LvDB.F_ChangePlayerPoint(-1000);
+        slots.F_SetCanUseBet();
+        Assert.Equal(1, slots.V_SelMult);
+    }
+
+    //玩家点Spin时游戏做的: 扣下注, 向服务器要结果
+    void Spin(SlotsMachineDB slots)
+    {
+        Db.m_LvDB.F_ChangePlayerPoint(-slots.V_PlayCost);
+        slots.F_RandFromServer();
+        Engine.Step();
+    }
+
+    [Fact]
+    public void Spin_ParsesIconsLinesWinAndExp_KeepingCoinsWithTheServer()
+    {
+        Enter("LuckySevens");
+        SlotsMachineDB slots = Db.m_slotsDB;
+        Seen result = Listen(EM_GAMEEVENT.slotsResultOk);
+        Spin(slots);
+        Assert.Equal(EM_RewardStyle.noReward, slots.V_RewardStyle);
+        Spin(slots);
+        Assert.Equal("5,3,2", slots.F_GetSlotsRowInfo(0));
+        Assert.Equal(2, slots.V_WinRuleNum);
+        Assert.Equal(125, slots.V_LastWin);
+        Assert.Equal(EM_RewardStyle.multiGoldReward, slots.V_RewardStyle);
+        Spin(slots);
+        Assert.Equal(10, slots.V_FreeSpinNum);
+        Assert.Equal(3, result.Got.Count);
+        Assert.Equal(GameServer.Server.Coins, Db.m_LvDB.V_GetNowPoint);
+        Assert.Equal(3, Db.m_LvDB.V_CutExpNum);
+        Assert.Equal(GameServer.Server.Exp, Db.m_LvDB.V_CutExpNum);
+        Db.m_MissionDB.F_GetAllSlotsInfo();
+        Engine.Step();
+        Assert.Equal(10, Db.m_MissionDB.F_GetChapterInfoById(1001).FreeTime);
+    }
+
+    [Fact]
+    public void Spin_NewPlayerGetsTheTutorialReply_TooLittleMoneyGetsNoResult()
+    {
+        Enter("LuckySevens");
+        SlotsMachineDB slots = Db.m_slotsDB;
+        Db.m_SettingDB.V_NoviceTips = 0;
+        slots.F_RandFromServer();
+        Assert.Equal("5,2,3", slots.F_GetSlotsRowInfo(0));
+        Assert.Equal(100, slots.V_LastWin);
+        Assert.Equal(50100, Db.m_LvDB.V_GetNowPoint);
+        Assert.Equal(50000, GameServer.Server.Coins);
+        Db.m_SettingDB.V_NoviceTips = 1;
+        Seen result = Listen(EM_GAMEEVENT.slotsResultOk);
+        Db.m_LvDB.F_ChangePlayerPoint(-50100);
+        GameServer.Server.Coins = 0;
+        Spin(slots);
+        Assert.True(slots.V_NotEnoughMoney);
+        Assert.Single(result.Got);
+    }
+
+    [Fact]
+    public void DoubleGame_DoublesAWin_NothingToDoubleGivesNoResult()
+    {
+        Enter("LuckySevens");
+        SlotsMachineDB slots = Db.m_slotsDB;
+        Seen doubled = Listen(EM_GAMEEVENT.DoubleGame);
+        Spin(slots);
+        slots.F_DoubleGameServer(1);
+        Engine.Step();
+        Assert.False(slots.V_DoubleGameResult);
+        Assert.Equal(0, slots.V_DoubleGameResult2);
+        Spin(slots);
+        long coins = GameServer.Server.Coins;
+        slots.F_DoubleGameServer(1);
+        Engine.Step();
+        Assert.True(slots.V_DoubleGameResult);
+        Assert.Equal(3, slots.V_DoubleGameResult2);
+        Assert.Equal(coins + slots.V_LastWin, GameServer.Server.Coins);
+        Assert.Equal(2, doubled.Got.Count);
+    }
+
+    [Fact]
+    public void TimeBarStartsWithoutPaying_DailyBarKeepsItsBonus()
+    {
+        Enter("LuckySevens");
+        SlotsMachineDB slots = Db.m_slotsDB;
+        Seen bar = Listen(EM_GAMEEVENT.TimeBar);
+        slots.F_TimeBarServer();
+        Engine.Step();
+        Assert.Equal(new List<object> { 1 }, bar.Got);
+        Assert.Equal(50000, GameServer.Server.Coins);
+        GameServer.Server.Coins = 0;
+        slots.F_TimeBarServer();
+        Engine.Step();
+        Assert.Single(bar.Got);
+        slots.DailyBarFirst("<task result=\"2_win_10_10_500_2500\"/>");
+        Assert.Equal(2500, slots.V_DailyBarBonusAll);
+        slots.DailyBarFirst("<root/>");
+        Assert.Equal(0, slots.V_DailyBarBonusAll);
+    }
+}
