@@ -21,6 +21,15 @@ public static class GameStart
         }
     }
 
+    //watch命令：收到事件时打印
+    class Watch : EventHandler
+    {
+        public void HandleEventMsg(EM_GAMEEVENT eventId, object p1, object p2)
+        {
+            Console.Out.WriteLine("[event] " + eventId + (p1 != null ? " " + p1 : ""));
+        }
+    }
+
     //启动：服务器，新的世界，常驻对象，场景，检查版本
     public static GameObject Setup(string dataPath, string serverUrl = null)
     {
@@ -80,6 +89,22 @@ public static class GameStart
                 ViewBase.m_ControlMgr.m_AlertMgr.F_ShowAlert(style, words.Length > 2 ? string.Join(" ", words, 2, words.Length - 2) : string.Empty);
                 Engine.Step();
                 return string.Empty;
+            case "event":
+            case "watch":
+                //缺少发送者的事件：发送(参数是数字时为int)；或在下次换场景前打印收到的事件
+                EM_GAMEEVENT ev;
+                if (words.Length < 2 || !Enum.TryParse(words[1], out ev)) return "no event " + (words.Length > 1 ? words[1] : "") + "\n";
+                int n;
+                object arg = words.Length < 3 ? null : int.TryParse(words[2], out n) ? (object)n : words[2];
+                if (words[0] == "watch") ViewBase.m_ControlMgr.m_EventMgr.RegisterEvent(ev, new Watch());
+                else
+                {
+                    //和Unity一样：接收方的异常只记日志
+                    try { ViewBase.m_ControlMgr.m_EventMgr.SendEvent(ev, arg); }
+                    catch (Exception e) { Debug.LogException(e); }
+                    Engine.Step();
+                }
+                return string.Empty;
             case "show":
                 return Show(words.Length > 1 ? words[1] : null);
             default:
@@ -114,6 +139,8 @@ public static class GameStart
         if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" [").Append(sprite.spriteName).Append(']');
         UISlider slider = t.GetComponent<UISlider>();
         if (slider != null) sb.Append(" (").Append(slider.sliderValue.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture)).Append(')');
+        foreach (AudioSource audio in t.gameObject.GetComponents<AudioSource>())
+            if (audio.isPlaying) sb.Append(" <playing ").Append(audio.clip != null ? audio.clip.name : "").Append('>');
         sb.Append('\n');
         foreach (Transform child in t)
             if (child.gameObject.activeSelf) Show(child, depth + 1, sb);

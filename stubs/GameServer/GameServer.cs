@@ -18,6 +18,10 @@ namespace GameServer
         public static long Coins, Diamonds, Exp, Win;
         public static int Level;
         public static Dictionary<string, int> FreeSpins;
+        // a finished tournament's reward not yet told to the client (0: none)
+        public static long RaceReward;
+        // the actions received, "action field=value ..." (also written to standard error)
+        public static List<string> Requests = new List<string>();
         public static string Uid = "10001";
 
         static HttpListener s_Listener;
@@ -34,6 +38,8 @@ namespace GameServer
             Win = 0;
             Level = 1;
             FreeSpins = new Dictionary<string, int>();
+            RaceReward = 0;
+            Requests = new List<string>();
             s_Spins = 0;
             if (port == 0)
             {
@@ -74,12 +80,17 @@ namespace GameServer
                 {
                     string file = Path.Combine(s_Replies, "res", Uri.UnescapeDataString(path.Substring(5)));
                     body = File.Exists(file) ? File.ReadAllBytes(file) : null;
+                    Console.Error.WriteLine("[server] " + path.Substring(1) + (body == null ? " (none)" : ""));
                     ctx.Response.StatusCode = body == null ? 404 : 200;
                 }
-                else if (path.StartsWith("/slot/"))
+                else if (path.Contains("/slot/"))
                 {
+                    // a path before /slot/ is another server address, answered from replies/<path>/ (moved/, closed/)
                     Dictionary<string, string> fields = ReadFields(ctx.Request);
-                    string action = path.Substring(path.LastIndexOf('/') + 1);
+                    string action = path.Substring(1, path.IndexOf("/slot/")) + path.Substring(path.LastIndexOf('/') + 1);
+                    string request = action + " " + string.Join(" ", fields.OrderBy(f => f.Key, StringComparer.Ordinal).Select(f => f.Key + "=" + f.Value));
+                    lock (Requests) Requests.Add(request);
+                    Console.Error.WriteLine("[server] " + request);
                     body = Encoding.UTF8.GetBytes(Reply(action, fields));
                     ctx.Response.ContentType = "text/xml; charset=utf-8";
                 }
@@ -121,6 +132,16 @@ namespace GameServer
             }
             string file = Path.Combine(s_Replies, action + ".xml");
             string dir = Path.Combine(s_Replies, action);
+            // a tournament's reward is told once
+            if (action == "getRaceReward")
+            {
+                if (RaceReward == 0)
+                {
+                    return "<root/>";
+                }
+                try { return Fill(File.ReadAllText(file), fields); }
+                finally { RaceReward = 0; }
+            }
             if (File.Exists(file))
             {
                 return Fill(File.ReadAllText(file), fields);
@@ -186,7 +207,16 @@ namespace GameServer
             return v != "" ? double.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : 0;
         }
 
+        // the machines that the next opening level opens (rq=0: opened at level a); the client fetches their packs ahead
+        static string Next()
+        {
+            var open = Regex.Matches(File.ReadAllText(Path.Combine(s_Replies, "loading2", "15-slots.xml")), "n=\"(\\w+)\"[^>]* rq=\"0\" a=\"(\\d+)\"")
+                .Select(m => new { Name = m.Groups[1].Value, Lv = int.Parse(m.Groups[2].Value) }).Where(m => m.Lv > Level).ToList();
+            return string.Join(",", open.Where(m => m.Lv == open.Min(o => o.Lv)).Select(m => m.Name));
+        }
+
         // placeholders: {coins} {diamonds} {level} {exp} {uid} {bet} {win} {free} {server} {url} {field:NAME} {include:FILE}
+        // {next} (machines to fetch ahead) {new} (1 for a client with no saved account id) {race} (the tournament's reward)
         static string Fill(string text, Dictionary<string, string> fields)
         {
             return Regex.Replace(text, @"\{(\w+)(?::([^}]*))?\}", m =>
@@ -204,6 +234,9 @@ namespace GameServer
                     case "win": return Win.ToString();
                     case "free": return (FreeSpins.TryGetValue(Field(fields, "sid"), out free) ? free : 0).ToString();
                     case "server": return s_Server;
+                    case "next": return Next();
+                    case "new": return Field(fields, "id") == "0" ? "1" : "0";
+                    case "race": return RaceReward.ToString();
                     case "url": return "http://" + s_Server + "/";
                     case "field": return WebUtility.HtmlEncode(Field(fields, arg));
                     case "include": return Fill(File.ReadAllText(Path.Combine(s_Replies, arg)), fields);

@@ -1,0 +1,109 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class PhoneHelperTests : LobbyWorld
+{
+    const string Analytics = "com.example.vallatro.Analytics.", Utils = "com.example.vallatro.SlotUtils.";
+
+    [Fact]
+    public void Tracking_EventTimingSocialAndExceptionReachTheAnalyticsDevice()
+    {
+        Lobby();
+        Assert.True(Called(Analytics + "getEventTrack(launch, launch23, launch, 1)"));
+        Cmd("click Camera OnClickSetting");
+        Cmd("key escape");
+        cm.m_PhoneHelper.GetSocialTrack("fb", "share", "socil_share_lvlup");
+        Cmd("click ControlManager BuyItemInfo_CallBack not-json");
+        Assert.True(Called(Analytics + "getEventTrack(click_setting, CLICK23, UI, 1)"));
+        Assert.True(Called(Analytics + "getTimingTrack(game_time, "));
+        Assert.True(Called(Analytics + "getSocialTrack(fb, share, socil_share_lvlup)"));
+        Assert.True(Called(Analytics + "getExceptionTrack(error_buy_callBack, False)"));
+    }
+
+    [Fact]
+    public void Reload_After90sAwayRechecksTheVersionAndTheDailyTurntable()
+    {
+        Lobby();
+        cm.m_DBMgr.m_SettingDB.V_IfNoviceTipsThird = 1;
+        //设备把游戏放在后台91秒
+        typeof(PhoneHelper).GetField("m_TimeOutReloadGo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cm.m_PhoneHelper, DateTime.Now.AddSeconds(-91));
+        Engine.Run(0.15f);
+        Assert.Equal(1, Posted("getVersion"));
+        Assert.Equal(2, Posted("dailyMegaSpin"));
+        Assert.False(cm.m_PhoneHelper.CheckingVersion || cm.m_PhoneHelper.reLoadOK);
+        Assert.True(Shown("DayBouns2") && Shown("ActiveInfo"));
+        Engine.Run(1f);
+        Assert.Equal(1, Posted("getVersion"));
+    }
+
+    [Fact]
+    public void VersionCheck_FollowsTheRedirectAndShowsMaintenance()
+    {
+        Lobby();
+        PhoneHelper phone = cm.m_PhoneHelper;
+        phone.m_CheckVerAdd = GameStart.ServerUrl + "moved/slot/loading2";
+        phone.F_CheckNewVersion();
+        Engine.Run(0.3f);
+        Assert.Equal(GameStart.ServerUrl + "slot/loading2", phone.m_CheckVerAdd);
+        Assert.Equal("21346", phone.V_GameId);
+        Assert.Equal(2, Posted("loading2"));
+        phone.m_CheckVerAdd = GameStart.ServerUrl + "closed/slot/loading2";
+        phone.F_CheckNewVersion();
+        Engine.Run(0.15f);
+        Assert.True(Shown("errInfo"));
+        Assert.Equal("Down for maintenance, back soon.", phone.V_MaintainText);
+        Close();
+        Engine.Run(0.15f);
+        Assert.Equal(2, Posted("closed/loading2"));
+        Assert.True(Shown("errInfo"));
+        phone.m_CheckVerAdd = GameStart.ServerUrl + "nowhere/slot/loading2";
+        AndroidJavaObject.Calls.Clear();
+        Close();
+        Engine.Run(0.15f);
+        Assert.True(Shown("errInfo"));
+        Assert.True(Called(Analytics + "getExceptionTrack(error_network_start, False)"));
+    }
+
+    [Fact]
+    public void Pages_RateLikeSupportStoreEmailAndQuitReachTheDevice()
+    {
+        Lobby();
+        foreach (string m in new[] { "F_GotoPlayLike", "F_LikeUs", "F_SupportUser", "F_GotoNewPlayLike", "F_SendEmail", "OutApp" })
+            Cmd("click ControlManager " + m);
+        Cmd("click ControlManager F_GotoGolgleShop http://127.0.0.1/store");
+        string s = GameStart.ServerUrl;
+        Assert.Equal(new[] { s + "rate", s + "fb/fans", "http://support.example", s + "download", "http://127.0.0.1/store" }, Application.OpenedUrls);
+        Assert.True(Called(Utils + "SendEmail(support@example.com, Please describe your problem:\n\n\nName: Guest10001\nLevel: 1\nID: 10001\nPlatform: Google\nGame: Vallatro Slots 2.3 (23), Support request )"));
+        Assert.True(Called(Utils + "exit()"));
+    }
+
+    [Fact]
+    public void Purchase_GoesToBillingStaysUnpaidAndTellsPayTrack()
+    {
+        Lobby();
+        long coins = cm.m_DBMgr.m_LvDB.V_GetNowPoint;
+        cm.m_PhoneHelper.F_BuyItem("coins_1");
+        Assert.True(Called("com.example.vallatro.Billing.purchase(coins_1, 1, )"));
+        string cancel = "{\"ret\":\"false\",\"desc\":\"d\",\"sign\":\"s\",\"msg\":\"cancelled\"}";
+        Cmd("click ControlManager BuyItemInfo_CallBack " + cancel);
+        Assert.Contains("payTrack msg=" + cancel, GameServer.Server.Requests);
+        Assert.True(Shown("ShopPayEnd"));
+        Assert.Equal(coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.False(cm.m_DBMgr.m_SettingDB.IfLastPurchase());
+    }
+
+    [Fact]
+    public void Ads_NoAdAvailableGivesEachPathItsCode()
+    {
+        Lobby(EM_GAMEEVENT.MoneyNotEnoughAd);
+        foreach (string m in new[] { "F_MoneyNotEnoughVideoRequest", "F_MoneyNotEnoughVideoFisrtRequest", "F_MoneyNotEnoughVideo", "onAdEnd_CallBack true", "OnMBEResultReceived CLOSE_ABORTED" })
+            Cmd("click ControlManager " + m);
+        cm.PlatformType = EM_PlatformType.Amazon;
+        cm.StartAdFirst(true);
+        cm.StartAd();
+        Engine.Run(16f);
+        Assert.Equal(new[] { "MoneyNotEnoughAd:7", "MoneyNotEnoughAd:7", "MoneyNotEnoughAd:4", "MoneyNotEnoughAd:3", "MoneyNotEnoughAd:40", "MoneyNotEnoughAd:7", "MoneyNotEnoughAd:7" }, Heard);
+    }
+}
