@@ -119,6 +119,10 @@ namespace GameServer
             {
                 return Spin(fields);
             }
+            if (action == "wm")
+            {
+                return Double(fields);
+            }
             string file = Path.Combine(s_Replies, action + ".xml");
             string dir = Path.Combine(s_Replies, action);
             if (File.Exists(file))
@@ -145,9 +149,13 @@ namespace GameServer
             {
                 return "<root/>";
             }
-            // boards of the machine's panel layout (its st in the slots list), 5x3 by default
+            // boards of the machine (spin/SID) or of its panel layout (its st in the slots list), 5x3 by default
             Match st = Regex.Match(File.ReadAllText(Path.Combine(s_Replies, "loading2", "15-slots.xml")), "sid=\"" + sid + "\"[^>]*st=\"(\\w+)");
-            string dir = Path.Combine(s_Replies, "spin", st.Success ? st.Groups[1].Value : "FiveToThree");
+            string dir = Path.Combine(s_Replies, "spin", sid);
+            if (!Directory.Exists(dir))
+            {
+                dir = Path.Combine(s_Replies, "spin", st.Success ? st.Groups[1].Value : "FiveToThree");
+            }
             if (!Directory.Exists(dir))
             {
                 dir = Path.Combine(s_Replies, "spin", "FiveToThree");
@@ -158,7 +166,7 @@ namespace GameServer
             {
                 text = File.ReadAllText(boards[s_Spins++ % boards.Length]);
             }
-            while (free > 0 && text.Contains("addfree"));
+            while (free > 0 && (text.Contains("addfree") || text.Contains("game=")));
             text = Regex.Replace(text, @"\{bet:(\d+)\}", m => (long.Parse(m.Groups[1].Value) * lineBet).ToString());
             Win = long.Parse(Regex.Match(text, "win=\"(\\d+)\"").Groups[1].Value);
             Match addFree = Regex.Match(text, "addfree=\"(\\d+)\"");
@@ -168,10 +176,30 @@ namespace GameServer
                 cost = 0;
             }
             FreeSpins[sid] = free + (addFree.Success ? int.Parse(addFree.Groups[1].Value) : 0);
-            // one experience point per 100 coins bet
+            // one experience point per coin bet; a level needs 1000 points a level, and gives 1000 coins a level
             Coins += Win - cost;
-            Exp += cost / 100;
-            return Fill(text, fields);
+            Exp += cost;
+            long bonus = 0;
+            if (Exp >= Level * 1000L)
+            {
+                Exp -= Level * 1000L;
+                Level++;
+                bonus = Level * 1000L;
+                Coins += bonus;
+            }
+            // the wild prop (1001) turns three icons into wilds
+            string extra = "lv=\"" + Level + "\" need=\"" + Level * 1000L + "\" lvbonus=\"" + bonus + "\"" + (Field(fields, "prop") == "1001" ? " wild=\"2_7_12\"" : "");
+            return Fill(text.Replace("<result ", "<result " + extra + " "), fields);
+        }
+
+        // the double game on the last win: a win doubles it, a loss takes it back
+        static string Double(Dictionary<string, string> fields)
+        {
+            string text = Fill(File.ReadAllText(Path.Combine(s_Replies, "wm.xml")), fields);
+            bool won = text.Contains("wm=\"true\"");
+            Coins += won ? Win : -Win;
+            Win = won ? Win * 2 : 0;
+            return text;
         }
 
         static string Field(Dictionary<string, string> fields, string name)

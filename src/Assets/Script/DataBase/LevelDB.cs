@@ -302,4 +302,62 @@ public class LevelDB : DataBase
         m_Video777 = node == null ? 0 : int.Parse(node.Attributes["num"].Value);
     }
     #endregion
+
+    #region The slots screen
+    //下注范围(随等级开放的下注), 当前下注
+    public float V_MaxBet { get { return m_BetList[m_BetList.Count - 1]; } }
+    public float V_MinBet { get { return m_BetList[0]; } }
+    public float V_UseBet { get { return m_UseBet; } }
+    //奖池下注: 进关卡时先恢复原下注列表, 再加上关卡的奖池下注
+    List<float> m_BetListOld;
+    public void BetOld()
+    {
+        if (m_BetListOld != null)
+        {
+            m_BetList = new List<float>(m_BetListOld);
+        }
+        m_BetListOld = new List<float>(m_BetList);
+    }
+    public void AddBet(long bet)
+    {
+        if (!m_BetList.Contains(bet))
+        {
+            m_BetList.Add(bet);
+            m_BetList.Sort();
+        }
+    }
+    //经验: 本级已有, 升级所需
+    public long V_CutExpNum { get { return m_Exp; } }
+    public long V_NowNeedExpNum { get; set; } = 1;
+    //升级: 奖励金币, 奖励是否还没有显示
+    public long V_LvUpGetBonus { get; set; }
+    public bool V_GetLvUpBonue { get; set; }
+    public string V_LvUpOpenMission { get; set; } = string.Empty;
+    bool m_IsLvUped;
+    //是否刚升级(读一次)
+    public bool V_IsLvUped
+    {
+        get
+        {
+            bool lvUp = m_IsLvUped;
+            m_IsLvUped = false;
+            return lvUp;
+        }
+    }
+    //Spin返回的等级与经验, 升级时加奖励
+    public void F_SetSpinExp(int level, long exp, long need, long bonus)
+    {
+        m_Exp = exp;
+        V_NowNeedExpNum = need;
+        if (level > m_Level)
+        {
+            m_Level = level;
+            m_IsLvUped = true;
+            V_LvUpGetBonus = bonus;
+            V_GetLvUpBonue = true;
+            m_Point += bonus;
+        }
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.PlayerInfoChange, null, null);
+    }
+    #endregion
 }

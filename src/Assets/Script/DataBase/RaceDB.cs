@@ -46,4 +46,9 @@ public class RaceDB : DataBase
         m_RaceEndInfo.TurntablePid = node.Attributes["pid"].Value;
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ScenceViewRace, null, null);
     }
+
+    #region The slots screen
+    //锦标赛奖励还没有加到金币动画
+    public bool V_GetRankBonus { get; set; }
+    #endregion
 }

@@ -23,6 +23,11 @@ public class SettingDB : DataBase
         //效果类型(EM_Effect)与数值
         public int Eff = -1;
         public int EffVal = -1;
+        //活动类型(8=Turbo 14=锦标赛加倍), 剩余秒数
+        public int Type;
+        public int CountTime;
+        //作为活动信息弹窗的参数时为活动id
+        public static implicit operator string(ActivityInfo info) { return info != null ? info.Id : string.Empty; }
     }
     //公告
     public class NewsInfo
@@ -201,6 +206,11 @@ public class SettingDB : DataBase
                 info.Eff = int.Parse(node.Attributes["eff"].Value);
                 info.EffVal = int.Parse(node.Attributes["val"].Value);
             }
+            if (node.Attributes["type"] != null)
+            {
+                info.Type = int.Parse(node.Attributes["type"].Value);
+                info.CountTime = int.Parse(node.Attributes["time"].Value);
+            }
             m_ActivityList.Add(info);
         }
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ActiveOk, null, null);
@@ -257,4 +267,87 @@ public class SettingDB : DataBase
         F_GetAllPreferential();
         F_GetAllNews();
     }
+
+    #region The slots screen
+    public enum EM_SetStyle { Close }
+    public enum EM_CloseNoviceTipsStyle { Close, Show }
+    public enum EM_CloseNoviceTipsSecondStyle { Close, Show }
+    //等级排名: 我和前后玩家的等级, 下一级的经验,奖励,下注
+    public class WinsLog
+    {
+        public int MyLevel;
+        public int LeftLevel;
+        public int RightLevel;
+        public string LeftName = string.Empty;
+        public string RightName = string.Empty;
+        public long NextLevelExp;
+        public long NextLevelBonus;
+        public long NextLevelBet;
+    }
+    public int V_NewIfNoviceTips_0 { get { return GetInt("NewIfNoviceTips_0", 0); } set { SetInt("NewIfNoviceTips_0", value); } }
+    public int V_NewIfNoviceTips_5 { get { return GetInt("NewIfNoviceTips_5", 0); } set { SetInt("NewIfNoviceTips_5", value); } }
+    public int V_NewIfNoviceTips_6 { get { return GetInt("NewIfNoviceTips_6", 0); } set { SetInt("NewIfNoviceTips_6", value); } }
+    public int V_NewIfNoviceTips_10 { get { return GetInt("NewIfNoviceTips_10", 0); } set { SetInt("NewIfNoviceTips_10", value); } }
+    public int V_NewIfNoviceTips_11 { get { return GetInt("NewIfNoviceTips_11", 0); } set { SetInt("NewIfNoviceTips_11", value); } }
+    public int V_NoviceTipsSecond { get { return GetInt("NoviceTipsSecond", (int)EM_CloseNoviceTipsSecondStyle.Show); } set { SetInt("NoviceTipsSecond", value); } }
+    //信息提示只显示一次
+    public int V_InfoNotice { get { return GetInt("InfoNotice", 0); } set { SetInt("InfoNotice", value); } }
+    //排行提示: 点开的排行, 是否显示排行特效
+    public int V_ClickTop1 { get; set; }
+    public bool V_RankEff { get; set; }
+    //评价: 评价奖励金币, 需要弹评价
+    public int V_RateCoins { get; set; }
+    public bool V_NeedShowRate { get; set; }
+    public bool StopRandomCallBack { get; set; }
+
+    //某类型的活动, 没有为null
+    public ActivityInfo F_GetDouble(int type)
+    {
+        return m_ActivityList.Find(a => a.Type == type);
+    }
+
+    //某类型的活动(活动信息弹窗的参数)
+    public ActivityInfo F_GetDoubleIndex(int type)
+    {
+        return F_GetDouble(type);
+    }
+
+    //随机活动
+    public void F_GetRandomAct(Hashtable hash)
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getRandomAct", hash, RandomAct_CallBack, false);
+    }
+
+    private void RandomAct_CallBack(string xml)
+    {
+        if (!StopRandomCallBack)
+        {
+            m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ActiveOk2, null, null);
+        }
+    }
+
+    //等级排名
+    WinsLog m_SelfLog = new WinsLog();
+    public WinsLog V_SelfLog { get { return m_SelfLog; } }
+
+    public void F_GetSelfLog()
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getSelfLog", null, SelfLog_CallBack, false);
+    }
+
+    private void SelfLog_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/log");
+        m_SelfLog.MyLevel = int.Parse(node.Attributes["lv"].Value);
+        m_SelfLog.LeftLevel = int.Parse(node.Attributes["llv"].Value);
+        m_SelfLog.RightLevel = int.Parse(node.Attributes["rlv"].Value);
+        m_SelfLog.LeftName = node.Attributes["lname"].Value;
+        m_SelfLog.RightName = node.Attributes["rname"].Value;
+        m_SelfLog.NextLevelExp = long.Parse(node.Attributes["exp"].Value);
+        m_SelfLog.NextLevelBonus = long.Parse(node.Attributes["bonus"].Value);
+        m_SelfLog.NextLevelBet = long.Parse(node.Attributes["bet"].Value);
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.SelfLog, null, null);
+    }
+    #endregion
 }

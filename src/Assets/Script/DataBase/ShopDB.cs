@@ -185,4 +185,9 @@ public class ShopDB : DataBase
         m_ControlMgr.m_DBMgr.m_SettingDB.F_SaveLastPurchase(0, string.Empty, string.Empty, string.Empty, string.Empty);
     }
     #endregion
+
+    #region The slots screen
+    //额外的限时商品个数
+    public int V_ShopInfoExtra { get; set; }
+    #endregion
 }

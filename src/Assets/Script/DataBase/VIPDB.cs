@@ -11,6 +11,8 @@ public class VIPDB : DataBase
     {
         //VIP等级, -1=不是VIP
         public int Lv = -1;
+        //经验加成
+        public string AddExp = "0%";
     }
 
     XmlDocument m_xmlDoc = new XmlDocument { XmlResolver = null };

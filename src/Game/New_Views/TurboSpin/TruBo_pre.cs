@@ -122,6 +122,6 @@ public class TruBo_pre : ViewBase, EventHandler
 	
 	void OnClick()
 	{
-		this.m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.ActiveInfo,m_ControlMgr.m_DBMgr.m_SettingDB.F_GetDoubleIndex(8),null,string.Empty,true);
+		m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.ActiveInfo,m_ControlMgr.m_DBMgr.m_SettingDB.F_GetDoubleIndex(8),null,string.Empty,true);
 	}
 }

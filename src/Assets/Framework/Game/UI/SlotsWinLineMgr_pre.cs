@@ -217,8 +217,8 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
                 m_FreeNoRewardTimeGo = 0;
                 m_FreeSpinEndNoReward = false;
                 m_ifFirstMultiWild = false;
-                this.m_ControlMgr.m_DBMgr.m_slotsDB.V_FirstEndFreeSpin = false;
-                this.m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.FreeSpinEnd, string.Empty, this.gameObject, "CloseGetFreeReward", true);
+                m_ControlMgr.m_DBMgr.m_slotsDB.V_FirstEndFreeSpin = false;
+                m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.FreeSpinEnd, string.Empty, this.gameObject, "CloseGetFreeReward", true);
                 m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.EndFreeSpinStart, null, null);
                 SlotsReward.F_DesFreeSpinAniAnim();
             }
@@ -299,8 +299,8 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
             {
                 m_FreeSpinEndTimeGo = 0;
                 m_ifFreeSpinEnd = false;
-                this.m_ControlMgr.m_DBMgr.m_slotsDB.V_FirstEndFreeSpin = false;
-                this.m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.FreeSpinEnd, string.Empty, this.gameObject, "CloseGetFreeReward", true);
+                m_ControlMgr.m_DBMgr.m_slotsDB.V_FirstEndFreeSpin = false;
+                m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.FreeSpinEnd, string.Empty, this.gameObject, "CloseGetFreeReward", true);
                 SlotsReward.F_DesFreeSpinAniAnim();
             }
         }
@@ -350,7 +350,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
                 CreatPropWildEndAnim();
                 break;
             case EM_GAMEEVENT.DiamondPointEnd:
-                if (this.m_ControlMgr.m_DBMgr.m_slotsDB.V_RewardStyle != EM_RewardStyle.noReward)
+                if (m_ControlMgr.m_DBMgr.m_slotsDB.V_RewardStyle != EM_RewardStyle.noReward)
                 {
                     m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.StopWinSound, null, null);
                 }
@@ -363,9 +363,9 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
                 if (!m_ifFirstMultiWild)
                 {
                     m_ifFirstMultiWild = true;
-                    if (this.m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != (int)SettingDB.EM_SetStyle.Close)
+                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != (int)SettingDB.EM_SetStyle.Close)
                     {
-                        this.m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_MultiWildSound);
+                        m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_MultiWildSound);
                     }
                 }
                 break;
@@ -624,7 +624,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
 
     void CreatPropWildEndAnim()
     {
-        List<int> _propList = this.m_ControlMgr.m_DBMgr.m_slotsDB.V_UseWildResult;
+        List<int> _propList = m_ControlMgr.m_DBMgr.m_slotsDB.V_UseWildResult;
         GameObject _gameObject = null;
         for (int i = 0; i < _propList.Count; i++)
         {
@@ -645,7 +645,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
                 _gameObject = (GameObject)Instantiate(PropWildAnimPre5_5);
             }
             _gameObject.transform.parent = m_RewardFather.transform;
-            Vector3 _pos = this.m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(_propList[i]);
+            Vector3 _pos = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(_propList[i]);
             _gameObject.transform.localPosition = new Vector3(_pos.x, _pos.y, -1);
             _gameObject.transform.localScale = new Vector3(1, 1, 1);
 
@@ -1441,7 +1441,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != (int)SettingDB.EM_SetStyle.Close && !m_IsPlayedSmallWinEff)
         {
             m_IsPlayedSmallWinEff = true;
-            m_SmallWinSource = this.m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_SmallWinAudio);
+            m_SmallWinSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_SmallWinAudio);
         }
     }
 
@@ -1450,7 +1450,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != (int)SettingDB.EM_SetStyle.Close && !m_IsPlayedTinyWinEff)
         {
             m_IsPlayedTinyWinEff = true;
-            m_TinyWinSource = this.m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_TinyWinAudio);
+            m_TinyWinSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_TinyWinAudio);
         }
     }
 
@@ -1459,7 +1459,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != (int)SettingDB.EM_SetStyle.Close && !m_IsPlayedMidWinEff)
         {
             m_IsPlayedMidWinEff = true;
-            m_MidWinSource = this.m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_MidWinAudio);
+            m_MidWinSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_MidWinAudio);
         }
     }
 
@@ -1650,7 +1650,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
                 if (m_ControlMgr.m_DBMgr.m_slotsDB.V_IfGetDiamond)
                 {
                     m_ControlMgr.m_DBMgr.m_slotsDB.V_IfGetDiamond = false;
-                    this.m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.DiamondPoint, -1, null);
+                    m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.DiamondPoint, -1, null);
                     return false;
                 }
                 else if (m_ControlMgr.m_DBMgr.m_slotsDB.V_IfGetDiamondBonus)
@@ -1669,7 +1669,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
                 if (m_ControlMgr.m_DBMgr.m_slotsDB.V_IfGetDiamond)
                 {
                     m_ControlMgr.m_DBMgr.m_slotsDB.V_IfGetDiamond = false;
-                    this.m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.DiamondPoint, -1, null);
+                    m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.DiamondPoint, -1, null);
                     return false;
                 }
                 else if (m_ControlMgr.m_DBMgr.m_slotsDB.V_IfGetDiamondBonus)
@@ -2080,7 +2080,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
 
     void AddCoinAnimAlertEnd()
     {
-        this.m_ControlMgr.m_AlertMgr.F_AfterSetAlertRetVal(EM_AlertRetVal.forgo);
+        m_ControlMgr.m_AlertMgr.F_AfterSetAlertRetVal(EM_AlertRetVal.forgo);
     }
 
     void CloseLvUp()
@@ -2513,7 +2513,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
 
     bool CheckIsHighRoller()
     {
-        if (this.m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.isNew == 4 && !this.m_ControlMgr.m_DBMgr.m_slotsDB.HighRollerOnce)
+        if (m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.isNew == 4 && !m_ControlMgr.m_DBMgr.m_slotsDB.HighRollerOnce)
         {
             if (m_OnceHigh)
             {
@@ -3215,7 +3215,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
     {
         if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != (int)SettingDB.EM_SetStyle.Close)
         {
-            m_BounsSource = this.m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_BounsAudio);
+            m_BounsSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_BounsAudio);
         }
 
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.SpinSound, (int)EM_SpinSoundType.stop, null);
@@ -3225,7 +3225,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
     {
         if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != (int)SettingDB.EM_SetStyle.Close)
         {
-            m_ScatterSource = this.m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_ScatterAudio);
+            m_ScatterSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_ScatterAudio);
         }
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.SpinSound, (int)EM_SpinSoundType.stop, null);
     }

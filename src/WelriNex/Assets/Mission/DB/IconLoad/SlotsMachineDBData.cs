@@ -217,11 +217,12 @@ public partial class SlotsMachineDB
 
     #region 下注
     /// <summary>
-    /// 计算本次消费: 每线下注*线数
+    /// 计算本次消费: 每线下注*线数, 通知界面
     /// </summary>
     public void costNeedUseInfo()
     {
         m_cost = (long)(m_selMult * m_lineNum);
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.slotsInfoChange, null, null);
     }
     #endregion
 
@@ -282,6 +283,12 @@ public partial class SlotsMachineDB
             if (m_IsNewFreeSpin)
             {
                 m_FreeNewNum = int.Parse(root.Attributes["addfree"].Value);
+                //新一轮FreeSpin从0开始统计(上一轮的总数留到结束弹窗之后)
+                if (!m_SpinInFreeSpin)
+                {
+                    m_NowMission.FreeAll = 0;
+                    m_NowMission.FreeBonusAll = 0;
+                }
                 m_NowMission.FreeAll += m_FreeNewNum;
             }
             if (m_SpinInFreeSpin)
@@ -293,11 +300,10 @@ public partial class SlotsMachineDB
             {
                 m_FreeEndAllNum = m_NowMission.FreeAll;
                 m_FreeEndWin = m_NowMission.FreeBonusAll;
-                m_NowMission.FreeAll = 0;
-                m_NowMission.FreeBonusAll = 0;
             }
             m_InFreeSpin = m_NowMission.FreeTime > 0;
             m_IsStartMiniGame = root.Attributes["game"] != null;
+            SpinExtra_CallBack(root);
             m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPoint(m_lastWin);
         }
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.slotsResultOk, null, null);
@@ -309,6 +315,127 @@ public partial class SlotsMachineDB
         foreach (string line in str.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
         {
             lines.Add(line.Split(','));
+        }
+    }
+    #endregion
+
+    #region The slots screen
+    //面板与图标
+    public EM_SlotPanelType V_SlotPanel { get { return m_SlotPanel; } }
+    public int V_AllIconCount { get { return m_slotsIcon.Count; } }
+    public int V_BoxAnimType { get; set; }
+    public string V_New256 { get; set; } = string.Empty;
+    public void F_SetIconIntByIndex(int index, int icon) { m_slotsIcon[index] = icon; }
+    //关卡声音(资源包中的名字, 空为没有)与中奖声音时长
+    public string V_BGSound { get; set; } = string.Empty;
+    public string V_BGFreeSound { get; set; } = string.Empty;
+    public string V_BGAndSpinMusic { get; set; } = string.Empty;
+    public string V_NoBonus { get; set; } = string.Empty;
+    public string V_NoWin { get; set; } = string.Empty;
+    public long V_TinyWinTime { get; set; }
+    public long V_SmallWinTime { get; set; }
+    public long V_MidWinTime { get; set; }
+    //中奖线: 线号,图标,个数,赢钱[,位置_位置]
+    public int F_GetLineIdByIndex(int index) { return int.Parse(m_winLine[index][0]); }
+    public int F_GetWinIconNumByLine(int index) { return int.Parse(m_winLine[index][2]); }
+    public string F_GetLineBonusByIndex(int index) { return m_winLine[index][3]; }
+    public string F_GetLineIdListByIndex(int index) { return m_winLine[index].Length > 4 ? m_winLine[index][4].Replace('_', ',') : string.Empty; }
+    //任意位置中奖: 线号,图标,位置_位置
+    public int F_GetSpeWinLineIdByIndex(int index) { return int.Parse(m_speLine[index][0]); }
+    public int F_GetSpeWinIconIdByIndex(int index) { return int.Parse(m_speLine[index][1]); }
+    public string F_GetSpeWinIconPosByIndex(int index) { return m_speLine[index][2]; }
+    public bool F_IsAllSpeWinLineHasId() { return m_speLine.TrueForAll(l => l[0] != "0"); }
+    //特殊玩法(关卡没有时为空)
+    public int StartRewardTopCollectNum { get; set; }
+    public bool HasTopCollect { get; set; }
+    public string V_ALLTopCollectName { get; set; } = string.Empty;
+    public string V_ALLjackPotName { get; set; } = string.Empty;
+    public string V_AllJackPotBonusType { get; set; } = string.Empty;
+    public string V_OneJackPotName { get; set; } = string.Empty;
+    public bool V_IfOneJackPotCollect { get; set; }
+    public bool V_IfOneJackPotBonus { get; set; }
+    public EM_CollectTitle CollectTitle { get; set; }
+    public EM_OnceJackPotOpenType OnceJackPotBarOpen { get; set; }
+    public bool m_hasCollectSprite;
+    public bool m_hasOnceJackPotCollect;
+    public bool allJackPotPlaying;
+    public bool jackPotCollectFlag;
+    public bool m_BigWinShow;
+    public bool HighRollerOnce { get; set; }
+    public string M_RandomActivityType { get; set; } = string.Empty;
+    public bool RandomActivityOnce { get; set; }
+    public string V_Respin { get; set; } = string.Empty;
+    public bool V_IfRespin { get; set; }
+    public int V_RespinNum { get; set; } = -1;
+    public string V_HotSymbol { get; set; } = string.Empty;
+    public bool V_IfHotSymbolOnce { get; set; }
+    public string V_CompassWild { get; set; } = string.Empty;
+    public bool V_IfCompassWild { get; set; }
+    public string V_NtoNWild { get; set; } = string.Empty;
+    public bool V_IfNtoNWild { get; set; }
+    public string V_MiddleBigIcon { get; set; } = string.Empty;
+    public bool V_IfMiddleBigIcon { get; set; }
+    public string V_Reveal { get; set; } = string.Empty;
+    public bool V_IfReveal { get; set; }
+    public string V_PositionBonus { get; set; } = string.Empty;
+    public bool V_IfPositionBonusOnce { get; set; }
+    public bool V_DragonsValue { get; set; }
+    public bool V_IsNeedChangeWild { get; set; }
+    public bool V_IsNeedChangeWild2 { get; set; }
+    public bool V_IsNeedBigRankWild { get; set; }
+    public bool V_PlayCombMovie { get; set; }
+    public int V_BigIconVideo { get; set; }
+    public EM_BigAdminType V_BigIconAdminType { get; set; }
+    public EM_IconBlockType V_IconBlock { get; set; }
+    public string V_StandWildPos { get; set; } = string.Empty;
+    public string V_StartStandWildPos { get; set; } = string.Empty;
+    public string V_FreeSpinAniPos { get; set; } = string.Empty;
+    public int V_FreeSpinSelectEffType { get; set; }
+    public string V_FreeSpinTurn { get; set; } = string.Empty;
+    public bool V_IfTurntableFreeSpin { get; set; }
+    public bool V_IfTurntableScattar { get; set; }
+    public string V_TurntableType { get; set; } = string.Empty;
+    public int V_TurntableScattarResult { get; set; }
+    public string V_DiamondBarName { get; set; } = string.Empty;
+    public bool V_IfDropCollect { get; set; }
+    public bool V_IfCollectMissionBonus { get; set; }
+    public bool V_IfStartAddProp { get; set; }
+    public long V_TimeBarBonusAll { get; set; }
+    public long V_DailyBarBonusAll { get; set; }
+    public string V_SpecShowImg { get; set; } = string.Empty;
+    public string V_MiniGameNameEffOnce { get; set; } = string.Empty;
+    public string V_Mulitiply { get; set; } = string.Empty;
+    public string V_SpinBonus { get; set; } = string.Empty;
+    public int V_BeforeBigWinEff { get; set; } = -1;
+    public List<int> V_DoubleJackPotIconList { get { return m_DoubleJackPotIconList; } }
+    public int V_SelectedDoubleJackPot { get { return m_SelectedDoubleJackPot; } set { m_SelectedDoubleJackPot = value; } }
+    //奖池: 本次Spin中了奖池
+    public bool V_JackPotValue { get; set; }
+    //道具: Wild道具变成Wild的位置, 金币翻倍
+    List<int> m_UseWildResult = new List<int>();
+    public List<int> V_UseWildResult { get { return m_UseWildResult; } }
+    public bool V_IfWildProp { get; set; }
+    public int V_UseDoubleCoinResult { get; set; }
+    public void F_UseProp(bool isWild) { if (isWild) m_IfUseWild = true; else m_IfUseCoin = true; }
+
+    //Spin返回的其它信息: 奖池(jp), 翻倍游戏(double), Wild道具位置(wild), 金币翻倍(dc), 经验与升级
+    private void SpinExtra_CallBack(XmlNode root)
+    {
+        V_JackPotValue = root.Attributes["jp"] != null;
+        m_IfDoubleGame = root.Attributes["double"] != null;
+        m_UseWildResult.Clear();
+        if (root.Attributes["wild"] != null)
+        {
+            foreach (string pos in root.Attributes["wild"].Value.Split('_'))
+            {
+                m_UseWildResult.Add(int.Parse(pos));
+            }
+        }
+        V_IfWildProp = m_UseWildResult.Count > 0;
+        V_UseDoubleCoinResult = root.Attributes["dc"] != null ? int.Parse(root.Attributes["dc"].Value) : 0;
+        if (root.Attributes["lv"] != null)
+        {
+            m_ControlMgr.m_DBMgr.m_LvDB.F_SetSpinExp(int.Parse(root.Attributes["lv"].Value), long.Parse(root.Attributes["exp"].Value), long.Parse(root.Attributes["need"].Value), long.Parse(root.Attributes["lvbonus"].Value));
         }
     }
     #endregion

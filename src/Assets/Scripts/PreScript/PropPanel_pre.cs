@@ -1,0 +1,46 @@
+using UnityEngine;
+
+/// <summary>
+/// 道具栏: Wild道具, 金币翻倍道具; 转动时不能点
+/// </summary>
+public class PropPanel_pre : ViewBase
+{
+    public BoxCollider WildBox;
+    public BoxCollider CoinBox;
+    //道具已选中
+    public UISprite WildUsed;
+    public UISprite CoinUsed;
+
+    void Awake()
+    {
+        safeUseDB();
+    }
+
+    public void InitBox()
+    {
+        WildBox.enabled = true;
+        CoinBox.enabled = true;
+        WildUsed.enabled = false;
+        CoinUsed.enabled = false;
+    }
+
+    public void StartSpin()
+    {
+        WildBox.enabled = false;
+        CoinBox.enabled = false;
+    }
+
+    //下一次Spin使用Wild道具
+    void OnClickWild()
+    {
+        m_ControlMgr.m_DBMgr.m_slotsDB.F_UseProp(true);
+        WildUsed.enabled = true;
+    }
+
+    //下一次Spin使用金币翻倍道具
+    void OnClickCoin()
+    {
+        m_ControlMgr.m_DBMgr.m_slotsDB.F_UseProp(false);
+        CoinUsed.enabled = true;
+    }
+}

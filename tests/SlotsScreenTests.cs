@@ -1,0 +1,251 @@
+// The slots screen (issue 5): each job run from the lobby through the start's commands.
+using UnityEngine;
+using Xunit;
+
+public class SlotsScreenTests : World
+{
+    ControlManager m_Cm;
+
+    //从大厅进入关卡, 等到画面可以Spin
+    void Enter(string machine, float lobbyTime = 0f)
+    {
+        m_Cm = StartInLobby().GetComponent<ControlManager>();
+        Engine.Run(lobbyTime);
+        Assert.Equal(string.Empty, GameStart.Command("enter " + machine));
+        for (int i = 0; i < 400 && Sprite("SpinBG") != "spin"; i++) Engine.Step();
+    }
+
+    static string Text(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
+    static string Sprite(string name) { GameObject o = GameObject.Find(name); return o == null ? null : o.GetComponent<UISprite>().spriteName; }
+    static void Click(string message) { Assert.Equal(string.Empty, GameStart.Command("click Console " + message)); }
+    static void Spin() { Click("OnClickSpin"); Click("OnClickedSpinRelease"); }
+    //等到可以再Spin
+    static void WaitCanSpin() { for (int i = 0; i < 600 && Sprite("SpinBG") != "spin"; i++) Engine.Step(); }
+    static string Icons(string panel)
+    {
+        Slots_5_3Pre reels = GameObject.Find(panel).GetComponent<Slots_5_3Pre>();
+        return string.Join(",", System.Array.ConvertAll(reels.Icons, s => s.spriteName));
+    }
+    //缺少的弹窗关闭时做的
+    void CloseAlert(string style)
+    {
+        for (int i = 0; i < 2000 && GameObject.Find(style) == null; i++) Engine.Step();
+        Assert.NotNull(GameObject.Find(style));
+        m_Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.OK);
+    }
+
+    [Fact]
+    public void Enter_LoadsWithTheMachineIconAndShowsCoinsBetLinesAndLevel()
+    {
+        m_Cm = StartInLobby().GetComponent<ControlManager>();
+        GameStart.Command("enter DragonPearl");
+        Engine.Run(1f);
+        Assert.NotNull(GameObject.Find("Img_MissionIcon"));
+        for (int i = 0; i < 400 && Sprite("SpinBG") != "spin"; i++) Engine.Step();
+        Assert.Equal("$50,000", Text("GoldNum"));
+        Assert.Equal("5", Text("Bet"));
+        Assert.Equal("250", Text("TotalBet"));
+        Assert.Equal("50 LINES", Text("PlayLine"));
+        Assert.Equal("1", Text("LvNum"));
+        Assert.Null(GameObject.Find("Slots5x3"));
+        Assert.Equal(20, Icons("Slots5x4").Split(',').Length);
+        Assert.Equal(m_Cm.m_DBMgr.m_slotsDB.F_GetSlotsRowInfo(0), string.Join(",", Icons("Slots5x4").Split(',')[0..4]));
+    }
+
+    [Fact]
+    public void Bet_AddMinusMaxWithinTheLevelsBetsAndGreyWhileSpinning()
+    {
+        Enter("LuckySevens");
+        Click("OnClickAdd");
+        Assert.Equal("10", Text("Bet"));
+        Assert.Equal("200", Text("TotalBet"));
+        Click("OnClickMinus");
+        Click("OnClickMinus");
+        Assert.Equal("2", Text("Bet"));
+        Click("OnClickMaxBet");
+        Assert.Equal("100", Text("Bet"));
+        Assert.Equal(m_Cm.m_DBMgr.F_GetStrById(60060), Text("BetTitle"));
+        Assert.True(GameObject.Find("MaxClick").GetComponent<UISprite>().enabled);
+        //超过最大下注: 回到最小
+        Click("OnClickAdd");
+        Assert.Equal("1", Text("Bet"));
+        Assert.Equal("20", Text("TotalBet"));
+        Assert.False(GameObject.Find("MaxClick").GetComponent<UISprite>().enabled);
+        Spin();
+        Assert.Equal("addNot", Sprite("AddBG"));
+        Assert.False(GameObject.Find("AddBox").GetComponent<BoxCollider>().enabled);
+        Click("OnClickAdd");
+        Assert.Equal("1", Text("Bet"));
+        WaitCanSpin();
+        Assert.Equal("add", Sprite("AddBG"));
+    }
+
+    [Fact]
+    public void Spin_TakesCoinsStopsOnTheReplyShowsLinesCountsTheWinStopsEarlyAndRefusesWithoutCoins()
+    {
+        Enter("LuckySevens");
+        Spin();
+        Engine.Run(0.5f);
+        Assert.NotEqual("1,2,3,4,5,6,7,8,1,2,3,4,5,6,7", Icons("Slots5x3"));
+        Engine.Run(0.7f);
+        Assert.Equal("$49,900", Text("GoldNum"));
+        WaitCanSpin();
+        Assert.Equal("1,2,3,4,5,6,7,8,1,2,3,4,5,6,7", Icons("Slots5x3"));
+        //第二次: 两条线 25 + 100, 按停止键提前停
+        Spin();
+        Spin();
+        Engine.Run(1.2f);
+        Assert.Equal("5,3,2,5,3,8,5,3,1,5,6,4,7,2,6", Icons("Slots5x3"));
+        bool lineShown = false;
+        for (int i = 0; i < 200; i++, Engine.Step()) lineShown |= Text("SlotLineIdLab") == "LINE 1 PAYS 25";
+        Assert.True(lineShown);
+        Assert.Equal("$125", Text("WinNum"));
+        Assert.Equal("$49,925", Text("GoldNum"));
+        Assert.Equal(49925, GameServer.Server.Coins);
+        //钱不够: 服务器不转, 退回下注, 打开商店
+        GameServer.Server.Coins = 1000;
+        Click("OnClickMaxBet");
+        Spin();
+        Engine.Run(2f);
+        Assert.Equal("spin", Sprite("SpinBG"));
+        Assert.Equal("5,3,2,5,3,8,5,3,1,5,6,4,7,2,6", Icons("Slots5x3"));
+        Assert.Equal(49925, m_Cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.NotNull(GameObject.Find("Shop"));
+    }
+
+    [Fact]
+    public void AutoSpin_FromTheLongPressMenuSpinsByItselfUntilStoppedAndTurboStopsSooner()
+    {
+        Enter("LuckySevens");
+        Click("OnClickFast");
+        Assert.True(GameObject.Find("FastClick").GetComponent<UISprite>().enabled);
+        Click("OnClickSpin");
+        Engine.Run(1.1f);
+        Assert.NotNull(GameObject.Find("AutoSpinPlane"));
+        Click("OnClick5");
+        Assert.Null(GameObject.Find("AutoSpinPlane"));
+        Assert.Equal("5", Text("AutoSpinNum"));
+        Assert.Equal("AutoStop", Sprite("SpinBG"));
+        Engine.Run(1.8f);
+        Assert.Equal("1,2,3,4,5,6,7,8,1,2,3,4,5,6,7", Icons("Slots5x3"));
+        for (int i = 0; i < 200 && Text("AutoSpinNum") != "4"; i++) Engine.Step();
+        Spin();
+        Assert.Equal("AutoSpinNot", Sprite("SpinBG"));
+        WaitCanSpin();
+        Assert.False(GameObject.Find("AutoSpinNum").GetComponent<UILabel>().enabled);
+        Assert.Equal(49925, GameServer.Server.Coins);
+    }
+
+    [Fact]
+    public void FreeSpins_StartCountSpinWithoutCostAndShowTheirTotalAtTheEnd()
+    {
+        Enter("LuckySevens");
+        for (int n = 0; n < 3; n++)
+        {
+            WaitCanSpin();
+            Spin();
+        }
+        CloseAlert("NewFreeSpin");
+        Engine.Run(1f);
+        Assert.Equal("10", Text("FreeNumAllLab"));
+        Assert.Equal("1", Text("FreeNumLab"));
+        Assert.Equal(49825, GameServer.Server.Coins);
+        CloseAlert("FreeSpinEnd");
+        Assert.Equal("625", Text("FreeBonusAllLab"));
+        Assert.Equal(50450, GameServer.Server.Coins);
+        WaitCanSpin();
+        Engine.Run(3f);
+        Assert.Equal("$50,450", Text("GoldNum"));
+        Assert.Equal(0, m_Cm.m_DBMgr.m_slotsDB.V_FreeSpinNum);
+    }
+
+    [Fact]
+    public void AfterSpin_OpensBigWinLevelUpJackpotAndTheBonusGameThenLetsSpinAgain()
+    {
+        Enter("FruitParty");
+        Click("OnClickMaxBet");
+        Spin();
+        for (int i = 0; i < 200 && GameObject.Find("JackPot") == null; i++) Engine.Step();
+        Assert.NotNull(GameObject.Find("JackPot"));
+        CloseAlert("BigWinEff");
+        CloseAlert("PlayerLvUp");
+        WaitCanSpin();
+        Assert.Equal("2", Text("LvNum"));
+        Assert.Equal(50000 - 2500 + 150000 + 2000, GameServer.Server.Coins);
+        Spin();
+        CloseAlert("BigWinEff");
+        CloseAlert("PlayerLvUp");
+        WaitCanSpin();
+        Assert.Equal("3", Text("LvNum"));
+        Spin();
+        CloseAlert("PlayerLvUp");
+        for (int i = 0; i < 400 && GameObject.Find("Console") != null; i++) Engine.Step();
+        Assert.Null(GameObject.Find("Console"));
+        Assert.True(m_Cm.m_DBMgr.m_RedoubleDB.V_IsPlayedMiniGame);
+    }
+
+    [Fact]
+    public void ScreenWidgets_DoubleGameExpBarJackpotNoticeMissionAnimRankBadgesAndWildProp()
+    {
+        //大厅10秒后取得奖池公告
+        Enter("LuckySevens", 10f);
+        Assert.Equal("1", Text("LvNum"));
+        Assert.Contains("Lucky Player", Text("JackPotStr"));
+        Assert.NotNull(GameObject.Find("RaceDouble/Father"));
+        Assert.Equal(string.Empty, GameStart.Command("click RaceDouble OnClick"));
+        Assert.NotNull(GameObject.Find("ActiveInfo"));
+        m_Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.OK);
+        Assert.Equal(string.Empty, GameStart.Command("click TruBo/Info OnClickFirst"));
+        Assert.Null(GameObject.Find("TruBo/Info/FirstObj"));
+        Vector3 badge = GameObject.Find("TruBo/Move").transform.localPosition;
+        Engine.Run(8f);
+        Assert.NotNull(GameObject.Find("TruBo/Info/FirstObj"));
+        Assert.NotEqual(badge, GameObject.Find("TruBo/Move").transform.localPosition);
+        m_Cm.m_EventMgr.SendEvent(EM_GAMEEVENT.AddRank, 2);
+        Assert.NotNull(GameObject.Find("AddRank/Eff1"));
+        Assert.Equal(string.Empty, GameStart.Command("click AddRank OnClickClose"));
+        Assert.Null(GameObject.Find("AddRank/Eff1"));
+        MissionAnim_pre anim = GameObject.Find("MissionAnim").GetComponent<MissionAnim_pre>();
+        anim.F_StartPlay();
+        Assert.True(anim.AnimSprite.enabled);
+        Engine.Run(2f);
+        Assert.False(anim.AnimSprite.enabled);
+        //Wild道具: 三个图标变成Wild
+        Assert.Equal(string.Empty, GameStart.Command("click PropPanel OnClickWild"));
+        Spin();
+        for (int i = 0; i < 400 && GameObject.Find("WildProp") == null; i++) Engine.Step();
+        Assert.NotNull(GameObject.Find("WildProp"));
+        WaitCanSpin();
+        Assert.Equal(3, GameObject.Find("RewardFather").GetComponentsInChildren<UISprite>().Length);
+        Assert.Equal("10%", Text("ExpNum"));
+        //翻倍游戏: 赢钱后可以翻倍, 翻到的牌由服务器决定
+        Spin();
+        WaitCanSpin();
+        Assert.NotNull(GameObject.Find("BtnDouble"));
+        Click("OnClickDouble");
+        Assert.NotNull(GameObject.Find("DoubleGame/Pai"));
+        m_Cm.m_DBMgr.m_slotsDB.F_DoubleGameServer(1);
+        Engine.Step();
+        Assert.True(m_Cm.m_DBMgr.m_slotsDB.V_DoubleGameResult);
+        GameObject.Find("DoubleGame/Pai").GetComponent<pai_pre>().InitPai(true, 1, 0);
+        Assert.Equal("3", Sprite("DoubleGame/Pai/PaiSprite"));
+        m_Cm.m_DBMgr.m_slotsDB.V_DoubleGameValue = 250;
+        m_Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.OK);
+        Assert.Equal(GameServer.Server.Coins, m_Cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+    }
+
+    [Fact]
+    public void WaysMachine_ThreeFourFiveReelsShowTheWinAtTheReplysPositions()
+    {
+        Enter("WildWest");
+        Assert.Equal(19, Icons("Slots345").Split(',').Length);
+        Spin();
+        WaitCanSpin();
+        Spin();
+        CloseAlert("PlayerLvUp");
+        Engine.Run(2f);
+        Assert.Equal("2,6,1,5,6,3,8,6,4,1,7,2,3,6,5,8,4,1,7", Icons("Slots345"));
+        Assert.Equal(new[] { 1, 4, 7, 13 }, m_Cm.m_DBMgr.m_slotsDB.V_RewardBoxAnim.ToArray());
+        Assert.Equal("$40", Text("WinNum"));
+    }
+}
