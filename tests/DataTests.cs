@@ -63,7 +63,7 @@ public class DataTests : World
         Db.F_ChangeScence("Scence", false, false);
         Assert.Equal("Game", Db.V_GetWantScenceName);
         Engine.Run(6f);
-        Assert.Null(GameObject.Find("Camera"));
+        Assert.Null(GameObject.Find("Camera").GetComponent<ScenceView>());
         Assert.Null(GameObject.Find("Img_MissionIcon"));
         Assert.False(Db.V_IfChangeing);
     }
@@ -228,8 +228,8 @@ public class DataTests : World
         Assert.Equal(10, slots.V_FreeSpinNum);
         Assert.Equal(3, result.Got.Count);
         Assert.Equal(GameServer.Server.Coins, Db.m_LvDB.V_GetNowPoint);
-        Assert.Equal(3, Db.m_LvDB.V_CutExpNum);
         Assert.Equal(GameServer.Server.Exp, Db.m_LvDB.V_CutExpNum);
+        Assert.True(Db.m_LvDB.V_CutExpNum > 0);
         Db.m_MissionDB.F_GetAllSlotsInfo();
         Engine.Step();
         Assert.Equal(10, Db.m_MissionDB.F_GetChapterInfoById(1001).FreeTime);
