@@ -147,7 +147,9 @@ namespace GameServer
             }
             // boards of the machine's panel layout (its st in the slots list), 5x3 by default
             Match st = Regex.Match(File.ReadAllText(Path.Combine(s_Replies, "loading2", "15-slots.xml")), "sid=\"" + sid + "\"[^>]*st=\"(\\w+)");
-            string dir = Path.Combine(s_Replies, "spin", st.Success ? st.Groups[1].Value : "FiveToThree");
+            // a machine with a feature has boards of its own (spin/SID)
+            string dir = Path.Combine(s_Replies, "spin", sid);
+            if (!Directory.Exists(dir)) dir = Path.Combine(s_Replies, "spin", st.Success ? st.Groups[1].Value : "FiveToThree");
             if (!Directory.Exists(dir))
             {
                 dir = Path.Combine(s_Replies, "spin", "FiveToThree");
@@ -160,6 +162,7 @@ namespace GameServer
             }
             while (free > 0 && text.Contains("addfree"));
             text = Regex.Replace(text, @"\{bet:(\d+)\}", m => (long.Parse(m.Groups[1].Value) * lineBet).ToString());
+            text = Regex.Replace(text, @"\{field:(\w+)\}", m => Field(fields, m.Groups[1].Value));
             Win = long.Parse(Regex.Match(text, "win=\"(\\d+)\"").Groups[1].Value);
             Match addFree = Regex.Match(text, "addfree=\"(\\d+)\"");
             if (free > 0)

@@ -1,4 +1,4 @@
-// Stand-in for NGUI (Tasharen) 2.x widgets: labels, sprites, atlases, sliders
+// Stand-in for NGUI (Tasharen) 2.x widgets: labels, sprites, atlases, sliders, button messages
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -48,5 +48,17 @@ public class UISlider : MonoBehaviour
     {
         get { return m_Value; }
         set { m_Value = Math.Clamp(value, 0f, 1f); }
+    }
+}
+
+// 按钮消息：点击时把按钮物体发给目标的方法
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+
+    void OnClick()
+    {
+        (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         internal static List<GameObject> s_Objects = new List<GameObject>();
         internal static List<Object> s_DestroyQueue = new List<Object>();
+        internal static List<KeyValuePair<Object, float>> s_DestroyLater = new List<KeyValuePair<Object, float>>();
         internal static List<AsyncOperation> s_Loads = new List<AsyncOperation>();
         internal static HashSet<KeyCode> s_Keys = new HashSet<KeyCode>(), s_PendingKeys = new HashSet<KeyCode>();
         internal static List<KeyValuePair<string, Action>> s_Scenes = new List<KeyValuePair<string, Action>>();
@@ -23,7 +24,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in s_Objects) MarkDestroyed(go);
             foreach (Object t in s_Templates.Values) if (t is GameObject) MarkDestroyed((GameObject)t);
-            s_Objects.Clear(); s_DestroyQueue.Clear(); s_Loads.Clear();
+            s_Objects.Clear(); s_DestroyQueue.Clear(); s_DestroyLater.Clear(); s_Loads.Clear();
             s_Keys.Clear(); s_PendingKeys.Clear(); s_Scenes.Clear(); s_Templates.Clear();
             s_InFrame = false; s_PendingScene = null;
             Time.frameCount = 0;
@@ -86,6 +87,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in all) if (b.m_Running && b.m_Started && !b.m_Destroyed) Call(b, "LateUpdate");
 
             foreach (AsyncOperation op in s_Loads.ToArray()) op.Advance();
+            foreach (var d in s_DestroyLater.FindAll(d => d.Value <= Time.time)) { s_DestroyLater.Remove(d); Object.Destroy(d.Key); }
             while (s_DestroyQueue.Count > 0)
             {
                 Object o = s_DestroyQueue[0]; s_DestroyQueue.RemoveAt(0);

@@ -34,6 +34,11 @@ namespace UnityEngine
         {
             if (!IsNull(obj) && !Engine.s_DestroyQueue.Contains(obj)) Engine.s_DestroyQueue.Add(obj);
         }
+        // t 秒后销毁
+        public static void Destroy(Object obj, float t)
+        {
+            if (t <= 0f) Destroy(obj); else Engine.s_DestroyLater.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+        }
         internal virtual void DoDestroy() { m_Destroyed = true; }
 
         public static void DontDestroyOnLoad(Object obj)

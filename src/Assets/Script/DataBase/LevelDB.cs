@@ -302,4 +302,72 @@ public class LevelDB : DataBase
         m_Video777 = node == null ? 0 : int.Parse(node.Attributes["num"].Value);
     }
     #endregion
+
+    #region Slot Popups Bonus
+    //收集任务(lv: 任务号, now/all: 进度, bonus: 奖励)
+    public class CollectMisInfo
+    {
+        public string Lv = string.Empty;
+        public string Name = string.Empty;
+        public int Now;
+        public int All;
+        public long Bonus;
+    }
+    List<CollectMisInfo> m_CollectMission = new List<CollectMisInfo>();
+    public List<CollectMisInfo> V_CollectMission { get { return m_CollectMission; } }
+    //刚领取的收集任务奖励
+    public long V_CollectBoxBonus { get; set; }
+    //升级开放的新关卡
+    public string V_LvUpOpenMission { get; set; } = string.Empty;
+
+    //只改金币(动画由调用者发)
+    public void F_ChangePlayerPointOnly(long point)
+    {
+        m_Point += point;
+    }
+
+    //请求收集任务列表
+    public void F_GetCollectMission()
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getCollectMission", null, CollectMission_CallBack, false);
+    }
+
+    private void CollectMission_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        m_CollectMission.Clear();
+        foreach (XmlNode node in m_xmlDoc.SelectNodes("root/mission"))
+        {
+            CollectMisInfo info = new CollectMisInfo();
+            info.Lv = node.Attributes["lv"].Value;
+            info.Name = node.Attributes["name"].Value;
+            info.Now = int.Parse(node.Attributes["now"].Value);
+            info.All = int.Parse(node.Attributes["all"].Value);
+            info.Bonus = long.Parse(node.Attributes["bonus"].Value);
+            m_CollectMission.Add(info);
+        }
+        //0: 列表到了 4: 没有任务
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectMission, m_CollectMission.Count > 0 ? 0 : 4, null);
+    }
+
+    //领取收集任务奖励
+    public void F_GetCollectMissionBonus(string lv)
+    {
+        Hashtable hash = new Hashtable();
+        hash.Add("lv", lv);
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getCollectMissionBonus", hash, CollectMissionBonus_CallBack, false);
+    }
+
+    private void CollectMissionBonus_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/bonus");
+        //3: 领到奖励 1: 领取失败
+        if (node != null)
+        {
+            V_CollectBoxBonus = long.Parse(node.Attributes["coins"].Value);
+        }
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectMission, node != null ? 3 : 1, null);
+    }
+    #endregion
 }

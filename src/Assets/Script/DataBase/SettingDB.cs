@@ -257,4 +257,12 @@ public class SettingDB : DataBase
         F_GetAllPreferential();
         F_GetAllNews();
     }
+
+    #region Slot Popups Bonus
+    //记下关卡资源的使用时间
+    public void F_SaveMissionRes(int id, List<int> date)
+    {
+        PlayerPrefs.SetString("MissionRes" + id, string.Join(",", date));
+    }
+    #endregion
 }

@@ -30,6 +30,9 @@ public enum EM_AlertStyle
     OneJackPotBonus, OpenNewMission, PandaAnim, PigCoins, PlayerLvUp, Quit, RaceEndIsWin, RandomActiveInfo,
     SelectFreeSpin, SendCoin, Shop, ShopPayEnd, SpecRuleShow, SpinBonus, SpinBonusNew, TimeBarBonus,
     TurntableScattar, VipInfo, WelcomeNovice, errInfo, topRankInfo,
+    #region Slot Popups Bonus
+    ReSpinStart,
+    #endregion
 }
 
 //弹窗返回值

@@ -132,16 +132,16 @@ public class UnLockNewMission_pre : ViewBase, AlertHandler, EventHandler
             if (wantMission != null)
             {
                 System.Collections.Generic.List<int> l_date = new System.Collections.Generic.List<int>();
-                l_date = this.m_ControlMgr.m_ResHelper.F_GetDateTime();
-                this.m_ControlMgr.m_DBMgr.m_SettingDB.F_SaveMissionRes(wantMission.Id, l_date);
+                l_date = m_ControlMgr.m_ResHelper.F_GetDateTime();
+                m_ControlMgr.m_DBMgr.m_SettingDB.F_SaveMissionRes(wantMission.Id, l_date);
                 m_ControlMgr.m_ResHelper.F_CleanAllLoadResPack();
                 m_ControlMgr.m_DBMgr.F_ChangeScence("Game", false, false, false, false);
-                if (this.m_ControlMgr.m_DBMgr.m_SettingDB.V_NewNoviceTips == 0)
+                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NewNoviceTips == 0)
                 {
-                    if (this.m_ControlMgr.m_DBMgr.m_SettingDB.V_NewIfNoviceTips_7 == 0)
+                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NewIfNoviceTips_7 == 0)
                     {
-                        this.m_ControlMgr.m_DBMgr.m_SettingDB.V_NewIfNoviceTips_7 = 1;
-                        this.m_ControlMgr.m_PhoneHelper.GetEventTrack("7_BackHome", "TutorialStepNew", "TutorialNew", 1L);
+                        m_ControlMgr.m_DBMgr.m_SettingDB.V_NewIfNoviceTips_7 = 1;
+                        m_ControlMgr.m_PhoneHelper.GetEventTrack("7_BackHome", "TutorialStepNew", "TutorialNew", 1L);
                     }
                 }
                 OnClickClose();

@@ -39,7 +39,7 @@ public partial class SlotsMachineDB
     //下注
     int m_ruleNum;
     int m_lineNum;
-    float m_selMult;
+    public float m_selMult;
     long m_cost;
     bool m_MoneyNotEnough;
     bool m_SendCoinWithoutBuy;
@@ -298,6 +298,7 @@ public partial class SlotsMachineDB
             }
             m_InFreeSpin = m_NowMission.FreeTime > 0;
             m_IsStartMiniGame = root.Attributes["game"] != null;
+            ReadPopupResult(root);
             m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPoint(m_lastWin);
         }
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.slotsResultOk, null, null);
@@ -310,6 +311,189 @@ public partial class SlotsMachineDB
         {
             lines.Add(line.Split(','));
         }
+    }
+    #endregion
+
+    #region Slot Popups Bonus
+    //面板与图标
+    public EM_SlotPanelType V_SlotPanel { get { return m_SlotPanel; } }
+    public List<string> V_SlotIcon { get; } = new List<string>();
+    public List<int> V_SlotsIconNumLow { get { return m_SlotsIconNumLow; } }
+    public List<int> V_SlotsIconNumHigh { get { return m_SlotsIconNumHigh; } }
+    public Dictionary<int, int> V_AddIconDList { get { return m_AddIconDList; } }
+    public bool F_IsExitsSlotsType(EM_SlotsGameStyle style) { return m_NowMission.SlotsType.Contains(style.ToString()); }
+    //位置上的图标(图名/图标号)
+    public string F_GetIconByIndex(int pos) { return m_slotsIcon[pos].ToString(); }
+    public int F_GetIconIntByIndex(int pos) { return m_slotsIcon[pos]; }
+    //第i条中奖线: 线号(没有时-1), 个数, 赢钱, 任意位置中奖的位置
+    public int F_GetLineIdByIndex(int i) { return i < m_winLine.Count ? int.Parse(m_winLine[i][0]) : -1; }
+    public int F_GetWinIconNumByLine(int i) { return int.Parse(m_winLine[i][2]); }
+    public string F_GetLineBonusByIndex(int i) { return m_winLine[i][3]; }
+    public string F_GetLineIdListByIndex(int i) { return m_winLine[i][4].Replace('_', ','); }
+    //大奖
+    public int V_BeforeBigWinEff { get; set; } = -1;
+    public bool m_BigWinShow;
+    //FreeSpin开始画面(关卡资源中的特效与图)
+    public string V_FreeSpinResNameEffOnce { get; set; } = string.Empty;
+    public string V_FreeSpinResNameEffOnceOld { get; set; } = string.Empty;
+    public string V_FreeSpinRetrigger { get; set; } = string.Empty;
+    public string V_FreeSpinRetriggerNum { get; set; } = string.Empty;
+    public string V_FreeSpinStartBg { get; set; } = string.Empty;
+    public string V_FreeSpinStartPosNum { get; set; } = string.Empty;
+    public string V_FreeSpinStartPosButton { get; set; } = string.Empty;
+    public string V_FreeSpinStartPosLab { get; set; } = string.Empty;
+    //FreeSpin选择: 类型(0次数 1金币+次数 2一次性Wild), 特效, 选择后随下次spin发送
+    public int V_FreeSpinSelectType { get { return m_FreeSpinSelectType; } }
+    public int V_FreeSpinSelectEffType { get; set; }
+    public string V_LineMultipe { get; set; } = string.Empty;
+    public void SetSellectFreeSpin(int index) { m_SendFreeSpinSelect = index; }
+    public void SetSellectBonusAndSpin(int bonus, int index) { m_SendFreeSpinSelect = index; }
+    //转盘: 类型, 结果格, 五格奖励
+    public string V_TurntableType { get; set; } = string.Empty;
+    public int V_TurntableScattarResult { get; set; } = -1;
+    public List<int> V_TurntableScattarList { get; set; } = new List<int>();
+    public bool V_IfTurntableScattar { get; set; }
+    //钻石收集奖励
+    public string V_DiamondBarName { get; set; } = string.Empty;
+    public string V_DiamondBonusName { get; set; } = string.Empty;
+    //双奖池选择
+    public List<int> V_DoubleJackPotIconList { get { return m_DoubleJackPotIconList; } }
+    public int V_SelectedDoubleJackPot { get { return m_SelectedDoubleJackPot; } set { m_SelectedDoubleJackPot = value; } }
+    //高额下注提示不再显示
+    public bool HighRollerOnce { get; set; }
+    //收集任务: 掉落的图, 掉落, 任务完成
+    public string V_DropName { get; set; } = string.Empty;
+    public bool V_IfDropCollect { get; set; }
+    public bool V_IfCollectMissionBonus { get; set; }
+    //TimeBar奖励: 收集, 额外, 合计
+    public long V_TimeBarBonusC { get; set; }
+    public long V_TimeBarBonusT { get; set; }
+    public long V_TimeBarBonusAll { get; set; }
+    //Respin
+    public int V_RespinNum { get { return m_NowMission.RespinNum; } set { m_NowMission.RespinNum = value; } }
+    public int V_RespinAll { get { return m_NowMission.RespinAll; } }
+    public string V_RespinLab { get; set; } = string.Empty;
+    //全奖池: 奖励类型(""无 "0"全奖池 "1"单奖池), 中奖时的奖池值
+    public string V_AllJackPotBonusType { get; set; } = string.Empty;
+    public int V_OneJackPotBonusType { get; set; }
+    public long V_OneJackPotBonusValue { get; set; }
+    public List<long> V_JackPotOld { get; set; } = new List<long>();
+    public bool allJackPotPlaying;
+    //移动条: 进度, 奖励, 中奖图标位置, 小游戏倍数, 奖励金币/FreeSpin
+    public float AllTopCollectNum { get { return m_NowMission.AllTopCollectNum; } }
+    public float NowTopCollectNum { get { return m_NowMission.NowTopCollectNum; } }
+    public int RewardTopCollectNum { get { return m_NowMission.RewardTopCollectNum; } }
+    public int StartRewardTopCollectNum { get; set; }
+    public bool HasTopCollect { get; set; }
+    public string[] TopCollectIconPos { get; set; } = new string[0];
+    public List<int> TopCollectMinigame { get; set; } = new List<int>();
+    public long RewardCoins { get; set; }
+    public long OnlyRewardCoins { get; set; }
+    public int FreeSpinNum { get; set; }
+    public float FreeSpinMult { get; set; }
+    public float m_selMultLast;
+    //赔率表: 各页背景, 结束页, 左右按钮(关卡资源包中的图名)
+    public class PlayerTableInfo
+    {
+        public string BG = "PlayTable1,PlayTable2,PlayTable3";
+        public string End = "PlayTableEnd";
+        public string Left = "PlayTableLeft";
+        public string Right = "PlayTableRight";
+    }
+    public PlayerTableInfo V_PlayerTable { get; } = new PlayerTableInfo();
+
+    //spin返回中弹窗用到的数据
+    private void ReadPopupResult(XmlNode root)
+    {
+        string v;
+        V_BeforeBigWinEff = (v = Attr(root, "bbw")) != null ? int.Parse(v) : -1;
+        //转盘 turn="类型_结果_奖励,奖励,.."
+        if ((v = Attr(root, "turn")) != null)
+        {
+            string[] t = v.Split('_');
+            V_TurntableType = t[0];
+            V_TurntableScattarResult = int.Parse(t[1]);
+            V_TurntableScattarList = t[2].Split(',').Select(int.Parse).ToList();
+            V_IfTurntableScattar = true;
+        }
+        //钻石收集满 dia="收集条_收集数_奖励[_奖励名]"
+        if ((v = Attr(root, "dia")) != null)
+        {
+            string[] t = v.Split('_');
+            V_DiamondBarName = t[0];
+            m_IconFullNumOld = int.Parse(t[1]);
+            m_IconColl = int.Parse(t[2]);
+            V_DiamondBonusName = t.Length > 3 ? t[3] : string.Empty;
+            m_IfGetDiamondBonus = true;
+        }
+        //双奖池 djp="位置,位置"
+        m_DoubleJackPotIconList.Clear();
+        if ((v = Attr(root, "djp")) != null)
+        {
+            m_DoubleJackPotIconList.AddRange(v.Split(',').Select(int.Parse));
+        }
+        //收集任务 drop="图名" cmb="1"
+        if ((v = Attr(root, "drop")) != null)
+        {
+            V_DropName = v;
+            V_IfDropCollect = true;
+        }
+        V_IfCollectMissionBonus = Attr(root, "cmb") != null;
+        //TimeBar tb="收集_额外_合计"
+        if ((v = Attr(root, "tb")) != null)
+        {
+            string[] t = v.Split('_');
+            V_TimeBarBonusC = long.Parse(t[0]);
+            V_TimeBarBonusT = long.Parse(t[1]);
+            V_TimeBarBonusAll = long.Parse(t[2]);
+        }
+        //Respin respin="剩余次数"
+        if ((v = Attr(root, "respin")) != null)
+        {
+            V_RespinNum = int.Parse(v);
+        }
+        //全奖池 ajp="类型_奖励_奖励类型_钻石,钻石,.."
+        if ((v = Attr(root, "ajp")) != null)
+        {
+            string[] t = v.Split('_');
+            V_JackPotOld = new List<long>(m_NowMission.AllJackPot);
+            m_NowMission.AllJackPotType = int.Parse(t[0]);
+            m_NowMission.AllJackPotBonus = long.Parse(t[1]);
+            V_AllJackPotBonusType = t[2];
+            m_NowMission.AllJackPotDia = t[3] == string.Empty ? new List<int>() : t[3].Split(',').Select(int.Parse).ToList();
+            allJackPotPlaying = true;
+        }
+        //移动条 top="进度_奖励格_奖励类型_位置,位置_金币_FreeSpin_小游戏倍数,.."
+        if ((v = Attr(root, "top")) != null)
+        {
+            string[] t = v.Split('_');
+            m_NowMission.NowTopCollectNum = float.Parse(t[0]);
+            m_NowMission.RewardTopCollectNum = int.Parse(t[1]);
+            StartRewardTopCollectNum = int.Parse(t[2]);
+            TopCollectIconPos = t[3].Split(',');
+            RewardCoins = OnlyRewardCoins = long.Parse(t[4]);
+            FreeSpinNum = int.Parse(t[5]);
+            TopCollectMinigame = t[6] == string.Empty ? new List<int>() : t[6].Split(',').Select(int.Parse).ToList();
+            HasTopCollect = true;
+        }
+        //FreeSpin选择 sel="类型_特效_序号,..._次数,..._金币,..."
+        if ((v = Attr(root, "sel")) != null)
+        {
+            string[] t = v.Split('_');
+            m_FreeSpinSelectType = int.Parse(t[0]);
+            V_FreeSpinSelectEffType = int.Parse(t[1]);
+            m_NowMission.m_SellectFreeSpinIndexOne = t[2].Split(',').Select(int.Parse).ToList();
+            m_NowMission.m_SellectFreeSpinNumOne = t[3].Split(',').Select(int.Parse).ToList();
+            m_NowMission.m_SellectFreeSpinBonusOne = t[4].Split(',').Select(long.Parse).ToList();
+            m_IsSellectFreeSpin = true;
+        }
+        //升级开放的新关卡 open="关卡名"
+        m_ControlMgr.m_DBMgr.m_LvDB.V_LvUpOpenMission = Attr(root, "open") ?? string.Empty;
+    }
+
+    private static string Attr(XmlNode node, string name)
+    {
+        return node.Attributes[name] == null ? null : node.Attributes[name].Value;
     }
     #endregion
 }
