@@ -199,6 +199,7 @@ namespace GameServer
             }
             while (free > 0 && (text.Contains("addfree") || text.Contains("game=")));
             text = Regex.Replace(text, @"\{bet:(\d+)\}", m => (long.Parse(m.Groups[1].Value) * lineBet).ToString());
+            text = Regex.Replace(text, @"\{field:(\w+)\}", m => Field(fields, m.Groups[1].Value));
             Win = long.Parse(Regex.Match(text, "win=\"(\\d+)\"").Groups[1].Value);
             Match addFree = Regex.Match(text, "addfree=\"(\\d+)\"");
             if (free > 0)

@@ -350,4 +350,12 @@ public class SettingDB : DataBase
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.SelfLog, null, null);
     }
     #endregion
+
+    #region Slot Popups Bonus
+    //记下关卡资源的使用时间
+    public void F_SaveMissionRes(int id, List<int> date)
+    {
+        PlayerPrefs.SetString("MissionRes" + id, string.Join(",", date));
+    }
+    #endregion
 }
