@@ -186,7 +186,7 @@ namespace GameServer
             return v != "" ? double.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : 0;
         }
 
-        // placeholders: {coins} {diamonds} {level} {exp} {uid} {bet} {win} {free} {server} {url} {field:NAME} {include:FILE}
+        // placeholders: {coins} {credit:N} (adds N coins, gives the new balance) {diamonds} {level} {exp} {uid} {bet} {win} {free} {server} {url} {field:NAME} {include:FILE}
         static string Fill(string text, Dictionary<string, string> fields)
         {
             return Regex.Replace(text, @"\{(\w+)(?::([^}]*))?\}", m =>
@@ -196,6 +196,7 @@ namespace GameServer
                 switch (m.Groups[1].Value)
                 {
                     case "coins": return Coins.ToString();
+                    case "credit": return (Coins += long.Parse(arg)).ToString();
                     case "diamonds": return Diamonds.ToString();
                     case "level": return Level.ToString();
                     case "exp": return Exp.ToString();

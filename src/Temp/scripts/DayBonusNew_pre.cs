@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LevelDB;
+using static LevelDB;
 
 public class DayBonusNew_pre : ViewBase, AlertHandler, EventHandler {
     public GameObject[] Effs;

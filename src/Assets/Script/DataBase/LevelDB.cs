@@ -12,7 +12,7 @@ public class LevelDB : DataBase
 {
     #region 数据结构
     //付费转盘
-    public class DayBonusPay
+    public partial class DayBonusPay
     {
         public string Pid2 = string.Empty;
     }
@@ -180,6 +180,7 @@ public class LevelDB : DataBase
         {
             m_DailyTurntable.AddRange(node.Attributes["list"].Value.Split(','));
             m_PlayerDayPayBonus.Pid2 = node.Attributes["pid"].Value;
+            ReadDayWheel(node);
         }
     }
     #endregion
@@ -219,6 +220,7 @@ public class LevelDB : DataBase
     {
         m_xmlDoc.LoadXml(xml);
         m_IfCanCollectCard = m_xmlDoc.DocumentElement.Attributes["can"].Value == "1";
+        ReadCards(m_xmlDoc.DocumentElement);
         if (ifBuy)
         {
             m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.PayOver, null, null);
@@ -300,6 +302,339 @@ public class LevelDB : DataBase
         m_xmlDoc.LoadXml(xml);
         XmlNode node = m_xmlDoc.SelectSingleNode("root/video");
         m_Video777 = node == null ? 0 : int.Parse(node.Attributes["num"].Value);
+        ReadVideo777(node);
     }
+    #endregion
+
+    #region Common pop-ups list
+    //会员卡
+    public class CardInfo
+    {
+        public long Cardbonus;
+        public long CardDiam;
+    }
+    //签到的一天: 奖励金币, VIP金币, 钻石/道具类型/道具数(普通与VIP)
+    public class SignDay
+    {
+        public int ThisMonth, DayLab, DayDiam, DayPropType, DayPropValue, VipDayDiam, VipDayPropType, VipDayPropValue;
+        public bool IfYes;
+        public long BonusValue, VipValue;
+    }
+    public partial class DayBonusPay
+    {
+        //免费转盘与付费转盘的奖励, 付费转盘价格
+        public List<string> dayBonus = new List<string>();
+        public List<string> dayBonus2 = new List<string>();
+        public string Price2 = string.Empty;
+        //转到的奖励与VIP倍数
+        public long Bonus;
+        public float VipBonus = 1f;
+        //签到: 月, 今天, 每天, 今天的金币/VIP是否可领
+        public int DayBonusMonth, DayBonusDay;
+        public List<SignDay> DayBonusData = new List<SignDay>();
+        public bool DayBonussign, DayBonusVipsign;
+        //连续签到进度与三档倍数/天数
+        public int DayBonusSignProgress, DayBonusSignAll = 30;
+        public int DayBonusSignBet1, DayBonusSignBet2, DayBonusSignBet3, DayBonusSignData1, DayBonusSignData2, DayBonusSignData3;
+        //累计签到: 天数/所需天数/奖励/可领
+        public int DayBonusRightday, DayBonusRightdays;
+        public long DayBonusRightBonus;
+        public bool DayBonusRightsign;
+        //领取后服务器上的金币
+        public long gold;
+    }
+    //升级奖励: 称号, 物品数(1-4), 物品图片与数量
+    public class LevelBonusInfo
+    {
+        public string Title = string.Empty;
+        public int BagItemType;
+        public List<int> BagItemList = new List<int>();
+        public List<string> BagItemListValue = new List<string>();
+        public long Coin, Diam;
+        public int Wild, Double;
+    }
+    //升级时前后的关卡
+    public class LevelUpLog
+    {
+        public int MyLevel, LeftLevel, RightLevel;
+        public string LeftName = string.Empty, RightName = string.Empty;
+        public long NextLevelExp, NextLevelBonus, NextLevelBet;
+    }
+    //退出时推荐的游戏
+    public class Video777Info
+    {
+        public bool m_If777;
+        public string m_Id777 = string.Empty, m_Url777 = string.Empty;
+    }
+    public class PlayerPayInfo
+    {
+        public long m_GetPay;
+    }
+
+    public long V_GetNowDaim { get { return m_Diam; } }
+    public PlayerPayInfo m_PlayerPayInfo = new PlayerPayInfo();
+    Video777Info m_Video777Info = new Video777Info();
+    public Video777Info V_Video777 { get { return m_Video777Info; } }
+    //看广告得到的金币
+    public string V_AdCoins { get; set; } = "0";
+
+    //只改金币, 不发消息(由金币动画显示)
+    public void F_ChangePlayerPointOnly(long point)
+    {
+        m_Point += point;
+    }
+
+    public void F_SetPlayerPoint(long point)
+    {
+        m_Point = point;
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.PlayerInfoChange, null, null);
+    }
+
+    public void F_ChangePlayerDiam(long diam)
+    {
+        m_Diam += diam;
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.PlayerInfoChange, null, null);
+    }
+
+    //增加道具
+    public void F_SetmPropNum(int id, int num)
+    {
+        int old;
+        m_PropNum.TryGetValue(id, out old);
+        m_PropNum[id] = old + num;
+    }
+
+    private void ReadVideo777(XmlNode node)
+    {
+        m_Video777Info.m_If777 = node != null && node.Attributes["if"].Value == "1";
+        if (m_Video777Info.m_If777)
+        {
+            m_Video777Info.m_Id777 = node.Attributes["id"].Value;
+            m_Video777Info.m_Url777 = node.Attributes["url"].Value;
+        }
+    }
+
+    #region 会员卡
+    int m_BuyCardId;
+    public int V_BuyCardId { get { return m_BuyCardId; } }
+    int m_BuyCardDuration;
+    public int V_BuyCardDuration { get { return m_BuyCardDuration; } }
+    List<int> m_CardIndexList = new List<int>();
+    public List<int> V_CardIndexList { get { return m_CardIndexList; } }
+    Dictionary<int, CardInfo> m_CardDic = new Dictionary<int, CardInfo>();
+    int m_CardType;
+
+    public CardInfo F_GetCardDic(int id)
+    {
+        return m_CardDic[id];
+    }
+
+    //cards节点: 已买的卡, 剩余天数, 每种卡
+    private void ReadCards(XmlNode node)
+    {
+        m_BuyCardId = int.Parse(node.Attributes["buy"].Value);
+        m_BuyCardDuration = int.Parse(node.Attributes["day"].Value);
+        m_CardIndexList.Clear();
+        foreach (XmlNode c in node.SelectNodes("c"))
+        {
+            CardInfo info = new CardInfo();
+            info.Cardbonus = long.Parse(c.Attributes["bonus"].Value);
+            info.CardDiam = long.Parse(c.Attributes["diam"].Value);
+            m_CardIndexList.Add(int.Parse(c.Attributes["id"].Value));
+            m_CardDic[int.Parse(c.Attributes["id"].Value)] = info;
+        }
+    }
+
+    //type: 0=用钻石买 1=领取 3=查询
+    public void F_GetCard(int type, int id)
+    {
+        m_CardType = type;
+        Hashtable hash = new Hashtable();
+        hash.Add("type", type);
+        hash.Add("id", id);
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getCard", hash, GetCard_CallBack);
+    }
+
+    //GetCardResultt: 0=失败 1=已领取 2=卡信息
+    private void GetCard_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/cards");
+        if (node == null)
+        {
+            m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.GetCardResultt, 0);
+            return;
+        }
+        CardInfo_CallBack(node.OuterXml, false, false);
+        if (m_CardType == 0)
+        {
+            F_ChangePlayerDiam(-m_CardDic[m_BuyCardId].CardDiam);
+        }
+        else if (m_CardType == 1)
+        {
+            F_ChangePlayerPoint(m_CardDic[m_BuyCardId].Cardbonus);
+        }
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.GetCardResultt, m_CardType == 1 ? 1 : 2);
+    }
+    #endregion
+
+    #region 每日转盘与签到
+    Dictionary<string, string> m_VipWheel = new Dictionary<string, string>();
+    public Dictionary<string, string> V_VipWheel { get { return m_VipWheel; } }
+    Dictionary<string, List<int>> m_VipWheel2 = new Dictionary<string, List<int>>();
+    public Dictionary<string, List<int>> V_VipWheel2 { get { return m_VipWheel2; } }
+    long m_DailyTurntableBonus;
+    public long V_DailyTurntableBonus { get { return m_DailyTurntableBonus; } }
+    float m_DailyTurntableVip = 1f;
+    public float V_DailyTurntableVip { get { return m_DailyTurntableVip; } }
+
+    //mega节点: 转盘奖励, VIP倍数(v: 名称, 倍数, 等级范围), 同一回复中的签到
+    private void ReadDayWheel(XmlNode node)
+    {
+        m_PlayerDayPayBonus.dayBonus = new List<string>(node.Attributes["day"].Value.Split(','));
+        m_PlayerDayPayBonus.dayBonus2 = new List<string>(node.Attributes["pay"].Value.Split(','));
+        m_PlayerDayPayBonus.Price2 = node.Attributes["price"].Value;
+        m_VipWheel.Clear();
+        m_VipWheel2.Clear();
+        foreach (XmlNode v in node.SelectNodes("v"))
+        {
+            m_VipWheel[v.Attributes["n"].Value] = v.Attributes["x"].Value;
+            m_VipWheel2[v.Attributes["n"].Value] = new List<string>(v.Attributes["lv"].Value.Split(',')).ConvertAll(int.Parse);
+        }
+        ReadSign(node.OwnerDocument.SelectSingleNode("root/sign"));
+    }
+
+    private void ReadSign(XmlNode node)
+    {
+        if (node == null)
+        {
+            return;
+        }
+        DayBonusPay p = m_PlayerDayPayBonus;
+        Func<string, int> I = name => int.Parse(node.Attributes[name].Value);
+        p.DayBonusMonth = I("month");
+        p.DayBonusDay = I("day");
+        p.DayBonusSignProgress = I("progress");
+        p.DayBonusSignAll = I("all");
+        p.DayBonusSignBet1 = I("bet1");
+        p.DayBonusSignBet2 = I("bet2");
+        p.DayBonusSignBet3 = I("bet3");
+        p.DayBonusSignData1 = I("data1");
+        p.DayBonusSignData2 = I("data2");
+        p.DayBonusSignData3 = I("data3");
+        p.DayBonussign = I("sign") == 1;
+        p.DayBonusVipsign = I("vipsign") == 1;
+        p.DayBonusRightday = I("rday");
+        p.DayBonusRightdays = I("rdays");
+        p.DayBonusRightBonus = I("rbonus");
+        p.DayBonusRightsign = I("rsign") == 1;
+        p.DayBonusData.Clear();
+        foreach (XmlNode d in node.SelectNodes("d"))
+        {
+            SignDay day = new SignDay();
+            List<int> props = new List<string>(d.Attributes["p"].Value.Split(',')).ConvertAll(int.Parse);
+            day.ThisMonth = int.Parse(d.Attributes["m"].Value);
+            day.DayLab = int.Parse(d.Attributes["d"].Value);
+            day.IfYes = d.Attributes["yes"].Value == "1";
+            day.BonusValue = long.Parse(d.Attributes["bonus"].Value);
+            day.VipValue = long.Parse(d.Attributes["vip"].Value);
+            day.DayDiam = props[0];
+            day.DayPropType = props[1];
+            day.DayPropValue = props[2];
+            day.VipDayDiam = props[3];
+            day.VipDayPropType = props[4];
+            day.VipDayPropValue = props[5];
+            p.DayBonusData.Add(day);
+        }
+    }
+
+    //转免费转盘(DailyTurntable: 1=转到spin节点的奖励 0=不能转)
+    public void F_GetDailyTruetable()
+    {
+        Hashtable hash = new Hashtable();
+        hash.Add("method", "2");
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("dailyMegaSpin", hash, DailyTurntableSpin_CallBack);
+    }
+
+    private void DailyTurntableSpin_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/spin");
+        if (node != null)
+        {
+            m_DailyTurntableBonus = long.Parse(node.Attributes["bonus"].Value);
+            m_DailyTurntableVip = float.Parse(node.Attributes["vip"].Value);
+        }
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.DailyTurntable, node != null ? 1 : 0);
+    }
+
+    //同步金币(type=0), 转每日转盘(type=1); 之后发CollectOk(type+1)
+    public void F_GetUserCollect(int type)
+    {
+        m_CollectType = type;
+        Hashtable hash = new Hashtable();
+        hash.Add("type", type);
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("userCollect", hash, GetUserCollect_CallBack);
+    }
+    int m_CollectType;
+
+    private void GetUserCollect_CallBack(string xml)
+    {
+        UserCollect_CallBack(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/wheel");
+        if (m_CollectType == 1 && node != null)
+        {
+            m_PlayerDayPayBonus.Bonus = long.Parse(node.Attributes["bonus"].Value);
+            m_PlayerDayPayBonus.VipBonus = float.Parse(node.Attributes["vip"].Value);
+        }
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectOk, m_CollectType + 1);
+    }
+
+    //取签到信息
+    public void F_GetUserDayBonusNew2()
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("dayBonus", null, DayBonus_CallBack);
+    }
+
+    private void DayBonus_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        ReadSign(m_xmlDoc.SelectSingleNode("root/sign"));
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CheckDayBonus, 0);
+    }
+
+    //领签到奖励 type: 0=今天 1=金币 2=VIP 3=累计; 之后发CheckDayBonus(type)
+    public void F_GetUserDayBonusNew(bool ifNew, int type)
+    {
+        m_DayBonusType = type;
+        Hashtable hash = new Hashtable();
+        hash.Add("new", ifNew ? 1 : 0);
+        hash.Add("type", type);
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("dayBonusGet", hash, DayBonusGet_CallBack);
+    }
+    int m_DayBonusType;
+
+    private void DayBonusGet_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/daybonus");
+        m_PlayerDayPayBonus.Bonus = long.Parse(node.Attributes["bonus"].Value);
+        m_PlayerDayPayBonus.gold = long.Parse(node.Attributes["gold"].Value);
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CheckDayBonus, m_DayBonusType);
+    }
+    #endregion
+
+    #region 升级(由转动的回复设置)
+    public int V_LevelType { get; set; }
+    public LevelBonusInfo V_NowInfo { get; set; } = new LevelBonusInfo();
+    public LevelBonusInfo V_NextInfo { get; set; } = new LevelBonusInfo();
+    public LevelUpLog V_LevelLog { get; set; } = new LevelUpLog();
+    public long V_LvUpGetBonus { get; set; }
+    public float V_NewBet { get; set; }
+    public string V_LvUpOpenMission { get; set; } = string.Empty;
+    //分享奖励, "0"=没有
+    public string V_FbShare { get; set; } = "0";
+    public float V_MaxBet { get { return m_BetList[m_BetList.Count - 1]; } }
+    #endregion
     #endregion
 }

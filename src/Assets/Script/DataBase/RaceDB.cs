@@ -46,4 +46,9 @@ public class RaceDB : DataBase
         m_RaceEndInfo.TurntablePid = node.Attributes["pid"].Value;
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ScenceViewRace, null, null);
     }
+
+    #region Common pop-ups list
+    //锦标赛中出现的随机活动类型
+    public string M_RandomActivityType = string.Empty;
+    #endregion
 }

@@ -25,7 +25,7 @@ public class SettingDB : DataBase
         public int EffVal = -1;
     }
     //公告
-    public class NewsInfo
+    public partial class NewsInfo
     {
         public string NewsTime = string.Empty;
     }
@@ -228,6 +228,7 @@ public class SettingDB : DataBase
         {
             NewsInfo info = new NewsInfo();
             info.NewsTime = node.Attributes["time"].Value;
+            info.Text = node.Attributes["text"].Value;
             m_NewsList.Add(info);
         }
     }
@@ -257,4 +258,85 @@ public class SettingDB : DataBase
         F_GetAllPreferential();
         F_GetAllNews();
     }
+
+    #region Common pop-ups list
+    public partial class NewsInfo
+    {
+        public string Text = string.Empty;
+    }
+    //随机活动: 类型(1=购买 2=存钱猪 3=每日转盘 4=领奖 5=领奖后转盘), 图片, 按钮/关闭/金币/价格的位置(x, y, 宽/缩放x, 高/缩放y)
+    public class ActivityInfo2
+    {
+        public int type;
+        public string Id = string.Empty, Pid = string.Empty, Coins = "0", Price = string.Empty;
+        public string ActiveImgAdd = string.Empty, GotoImgAdd = string.Empty, CloseImgAdd = string.Empty;
+        public Vector4 GotoInfo, CloseInfo, CoinsInfo, PriceInfo;
+    }
+    public static ActivityInfo2 m_RActiveInfo = new ActivityInfo2();
+    //关闭随机活动后不再显示迟到的回复
+    public bool StopRandomCallBack;
+
+    public void F_GetRandomAct(Hashtable hash)
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getRandomAct", hash, RandomAct_CallBack, false);
+    }
+
+    private void RandomAct_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/ract");
+        if (node == null || StopRandomCallBack)
+        {
+            return;
+        }
+        Func<string, Vector4> V = name =>
+        {
+            string[] v = node.Attributes[name].Value.Split(',');
+            return new Vector4(float.Parse(v[0]), float.Parse(v[1]), float.Parse(v[2]), float.Parse(v[3]));
+        };
+        ActivityInfo2 info = new ActivityInfo2();
+        info.Id = node.Attributes["id"].Value;
+        info.type = int.Parse(node.Attributes["type"].Value);
+        info.Pid = node.Attributes["pid"].Value;
+        info.Coins = node.Attributes["coins"].Value;
+        info.Price = node.Attributes["price"].Value;
+        info.ActiveImgAdd = node.Attributes["img"].Value;
+        info.GotoImgAdd = node.Attributes["goto"].Value;
+        info.CloseImgAdd = node.Attributes["close"].Value;
+        info.GotoInfo = V("gotoinfo");
+        info.CloseInfo = V("closeinfo");
+        info.CoinsInfo = V("coinsinfo");
+        info.PriceInfo = V("priceinfo");
+        m_RActiveInfo = info;
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ActiveOk2, null, null);
+    }
+
+    //评价: 答应的金币(转动的回复设置), 评价后领到的金币
+    public long V_RateCoins { get; set; }
+    public long V_RateBonus { get; set; }
+    //去过商店评价
+    public bool V_IsVistPlay { get; set; }
+
+    //评价后取奖励(RateUsWindow: 1=有奖励 0=没有)
+    public void F_GetRateUsResult()
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("rateUs", null, RateResult_CallBack);
+    }
+
+    private void RateResult_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/rate");
+        if (node != null)
+        {
+            V_RateBonus = long.Parse(node.Attributes["coins"].Value);
+        }
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.RateUsWindow, node != null ? 1 : 0);
+    }
+
+    public int V_IfNoviceTipsFifthth { get { return GetInt("IfNoviceTipsFifthth", 0); } set { SetInt("IfNoviceTipsFifthth", value); } }
+    public int V_IfNoviceTipsSixth { get { return GetInt("IfNoviceTipsSixth", 0); } set { SetInt("IfNoviceTipsSixth", value); } }
+    //看广告得到的金币
+    public string V_AdCoins { get; set; } = "0";
+    #endregion
 }

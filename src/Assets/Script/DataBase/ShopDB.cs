@@ -185,4 +185,12 @@ public class ShopDB : DataBase
         m_ControlMgr.m_DBMgr.m_SettingDB.F_SaveLastPurchase(0, string.Empty, string.Empty, string.Empty, string.Empty);
     }
     #endregion
+
+    #region Common pop-ups list
+    //支付到帐(验证通过的支付回复设置): 实际获得, 购买的金币, 首冲赠送, VIP赠送
+    public long V_GetGold { get; set; }
+    public long V_NorGold { get; set; }
+    public long V_FirstBuy { get; set; }
+    public long V_VipBonus { get; set; }
+    #endregion
 }

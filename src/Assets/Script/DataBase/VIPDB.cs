@@ -7,7 +7,7 @@ using UnityEngine;
  */
 public class VIPDB : DataBase
 {
-    public class VipInfo
+    public partial class VipInfo
     {
         //VIP等级, -1=不是VIP
         public int Lv = -1;
@@ -24,4 +24,13 @@ public class VIPDB : DataBase
         m_VipInfo.Lv = int.Parse(m_xmlDoc.DocumentElement.Attributes["lv"].Value);
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.VipInfoOk, null, null);
     }
+
+    #region Common pop-ups list
+    public partial class VipInfo
+    {
+        //购买时额外的VIP经验, 这次购买是否升了VIP
+        public string ShopAddExp = "0";
+        public bool isLvUp;
+    }
+    #endregion
 }

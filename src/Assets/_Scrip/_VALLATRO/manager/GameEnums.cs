@@ -30,6 +30,9 @@ public enum EM_AlertStyle
     OneJackPotBonus, OpenNewMission, PandaAnim, PigCoins, PlayerLvUp, Quit, RaceEndIsWin, RandomActiveInfo,
     SelectFreeSpin, SendCoin, Shop, ShopPayEnd, SpecRuleShow, SpinBonus, SpinBonusNew, TimeBarBonus,
     TurntableScattar, VipInfo, WelcomeNovice, errInfo, topRankInfo,
+    #region Common pop-ups list
+    AboutUs, BackToLobby, InBoxInfo, RateUsGift, DailyTurntable, PlayerLevelUp,
+    #endregion
 }
 
 //弹窗返回值

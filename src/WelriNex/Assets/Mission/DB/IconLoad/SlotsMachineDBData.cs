@@ -312,4 +312,16 @@ public partial class SlotsMachineDB
         }
     }
     #endregion
+
+    #region Common pop-ups list
+    //随机活动: 类型, 每局只显示一次
+    public string M_RandomActivityType = string.Empty;
+    public bool RandomActivityOnce = true;
+    //每日累计奖励
+    public long V_DailyBarBonusAll { get; set; }
+    //转动得到的道具(1001=wild 1002=double), 数量, 是否道具引导
+    public int V_AddPropType { get; set; }
+    public int V_AddPropValue { get; set; }
+    public bool V_IfGuidProp { get; set; }
+    #endregion
 }

@@ -1,0 +1,16 @@
+/*
+ * 商店弹窗
+ */
+public class ShopNew2_pre : ViewBase, AlertHandler
+{
+    public void F_ShowAlert(string Parameter)
+    {
+    }
+
+    //关闭商店
+    public void F_ClosedAlert()
+    {
+        safeUseDB();
+        m_ControlMgr.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.Cancel, string.Empty, string.Empty);
+    }
+}

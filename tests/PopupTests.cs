@@ -1,0 +1,402 @@
+// The common pop-ups, each opened as its opener opens it (or with the start's alert command).
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PopupTests : World
+{
+    //打开者: 记下收到的回调
+    class Opener : MonoBehaviour
+    {
+        public List<string> Got = new List<string>();
+        void Back(EM_AlertRetVal r) { Got.Add("Back " + r); }
+        void CloseRateWin() { Got.Add("CloseRateWin"); }
+        void CloseLvUp() { Got.Add("CloseLvUp"); }
+        void AddPropEnd() { Got.Add("AddPropEnd"); }
+        void SpinEndShowWinRule() { Got.Add("SpinEndShowWinRule"); }
+        void PlayLevelAddCoinAnim() { Got.Add("PlayLevelAddCoinAnim"); }
+    }
+
+    //记下收到的消息
+    class Ear : EventHandler
+    {
+        public List<string> Got = new List<string>();
+        public void HandleEventMsg(EM_GAMEEVENT id, object p1, object p2) { Got.Add(id + " " + p1); }
+    }
+
+    ControlManager Cm;
+    Opener Op;
+    Ear Events = new Ear();
+    LevelDB Lv { get { return Cm.m_DBMgr.m_LvDB; } }
+
+    void Lobby(params EM_GAMEEVENT[] listen)
+    {
+        Cm = StartInLobby().GetComponent<ControlManager>();
+        Op = new GameObject("Opener").AddComponent<Opener>();
+        foreach (EM_GAMEEVENT id in listen) Cm.m_EventMgr.RegisterEvent(id, Events);
+    }
+
+    string C(string line) { return GameStart.Command(line); }
+    static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+    static string Text(string name) { return Get<UILabel>(name).text; }
+    static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+    void Open(EM_AlertStyle style, string param, string method)
+    {
+        Cm.m_AlertMgr.F_ShowAlert(style, param, Op.gameObject, method);
+        Engine.Step();
+    }
+
+    //老玩家: 新手引导已完成, 欢迎弹窗已关
+    ScenceView Returning()
+    {
+        Cm.m_DBMgr.m_SettingDB.V_NoviceTips = 1;
+        Cm.m_DBMgr.m_SettingDB.V_IfNoviceTipsThird = 1;
+        Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);
+        return Get<ScenceView>("Camera");
+    }
+
+    [Fact]
+    public void Quit_FromEscapeOldOrAdvertisedGame()
+    {
+        Lobby();
+        Returning();
+        C("key escape");
+        Engine.Step();
+        Assert.True(Shown("OldQuit"));
+        C("click Quit OnClickYes");
+        Assert.Contains(AndroidJavaObject.Calls, c => c.EndsWith(".exit()"));
+        C("key escape");
+        Assert.False(Shown("Quit"));
+        Lv.F_GetVideo777Info();
+        Directory.CreateDirectory(Path.Combine(DataPath, "Quit"));
+        File.WriteAllText(Path.Combine(DataPath, "Quit/2_back.png"), "png");
+        Engine.Run(0.5f);
+        C("key escape");
+        Engine.Step();
+        Assert.Equal("Quit/2_back.png", Get<UISprite>("QuitBackImg").spriteName);
+        C("click Quit OnClickDownLoad");
+        Assert.Contains(GameStart.ServerUrl + "download/game2", Application.OpenedUrls);
+    }
+
+    [Fact]
+    public void AboutUs_VersionAndItsThreeButtons()
+    {
+        Lobby();
+        C("alert AboutUs");
+        Assert.StartsWith("Version 2.3", Text("CopyInfo"));
+        C("click AboutUs OnClickFBLike");
+        C("click AboutUs OnClickSupport");
+        C("click AboutUs OnClickEmail");
+        Assert.Equal(2, Application.OpenedUrls.Count);
+        Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("SendEmail(support@example.com"));
+        C("key escape");
+        Assert.False(Shown("AboutUs"));
+    }
+
+    [Fact]
+    public void ContactUs_FromTheLobbyEmailAndLike()
+    {
+        Lobby();
+        C("click Camera OnClickAbout");
+        C("click ContactUs OnClickEmail");
+        C("click ContactUs OnClickFB");
+        Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("SendEmail(support@example.com"));
+        Assert.Single(Application.OpenedUrls);
+        C("key escape");
+        Assert.False(Shown("ContactUs"));
+    }
+
+    [Fact]
+    public void BackToLobby_YesOrCloseHandsItsAnswerBack()
+    {
+        Lobby();
+        Open(EM_AlertStyle.BackToLobby, "", "Back");
+        C("click BackToLobby OnClickYes");
+        Open(EM_AlertStyle.BackToLobby, "", "Back");
+        C("key escape");
+        Assert.Equal(new[] { "Back OK", "Back forgo" }, Op.Got);
+    }
+
+    [Fact]
+    public void GoToRate_StoreThenRateResultCoinsThenCloses()
+    {
+        Lobby();
+        Cm.m_DBMgr.m_SettingDB.V_RateCoins = 3000;
+        Open(EM_AlertStyle.GoToRate, "", "CloseRateWin");
+        Assert.Equal("3,000", Text("MoneyLab"));
+        C("click GoToRate OnClickOk");
+        Assert.Contains(GameStart.ServerUrl + "rate", Application.OpenedUrls);
+        Assert.True(Shown("LoadingObj"));
+        Engine.Run(1.5f);
+        Assert.True(Shown("BonusObj"));
+        long coins = Lv.V_GetNowPoint;
+        C("click GoToRate OnClickCollect");
+        Assert.Equal(coins + 5000, Lv.V_GetNowPoint);
+        Engine.Run(3.2f);
+        Assert.Equal(new[] { "CloseRateWin" }, Op.Got);
+        //已评价过: 去商店后直接关闭
+        Open(EM_AlertStyle.GoToRate, "", "CloseRateWin");
+        C("click GoToRate OnClickOk");
+        Assert.False(Shown("GoToRate"));
+    }
+
+    [Fact]
+    public void InBox_ListsTheNewsAndScrollsWhenLong()
+    {
+        Lobby();
+        Cm.m_DBMgr.m_SettingDB.F_GetAllNews();
+        Engine.Step();
+        C("alert InBoxInfo");
+        Assert.Equal("Double coins this weekend.", GameObject.Find("new_2").GetComponent<InBoxListBox_pre>().InfoLab.text);
+        Assert.Equal(-170f, GameObject.Find("new_2").transform.localPosition.y);
+        Assert.True(Get<UIDraggablePanel>("List").enabled);
+        C("key escape");
+        Assert.False(Shown("InBoxInfo"));
+    }
+
+    [Fact]
+    public void RandomActivity_ImagesFromTheServerThenRewardOrGoTo()
+    {
+        Lobby();
+        Cm.m_DBMgr.m_slotsDB.M_RandomActivityType = "4";
+        System.Collections.Hashtable hash = new System.Collections.Hashtable { { "type", "4" }, { "from", 2 } };
+        Cm.m_DBMgr.m_SettingDB.F_GetRandomAct(hash);
+        Cm.m_DBMgr.m_SettingDB.StopRandomCallBack = false;
+        Open(EM_AlertStyle.RandomActiveInfo, "", "CloseRateWin");
+        Engine.Run(0.5f);
+        Assert.True(File.Exists(Path.Combine(DataPath, "active/2_back.png")));
+        Assert.Equal("active/2_goto.png", Get<UISprite>("Btn").spriteName);
+        Assert.Equal("30,000", Text("Coins"));
+        long coins = Lv.V_GetNowPoint;
+        C("click RandomActiveInfo OnClickGoto");
+        Engine.Run(0.2f);
+        Assert.Equal(coins + 30000, Lv.V_GetNowPoint);
+        Assert.Equal(new[] { "CloseRateWin" }, Op.Got);
+        //类型2: 去存钱猪
+        hash["type"] = "2";
+        Cm.m_DBMgr.m_SettingDB.F_GetRandomAct(hash);
+        Cm.m_DBMgr.m_SettingDB.StopRandomCallBack = false;
+        C("alert RandomActiveInfo");
+        Engine.Run(0.2f);
+        C("click RandomActiveInfo OnClickGoto");
+        Assert.True(Shown("PigCoins"));
+    }
+
+    [Fact]
+    public void RateUsGift_CollectAddsFiveThousand()
+    {
+        Lobby();
+        long coins = Lv.V_GetNowPoint;
+        C("alert RateUsGift");
+        C("click RateUsGift OnClickCollect");
+        Assert.Equal(coins + 5000, Lv.V_GetNowPoint);
+        Assert.False(Shown("RateUsGift"));
+    }
+
+    [Fact]
+    public void Card_FromTheLobbyCollectAndBuyWithDiamonds()
+    {
+        Lobby();
+        ScenceView lobby = Returning();
+        Lv.CardInfo_CallBack("<cards can=\"1\" buy=\"1002\" day=\"12\"><c id=\"1001\" bonus=\"20000\" diam=\"20\"/><c id=\"1002\" bonus=\"60000\" diam=\"50\"/><c id=\"1003\" bonus=\"150000\" diam=\"100\"/></cards>", false, false);
+        lobby.CheckNeedShowOtherWin();
+        Engine.Step();
+        Assert.Equal("1002", Get<UISprite>("CollectCard").spriteName);
+        Assert.Equal("12 DAYS LEFT", Text("CollectDay"));
+        long coins = Lv.V_GetNowPoint;
+        C("click Card OnClickCollect");
+        Engine.Run(0.2f);
+        Assert.Equal(coins + 60000, Lv.V_GetNowPoint);
+        Assert.False(Shown("Card"));
+        C("alert Card");
+        Engine.Run(0.2f);
+        C("click Card OnClickBuy3");
+        Assert.True(Shown("NotEnoughDiam"));
+        C("click Card OnclickCloseBuyDiam");
+        C("click Card OnClickBuy1");
+        Engine.Run(0.2f);
+        Assert.Equal(30, Lv.V_GetNowDaim);
+        Assert.Equal("20,000", Text("CollectCoins"));
+    }
+
+    [Fact]
+    public void DailyBarBonus_ShowsTheTotalFliesTheCoinsThenCloses()
+    {
+        Lobby(EM_GAMEEVENT.DailyBar, EM_GAMEEVENT.OnlyAddCoinAdmin);
+        Cm.m_DBMgr.m_slotsDB.V_DailyBarBonusAll = 12345;
+        Open(EM_AlertStyle.DailyBarBonus, "", "SpinEndShowWinRule");
+        Engine.Step();
+        Assert.Equal("$12,345", Text("TimeBarT"));
+        C("key escape");
+        Assert.False(Shown("main"));
+        Engine.Run(3.2f);
+        Assert.Equal(new[] { "DailyBar Off", "OnlyAddCoinAdmin 12345", "DailyBar On" }, Events.Got);
+        Assert.Equal(new[] { "SpinEndShowWinRule" }, Op.Got);
+        Assert.Equal(0, Cm.m_DBMgr.m_slotsDB.V_DailyBarBonusAll);
+    }
+
+    [Fact]
+    public void ShopPayEnd_UnpaidFromTheDeviceOrPaidWithVipLevelUp()
+    {
+        Lobby();
+        C("click ControlManager BuyItemInfo_CallBack {\"ret\":\"false\",\"desc\":\"d\",\"sign\":\"s\",\"msg\":\"cancelled\"}");
+        Engine.Step();
+        Assert.True(Shown("FailsObj"));
+        C("click ShopPayEnd OnClickClose");
+        ShopDB shop = Cm.m_DBMgr.m_ShopDB;
+        shop.V_GetGold = 72000;
+        shop.V_NorGold = 60000;
+        shop.V_VipBonus = 12000;
+        Cm.m_DBMgr.m_VipDB.V_VipInfo.ShopAddExp = "500";
+        Cm.m_DBMgr.m_VipDB.V_VipInfo.isLvUp = true;
+        C("alert ShopPayEnd true");
+        Engine.Step();
+        Assert.Equal(new[] { "60,000", "VIP BONUS", "12,000", "72,000", "500" },
+            new[] { "BuyCoins", "FirstBuyStr", "FirstBuyNum", "TotalNum", "VipExp" }.Select(Text));
+        C("key escape");
+        Assert.False(Shown("ShopPayEnd"));
+        Assert.True(Shown("VipInfo"));
+    }
+
+    [Fact]
+    public void AddProp_ShowsTheWonPropsThenAddsThem()
+    {
+        Lobby(EM_GAMEEVENT.GetBuyPropResult);
+        Cm.m_DBMgr.m_slotsDB.V_AddPropType = 1001;
+        Cm.m_DBMgr.m_slotsDB.V_AddPropValue = 3;
+        Open(EM_AlertStyle.AddProp, "", "AddPropEnd");
+        Assert.True(Shown("WildEff"));
+        C("key escape");
+        Engine.Run(3.1f);
+        Assert.Equal("+3", Text("WildAddLab"));
+        Engine.Run(1.2f);
+        Assert.Equal(new[] { "GetBuyPropResult 0" }, Events.Got);
+        Assert.Equal(new[] { "AddPropEnd" }, Op.Got);
+    }
+
+    [Fact]
+    public void LevelUpNew_ShowsBonusShareMeetsFacebookVideoCoinsOrClose()
+    {
+        Lobby(EM_GAMEEVENT.LevelUpAddCoinAinm);
+        Returning();
+        Lv.V_LvUpGetBonus = 25000;
+        Lv.V_FbShare = "1000";
+        Open(EM_AlertStyle.PlayerLvUp, "", "CloseLvUp");
+        Assert.Equal(new[] { "1", "25,000 COINS", "MAX BET 100", "SHARE AND GET 1,000 COINS" },
+            new[] { "LvNum", "BonusNum", "BetNUm", "ShareLab" }.Select(Text));
+        C("click PlayerLvUp OnClickShare");
+        C("click VideoCoins OnClick");
+        Assert.True(Shown("PlayerLvUp"));
+        new GameObject("SpeedUp");
+        Engine.Step();
+        C("click VideoCoins OnClick");
+        Assert.Equal("25000", Lv.V_AdCoins);
+        Assert.Equal(new[] { "CloseLvUp" }, Op.Got);
+        Assert.Equal(new[] { "LevelUpAddCoinAinm 1" }, Events.Got);
+        Engine.Run(2.1f);
+        Assert.True(Shown("NotEnoughCoinsAd"));
+    }
+
+    [Fact]
+    public void LevelUpOld_ShareUntickedThenTheLevelsItemsToCollect()
+    {
+        Lobby();
+        Lv.V_LevelType = 2;
+        Lv.V_NowInfo = new LevelDB.LevelBonusInfo { Title = "Lucky", BagItemType = 2, BagItemList = { 1, 1001 }, BagItemListValue = { "5", "2" }, Coin = 8000, Diam = 5, Wild = 2 };
+        Open(EM_AlertStyle.PlayerLevelUp, "", "CloseLvUp");
+        C("click PlayerLevelUp OnClickShowBonus");
+        Assert.True(Shown("LevelUpObj"));
+        C("click PlayerLevelUp OnClickShare");
+        C("click PlayerLevelUp OnClickShowBonus");
+        Assert.False(Shown("LevelUpObj"));
+        Engine.Run(3.1f);
+        Assert.Equal(new[] { "TITLE: Lucky", "5", "2" }, new[] { "NowTitle0", "NowDiam0", "NowWild0" }.Select(Text));
+        C("click PlayerLevelUp OnClickclose");
+        Assert.Equal(55, Lv.V_GetNowDaim);
+        Engine.Run(4.1f);
+        Assert.Equal(new[] { "CloseLvUp" }, Op.Got);
+    }
+
+    [Fact]
+    public void DayBonusWheel_SpinsToTheServersPrizeCollectsThenOffersThePaidWheel()
+    {
+        Lobby();
+        C("alert DayBouns");
+        Assert.Equal("50,000", Text("TurntableList14"));
+        Assert.Equal("X1.50", Text("VipValueList1"));
+        C("click DayBouns OnClickSpin");
+        C("key escape");
+        Engine.Run(15.2f);
+        Assert.Equal("5,000", Text("AllBonusText"));
+        Assert.NotEqual(0f, GameObject.Find("Wheel").transform.localEulerAngles.z);
+        long coins = Lv.V_GetNowPoint;
+        C("click DayBouns OnClickCollect");
+        Assert.Equal(coins + 5000, Lv.V_GetNowPoint);
+        Engine.Run(3.1f);
+        Assert.Equal("ONLY $2.99", Text("Price"));
+        C("click DayBouns OnClick299");
+        Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("purchase(wheel_pay_1"));
+        C("click DayBouns OnClickCloseSecond");
+        Assert.Equal("WIN UP TO 500,000 COINS", Text("ThirdLab1"));
+        C("click DayBouns OnClickCloseForgo");
+        Assert.False(Shown("DayBouns"));
+    }
+
+    [Fact]
+    public void DaySignIn_FromTheLobbySignsTodayCollectsAndSendsNonVipToVip()
+    {
+        Lobby();
+        ScenceView lobby = Returning();
+        lobby.m_NeedShowDayBonus = true;
+        lobby.CheckNeedShowOtherWin();
+        Engine.Step();
+        Assert.Equal(new[] { "12/3", "2,000", "7/7", "BET 10 DAYS IN A ROW" }, new[] { "DayLab", "DayLeftCoin", "DayRightDay", "DayBetDay1" }.Select(n => Text(n == "DayLab" ? "Btn2/DayLab" : n)));
+        long coins = Lv.V_GetNowPoint;
+        C("click Btn2 OnClick");
+        Engine.Run(0.2f);
+        Assert.True(Shown("Btn2/YesObj"));
+        Assert.Equal(10 / 30f, Get<UISlider>("SpriteLoading").sliderValue, 3);
+        Assert.Equal(coins + 2000, Lv.V_GetNowPoint);
+        C("click DayBouns2 OnClickCollectVip");
+        Assert.True(Shown("VipInfo"));
+        Assert.False(Shown("DayBouns2"));
+    }
+
+    [Fact]
+    public void DailyTurntable_SpinsToThePrizeCannotCloseMeanwhileCollects()
+    {
+        Lobby();
+        C("alert DailyTurntable");
+        Assert.Equal("500,000", Text("TurntableList27"));
+        C("click DailyTurntable OnClickSpin");
+        Engine.Run(0.2f);
+        C("key escape");
+        Assert.True(Shown("DailyTurntable"));
+        Engine.Run(15f);
+        Assert.Equal("20,000", Text("AllBonusText"));
+        Assert.Empty(Lv.V_DailyTurntable);
+        long coins = Lv.V_GetNowPoint;
+        C("click DailyTurntable OnClickCollect");
+        Assert.Equal(coins + 20000, Lv.V_GetNowPoint);
+        Assert.False(Shown("DailyTurntable"));
+    }
+
+    [Fact]
+    public void ShopVideoCoins_ShowsOnlyWithTheSlotsSpeedUpAndAsksForTheAd()
+    {
+        Lobby();
+        C("alert Shop 0");
+        Engine.Step();
+        C("click VideoCoins OnClick");
+        Assert.Equal("0", Cm.m_PhoneHelper.ClickAdType);
+        new GameObject("SpeedUp");
+        Lv.V_AdCoins = "3000";
+        Engine.Step();
+        Assert.Equal("3,000", Text("CollectLable"));
+        C("click VideoCoins OnClick");
+        Assert.Equal("1", Cm.m_PhoneHelper.ClickAdType);
+    }
+}
