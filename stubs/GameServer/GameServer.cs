@@ -254,7 +254,7 @@ namespace GameServer
             return string.Join(",", open.Where(m => m.Lv == open.Min(o => o.Lv)).Select(m => m.Name));
         }
 
-        // placeholders: {coins} {diamonds} {level} {exp} {uid} {bet} {win} {free[:SID]} {server} {url} {field:NAME} {include:FILE}
+        // placeholders: {coins} {diamonds} {level} {exp} {uid} {bet} {win} {free[:SID]} {credit:N} (adds N coins, gives the new balance) {server} {url} {field:NAME} {include:FILE}
         // {next} (machines to fetch ahead) {new} (1 for a client with no saved account id) {race} (the tournament's reward)
         static string Fill(string text, Dictionary<string, string> fields)
         {
@@ -265,6 +265,7 @@ namespace GameServer
                 switch (m.Groups[1].Value)
                 {
                     case "coins": return Coins.ToString();
+                    case "credit": return (Coins += long.Parse(arg)).ToString();
                     case "diamonds": return Diamonds.ToString();
                     case "level": return Level.ToString();
                     case "exp": return Exp.ToString();

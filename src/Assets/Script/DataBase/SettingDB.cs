@@ -30,7 +30,7 @@ public class SettingDB : DataBase
         public static implicit operator string(ActivityInfo info) { return info != null ? info.Id : string.Empty; }
     }
     //公告
-    public class NewsInfo
+    public partial class NewsInfo
     {
         public string NewsTime = string.Empty;
     }
@@ -238,6 +238,7 @@ public class SettingDB : DataBase
         {
             NewsInfo info = new NewsInfo();
             info.NewsTime = node.Attributes["time"].Value;
+            info.Text = node.Attributes["text"].Value;
             m_NewsList.Add(info);
         }
     }
@@ -298,7 +299,6 @@ public class SettingDB : DataBase
     //评价: 评价奖励金币, 需要弹评价
     public int V_RateCoins { get; set; }
     public bool V_NeedShowRate { get; set; }
-    public bool StopRandomCallBack { get; set; }
 
     //某类型的活动, 没有为null
     public ActivityInfo F_GetDouble(int type)
@@ -310,20 +310,6 @@ public class SettingDB : DataBase
     public ActivityInfo F_GetDoubleIndex(int type)
     {
         return F_GetDouble(type);
-    }
-
-    //随机活动
-    public void F_GetRandomAct(Hashtable hash)
-    {
-        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getRandomAct", hash, RandomAct_CallBack, false);
-    }
-
-    private void RandomAct_CallBack(string xml)
-    {
-        if (!StopRandomCallBack)
-        {
-            m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ActiveOk2, null, null);
-        }
     }
 
     //等级排名
@@ -357,5 +343,85 @@ public class SettingDB : DataBase
     {
         PlayerPrefs.SetString("MissionRes" + id, string.Join(",", date));
     }
+    #endregion
+
+    #region Common pop-ups list
+    public partial class NewsInfo
+    {
+        public string Text = string.Empty;
+    }
+    //随机活动: 类型(1=购买 2=存钱猪 3=每日转盘 4=领奖 5=领奖后转盘), 图片, 按钮/关闭/金币/价格的位置(x, y, 宽/缩放x, 高/缩放y)
+    public class ActivityInfo2
+    {
+        public int type;
+        public string Id = string.Empty, Pid = string.Empty, Coins = "0", Price = string.Empty;
+        public string ActiveImgAdd = string.Empty, GotoImgAdd = string.Empty, CloseImgAdd = string.Empty;
+        public Vector4 GotoInfo, CloseInfo, CoinsInfo, PriceInfo;
+    }
+    public static ActivityInfo2 m_RActiveInfo = new ActivityInfo2();
+    //关闭随机活动后不再显示迟到的回复
+    public bool StopRandomCallBack;
+
+    public void F_GetRandomAct(Hashtable hash)
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getRandomAct", hash, RandomAct_CallBack, false);
+    }
+
+    private void RandomAct_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/ract");
+        if (node == null || StopRandomCallBack)
+        {
+            return;
+        }
+        Func<string, Vector4> V = name =>
+        {
+            string[] v = node.Attributes[name].Value.Split(',');
+            return new Vector4(float.Parse(v[0]), float.Parse(v[1]), float.Parse(v[2]), float.Parse(v[3]));
+        };
+        ActivityInfo2 info = new ActivityInfo2();
+        info.Id = node.Attributes["id"].Value;
+        info.type = int.Parse(node.Attributes["type"].Value);
+        info.Pid = node.Attributes["pid"].Value;
+        info.Coins = node.Attributes["coins"].Value;
+        info.Price = node.Attributes["price"].Value;
+        info.ActiveImgAdd = node.Attributes["img"].Value;
+        info.GotoImgAdd = node.Attributes["goto"].Value;
+        info.CloseImgAdd = node.Attributes["close"].Value;
+        info.GotoInfo = V("gotoinfo");
+        info.CloseInfo = V("closeinfo");
+        info.CoinsInfo = V("coinsinfo");
+        info.PriceInfo = V("priceinfo");
+        m_RActiveInfo = info;
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ActiveOk2, null, null);
+    }
+
+    //评价: 评价后领到的金币
+    public long V_RateBonus { get; set; }
+    //去过商店评价
+    public bool V_IsVistPlay { get; set; }
+
+    //评价后取奖励(RateUsWindow: 1=有奖励 0=没有)
+    public void F_GetRateUsResult()
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("rateUs", null, RateResult_CallBack);
+    }
+
+    private void RateResult_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/rate");
+        if (node != null)
+        {
+            V_RateBonus = long.Parse(node.Attributes["coins"].Value);
+        }
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.RateUsWindow, node != null ? 1 : 0);
+    }
+
+    public int V_IfNoviceTipsFifthth { get { return GetInt("IfNoviceTipsFifthth", 0); } set { SetInt("IfNoviceTipsFifthth", value); } }
+    public int V_IfNoviceTipsSixth { get { return GetInt("IfNoviceTipsSixth", 0); } set { SetInt("IfNoviceTipsSixth", value); } }
+    //看广告得到的金币
+    public string V_AdCoins { get; set; } = "0";
     #endregion
 }

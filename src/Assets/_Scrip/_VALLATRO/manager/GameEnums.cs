@@ -33,6 +33,9 @@ public enum EM_AlertStyle
     #region Slot Popups Bonus
     ReSpinStart,
     #endregion
+    #region Common pop-ups list
+    AboutUs, BackToLobby, InBoxInfo, RateUsGift, DailyTurntable, PlayerLevelUp,
+    #endregion
 }
 
 //弹窗返回值

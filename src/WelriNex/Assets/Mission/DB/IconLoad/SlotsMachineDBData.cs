@@ -354,7 +354,7 @@ public partial class SlotsMachineDB
     public bool m_hasOnceJackPotCollect;
     public bool jackPotCollectFlag;
     public string M_RandomActivityType { get; set; } = string.Empty;
-    public bool RandomActivityOnce { get; set; }
+    public bool RandomActivityOnce { get; set; } = true;
     public string V_Respin { get; set; } = string.Empty;
     public bool V_IfRespin { get; set; }
     public string V_HotSymbol { get; set; } = string.Empty;
@@ -604,5 +604,12 @@ public partial class SlotsMachineDB
     {
         return node.Attributes[name] == null ? null : node.Attributes[name].Value;
     }
+    #endregion
+
+    #region Common pop-ups list
+    //转动得到的道具(1001=wild 1002=double), 数量, 是否道具引导
+    public int V_AddPropType { get; set; }
+    public int V_AddPropValue { get; set; }
+    public bool V_IfGuidProp { get; set; }
     #endregion
 }
