@@ -86,7 +86,7 @@ public class LobbyTests : LobbyWorld
         Assert.True(Called("com.example.vallatro.Analytics.getTimingTrack(game_time"));
         Cmd("key escape");
         Assert.Equal(new[] { "EscCloseAlert:" }, Heard);
-        Assert.Single(cm.m_AlertMgr.GetComponentsInChildren<Transform>(), t => t.name == "Quit");
+        Assert.False(Shown("Quit"));
     }
 
     [Fact]
@@ -225,7 +225,7 @@ public class LobbyTests : LobbyWorld
     {
         Lobby();
         Engine.Run(5f);
-        cm.m_DBMgr.m_LvDB.CardInfo_CallBack("<cards can=\"1\"/>", false, false);
+        cm.m_DBMgr.m_LvDB.CardInfo_CallBack("<cards can=\"1\" buy=\"1001\" day=\"30\"/>", false, false);
         cm.m_DBMgr.m_LvDB.FundInfo_CallBack("<fund max=\"5\" got=\"\"/>", false);
         cm.m_DBMgr.m_SettingDB.FirstPurch_CallBack("<root><first rate=\"1\" ratefirst=\"1\"/></root>");
         cm.gameObject.SendMessage("FacebookBonus_CallBack", "bid42");

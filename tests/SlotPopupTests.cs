@@ -123,7 +123,7 @@ public class SlotPopupTests : World
     public void HighRoller_ShowsTheBetItNeedsAndTheTickSetsTheOnceFlag()
     {
         Enter("HighStakes", 0);
-        Assert.Contains("BET 2,000 OR MORE", Open("HighRoller"));
+        Assert.Contains("BET 2,000 OR MORE", GameStart.Show("HighRoller"));
         Click("HighRoller", "OnClickShow");
         Click("HighRoller", "OnClickClose");
         Closed(EM_AlertRetVal.Cancel);
@@ -282,6 +282,6 @@ public class SlotPopupTests : World
         Click("MissionGroup_0", "OnClickBackToGame");
         Engine.Run(1.1f);
         Assert.Null(GameObject.Find("MissionGroup_0"));
-        Assert.Null(GameObject.Find("PlayTableBG"));
+        Assert.True(bg == null);
     }
 }

@@ -10,11 +10,12 @@ public class RedoubleDB : DataBase
     public int V_GetScoreNumTemp { get; set; }
     public long V_PlayMiniGameGet { get; set; }
     public int V_PlayMiniGameGetSpc { get; set; }
-    //开始小游戏
+    //开始小游戏(清空上次得分)
     public void F_InitMiniGame()
     {
         V_IsPlayedMiniGame = true;
         V_GetAllReward = 0;
+        V_GetScoreNumTemp = 0;
     }
     #endregion
 }

@@ -478,8 +478,8 @@ public partial class SlotsMachineDB
     public long V_TimeBarBonusC { get; set; }
     public long V_TimeBarBonusT { get; set; }
     public long V_TimeBarBonusAll { get; set; }
-    //Respin
-    public int V_RespinNum { get { return m_NowMission.RespinNum; } set { m_NowMission.RespinNum = value; } }
+    //Respin剩余次数(关卡没有Respin时为-1)
+    public int V_RespinNum { get { return m_NowMission.RespinAll > 0 ? m_NowMission.RespinNum : -1; } set { m_NowMission.RespinNum = value; } }
     public int V_RespinAll { get { return m_NowMission.RespinAll; } }
     public string V_RespinLab { get; set; } = string.Empty;
     //全奖池: 奖励类型(""无 "0"全奖池 "1"单奖池), 中奖时的奖池值
