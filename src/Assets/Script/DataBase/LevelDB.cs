@@ -12,9 +12,29 @@ public class LevelDB : DataBase
 {
     #region 数据结构
     //付费转盘
-    public partial class DayBonusPay
+    public class DayBonusPay
     {
         public string Pid2 = string.Empty;
+        //免费转盘与付费转盘的奖励, 付费转盘价格
+        public List<string> dayBonus = new List<string>();
+        public List<string> dayBonus2 = new List<string>();
+        public string Price2 = string.Empty;
+        //转到的奖励与VIP倍数
+        public long Bonus;
+        public float VipBonus = 1f;
+        //签到: 月, 今天, 每天, 今天的金币/VIP是否可领
+        public int DayBonusMonth, DayBonusDay;
+        public List<SignDay> DayBonusData = new List<SignDay>();
+        public bool DayBonussign, DayBonusVipsign;
+        //连续签到进度与三档倍数/天数
+        public int DayBonusSignProgress, DayBonusSignAll = 30;
+        public int DayBonusSignBet1, DayBonusSignBet2, DayBonusSignBet3, DayBonusSignData1, DayBonusSignData2, DayBonusSignData3;
+        //累计签到: 天数/所需天数/奖励/可领
+        public int DayBonusRightday, DayBonusRightdays;
+        public long DayBonusRightBonus;
+        public bool DayBonusRightsign;
+        //领取后服务器上的金币
+        public long gold;
     }
     //存钱猪
     public class PigInfo
@@ -442,29 +462,6 @@ public class LevelDB : DataBase
         public int ThisMonth, DayLab, DayDiam, DayPropType, DayPropValue, VipDayDiam, VipDayPropType, VipDayPropValue;
         public bool IfYes;
         public long BonusValue, VipValue;
-    }
-    public partial class DayBonusPay
-    {
-        //免费转盘与付费转盘的奖励, 付费转盘价格
-        public List<string> dayBonus = new List<string>();
-        public List<string> dayBonus2 = new List<string>();
-        public string Price2 = string.Empty;
-        //转到的奖励与VIP倍数
-        public long Bonus;
-        public float VipBonus = 1f;
-        //签到: 月, 今天, 每天, 今天的金币/VIP是否可领
-        public int DayBonusMonth, DayBonusDay;
-        public List<SignDay> DayBonusData = new List<SignDay>();
-        public bool DayBonussign, DayBonusVipsign;
-        //连续签到进度与三档倍数/天数
-        public int DayBonusSignProgress, DayBonusSignAll = 30;
-        public int DayBonusSignBet1, DayBonusSignBet2, DayBonusSignBet3, DayBonusSignData1, DayBonusSignData2, DayBonusSignData3;
-        //累计签到: 天数/所需天数/奖励/可领
-        public int DayBonusRightday, DayBonusRightdays;
-        public long DayBonusRightBonus;
-        public bool DayBonusRightsign;
-        //领取后服务器上的金币
-        public long gold;
     }
     //升级奖励: 称号, 物品数(1-4), 物品图片与数量
     public class LevelBonusInfo

@@ -30,9 +30,10 @@ public class SettingDB : DataBase
         public static implicit operator string(ActivityInfo info) { return info != null ? info.Id : string.Empty; }
     }
     //公告
-    public partial class NewsInfo
+    public class NewsInfo
     {
         public string NewsTime = string.Empty;
+        public string Text = string.Empty;
     }
     //未完成的支付 (类型 1=猪 2=转盘 3=商店 4=锦标赛)
     public class PurchaseInfo
@@ -346,10 +347,6 @@ public class SettingDB : DataBase
     #endregion
 
     #region Common pop-ups list
-    public partial class NewsInfo
-    {
-        public string Text = string.Empty;
-    }
     //随机活动: 类型(1=购买 2=存钱猪 3=每日转盘 4=领奖 5=领奖后转盘), 图片, 按钮/关闭/金币/价格的位置(x, y, 宽/缩放x, 高/缩放y)
     public class ActivityInfo2
     {

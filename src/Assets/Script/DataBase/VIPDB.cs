@@ -7,12 +7,15 @@ using UnityEngine;
  */
 public class VIPDB : DataBase
 {
-    public partial class VipInfo
+    public class VipInfo
     {
         //VIP等级, -1=不是VIP
         public int Lv = -1;
         //经验加成
         public string AddExp = "0%";
+        //购买时额外的VIP经验, 这次购买是否升了VIP
+        public string ShopAddExp = "0";
+        public bool isLvUp;
     }
 
     XmlDocument m_xmlDoc = new XmlDocument { XmlResolver = null };
@@ -27,12 +30,4 @@ public class VIPDB : DataBase
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.VipInfoOk, null, null);
     }
 
-    #region Common pop-ups list
-    public partial class VipInfo
-    {
-        //购买时额外的VIP经验, 这次购买是否升了VIP
-        public string ShopAddExp = "0";
-        public bool isLvUp;
-    }
-    #endregion
 }
