@@ -89,6 +89,11 @@ public static class GameStart
                 ViewBase.m_ControlMgr.m_AlertMgr.F_ShowAlert(style, words.Length > 2 ? string.Join(" ", words, 2, words.Length - 2) : string.Empty);
                 Engine.Step();
                 return string.Empty;
+            case "close":
+                //脚本缺少的弹窗(空白)的按钮要做的：关闭最上面的弹窗
+                ViewBase.m_ControlMgr.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.OK);
+                Engine.Step();
+                return string.Empty;
             case "event":
             case "watch":
                 //缺少发送者的事件：发送(参数是数字时为int)；或在下次换场景前打印收到的事件

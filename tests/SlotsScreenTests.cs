@@ -26,12 +26,11 @@ public class SlotsScreenTests : World
         Slots_5_3Pre reels = GameObject.Find(panel).GetComponent<Slots_5_3Pre>();
         return string.Join(",", System.Array.ConvertAll(reels.Icons, s => s.spriteName));
     }
-    //缺少的弹窗关闭时做的
-    void CloseAlert(string style)
+    //等弹窗打开, 按它的按钮
+    static void ClickAlert(string alert, string message)
     {
-        for (int i = 0; i < 2000 && GameObject.Find(style) == null; i++) Engine.Step();
-        Assert.NotNull(GameObject.Find(style));
-        m_Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.OK);
+        for (int i = 0; i < 2000 && GameObject.Find(alert) == null; i++) Engine.Step();
+        Assert.Equal(string.Empty, GameStart.Command("click " + alert + " " + message));
     }
 
     [Fact]
@@ -114,7 +113,7 @@ public class SlotsScreenTests : World
     }
 
     [Fact]
-    public void AutoSpin_FromTheLongPressMenuSpinsByItselfUntilStoppedAndTurboStopsSooner()
+    public void AutoSpin_FromTheLongPressMenuSpinsByItselfUntilStoppedAndAcrossTheFreeSpinPopup()
     {
         Enter("LuckySevens");
         Click("OnClickFast");
@@ -133,7 +132,16 @@ public class SlotsScreenTests : World
         Assert.Equal("AutoSpinNot", Sprite("SpinBG"));
         WaitCanSpin();
         Assert.False(GameObject.Find("AutoSpinNum").GetComponent<UILabel>().enabled);
-        Assert.Equal(49925, GameServer.Server.Coins);
+        //再自动10次: 第二次中FreeSpin, 开始弹窗自己关掉, FreeSpin接着转
+        Click("OnClickSpin");
+        Engine.Run(1.1f);
+        Click("OnClick10");
+        for (int i = 0; i < 600 && GameObject.Find("FreeSpinStart") == null; i++) Engine.Step();
+        Assert.Equal(49825, GameServer.Server.Coins);
+        for (int i = 0; i < 600 && Text("FreeNumLab") != "2"; i++) Engine.Step();
+        Assert.Null(GameObject.Find("FreeSpinStart"));
+        Assert.Equal(9, m_Cm.m_DBMgr.m_slotsDB.V_AutoSpinNum);
+        Assert.Equal(49825, GameServer.Server.Coins);
     }
 
     [Fact]
@@ -145,18 +153,24 @@ public class SlotsScreenTests : World
             WaitCanSpin();
             Spin();
         }
-        CloseAlert("NewFreeSpin");
+        ClickAlert("FreeSpinStart", "OnClickStart");
         Engine.Run(1f);
         Assert.Equal("10", Text("FreeNumAllLab"));
         Assert.Equal("1", Text("FreeNumLab"));
         Assert.Equal(49825, GameServer.Server.Coins);
-        CloseAlert("FreeSpinEnd");
+        for (int i = 0; i < 2000 && GameObject.Find("FreeSpinEnd") == null; i++) Engine.Step();
         Assert.Equal("625", Text("FreeBonusAllLab"));
         Assert.Equal(50450, GameServer.Server.Coins);
+        //结束弹窗没有脚本: 它发的事件, 它的按钮
+        GameStart.Command("event EndFreeSpin 1");
+        GameStart.Command("close");
         WaitCanSpin();
         Engine.Run(3f);
+        Assert.Equal("0", Text("FreeNumLab"));
         Assert.Equal("$50,450", Text("GoldNum"));
-        Assert.Equal(0, m_Cm.m_DBMgr.m_slotsDB.V_FreeSpinNum);
+        Spin();
+        WaitCanSpin();
+        Assert.Equal(50350, GameServer.Server.Coins);
     }
 
     [Fact]
@@ -167,18 +181,26 @@ public class SlotsScreenTests : World
         Spin();
         for (int i = 0; i < 200 && GameObject.Find("JackPot") == null; i++) Engine.Step();
         Assert.NotNull(GameObject.Find("JackPot"));
-        CloseAlert("BigWinEff");
-        CloseAlert("PlayerLvUp");
+        //按一下数完, 再按一下收下
+        ClickAlert("BigWinEff", "OnClickClose");
+        Assert.Equal("150,000", Text("BigWinEff/Main/WinNum"));
+        Spin();
+        Assert.Equal("spinNot", Sprite("SpinBG"));
+        ClickAlert("BigWinEff", "OnClickClose");
+        ClickAlert("PlayerLvUp", "OnClickclose");
         WaitCanSpin();
+        Engine.Run(3f);
+        Assert.Equal("$199,500", Text("GoldNum"));
         Assert.Equal("2", Text("LvNum"));
         Assert.Equal(50000 - 2500 + 150000 + 2000, GameServer.Server.Coins);
         Spin();
-        CloseAlert("BigWinEff");
-        CloseAlert("PlayerLvUp");
+        ClickAlert("BigWinEff", "OnClickClose");
+        ClickAlert("BigWinEff", "OnClickClose");
+        ClickAlert("PlayerLvUp", "OnClickclose");
         WaitCanSpin();
         Assert.Equal("3", Text("LvNum"));
         Spin();
-        CloseAlert("PlayerLvUp");
+        ClickAlert("PlayerLvUp", "OnClickclose");
         for (int i = 0; i < 400 && GameObject.Find("Console") != null; i++) Engine.Step();
         Assert.Null(GameObject.Find("Console"));
         Assert.True(m_Cm.m_DBMgr.m_RedoubleDB.V_IsPlayedMiniGame);
@@ -194,7 +216,7 @@ public class SlotsScreenTests : World
         Assert.NotNull(GameObject.Find("RaceDouble/Father"));
         Assert.Equal(string.Empty, GameStart.Command("click RaceDouble OnClick"));
         Assert.NotNull(GameObject.Find("ActiveInfo"));
-        m_Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.OK);
+        GameStart.Command("close");
         Assert.Equal(string.Empty, GameStart.Command("click TruBo/Info OnClickFirst"));
         Assert.Null(GameObject.Find("TruBo/Info/FirstObj"));
         Vector3 badge = GameObject.Find("TruBo/Move").transform.localPosition;
@@ -230,7 +252,7 @@ public class SlotsScreenTests : World
         GameObject.Find("DoubleGame/Pai").GetComponent<pai_pre>().InitPai(true, 1, 0);
         Assert.Equal("3", Sprite("DoubleGame/Pai/PaiSprite"));
         m_Cm.m_DBMgr.m_slotsDB.V_DoubleGameValue = 250;
-        m_Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.OK);
+        GameStart.Command("close");
         Assert.Equal(GameServer.Server.Coins, m_Cm.m_DBMgr.m_LvDB.V_GetNowPoint);
     }
 
@@ -242,7 +264,7 @@ public class SlotsScreenTests : World
         Spin();
         WaitCanSpin();
         Spin();
-        CloseAlert("PlayerLvUp");
+        ClickAlert("PlayerLvUp", "OnClickclose");
         Engine.Run(2f);
         Assert.Equal("2,6,1,5,6,3,8,6,4,1,7,2,3,6,5,8,4,1,7", Icons("Slots345"));
         Assert.Equal(new[] { 1, 4, 7, 13 }, m_Cm.m_DBMgr.m_slotsDB.V_RewardBoxAnim.ToArray());
