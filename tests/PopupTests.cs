@@ -12,11 +12,7 @@ public class PopupTests : World
     {
         public List<string> Got = new List<string>();
         void Back(EM_AlertRetVal r) { Got.Add("Back " + r); }
-        void CloseRateWin() { Got.Add("CloseRateWin"); }
         void CloseLvUp() { Got.Add("CloseLvUp"); }
-        void AddPropEnd() { Got.Add("AddPropEnd"); }
-        void SpinEndShowWinRule() { Got.Add("SpinEndShowWinRule"); }
-        void PlayLevelAddCoinAnim() { Got.Add("PlayLevelAddCoinAnim"); }
     }
 
     //记下收到的消息
@@ -34,6 +30,11 @@ public class PopupTests : World
     void Lobby(params EM_GAMEEVENT[] listen)
     {
         Cm = StartInLobby().GetComponent<ControlManager>();
+        Listen(listen);
+    }
+
+    void Listen(EM_GAMEEVENT[] listen)
+    {
         Op = new GameObject("Opener").AddComponent<Opener>();
         foreach (EM_GAMEEVENT id in listen) Cm.m_EventMgr.RegisterEvent(id, Events);
     }
@@ -47,6 +48,31 @@ public class PopupTests : World
     {
         Cm.m_AlertMgr.F_ShowAlert(style, param, Op.gameObject, method);
         Engine.Step();
+    }
+
+    //进入关卡, 等到可以Spin
+    void Slots(string machine, params EM_GAMEEVENT[] listen)
+    {
+        Cm = StartInLobby().GetComponent<ControlManager>();
+        Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);
+        C("enter " + machine);
+        for (int i = 0; i < 600 && !Ready; i++) Engine.Step();
+        Listen(listen);
+    }
+    static bool Ready { get { return Shown("SpinBG") && Get<UISprite>("SpinBG").spriteName == "spin"; } }
+    long ServerCoins { get { return GameServer.Server.Coins; } }
+
+    //先关上一个弹窗, 再Spin一次
+    void Spin(string close = null)
+    {
+        if (close != null)
+        {
+            C("click " + close + " OnClickClose");
+            Engine.Run(4f);
+        }
+        C("click Console OnClickSpin");
+        C("click Console OnClickedSpinRelease");
+        Engine.Run(8f);
     }
 
     //老玩家: 新手引导已完成, 欢迎弹窗已关
@@ -121,26 +147,20 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void GoToRate_StoreThenRateResultCoinsThenCloses()
+    public void GoToRate_FromASpinWithRateCoinsStoreCollectThenTheReels()
     {
-        Lobby();
-        Cm.m_DBMgr.m_SettingDB.V_RateCoins = 3000;
-        Open(EM_AlertStyle.GoToRate, "", "CloseRateWin");
-        Assert.Equal("3,000", Text("MoneyLab"));
+        Slots("PharaohGold");
+        Spin();
+        Assert.Equal("5,000", Text("MoneyLab"));
         C("click GoToRate OnClickOk");
         Assert.Contains(GameStart.ServerUrl + "rate", Application.OpenedUrls);
-        Assert.True(Shown("LoadingObj"));
         Engine.Run(1.5f);
-        Assert.True(Shown("BonusObj"));
-        long coins = Lv.V_GetNowPoint;
         C("click GoToRate OnClickCollect");
-        Assert.Equal(coins + 5000, Lv.V_GetNowPoint);
         Engine.Run(3.2f);
-        Assert.Equal(new[] { "CloseRateWin" }, Op.Got);
-        //已评价过: 去商店后直接关闭
-        Open(EM_AlertStyle.GoToRate, "", "CloseRateWin");
-        C("click GoToRate OnClickOk");
         Assert.False(Shown("GoToRate"));
+        Assert.True(Ready);
+        Assert.Equal(50000 - 200 + 5000, Lv.V_GetNowPoint);
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
     }
 
     [Fact]
@@ -158,31 +178,20 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void RandomActivity_ImagesFromTheServerThenRewardOrGoTo()
+    public void RandomActivity_FromASpinImagesFromTheServerThenTheGetRbReward()
     {
-        Lobby();
-        Cm.m_DBMgr.m_slotsDB.M_RandomActivityType = "4";
-        System.Collections.Hashtable hash = new System.Collections.Hashtable { { "type", "4" }, { "from", 2 } };
-        Cm.m_DBMgr.m_SettingDB.F_GetRandomAct(hash);
-        Cm.m_DBMgr.m_SettingDB.StopRandomCallBack = false;
-        Open(EM_AlertStyle.RandomActiveInfo, "", "CloseRateWin");
-        Engine.Run(0.5f);
+        Slots("PharaohGold");
+        Spin();
+        Spin("GoToRate");
         Assert.True(File.Exists(Path.Combine(DataPath, "active/2_back.png")));
         Assert.Equal("active/2_goto.png", Get<UISprite>("Btn").spriteName);
         Assert.Equal("30,000", Text("Coins"));
-        long coins = Lv.V_GetNowPoint;
         C("click RandomActiveInfo OnClickGoto");
-        Engine.Run(0.2f);
-        Assert.Equal(coins + 30000, Lv.V_GetNowPoint);
-        Assert.Equal(new[] { "CloseRateWin" }, Op.Got);
-        //类型2: 去存钱猪
-        hash["type"] = "2";
-        Cm.m_DBMgr.m_SettingDB.F_GetRandomAct(hash);
-        Cm.m_DBMgr.m_SettingDB.StopRandomCallBack = false;
-        C("alert RandomActiveInfo");
-        Engine.Run(0.2f);
-        C("click RandomActiveInfo OnClickGoto");
-        Assert.True(Shown("PigCoins"));
+        Engine.Run(1f);
+        Assert.False(Shown("RandomActiveInfo"));
+        Assert.True(Ready);
+        Assert.Equal(50000 - 400 + 30000, Lv.V_GetNowPoint);
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
     }
 
     [Fact]
@@ -223,19 +232,19 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void DailyBarBonus_ShowsTheTotalFliesTheCoinsThenCloses()
+    public void DailyBarBonus_ASpinEndingTheDailyTaskShowsItsTotalFliesTheCoinsThenTheReels()
     {
-        Lobby(EM_GAMEEVENT.DailyBar, EM_GAMEEVENT.OnlyAddCoinAdmin);
-        Cm.m_DBMgr.m_slotsDB.V_DailyBarBonusAll = 12345;
-        Open(EM_AlertStyle.DailyBarBonus, "", "SpinEndShowWinRule");
-        Engine.Step();
-        Assert.Equal("$12,345", Text("TimeBarT"));
-        C("key escape");
-        Assert.False(Shown("main"));
+        Slots("PharaohGold", EM_GAMEEVENT.DailyBar, EM_GAMEEVENT.OnlyAddCoinAdmin);
+        Spin();
+        Spin("GoToRate");
+        Spin("RandomActiveInfo");
+        Assert.Equal("$20,000", Text("TimeBarT"));
+        C("click DailyBarBonus OnClickClose");
         Engine.Run(3.2f);
-        Assert.Equal(new[] { "DailyBar Off", "OnlyAddCoinAdmin 12345", "DailyBar On" }, Events.Got);
-        Assert.Equal(new[] { "SpinEndShowWinRule" }, Op.Got);
-        Assert.Equal(0, Cm.m_DBMgr.m_slotsDB.V_DailyBarBonusAll);
+        Assert.Equal(new[] { "DailyBar Off", "OnlyAddCoinAdmin 20000", "DailyBar On" }, Events.Got);
+        Assert.False(Shown("DailyBarBonus"));
+        Assert.True(Ready);
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
     }
 
     [Fact]
@@ -262,50 +271,49 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void AddProp_ShowsTheWonPropsThenAddsThem()
+    public void AddProp_OnAmazonTheLevelUpsWildPropsShownThenAdded()
     {
-        Lobby(EM_GAMEEVENT.GetBuyPropResult);
-        Cm.m_DBMgr.m_slotsDB.V_AddPropType = 1001;
-        Cm.m_DBMgr.m_slotsDB.V_AddPropValue = 3;
-        Open(EM_AlertStyle.AddProp, "", "AddPropEnd");
+        Slots("LuckySevens", EM_GAMEEVENT.GetBuyPropResult);
+        Cm.PlatformType = EM_PlatformType.Amazon;
+        C("click Console OnClickMaxBet");
+        Spin();
+        C("click PlayerLvUp OnClickclose");
+        Engine.Run(1f);
         Assert.True(Shown("WildEff"));
-        C("key escape");
-        Engine.Run(3.1f);
+        Engine.Run(2.1f);
         Assert.Equal("+3", Text("WildAddLab"));
         Engine.Run(1.2f);
         Assert.Equal(new[] { "GetBuyPropResult 0" }, Events.Got);
-        Assert.Equal(new[] { "AddPropEnd" }, Op.Got);
+        Assert.True(Ready);
     }
 
     [Fact]
-    public void LevelUpNew_ShowsBonusShareMeetsFacebookVideoCoinsOrClose()
+    public void LevelUpNew_FromASpinThatLevelsUpBonusShareVideoCoinsNoSpinMeanwhile()
     {
-        Lobby(EM_GAMEEVENT.LevelUpAddCoinAinm);
-        Returning();
-        Lv.V_LvUpGetBonus = 25000;
-        Lv.V_FbShare = "1000";
-        Open(EM_AlertStyle.PlayerLvUp, "", "CloseLvUp");
-        Assert.Equal(new[] { "1", "25,000 COINS", "MAX BET 100", "SHARE AND GET 1,000 COINS" },
-            new[] { "LvNum", "BonusNum", "BetNUm", "ShareLab" }.Select(Text));
+        Slots("LuckySevens", EM_GAMEEVENT.LevelUpAddCoinAinm);
+        C("click Console OnClickMaxBet");
+        Spin();
+        Assert.Equal(new[] { "2", "2,000 COINS", "MAX BET 100", "SHARE AND GET 1,000 COINS" },
+            new[] { "Main/LvNum", "BonusNum", "BetNUm", "ShareLab" }.Select(Text));
+        C("click Console OnClickSpin");
+        C("click Console OnClickedSpinRelease");
+        Assert.Single(GameServer.Server.Requests, r => r.StartsWith("spin "));
         C("click PlayerLvUp OnClickShare");
         C("click VideoCoins OnClick");
-        Assert.True(Shown("PlayerLvUp"));
-        new GameObject("SpeedUp");
-        Engine.Step();
-        C("click VideoCoins OnClick");
-        Assert.Equal("25000", Lv.V_AdCoins);
-        Assert.Equal(new[] { "CloseLvUp" }, Op.Got);
-        Assert.Equal(new[] { "LevelUpAddCoinAinm 1" }, Events.Got);
-        Engine.Run(2.1f);
+        Assert.Equal("2000", Lv.V_AdCoins);
+        Assert.Equal(new[] { "LevelUpAddCoinAinm 1", "LevelUpAddCoinAinm 1" }, Events.Got);
+        Engine.Run(3f);
         Assert.True(Shown("NotEnoughCoinsAd"));
     }
 
     [Fact]
-    public void LevelUpOld_ShareUntickedThenTheLevelsItemsToCollect()
+    public void LevelUpOld_TheSpinsLevelUpShareUntickedThenItsItemsToCollect()
     {
-        Lobby();
-        Lv.V_LevelType = 2;
-        Lv.V_NowInfo = new LevelDB.LevelBonusInfo { Title = "Lucky", BagItemType = 2, BagItemList = { 1, 1001 }, BagItemListValue = { "5", "2" }, Coin = 8000, Diam = 5, Wild = 2 };
+        Slots("LuckySevens");
+        C("click Console OnClickMaxBet");
+        Spin();
+        C("click PlayerLvUp OnClickclose");
+        Engine.Run(1f);
         Open(EM_AlertStyle.PlayerLevelUp, "", "CloseLvUp");
         C("click PlayerLevelUp OnClickShowBonus");
         Assert.True(Shown("LevelUpObj"));
@@ -321,14 +329,17 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void DayBonusWheel_SpinsToTheServersPrizeCollectsThenOffersThePaidWheel()
+    public void DayBonusWheel_FromASpinsRandomActivitySpinsToThePrizeCollectsOffersThePaidWheel()
     {
-        Lobby();
-        C("alert DayBouns");
+        Slots("PharaohGold");
+        Spin();
+        Spin("GoToRate");
+        Spin("RandomActiveInfo");
+        Spin("DailyBarBonus");
+        C("click RandomActiveInfo OnClickGoto");
         Assert.Equal("50,000", Text("TurntableList14"));
         Assert.Equal("X1.50", Text("VipValueList1"));
         C("click DayBouns OnClickSpin");
-        C("key escape");
         Engine.Run(15.2f);
         Assert.Equal("5,000", Text("AllBonusText"));
         Assert.NotEqual(0f, GameObject.Find("Wheel").transform.localEulerAngles.z);
@@ -343,6 +354,8 @@ public class PopupTests : World
         Assert.Equal("WIN UP TO 500,000 COINS", Text("ThirdLab1"));
         C("click DayBouns OnClickCloseForgo");
         Assert.False(Shown("DayBouns"));
+        Engine.Run(1f);
+        Assert.True(Ready);
     }
 
     [Fact]

@@ -219,6 +219,13 @@ namespace GameServer
                 bonus = Level * 1000L;
                 Coins += bonus;
             }
+            // a level up tells its rewards (replies/lvup.xml); a finished daily task (task="type_scr_all_go_bonus_total") pays its total
+            if (bonus > 0)
+            {
+                text = text.Replace("</root>", File.ReadAllText(Path.Combine(s_Replies, "lvup.xml")) + "</root>");
+            }
+            Match task = Regex.Match(text, "task=\"(?:\\w+_){5}(\\d+)\"");
+            Coins += task.Success ? long.Parse(task.Groups[1].Value) : 0;
             // the wild prop (1001) turns three icons into wilds
             string extra = "lv=\"" + Level + "\" need=\"" + Level * 1000L + "\" lvbonus=\"" + bonus + "\"" + (Field(fields, "prop") == "1001" ? " wild=\"2_7_12\"" : "");
             return Fill(text.Replace("<result ", "<result " + extra + " "), fields);

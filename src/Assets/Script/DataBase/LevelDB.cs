@@ -746,6 +746,30 @@ public class LevelDB : DataBase
     public float V_NewBet { get; set; }
     //分享奖励, "0"=没有
     public string V_FbShare { get; set; } = "0";
+    //转动升级: 类型, 新下注, 分享奖励, 本级与下级的奖励
+    public void LvUp_CallBack(XmlNode node)
+    {
+        V_LevelType = int.Parse(node.Attributes["type"].Value);
+        V_NewBet = float.Parse(node.Attributes["bet"].Value);
+        V_FbShare = node.Attributes["share"].Value;
+        V_NowInfo = ReadLvBonus(node.SelectSingleNode("now"));
+        V_NextInfo = ReadLvBonus(node.SelectSingleNode("next"));
+    }
+
+    //等级奖励: 称号, 道具(图名与数量), 金币, 钻石, Wild, Double
+    LevelBonusInfo ReadLvBonus(XmlNode n)
+    {
+        LevelBonusInfo info = new LevelBonusInfo();
+        info.Title = n.Attributes["title"].Value;
+        info.BagItemList = new List<string>(n.Attributes["items"].Value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)).ConvertAll(int.Parse);
+        info.BagItemListValue = new List<string>(n.Attributes["values"].Value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+        info.BagItemType = info.BagItemList.Count;
+        info.Coin = long.Parse(n.Attributes["coin"].Value);
+        info.Diam = long.Parse(n.Attributes["diam"].Value);
+        info.Wild = int.Parse(n.Attributes["wild"].Value);
+        info.Double = int.Parse(n.Attributes["double"].Value);
+        return info;
+    }
     #endregion
     #endregion
 }

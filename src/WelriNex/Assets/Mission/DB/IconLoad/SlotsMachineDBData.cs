@@ -305,6 +305,7 @@ public partial class SlotsMachineDB
             m_IsStartMiniGame = root.Attributes["game"] != null;
             SpinExtra_CallBack(root);
             ReadPopupResult(root);
+            ReadCommonPopup(root);
             m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPoint(m_lastWin);
         }
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.slotsResultOk, null, null);
@@ -611,5 +612,32 @@ public partial class SlotsMachineDB
     public int V_AddPropType { get; set; }
     public int V_AddPropValue { get; set; }
     public bool V_IfGuidProp { get; set; }
+    //spin返回中通用弹窗的数据: 评价金币 rate, 随机活动 ract, 每日任务 task, 升级 lvup(道具 prop="类型_数量")
+    private void ReadCommonPopup(XmlNode root)
+    {
+        string v;
+        if ((v = Attr(root, "rate")) != null) m_ControlMgr.m_DBMgr.m_SettingDB.V_RateCoins = int.Parse(v);
+        //新的随机活动显示一次
+        if ((v = Attr(root, "ract")) != null)
+        {
+            M_RandomActivityType = v;
+            RandomActivityOnce = true;
+        }
+        //每日任务完成时奖励记入金币(动画由弹窗发)
+        if ((v = Attr(root, "task")) != null)
+        {
+            DailyBar_CallBack(v);
+            m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly(m_DailyBarBonusAll);
+        }
+        XmlNode lvup = root.SelectSingleNode("../lvup");
+        if (lvup == null) return;
+        m_ControlMgr.m_DBMgr.m_LvDB.LvUp_CallBack(lvup);
+        if ((v = Attr(lvup, "prop")) != null)
+        {
+            V_AddPropType = int.Parse(v.Split('_')[0]);
+            V_AddPropValue = int.Parse(v.Split('_')[1]);
+            V_IfStartAddProp = true;
+        }
+    }
     #endregion
 }
