@@ -65,6 +65,9 @@ public static class GameStart
             case "click":
                 GameObject target = GameObject.Find(words[1]);
                 if (target == null) return "no active object " + words[1] + "\n";
+                //和NGUI一样：碰撞体关掉的按钮点不到
+                Collider hit = target.GetComponent<Collider>();
+                if (hit != null && !hit.enabled) return "collider off " + words[1] + "\n";
                 if (words.Length > 3) target.SendMessage(words[2], words[3]);
                 else target.SendMessage(words[2]);
                 Engine.Step();

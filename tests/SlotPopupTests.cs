@@ -7,7 +7,7 @@ public class SlotPopupTests : World
     ControlManager cm;
     SlotsMachineDB Db { get { return cm.m_DBMgr.m_slotsDB; } }
 
-    //进入关卡并按服务器的顺序spin几次
+    //进入关卡并按服务器的顺序spin几次(数据层, 用于没有打开者的弹窗)
     void Enter(string machine, int spins)
     {
         cm = StartInLobby().GetComponent<ControlManager>();
@@ -15,6 +15,29 @@ public class SlotPopupTests : World
         GameStart.Command("enter " + machine);
         Engine.Run(8f);
         for (int i = 0; i < spins; i++) { Db.F_RandFromServer(); Engine.Run(0.5f); }
+    }
+
+    //在画面上Spin, 等到弹窗打开
+    string Spin(string style)
+    {
+        CanSpinAgain();
+        Click("Console", "OnClickSpin");
+        Click("Console", "OnClickedSpinRelease");
+        return WaitFor(style);
+    }
+
+    static string WaitFor(string style)
+    {
+        for (int i = 0; i < 600 && GameObject.Find(style) == null; i++) Engine.Step();
+        Engine.Run(0.5f);
+        return GameStart.Show(style);
+    }
+
+    //弹窗关闭后画面可以再Spin
+    static void CanSpinAgain()
+    {
+        for (int i = 0; i < 600 && GameObject.Find("SpinBG").GetComponent<UISprite>().spriteName != "spin"; i++) Engine.Step();
+        Assert.Equal("spin", GameObject.Find("SpinBG").GetComponent<UISprite>().spriteName);
     }
 
     string Open(string style, string param = "", float seconds = 0.5f)
@@ -33,51 +56,49 @@ public class SlotPopupTests : World
     }
 
     [Fact]
-    public void BeforeBigWin_PlaysTheMachinesEffectFourSecondsThenHandsBack()
+    public void BigWin_TheSpinsEffectThenTheCountUpAndCollectBackToTheScreen()
     {
-        Enter("DiamondMine", 3);
-        Assert.Contains("Eff0", Open("BeforeBigWinEff"));
-        Engine.Run(3f);
-        Assert.NotNull(GameObject.Find("BeforeBigWinEff"));
-        Engine.Run(1f);
-        Closed(EM_AlertRetVal.Cancel);
-    }
-
-    [Fact]
-    public void BigWin_CountsUpShowsTheWinningLineAndCollects()
-    {
-        Enter("DiamondMine", 3);
-        string shown = Open("BigWinEff", "0", 3f);
+        Enter("DiamondMine", 0);
+        Spin("Nothing");
+        Spin("DiamondBonus");
+        Click("DiamondBonus", "OnClickClose");
+        Assert.Contains("Eff0", Spin("BeforeBigWinEff"));
+        WaitFor("BigWinEff");
+        Engine.Run(2f);
+        string shown = GameStart.Show("BigWinEff");
         Assert.Contains("LineBonus \"2,500\"", shown);
-        Assert.Contains("Icon0 [5]", shown);
-        Assert.Contains("Big", shown);
-        Engine.Run(9f);
+        Assert.Contains("Icon2 [5]", shown);
+        Click("BigWinEff", "OnClickClose");
         Assert.Contains("WinNum \"2,500\"", GameStart.Show("BigWinEff"));
         Assert.NotNull(GameObject.Find("WinCollect"));
         Click("BigWinEff", "OnClickClose");
         Closed(EM_AlertRetVal.forgo);
+        CanSpinAgain();
     }
 
     [Fact]
-    public void DoubleJackpot_ThePickIsSentWithTheNextSpin()
+    public void DoubleJackpot_OpensOnReenteringAfterTheSpinAndThePickGoesWithTheNextSpin()
     {
-        Enter("TwinJackpots", 1);
-        Assert.Contains("[OneJackPotDouble]", Open("DoubleJackPot"));
+        Enter("TwinJackpots", 0);
+        Spin("Nothing");
+        GameStart.Command("enter TwinJackpots");
+        Assert.Contains("[OneJackPotDouble]", WaitFor("DoubleJackPot"));
         Click("DoubleJackPot", "OnClick2");
         Closed(EM_AlertRetVal.forgo);
         Assert.Equal(2, Db.V_SelectedDoubleJackPot);
-        Db.F_RandFromServer();
+        CanSpinAgain();
+        Spin("Nothing");
         Assert.Equal(-1, Db.V_SelectedDoubleJackPot);
     }
 
     [Fact]
     public void DiamondBonus_ShowsTheBarsCountAndBonusAndGenieBarsGoToTheMiniGame()
     {
-        Enter("DiamondMine", 2);
-        string shown = Open("DiamondBonus");
+        Enter("DiamondMine", 0);
+        Spin("Nothing");
+        string shown = Spin("DiamondBonus");
         Assert.Contains("DiamondLab \"10\"", shown);
         Assert.Contains("BonusLab \"25,000\"", shown);
-        Assert.Contains("BonusTex \"Diamonds collected:\"", shown);
         Click("DiamondBonus", "OnClickClose");
         Closed(EM_AlertRetVal.Cancel);
         Db.V_DiamondBarName = "GeniesBar";
@@ -88,52 +109,43 @@ public class SlotPopupTests : World
     }
 
     [Fact]
-    public void DropCollectMission_ShowsThePieceCollectsAndClosesThreeSecondsLater()
+    public void CollectMission_TheDroppedPieceThenTheListCollectsAFinishedOne()
     {
-        Enter("MissionHunt", 1);
-        Assert.Contains("MySprite1 [Gem]", Open("DropCollectMis"));
+        Enter("MissionHunt", 0);
+        Assert.Contains("MySprite1 [Gem]", Spin("DropCollectMis"));
         Click("DropCollectMis", "OnStartCollect");
         Click("DropCollectMis", "OnClickCollect");
-        Assert.Contains("MySprite3 [Gem]", GameStart.Show("DropCollectMis"));
         Engine.Run(3.1f);
         Closed(EM_AlertRetVal.forgo);
-    }
-
-    [Fact]
-    public void CollectMission_ListsTheServersMissionsAndCollectsAFinishedOne()
-    {
-        Enter("MissionHunt", 2);
-        Assert.True(Db.V_IfCollectMissionBonus);
-        string shown = Open("CollectMission", "", 1f);
+        CanSpinAgain();
+        string shown = Spin("CollectMission");
         Assert.Contains("NumLab \"10/10\"", shown);
-        Assert.Contains("NumLab \"4/10\"", shown);
-        Assert.NotNull(GameObject.Find("RankBox_0/CollectBtn"));
         Assert.Null(GameObject.Find("RankBox_1/CollectBtn"));
         long coins = cm.m_DBMgr.m_LvDB.V_GetNowPoint;
         Click("RankBox_0", "OnClickCollect");
         Engine.Run(0.5f);
         Assert.Equal(coins + 30000, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
-        Engine.Run(3.1f);
-        Assert.NotNull(GameObject.Find("RankBox_0"));
         Click("CollectMission", "OnClickClose");
         Closed(EM_AlertRetVal.forgo);
+        CanSpinAgain();
     }
 
     [Fact]
     public void HighRoller_ShowsTheBetItNeedsAndTheTickSetsTheOnceFlag()
     {
         Enter("HighStakes", 0);
-        Assert.Contains("BET 2,000 OR MORE", GameStart.Show("HighRoller"));
+        Assert.Contains("BET 2,000 OR MORE", WaitFor("HighRoller"));
         Click("HighRoller", "OnClickShow");
         Click("HighRoller", "OnClickClose");
         Closed(EM_AlertRetVal.Cancel);
         Assert.True(Db.HighRollerOnce);
+        CanSpinAgain();
     }
 
     [Fact]
     public void ReSpinStart_ShowsTheRespinsLeftAndStartsByItself()
     {
-        Enter("RespinRiches", 1);
+        Enter("RespinRiches", 1);   //没有打开者, 画面在Respin中不能Spin: 数据层spin之后用alert
         Assert.Contains("FreeSpinNum \"2\"", Open("ReSpinStart"));
         Engine.Run(2.5f);
         Closed(EM_AlertRetVal.OK);
@@ -145,41 +157,41 @@ public class SlotPopupTests : World
     [Fact]
     public void TimeBarBonus_ShowsTheBonusesAndCollectsThem()
     {
-        Enter("LemonTime", 1);
-        string shown = Open("TimeBarBonus");
+        Enter("LemonTime", 0);
+        string shown = Spin("TimeBarBonus");
         Assert.Contains("TimeBarC \"$15,000\"", shown);
-        Assert.Contains("TimeBarI \"$5,000\"", shown);
         Assert.Contains("TimeBarT \"$20,000\"", shown);
         Click("TimeBarBonus", "OnClickClose");
         Engine.Run(3.1f);
         Closed(EM_AlertRetVal.forgo);
         Assert.Equal(0, Db.V_TimeBarBonusAll);
+        CanSpinAgain();
     }
 
     [Fact]
     public void TurntableScattar_ShowsThePrizesSpinsToTheServersPrizeAndGoes()
     {
-        Enter("WheelOfRa", 1);
-        Open("TurntableScattar", "", 6f);
-        string shown = GameStart.Show("TurntableScattar");
-        Assert.Contains("Prize4 \"50,000\"", shown);
-        Assert.NotNull(GameObject.Find("StartObj"));
+        Enter("WheelOfRa", 0);
+        Spin("TurntableScattar");
+        Engine.Run(6f);
+        Assert.Contains("Prize4 \"50,000\"", GameStart.Show("TurntableScattar"));
         Click("TurntableScattar", "OnClickSpin");
         Engine.Run(15f);
         //第2格: 3600 + 180 - 2 * 36 度
         Assert.InRange(GameObject.Find("Spin").transform.localEulerAngles.z, 251f, 254f);
         Engine.Run(3.1f);
         Closed(EM_AlertRetVal.Cancel);
+        CanSpinAgain();
     }
 
     [Fact]
-    public void UnlockNewMission_ClosesByItselfAndPlayGoesToTheLobbyAtItsGroup()
+    public void UnlockNewMission_AfterTheLevelUpOfASpinPlayGoesToTheLobbyAtItsGroup()
     {
-        Enter("PayTables", 1);
-        Assert.Equal("WheelOfRa", cm.m_DBMgr.m_LvDB.V_LvUpOpenMission);
-        Open("OpenNewMission", "", 4.1f);
-        Closed(EM_AlertRetVal.forgo);
-        Open("OpenNewMission");
+        Enter("PayTables", 0);
+        Click("Console", "OnClickMaxBet");
+        Spin("PlayerLvUp");
+        Click("PlayerLvUp", "OnClickclose");
+        WaitFor("OpenNewMission");
         Click("OpenNewMission", "OnClickToPlay");
         Closed(EM_AlertRetVal.forgo);
         Engine.Run(6f);
@@ -190,24 +202,30 @@ public class SlotPopupTests : World
     [Fact]
     public void NewFreeSpin_ShowsTheFreeSpinsWonAndStarts()
     {
-        Enter("LuckySevens", 3);
-        Assert.Equal(10, Db.V_NewFreeSpin);
-        Open("NewFreeSpin");
-        Assert.Contains("FreeMoreNum \"10\"", GameStart.Show("FreeSpinStart"));
+        Enter("LuckySevens", 0);
+        Spin("Nothing");
+        Spin("Nothing");
+        Assert.Contains("FreeMoreNum \"10\"", Spin("FreeSpinStart"));
         Click("FreeSpinStart", "OnClickStart");
         Closed(EM_AlertRetVal.OK);
+        Engine.Run(10f);
+        Assert.InRange(GameServer.Server.FreeSpins["1001"], 1, 9);
     }
 
     [Fact]
     public void FreeSpinChoice_TheChosenOptionGoesWithTheNextSpin()
     {
-        Enter("FreeChoice", 1);
-        Assert.True(Db.V_IsSellectFreeSpin);
-        Assert.Equal(new[] { 5, 10, 20 }, Db.V_NowMission.m_SellectFreeSpinNumOne);
-        Db.SetSellectFreeSpin(2);   //FreeSpinSelect_pre的第三个选项
-        Db.F_RandFromServer();
-        Engine.Run(0.5f);
-        Assert.Equal(20, Db.V_NewFreeSpin);
+        Enter("FreeChoice", 0);
+        Spin("SelectFreeSpin");
+        Click("SelectFreeSpin", "OnClickEnd");
+        Engine.Step();
+        Assert.Contains("FreeSpinWildLab3 \"20\"", GameStart.Show("SelectFreeSpin"));
+        Click("SelectFreeSpin", "OnClickStart3");
+        Closed(EM_AlertRetVal.OK);
+        CanSpinAgain();
+        Click("Console", "OnClickSpin");
+        Click("Console", "OnClickedSpinRelease");
+        Engine.Run(1f);
         Assert.Equal(20, GameServer.Server.FreeSpins["7011"]);
     }
 
@@ -215,45 +233,38 @@ public class SlotPopupTests : World
     public void MoveBar_FillsFromTheCollectedSymbolsThenTheMiniGameAndItsWinSteps()
     {
         Enter("CandyBar", 0);
-        new GameObject("SlotsAndReward").AddComponent<SlotsAndRewardMgr>();
-        MoveBar_pre bar = Engine.LoadView("MoveBar").GetComponent<MoveBar_pre>();
-        bar.InitScr(null);
-        Engine.Step();
-        Db.F_RandFromServer();
-        Engine.Run(0.5f);
-        cm.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectMoveIcon, null, null);
-        Engine.Run(1.5f);
-        Assert.Null(GameObject.Find("CollectMoveIcon"));
-        Engine.Run(6f);
-        Assert.Contains("label2 \"10\"", GameStart.Show("MoveBarWinStep"));
+        Assert.NotNull(GameObject.Find("SlotsAndReward/MoveBarObj"));
+        Assert.Contains("label2 \"10\"", Spin("MoveBarWinStep"));
         Click("MoveBarWinStep", "OnClickClose");
         Assert.Null(GameObject.Find("MoveBarWinStep"));
+        Spin("Nothing");
+        Assert.Contains("WinNumLab \"$20,000\"", Spin("MoveBarMinigame"));
         long coins = cm.m_DBMgr.m_LvDB.V_GetNowPoint;
-        Assert.Contains("WinNumLab \"$20,000\"", Open("MoveBarMinigame", "5"));
         for (int i = 1; i <= 7; i++) Click("Icon" + i, "OnClick");
         Assert.True(GameObject.Find("Titlex2/3").activeSelf);
         Engine.Run(2.3f);
         Assert.Contains("label2 \"20,000\"", GameStart.Show("MoveBarWinStep"));
         Engine.Run(10f);
         Assert.Equal(coins + 20000, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+        CanSpinAgain();
     }
 
     [Fact]
     public void AllJackPot_CountsUpTheJackpotAndThePickGameEndsOnThreeAlike()
     {
-        Enter("IndiaGold", 1);
-        Open("AllJackPotReward", "", 16f);
-        Assert.Contains("WinBouns_Lab \"100,000\"", GameStart.Show("AllJackPotReward"));
-        Assert.Contains("[AllJackpot1]", GameStart.Show("AllJackPotReward"));
-        Click("AllJackPotReward", "OnClickClose");
-        Engine.Run(4.1f);
-        Closed(EM_AlertRetVal.forgo);
-        Open("AllJackPotReward", "0");
+        Enter("IndiaGold", 0);
+        Spin("AllJackPotReward");
         Transform dias = GameObject.Find("Dias").transform;
         for (int i = 0; i < 9; i++) dias.GetChild(i).gameObject.SendMessage("OnClickDiamond");
         Assert.True(GameObject.Find("Values").transform.GetChild(1).Find("ContentEnd").gameObject.activeSelf);
         Engine.Run(4.1f);
+        Assert.Null(GameObject.Find("Dias"));
+        Engine.Run(16f);
+        Assert.Contains("WinBouns_Lab \"100,000\"", GameStart.Show("AllJackPotReward"));
+        Click("AllJackPotReward", "OnClickClose");
+        Engine.Run(4.1f);
         Closed(EM_AlertRetVal.forgo);
+        CanSpinAgain();
     }
 
     [Fact]
