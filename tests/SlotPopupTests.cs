@@ -101,6 +101,9 @@ public class SlotPopupTests : World
         Assert.Contains("BonusLab \"25,000\"", shown);
         Click("DiamondBonus", "OnClickClose");
         Closed(EM_AlertRetVal.Cancel);
+        CanSpinAgain();
+        Assert.Equal(50000 - 2 * Db.V_PlayCost + 25000, GameServer.Server.Coins);
+        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
         Db.V_DiamondBarName = "GeniesBar";
         cm.m_DBMgr.m_RedoubleDB.V_GetScoreNumTemp = 7;
         Open("DiamondBonus", "", 8f);
@@ -145,7 +148,7 @@ public class SlotPopupTests : World
     [Fact]
     public void ReSpinStart_ShowsTheRespinsLeftAndStartsByItself()
     {
-        Enter("RespinRiches", 1);   //没有打开者, 画面在Respin中不能Spin: 数据层spin之后用alert
+        Enter("RespinRiches", 2);   //没有打开者: 数据层spin(触发, 第一次Respin)之后用alert
         Assert.Contains("FreeSpinNum \"2\"", Open("ReSpinStart"));
         Engine.Run(2.5f);
         Closed(EM_AlertRetVal.OK);
@@ -166,6 +169,8 @@ public class SlotPopupTests : World
         Closed(EM_AlertRetVal.forgo);
         Assert.Equal(0, Db.V_TimeBarBonusAll);
         CanSpinAgain();
+        Assert.Equal(50000 - Db.V_PlayCost + 20000, GameServer.Server.Coins);
+        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
     }
 
     [Fact]

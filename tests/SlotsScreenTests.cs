@@ -20,6 +20,7 @@ public class SlotsScreenTests : World
     static void Click(string message) { Assert.Equal(string.Empty, GameStart.Command("click Console " + message)); }
     static void Spin() { Click("OnClickSpin"); Click("OnClickedSpinRelease"); }
     //等到可以再Spin
+    static int Spins() { return GameServer.Server.Requests.FindAll(r => r.StartsWith("spin ")).Count; }
     static void WaitCanSpin() { for (int i = 0; i < 600 && Sprite("SpinBG") != "spin"; i++) Engine.Step(); }
     static string Icons(string panel)
     {
@@ -269,5 +270,24 @@ public class SlotsScreenTests : World
         Assert.Equal("2,6,1,5,6,3,8,6,4,1,7,2,3,6,5,8,4,1,7", Icons("Slots345"));
         Assert.Equal(new[] { 1, 4, 7, 13 }, m_Cm.m_DBMgr.m_slotsDB.V_RewardBoxAnim.ToArray());
         Assert.Equal("$40", Text("WinNum"));
+    }
+
+    [Fact]
+    public void Respin_ATriggeringSpinRunsItsRespinsByItselfWithoutBetThenSpinsNormallyAgain()
+    {
+        Enter("RespinRiches");
+        Spin();
+        for (int i = 0; i < 400 && m_Cm.m_DBMgr.m_slotsDB.V_RespinNum != 1; i++) Engine.Step();
+        Assert.Equal(2, Spins());   //触发之后第一次Respin自己转
+        Spin();   //Respin中按Spin只是停下, 不多转
+        for (int i = 0; i < 1000 && (m_Cm.m_DBMgr.m_slotsDB.V_RespinNum != -1 || Sprite("SpinBG") != "spin"); i++) Engine.Step();
+        Assert.Equal(3, Spins());
+        Engine.Run(8f);
+        Assert.Equal("$50,025", Text("GoldNum"));   //只付触发的一次, 最后一次赢125
+        Assert.Equal(50025, GameServer.Server.Coins);
+        Spin();
+        WaitCanSpin();
+        Assert.Equal(4, Spins());
+        Assert.Equal("$49,925", Text("GoldNum"));
     }
 }

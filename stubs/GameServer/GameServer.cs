@@ -28,6 +28,8 @@ namespace GameServer
         static string s_Replies = Path.Combine(AppContext.BaseDirectory, "replies");
         static string s_Server;
         static int s_Spins;
+        // respins left (respin="left_all" in a board): spun without a bet
+        static int s_Respins;
 
         // a new player each start; returns the base URL http://127.0.0.1:PORT/
         public static string Start(int port = 0)
@@ -41,6 +43,7 @@ namespace GameServer
             RaceReward = 0;
             Requests = new List<string>();
             s_Spins = 0;
+            s_Respins = 0;
             if (port == 0)
             {
                 TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -163,7 +166,7 @@ namespace GameServer
         }
 
         // a spin: the next sample board in turn, wins counted in line bets ({bet:N});
-        // the bet is paid unless a free spin is left (no free-spin board then); not enough coins gives no result
+        // the bet is paid unless a free spin or a respin is left (no free-spin board then); not enough coins gives no result
         static string Spin(Dictionary<string, string> fields)
         {
             long lineBet = (long)Num(fields, "bet");
@@ -171,7 +174,7 @@ namespace GameServer
             string sid = Field(fields, "sid");
             int free;
             FreeSpins.TryGetValue(sid, out free);
-            if (free == 0 && Coins < cost)
+            if (free == 0 && s_Respins == 0 && Coins < cost)
             {
                 return "<root/>";
             }
@@ -207,6 +210,12 @@ namespace GameServer
                 free--;
                 cost = 0;
             }
+            else if (s_Respins > 0)
+            {
+                cost = 0;
+            }
+            Match respin = Regex.Match(text, "respin=\"(\\d+)_");
+            s_Respins = respin.Success ? int.Parse(respin.Groups[1].Value) : 0;
             FreeSpins[sid] = free + (addFree.Success ? int.Parse(addFree.Groups[1].Value) : 0);
             // one experience point per coin bet; a level needs 1000 points a level, and gives 1000 coins a level
             Coins += Win - cost;
@@ -219,13 +228,16 @@ namespace GameServer
                 bonus = Level * 1000L;
                 Coins += bonus;
             }
-            // a level up tells its rewards (replies/lvup.xml); a finished daily task (task="type_scr_all_go_bonus_total") pays its total
+            // a level up tells its rewards (replies/lvup.xml); a finished daily task (task="type_scr_all_go_bonus_total"),
+            // a full diamond bar (dia="bar_count_bonus") and a time bar (tb="collect_extra_total") pay their totals
             if (bonus > 0)
             {
                 text = text.Replace("</root>", File.ReadAllText(Path.Combine(s_Replies, "lvup.xml")) + "</root>");
             }
-            Match task = Regex.Match(text, "task=\"(?:\\w+_){5}(\\d+)\"");
-            Coins += task.Success ? long.Parse(task.Groups[1].Value) : 0;
+            foreach (Match paid in Regex.Matches(text, " (?:task=\"(?:\\w+_){5}|dia=\"[^_\"]*_\\d+_|tb=\"\\d+_\\d+_)(\\d+)[_\"]"))
+            {
+                Coins += long.Parse(paid.Groups[1].Value);
+            }
             // the wild prop (1001) turns three icons into wilds
             string extra = "lv=\"" + Level + "\" need=\"" + Level * 1000L + "\" lvbonus=\"" + bonus + "\"" + (Field(fields, "prop") == "1001" ? " wild=\"2_7_12\"" : "");
             return Fill(text.Replace("<result ", "<result " + extra + " "), fields);

@@ -535,6 +535,7 @@ public partial class SlotsMachineDB
             m_IconColl = int.Parse(t[2]);
             V_DiamondBonusName = t.Length > 3 ? t[3] : string.Empty;
             m_IfGetDiamondBonus = true;
+            m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly(m_IconColl);   //奖励记入金币(动画由关闭弹窗发)
         }
         //双奖池 djp="位置,位置"
         m_DoubleJackPotIconList.Clear();
@@ -556,11 +557,15 @@ public partial class SlotsMachineDB
             V_TimeBarBonusC = long.Parse(t[0]);
             V_TimeBarBonusT = long.Parse(t[1]);
             V_TimeBarBonusAll = long.Parse(t[2]);
+            m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly(V_TimeBarBonusAll);   //奖励记入金币(动画由弹窗发)
         }
-        //Respin respin="剩余次数"
-        if ((v = Attr(root, "respin")) != null)
+        //Respin respin="剩余次数_总次数"(触发的一次也算在总次数中), 没有时不在Respin中
+        V_Respin = Attr(root, "respin") ?? string.Empty;
+        V_IfRespin = V_Respin != string.Empty;
+        if (V_IfRespin)
         {
-            V_RespinNum = int.Parse(v);
+            V_RespinNum = int.Parse(V_Respin.Split('_')[0]);
+            m_NowMission.RespinAll = int.Parse(V_Respin.Split('_')[1]);
         }
         //全奖池 ajp="类型_奖励_奖励类型_钻石,钻石,.."
         if ((v = Attr(root, "ajp")) != null)
