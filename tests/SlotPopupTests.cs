@@ -143,6 +143,10 @@ public class SlotPopupTests : World
         Closed(EM_AlertRetVal.Cancel);
         Assert.True(Db.HighRollerOnce);
         CanSpinAgain();
+        Click("Console", "OnClickSpin");
+        Click("Console", "OnClickedSpinRelease");
+        Engine.Run(1f);
+        CanSpinAgain();   //关闭后的第一次Spin也会结束
     }
 
     [Fact]
@@ -171,6 +175,11 @@ public class SlotPopupTests : World
         CanSpinAgain();
         Assert.Equal(50000 - Db.V_PlayCost + 20000, GameServer.Server.Coins);
         Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Spin("Nothing");
+        Spin("TimeBarBonus");   //第二次: 同名的图集不挡住弹窗
+        Click("TimeBarBonus", "OnClickClose");
+        Engine.Run(3.1f);
+        Closed(EM_AlertRetVal.forgo);
     }
 
     [Fact]
@@ -232,6 +241,8 @@ public class SlotPopupTests : World
         Click("Console", "OnClickedSpinRelease");
         Engine.Run(1f);
         Assert.Equal(20, GameServer.Server.FreeSpins["7011"]);
+        Engine.Run(10f);   //选到的FreeSpin自己接着转
+        Assert.True(GameServer.Server.FreeSpins["7011"] < 20);
     }
 
     [Fact]

@@ -2519,6 +2519,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
             {
                 m_OnceHigh = false;
                 m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.HighRoller, string.Empty, this.gameObject, "CheckSpecInStart", true);
+                m_NoSpecShow = false;
                 return false;
             }
         }

@@ -55,6 +55,7 @@ public class AtlasManager : MonoBehaviour
     {
         GameObject obj = new GameObject(resName);
         obj.transform.parent = transform;
+        obj.SetActive(false);   //图集是资源, 不是界面上的对象(不被按名字找到)
         UIAtlas atlas = obj.AddComponent<UIAtlas>();
         mat.mainTexture = tex;
         atlas.spriteMaterial = mat;
