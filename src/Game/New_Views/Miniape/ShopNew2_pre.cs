@@ -1,12 +1,8 @@
 /*
  * 商店弹窗
  */
-public class ShopNew2_pre : ViewBase, AlertHandler
+public class ShopNew2_pre : ViewBase
 {
-    public void F_ShowAlert(string Parameter)
-    {
-    }
-
     //关闭商店
     public void F_ClosedAlert()
     {

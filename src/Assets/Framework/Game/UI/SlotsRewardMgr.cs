@@ -15,11 +15,6 @@ public class SlotsRewardMgr : ViewBase
     GameObject m_Caller;
     string m_CallBack;
 
-    void Awake()
-    {
-        safeUseDB();
-    }
-
     public void StartSpin()
     {
         Show("BlockIcon", false);
