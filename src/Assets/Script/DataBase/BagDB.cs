@@ -68,16 +68,6 @@ public class BagDB : DataBase
         hash.Add("coin", ifCoin ? 1 : 0);
         hash.Add("app", appType);
         hash.Add("notEnough", ifNotEnough ? 1 : 0);
-        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("adCoins", hash, ADCoins_CallBack);
-    }
-
-    private void ADCoins_CallBack(string xml)
-    {
-        m_xmlDoc.LoadXml(xml);
-        XmlNode node = m_xmlDoc.SelectSingleNode("root/bonus");
-        if (node != null)
-        {
-            m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPoint(long.Parse(node.Attributes["coins"].Value));
-        }
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("adCoins", hash, m_ControlMgr.m_DBMgr.m_LvDB.Bonus_CallBack);
     }
 }

@@ -299,7 +299,8 @@ public class LevelDB : DataBase
         m_ControlMgr.m_WebHelper.F_PostInfoGetResult("googleBag", hash, Bonus_CallBack);
     }
 
-    private void Bonus_CallBack(string xml)
+    //奖励到帐(root/bonus节点), 推荐应用与广告的奖励共用
+    public void Bonus_CallBack(string xml)
     {
         m_xmlDoc.LoadXml(xml);
         XmlNode node = m_xmlDoc.SelectSingleNode("root/bonus");
@@ -310,8 +311,6 @@ public class LevelDB : DataBase
     }
 
     //看视频奖励信息
-    int m_Video777;
-
     public void F_GetVideo777Info()
     {
         m_ControlMgr.m_WebHelper.F_PostInfoGetResult("video777", null, Video777_CallBack, false);
@@ -321,7 +320,6 @@ public class LevelDB : DataBase
     {
         m_xmlDoc.LoadXml(xml);
         XmlNode node = m_xmlDoc.SelectSingleNode("root/video");
-        m_Video777 = node == null ? 0 : int.Parse(node.Attributes["num"].Value);
         ReadVideo777(node);
     }
     #endregion
