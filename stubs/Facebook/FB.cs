@@ -24,7 +24,6 @@ public static class FB
 {
     const string NotLoggedIn = "not logged in";
 
-    public static bool IsLoggedIn { get { return false; } }
     public static string UserId { get { return string.Empty; } }
 
     public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)

@@ -195,12 +195,14 @@ namespace GameServer
                 dir = Path.Combine(s_Replies, "spin", "FiveToThree");
             }
             string[] boards = Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal).ToArray();
+            // during free spins, boards that add free spins or start a game are skipped (at most one round of boards)
             string text;
+            int tries = 0;
             do
             {
                 text = File.ReadAllText(boards[s_Spins++ % boards.Length]);
             }
-            while (free > 0 && (text.Contains("addfree") || text.Contains("game=")));
+            while (free > 0 && ++tries < boards.Length && (text.Contains("addfree") || text.Contains("game=")));
             text = Regex.Replace(text, @"\{bet:(\d+)\}", m => (long.Parse(m.Groups[1].Value) * lineBet).ToString());
             text = Regex.Replace(text, @"\{field:(\w+)\}", m => Field(fields, m.Groups[1].Value));
             Win = long.Parse(Regex.Match(text, "win=\"(\\d+)\"").Groups[1].Value);

@@ -26,12 +26,9 @@ public class UIDraggablePanel : MonoBehaviour
 // 挂在可拖动面板下的子物体根上，把面板移到某一组子物体居中
 public class UICenterOnChild : MonoBehaviour
 {
-    public int m_ShowGroupIndex;
-
     // 游戏只用立即居中（instant = true）
     public void F_SetShowGroupIndex(int index, bool instant)
     {
-        m_ShowGroupIndex = index;
         if (index >= transform.childCount) return;
         Transform panel = transform.parent;
         panel.localPosition = panel.localPosition - transform.localPosition - transform.GetChild(index).localPosition;

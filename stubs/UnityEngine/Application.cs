@@ -13,7 +13,6 @@ namespace UnityEngine
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static RuntimePlatform platform = RuntimePlatform.Android;
         public static int targetFrameRate = -1;
-        public static int loadedLevel { get; internal set; }
         public static string loadedLevelName { get; internal set; } = "";
         public static readonly List<string> OpenedUrls = new List<string>();
 
@@ -22,7 +21,6 @@ namespace UnityEngine
             Console.Error.WriteLine("[OpenURL] " + url);
             OpenedUrls.Add(url);
         }
-        public static void Quit() { Console.Error.WriteLine("[Application.Quit]"); }
 
         public static void LoadLevel(string name) { Engine.RequestScene(name); }
         public static AsyncOperation LoadLevelAsync(string name)
@@ -72,7 +70,6 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetKeyDown(KeyCode key) { return Engine.s_Keys.Contains(key); }
-        public static bool GetKey(KeyCode key) { return Engine.s_Keys.Contains(key); }
     }
 
     public static class Handheld

@@ -8,8 +8,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool loop, mute;
-        public readonly List<AudioClip> PlayedOneShots = new List<AudioClip>();
+        public bool loop;
         bool m_Playing;
         float m_End, m_Left;
         // 不循环的声音放完 clip.length 秒后停
@@ -17,7 +16,6 @@ namespace UnityEngine
         public void Play() { m_Playing = clip != null; m_End = Time.time + (m_Left > 0 ? m_Left : clip != null ? clip.length : 0); m_Left = 0; }
         public void Stop() { m_Playing = false; m_Left = 0; }
         public void Pause() { if (isPlaying) m_Left = Math.Max(m_End - Time.time, 1e-3f); m_Playing = false; }
-        public void PlayOneShot(AudioClip c) { PlayedOneShots.Add(c); }
     }
 
     public class Collider : Component

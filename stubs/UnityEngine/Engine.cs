@@ -31,7 +31,7 @@ namespace UnityEngine
             Application.platform = RuntimePlatform.Android; Application.targetFrameRate = -1;
             Random.InitState(0);
             Application.persistentDataPath = persistentDataPath;
-            Application.loadedLevel = 0; Application.loadedLevelName = "";
+            Application.loadedLevelName = "";
             Application.OpenedUrls.Clear();
             Directory.CreateDirectory(persistentDataPath);
             PlayerPrefs.Load();
@@ -113,7 +113,7 @@ namespace UnityEngine
             int index = SceneIndex(name);
             foreach (GameObject go in Roots()) if (!go.m_Kept) go.DoDestroy();
             s_DestroyQueue.RemoveAll(o => o.m_Destroyed);
-            Application.loadedLevel = index; Application.loadedLevelName = name;
+            Application.loadedLevelName = name;
             s_Scenes[index].Value();
             foreach (GameObject root in Roots())
                 if (root.m_Kept)

@@ -15,7 +15,6 @@ namespace UnityEngine
         internal Transform m_Transform;
 
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
@@ -131,14 +130,6 @@ namespace UnityEngine
         {
             if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
-        }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool got = false;
-            foreach (Transform t in GetComponentsInChildren<Transform>()) got |= t.m_GameObject.Deliver(methodName, value);
-            if (!got && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver! (" + name + ")");
         }
 
         internal bool Deliver(string methodName, object value)

@@ -11,8 +11,6 @@ namespace UnityEngine
         internal List<Coroutine> m_Coroutines = new List<Coroutine>();
         internal List<InvokeEntry> m_Invokes = new List<InvokeEntry>();
 
-        public static void print(object message) { Debug.Log(message); }
-
         #region 协程
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -26,39 +24,19 @@ namespace UnityEngine
             co.Step();
             return co;
         }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = Reflect.Message(GetType(), methodName, value != null);
-            if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            Coroutine co = StartCoroutine((IEnumerator)Reflect.Call(this, m, value));
-            if (co != null) co.m_Name = methodName;
-            return co;
-        }
-        public void StopCoroutine(Coroutine co) { if (co != null) co.m_Done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in m_Coroutines) if (c.m_Stack.Count > 0 && c.m_Stack[0] == routine) c.m_Done = true; }
-        public void StopCoroutine(string methodName) { foreach (Coroutine c in m_Coroutines) if (c.m_Name == methodName) c.m_Done = true; }
         public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines) c.m_Done = true; m_Coroutines.Clear(); }
         #endregion
 
         #region Invoke
-        public void Invoke(string methodName, float time) { AddInvoke(methodName, time, -1); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { AddInvoke(methodName, time, repeatRate); }
-        void AddInvoke(string methodName, float time, float rate)
-        {
-            m_Invokes.Add(new InvokeEntry { m_Name = methodName, m_Time = Time.time + time, m_Rate = rate });
-        }
-        public void CancelInvoke() { m_Invokes.Clear(); }
+        public void Invoke(string methodName, float time) { m_Invokes.Add(new InvokeEntry { m_Name = methodName, m_Time = Time.time + time }); }
         public void CancelInvoke(string methodName) { m_Invokes.RemoveAll(e => e.m_Name == methodName); }
-        public bool IsInvoking() { return m_Invokes.Count > 0; }
-        public bool IsInvoking(string methodName) { return m_Invokes.Exists(e => e.m_Name == methodName); }
 
         internal void RunInvokes()
         {
             foreach (InvokeEntry e in m_Invokes.ToArray())
             {
                 if (m_Destroyed || !m_Invokes.Contains(e) || e.m_Time > Time.time + 1e-4f) continue;
-                if (e.m_Rate >= 0) e.m_Time += Math.Max(e.m_Rate, Time.deltaTime); else m_Invokes.Remove(e);
+                m_Invokes.Remove(e);
                 MethodInfo m = Reflect.Message(GetType(), e.m_Name);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + e.m_Name + " couldn't be called.");
                 else Engine.Guard(() => Reflect.Call(this, m, null));
@@ -75,7 +53,7 @@ namespace UnityEngine
         internal void StopAll() { StopAllCoroutines(); m_Invokes.Clear(); }
     }
 
-    internal class InvokeEntry { public string m_Name; public float m_Time, m_Rate; }
+    internal class InvokeEntry { public string m_Name; public float m_Time; }
 
     public class YieldInstruction { }
 
@@ -89,7 +67,6 @@ namespace UnityEngine
     {
         internal List<IEnumerator> m_Stack = new List<IEnumerator>();
         internal bool m_Done;
-        internal string m_Name;
         object m_Wait;
         float m_WaitUntil;
         int m_Frame = -1;

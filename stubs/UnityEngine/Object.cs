@@ -84,7 +84,7 @@ namespace UnityEngine
         static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<GameObject, GameObject>> pairs)
         {
             var go = new GameObject(src.name, false);
-            go.tag = src.tag; go.layer = src.layer; go.m_ActiveSelf = src.m_ActiveSelf;
+            go.tag = src.tag; go.m_ActiveSelf = src.m_ActiveSelf;
             map[src] = go;
             pairs.Add(new KeyValuePair<GameObject, GameObject>(src, go));
             map[src.transform] = go.transform;
@@ -154,7 +154,6 @@ namespace UnityEngine
 
     public class MissingReferenceException : Exception
     {
-        public MissingReferenceException() { }
         public MissingReferenceException(string message) : base(message) { }
     }
 

@@ -116,7 +116,6 @@ namespace UnityEngine
                 float[] f = v.Substring(1, v.Length - 2).Split(',').Select(s => float.Parse(s.Trim(), CultureInfo.InvariantCulture)).ToArray();
                 float Get(int i, float d) => i < f.Length ? f[i] : d;
                 if (type == typeof(Color)) return new Color(f[0], f[1], f[2], Get(3, 1));
-                if (type == typeof(Vector2)) return new Vector2(f[0], f[1]);
                 if (type == typeof(Quaternion)) return Quaternion.Euler(f[0], f[1], Get(2, 0));
                 return new Vector3(f[0], f[1], Get(2, 0));
             }

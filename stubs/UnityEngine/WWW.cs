@@ -21,7 +21,6 @@ namespace UnityEngine
         public string error { get; private set; }
         public bool isDone { get { return true; } }
         public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
-        public Texture2D texture { get { return new Texture2D(2, 2); } }
 
         public WWW(string url) : this(url, (WWWForm)null) { }
         public WWW(string url, WWWForm form)
