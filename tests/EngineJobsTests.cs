@@ -57,10 +57,10 @@ public class EngineJobsTests : World
             before = move.transform.localPosition;
             Engine.Step();
         }
-        Assert.True(Vector3.Distance(move.m_end, before) < 30f);
+        Assert.True((move.m_end - before).magnitude < 30f);
         Assert.Equal(1, move.index);
         Assert.Equal((EaseType)5, move.m_ease);
-        Assert.True(Vector3.Distance(new Vector3(600, 300, 0), move.transform.localPosition) < 30f);
+        Assert.True((new Vector3(600, 300, 0) - move.transform.localPosition).magnitude < 30f);
     }
 
     [Fact]

@@ -174,7 +174,7 @@ public class LobbyTests : LobbyWorld
         Assert.Equal(1, Posted("getRaceReward"));
         Assert.True(Shown("RaceEndIsWin"));
         Engine.Run(20f);
-        Assert.Single(cm.m_AlertMgr.GetComponentsInChildren<Transform>(), t => t.name == "RaceEndIsWin");
+        Assert.Single(cm.m_AlertMgr.gameObject.GetComponentsInChildren<Transform>(), t => t.name == "RaceEndIsWin");
     }
 
     [Fact]

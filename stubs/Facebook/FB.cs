@@ -5,12 +5,10 @@ using UnityEngine;
 
 namespace Facebook
 {
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET }
 }
 
 public delegate void FacebookDelegate(FBResult result);
-public delegate void InitDelegate();
-public delegate void HideUnityDelegate(bool isUnityShown);
 
 public class FBResult
 {
@@ -23,13 +21,6 @@ public class FBResult
 public static class FB
 {
     const string NotLoggedIn = "not logged in";
-
-    public static string UserId { get { return string.Empty; } }
-
-    public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
-    {
-        if (onInitComplete != null) onInitComplete();
-    }
 
     public static void Login(string scope = "", FacebookDelegate callback = null) { Answer("Login(" + scope + ")", callback); }
 

@@ -8,23 +8,15 @@ using Holoville.HOTween.Plugins.Core;
 
 namespace Holoville.HOTween
 {
+    // 游戏用到的缓动（编号同 HOTween）
     public enum EaseType
     {
-        Linear,
-        EaseInSine, EaseOutSine, EaseInOutSine,
-        EaseInQuad, EaseOutQuad, EaseInOutQuad,
-        EaseInCubic, EaseOutCubic, EaseInOutCubic,
-        EaseInQuart, EaseOutQuart, EaseInOutQuart,
-        EaseInQuint, EaseOutQuint, EaseInOutQuint,
-        EaseInExpo, EaseOutExpo, EaseInOutExpo,
-        EaseInCirc, EaseOutCirc, EaseInOutCirc,
-        EaseInElastic, EaseOutElastic, EaseInOutElastic,
-        EaseInBack, EaseOutBack, EaseInOutBack,
-        EaseInBounce, EaseOutBounce, EaseInOutBounce,
-        AnimationCurve
+        Linear = 0,
+        EaseInQuad = 4, EaseOutQuad, EaseInOutQuad,
+        EaseInCubic, EaseOutCubic, EaseInOutCubic
     }
 
-    public enum PathType { Linear, Curved }
+    public enum PathType { Curved }
 
     public class TweenParms
     {
@@ -127,43 +119,20 @@ namespace Holoville.HOTween.Core
         }
     }
 
-    // 标准缓动公式：每族先写 In，Out 与 InOut 由它翻转拼接
+    // 标准缓动公式（幂函数）：In，Out 由 In 翻转，InOut 由两半拼接
     internal static class Easing
     {
         internal static float Evaluate(EaseType type, float t)
         {
-            int k = (int)type - 1;
-            if (k < 0 || k >= 30) return t;
-            int fam = k / 3;
+            int k = (int)type - (int)EaseType.EaseInQuad;
+            if (k < 0) return t;
+            int power = k / 3 + 2;
             switch (k % 3)
             {
-                case 0: return In(fam, t);
-                case 1: return 1f - In(fam, 1f - t);
-                default: return t < 0.5f ? In(fam, 2f * t) / 2f : 1f - In(fam, 2f - 2f * t) / 2f;
+                case 0: return (float)Math.Pow(t, power);
+                case 1: return 1f - (float)Math.Pow(1f - t, power);
+                default: return t < 0.5f ? (float)Math.Pow(2f * t, power) / 2f : 1f - (float)Math.Pow(2f - 2f * t, power) / 2f;
             }
-        }
-
-        static float In(int fam, float t)
-        {
-            switch (fam)
-            {
-                case 0: return 1f - (float)Math.Cos(t * Math.PI / 2);
-                case 5: return t <= 0f ? 0f : (float)Math.Pow(2, 10 * (t - 1));
-                case 6: return 1f - (float)Math.Sqrt(1 - t * t);
-                case 7: return t <= 0f || t >= 1f ? t : -(float)(Math.Pow(2, 10 * (t - 1)) * Math.Sin((t - 1.075) * 2 * Math.PI / 0.3));
-                case 8: return t * t * (2.70158f * t - 1.70158f);
-                case 9: return 1f - BounceOut(1f - t);
-                default: return (float)Math.Pow(t, fam + 1);
-            }
-        }
-
-        static float BounceOut(float t)
-        {
-            if (t < 1 / 2.75f) return 7.5625f * t * t;
-            if (t < 2 / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
-            if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
-            t -= 2.625f / 2.75f;
-            return 7.5625f * t * t + 0.984375f;
         }
     }
 }
@@ -179,7 +148,7 @@ namespace Holoville.HOTween.Plugins.Core
 
 namespace Holoville.HOTween.Plugins
 {
-    // 沿路径走，按长度取点：Linear 为折线，Curved 为过各点的 Catmull-Rom 曲线
+    // 沿路径走，按长度取点：过各点的 Catmull-Rom 曲线
     public class PlugVector3Path : ABSTweenPlugin
     {
         readonly List<Vector3> m_Points = new List<Vector3>();
@@ -187,7 +156,7 @@ namespace Holoville.HOTween.Plugins
 
         public PlugVector3Path(Vector3[] p_path, PathType p_type)
         {
-            int n = p_path.Length, steps = p_type == PathType.Curved ? 20 : 1;
+            int n = p_path.Length, steps = 20;
             m_Points.Add(p_path[0]);
             m_Lengths.Add(0f);
             for (int i = 0; i < n - 1; i++)
@@ -197,7 +166,7 @@ namespace Holoville.HOTween.Plugins
                 for (int s = 1; s <= steps; s++)
                 {
                     float u = (float)s / steps;
-                    Vector3 pt = steps == 1 ? p_path[i + 1] : CatmullRom(p0, p_path[i], p_path[i + 1], p3, u);
+                    Vector3 pt = CatmullRom(p0, p_path[i], p_path[i + 1], p3, u);
                     m_Lengths.Add(m_Lengths[m_Lengths.Count - 1] + (pt - m_Points[m_Points.Count - 1]).magnitude);
                     m_Points.Add(pt);
                 }

@@ -1,11 +1,6 @@
-// Stand-in for NGUI (Tasharen) 2.x panels: UIPanel, UIDraggablePanel, UIScrollBar, UICenterOnChild
+// Stand-in for NGUI (Tasharen) 2.x panels: UIDraggablePanel, UIScrollBar, UICenterOnChild
 using System;
 using UnityEngine;
-
-public class UIPanel : MonoBehaviour
-{
-    public float alpha = 1f;
-}
 
 public class UIScrollBar : MonoBehaviour
 {

@@ -116,7 +116,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (IsEngineField(f) && !all) continue;
-                    if (!all && !stubType && (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.IsDefined(typeof(NonSerializedAttribute)) || !Serialized(f.FieldType))) continue;
+                    if (!all && !stubType && (!f.IsPublic || f.IsDefined(typeof(NonSerializedAttribute)) || !Serialized(f.FieldType))) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
         }
@@ -160,5 +160,4 @@ namespace UnityEngine
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 }

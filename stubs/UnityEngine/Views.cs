@@ -216,16 +216,7 @@ namespace UnityEngine
         {
             Type found;
             if (s_Types.TryGetValue(name, out found)) return found;
-            found = Search(name);
-            if (found == null)
-            {
-                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().ToArray())
-                    foreach (AssemblyName r in a.GetReferencedAssemblies())
-                        if (!r.Name.StartsWith("System") && !r.Name.StartsWith("Microsoft"))
-                            try { Assembly.Load(r); } catch (Exception) { }
-                found = Search(name);
-            }
-            return s_Types[name] = found;
+            return s_Types[name] = Search(name);
         }
 
         static Type Search(string name)
