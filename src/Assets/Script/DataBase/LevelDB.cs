@@ -623,23 +623,22 @@ public class LevelDB : DataBase
             return;
         }
         DayBonusPay p = m_PlayerDayPayBonus;
-        Func<string, int> I = name => int.Parse(node.Attributes[name].Value);
-        p.DayBonusMonth = I("month");
-        p.DayBonusDay = I("day");
-        p.DayBonusSignProgress = I("progress");
-        p.DayBonusSignAll = I("all");
-        p.DayBonusSignBet1 = I("bet1");
-        p.DayBonusSignBet2 = I("bet2");
-        p.DayBonusSignBet3 = I("bet3");
-        p.DayBonusSignData1 = I("data1");
-        p.DayBonusSignData2 = I("data2");
-        p.DayBonusSignData3 = I("data3");
-        p.DayBonussign = I("sign") == 1;
-        p.DayBonusVipsign = I("vipsign") == 1;
-        p.DayBonusRightday = I("rday");
-        p.DayBonusRightdays = I("rdays");
-        p.DayBonusRightBonus = I("rbonus");
-        p.DayBonusRightsign = I("rsign") == 1;
+        p.DayBonusMonth = int.Parse(node.Attributes["month"].Value);
+        p.DayBonusDay = int.Parse(node.Attributes["day"].Value);
+        p.DayBonusSignProgress = int.Parse(node.Attributes["progress"].Value);
+        p.DayBonusSignAll = int.Parse(node.Attributes["all"].Value);
+        p.DayBonusSignBet1 = int.Parse(node.Attributes["bet1"].Value);
+        p.DayBonusSignBet2 = int.Parse(node.Attributes["bet2"].Value);
+        p.DayBonusSignBet3 = int.Parse(node.Attributes["bet3"].Value);
+        p.DayBonusSignData1 = int.Parse(node.Attributes["data1"].Value);
+        p.DayBonusSignData2 = int.Parse(node.Attributes["data2"].Value);
+        p.DayBonusSignData3 = int.Parse(node.Attributes["data3"].Value);
+        p.DayBonussign = int.Parse(node.Attributes["sign"].Value) == 1;
+        p.DayBonusVipsign = int.Parse(node.Attributes["vipsign"].Value) == 1;
+        p.DayBonusRightday = int.Parse(node.Attributes["rday"].Value);
+        p.DayBonusRightdays = int.Parse(node.Attributes["rdays"].Value);
+        p.DayBonusRightBonus = int.Parse(node.Attributes["rbonus"].Value);
+        p.DayBonusRightsign = int.Parse(node.Attributes["rsign"].Value) == 1;
         p.DayBonusData.Clear();
         foreach (XmlNode d in node.SelectNodes("d"))
         {

@@ -372,11 +372,6 @@ public class SettingDB : DataBase
         {
             return;
         }
-        Func<string, Vector4> V = name =>
-        {
-            string[] v = node.Attributes[name].Value.Split(',');
-            return new Vector4(float.Parse(v[0]), float.Parse(v[1]), float.Parse(v[2]), float.Parse(v[3]));
-        };
         ActivityInfo2 info = new ActivityInfo2();
         info.Id = node.Attributes["id"].Value;
         info.type = int.Parse(node.Attributes["type"].Value);
@@ -386,12 +381,19 @@ public class SettingDB : DataBase
         info.ActiveImgAdd = node.Attributes["img"].Value;
         info.GotoImgAdd = node.Attributes["goto"].Value;
         info.CloseImgAdd = node.Attributes["close"].Value;
-        info.GotoInfo = V("gotoinfo");
-        info.CloseInfo = V("closeinfo");
-        info.CoinsInfo = V("coinsinfo");
-        info.PriceInfo = V("priceinfo");
+        info.GotoInfo = ReadVector4(node, "gotoinfo");
+        info.CloseInfo = ReadVector4(node, "closeinfo");
+        info.CoinsInfo = ReadVector4(node, "coinsinfo");
+        info.PriceInfo = ReadVector4(node, "priceinfo");
         m_RActiveInfo = info;
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ActiveOk2, null, null);
+    }
+
+    //"x,y,z,w"
+    private Vector4 ReadVector4(XmlNode node, string name)
+    {
+        string[] v = node.Attributes[name].Value.Split(',');
+        return new Vector4(float.Parse(v[0]), float.Parse(v[1]), float.Parse(v[2]), float.Parse(v[3]));
     }
 
     //评价: 评价后领到的金币
