@@ -256,24 +256,24 @@ public class DataTests : World
     }
 
     [Fact]
-    public void DoubleGame_DoublesAWin_NothingToDoubleGivesNoResult()
+    public void DoubleGame_AWinDoublesTheStake_ALossTakesTheWinAway()
     {
         Enter("LuckySevens");
-        SlotsMachineDB slots = Db.m_slotsDB;
-        Seen doubled = Listen(EM_GAMEEVENT.DoubleGame);
-        Spin(slots);
-        slots.F_DoubleGameServer(1);
-        Engine.Step();
-        Assert.False(slots.V_DoubleGameResult);
-        Assert.Equal(0, slots.V_DoubleGameResult2);
-        Spin(slots);
-        long coins = GameServer.Server.Coins;
-        slots.F_DoubleGameServer(1);
-        Engine.Step();
-        Assert.True(slots.V_DoubleGameResult);
-        Assert.Equal(3, slots.V_DoubleGameResult2);
-        Assert.Equal(coins + slots.V_LastWin, GameServer.Server.Coins);
-        Assert.Equal(2, doubled.Got.Count);
+        for (int n = 0; n < 2; n++)
+        {
+            GameStart.Command("click Console OnClickSpin");
+            GameStart.Command("click Console OnClickedSpinRelease");
+            Engine.Run(8f);
+        }
+        GameStart.Command("click Console OnClickDouble");
+        GameStart.Command("click DoubleGame OnClick1");
+        Assert.Equal(50000 - 200 + 250, GameServer.Server.Coins);
+        GameStart.Command("click DoubleGame OnClick2");
+        Assert.Equal(0, Db.m_slotsDB.V_DoubleGameValue);
+        Assert.Null(GameObject.Find("DoubleGame/Pick"));
+        GameStart.Command("click DoubleGame OnClickClose");
+        Assert.Equal(50000 - 200, GameServer.Server.Coins);
+        Assert.Equal(GameServer.Server.Coins, Db.m_LvDB.V_GetNowPoint);
     }
 
     [Fact]

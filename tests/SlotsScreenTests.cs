@@ -160,11 +160,9 @@ public class SlotsScreenTests : World
         Assert.Equal("1", Text("FreeNumLab"));
         Assert.Equal(49825, GameServer.Server.Coins);
         for (int i = 0; i < 2000 && GameObject.Find("FreeSpinEnd") == null; i++) Engine.Step();
-        Assert.Equal("625", Text("FreeBonusAllLab"));
+        Assert.Equal("625", Text("FreeSpinEnd/FreeWinNum"));
         Assert.Equal(50450, GameServer.Server.Coins);
-        //结束弹窗没有脚本: 它发的事件, 它的按钮
-        GameStart.Command("event EndFreeSpin 1");
-        GameStart.Command("close");
+        ClickAlert("FreeSpinEnd", "OnClickClose");
         WaitCanSpin();
         Engine.Run(3f);
         Assert.Equal("0", Text("FreeNumLab"));
@@ -241,19 +239,15 @@ public class SlotsScreenTests : World
         WaitCanSpin();
         Assert.Equal(3, GameObject.Find("RewardFather").GetComponentsInChildren<UISprite>().Length);
         Assert.Equal("10%", Text("ExpNum"));
-        //翻倍游戏: 赢钱后可以翻倍, 翻到的牌由服务器决定
+        //翻倍游戏: 赢钱后选一张牌, 服务器翻的牌赢了, 收下翻倍的赢钱
         Spin();
         WaitCanSpin();
         Assert.NotNull(GameObject.Find("BtnDouble"));
         Click("OnClickDouble");
-        Assert.NotNull(GameObject.Find("DoubleGame/Pai"));
-        m_Cm.m_DBMgr.m_slotsDB.F_DoubleGameServer(1);
-        Engine.Step();
-        Assert.True(m_Cm.m_DBMgr.m_slotsDB.V_DoubleGameResult);
-        GameObject.Find("DoubleGame/Pai").GetComponent<pai_pre>().InitPai(true, 1, 0);
-        Assert.Equal("3", Sprite("DoubleGame/Pai/PaiSprite"));
-        m_Cm.m_DBMgr.m_slotsDB.V_DoubleGameValue = 250;
-        GameStart.Command("close");
+        Assert.Equal(string.Empty, GameStart.Command("click DoubleGame OnClick1"));
+        Assert.Equal("3", Sprite("DoubleGame/Pai(Clone)/PaiSprite"));
+        Assert.Equal("250", Text("DoubleValue"));
+        Assert.Equal(string.Empty, GameStart.Command("click DoubleGame OnClickClose"));
         Assert.Equal(GameServer.Server.Coins, m_Cm.m_DBMgr.m_LvDB.V_GetNowPoint);
     }
 

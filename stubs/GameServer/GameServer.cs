@@ -28,6 +28,8 @@ namespace GameServer
         static string s_Replies = Path.Combine(AppContext.BaseDirectory, "replies");
         static string s_Server;
         static int s_Spins;
+        // double games played (won and lost by turns)
+        static int s_Doubles;
         // respins left (respin="left_all" in a board): spun without a bet
         static int s_Respins;
 
@@ -43,6 +45,7 @@ namespace GameServer
             RaceReward = 0;
             Requests = new List<string>();
             s_Spins = 0;
+            s_Doubles = 0;
             s_Respins = 0;
             if (port == 0)
             {
@@ -245,10 +248,11 @@ namespace GameServer
             return Fill(text.Replace("<result ", "<result " + extra + " "), fields);
         }
 
-        // the double game on the last win: a win doubles it, a loss takes it back
+        // the double game on the last win, the next reply of replies/wm/ in turn: a win doubles it, a loss takes it back
         static string Double(Dictionary<string, string> fields)
         {
-            string text = Fill(File.ReadAllText(Path.Combine(s_Replies, "wm.xml")), fields);
+            string[] turns = Directory.GetFiles(Path.Combine(s_Replies, "wm")).OrderBy(f => f, StringComparer.Ordinal).ToArray();
+            string text = Fill(File.ReadAllText(turns[s_Doubles++ % turns.Length]), fields);
             bool won = text.Contains("wm=\"true\"");
             Coins += won ? Win : -Win;
             Win = won ? Win * 2 : 0;
