@@ -63,7 +63,7 @@ public static class GameStart
                 Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
                 return string.Empty;
             case "click":
-                GameObject target = GameObject.Find(words[1]);
+                GameObject target = Find(words[1]);
                 if (target == null) return "no active object " + words[1] + "\n";
                 //和NGUI一样：碰撞体关掉的按钮点不到
                 Collider hit = target.GetComponent<Collider>();
@@ -80,7 +80,9 @@ public static class GameStart
             case "enter":
                 //缺少的关卡列表要做的：设置资源名，进入关卡
                 DBManager db = ViewBase.m_ControlMgr.m_DBMgr;
-                if (db.m_MissionDB.F_GetChapterInfoByName(words[1]) == null) return "no machine " + words[1] + "\n";
+                if (words.Length < 2 || db.m_MissionDB.F_GetChapterInfoByName(words[1]) == null) return "no machine " + (words.Length > 1 ? words[1] : "") + "\n";
+                //和F_ChangeScence一样：正在换场景时不动它
+                if (db.V_IfChangeing) return "changing scene\n";
                 db.PackName = words[1];
                 db.PackNameRes = words[1];
                 db.PackPath = "ms/" + words[1] + ".assetbundle";
@@ -88,7 +90,7 @@ public static class GameStart
                 return string.Empty;
             case "alert":
                 EM_AlertStyle style;
-                if (!Enum.TryParse(words[1], out style)) return "no alert style " + words[1] + "\n";
+                if (words.Length < 2 || !Enum.TryParse(words[1], out style)) return "no alert style " + (words.Length > 1 ? words[1] : "") + "\n";
                 ViewBase.m_ControlMgr.m_AlertMgr.F_ShowAlert(style, words.Length > 2 ? string.Join(" ", words, 2, words.Length - 2) : string.Empty);
                 Engine.Step();
                 return string.Empty;
@@ -118,6 +120,24 @@ public static class GameStart
             default:
                 return "unknown command " + words[0] + "\n";
         }
+    }
+
+    //名字(可带路径)后加#N: 第N个(从1起)这样的活动对象, 按show列出的顺序
+    static GameObject Find(string name)
+    {
+        string[] nth = name.Split('#');
+        int n;
+        if (nth.Length < 2 || !int.TryParse(nth[1], out n)) return GameObject.Find(name);
+        string[] parts = nth[0].Split('/');
+        foreach (GameObject root in Engine.Roots())
+            foreach (Transform t in root.GetComponentsInChildren<Transform>())
+            {
+                Transform p = t;
+                int i = parts.Length - 1;
+                while (i >= 0 && p != null && p.name == parts[i]) { p = p.parent; i--; }
+                if (i < 0 && --n == 0) return t.gameObject;
+            }
+        return null;
     }
 
     //显示活动对象及其文字、图片、进度

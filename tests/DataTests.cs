@@ -53,7 +53,10 @@ public class DataTests : World
     {
         StartInLobby();
         Assert.Equal("no machine Nope\n", GameStart.Command("enter Nope"));
+        Assert.Equal("no machine \n", GameStart.Command("enter"));
+        Assert.Equal("no alert style \n", GameStart.Command("alert"));
         GameStart.Command("enter GoldRush");
+        Assert.Equal("changing scene\n", GameStart.Command("enter LuckySevens"));
         Engine.Run(1f);
         UISprite icon = GameObject.Find("Img_MissionIcon").GetComponent<Img_MissionIcon_pre>().MissionIcon;
         Assert.Equal("GoldRush", icon.spriteName);

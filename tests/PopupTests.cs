@@ -285,6 +285,15 @@ public class PopupTests : World
         Engine.Run(1.2f);
         Assert.Equal(new[] { "GetBuyPropResult 0" }, Events.Got);
         Assert.True(Ready);
+        //Wild道具: 用掉一个, 三个图标变成Wild
+        C("click PropPanel OnClickWild");
+        C("click PropPanel OnClickWild");
+        Spin();
+        Assert.Equal(3, GameObject.Find("RewardFather").GetComponentsInChildren<UISprite>().Length);
+        C("click PlayerLvUp OnClickclose");
+        Engine.Run(4.5f);
+        Assert.Equal(3 - 1 + 3, Lv.F_GetPropNum((int)EM_PropList.Wild));
+        Assert.Equal(3 - 1 + 3, GameServer.Server.Props["1001"]);
     }
 
     [Fact]
@@ -324,6 +333,7 @@ public class PopupTests : World
         Assert.Equal(new[] { "TITLE: Lucky", "5", "2" }, new[] { "NowTitle0", "NowDiam0", "NowWild0" }.Select(Text));
         C("click PlayerLevelUp OnClickclose");
         Assert.Equal(55, Lv.V_GetNowDaim);
+        Assert.Equal(2, Lv.F_GetPropNum((int)EM_PropList.Wild));
         Engine.Run(4.1f);
         Assert.Equal(new[] { "CloseLvUp" }, Op.Got);
     }
@@ -395,6 +405,7 @@ public class PopupTests : World
         C("click DailyTurntable OnClickCollect");
         Assert.Equal(coins + 20000, Lv.V_GetNowPoint);
         Assert.False(Shown("DailyTurntable"));
+        Assert.True(Cm.m_SoundMgr.F_IsPlayingSoundEff(Get<ScenceView>("Camera").BGSound));
     }
 
     [Fact]

@@ -125,7 +125,8 @@ public class SlotPopupTests : World
         Assert.Contains("NumLab \"10/10\"", shown);
         Assert.Null(GameObject.Find("RankBox_1/CollectBtn"));
         long coins = cm.m_DBMgr.m_LvDB.V_GetNowPoint;
-        Click("RankBox_0", "OnClickCollect");
+        Click("RankBox_1", "OnClickCollect");
+        Click("RankBox_0/CollectBtn", "OnClick");
         Engine.Run(0.5f);
         Assert.Equal(coins + 30000, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
         Click("CollectMission", "OnClickClose");
@@ -189,7 +190,8 @@ public class SlotPopupTests : World
         Spin("TurntableScattar");
         Engine.Run(6f);
         Assert.Contains("Prize4 \"50,000\"", GameStart.Show("TurntableScattar"));
-        Click("TurntableScattar", "OnClickSpin");
+        Click("StartObj", "OnClick");
+        Assert.Equal("no active object StartObj\n", GameStart.Command("click StartObj OnClick"));
         Engine.Run(15f);
         //第2格: 3600 + 180 - 2 * 36 度
         Assert.InRange(GameObject.Find("Spin").transform.localEulerAngles.z, 251f, 254f);
@@ -270,8 +272,9 @@ public class SlotPopupTests : World
     {
         Enter("IndiaGold", 0);
         Spin("AllJackPotReward");
-        Transform dias = GameObject.Find("Dias").transform;
-        for (int i = 0; i < 9; i++) dias.GetChild(i).gameObject.SendMessage("OnClickDiamond");
+        Click("Dias/DiaSon#1", "OnClickDiamond");
+        Assert.Equal("collider off Dias/DiaSon#1\n", GameStart.Command("click Dias/DiaSon#1 OnClickDiamond"));
+        for (int i = 2; i <= 9; i++) Click("Dias/DiaSon#" + i, "OnClickDiamond");
         Assert.True(GameObject.Find("Values").transform.GetChild(1).Find("ContentEnd").gameObject.activeSelf);
         Engine.Run(4.1f);
         Assert.Null(GameObject.Find("Dias"));

@@ -192,6 +192,7 @@ public class SlotsScreenTests : World
         WaitCanSpin();
         Engine.Run(3f);
         Assert.Equal("$199,500", Text("GoldNum"));
+        Assert.Null(GameObject.Find("GoleNumFather"));
         Assert.Equal("2", Text("LvNum"));
         Assert.Equal(50000 - 2500 + 150000 + 2000, GameServer.Server.Coins);
         Spin();
@@ -233,13 +234,11 @@ public class SlotsScreenTests : World
         Assert.True(anim.AnimSprite.enabled);
         Engine.Run(2f);
         Assert.False(anim.AnimSprite.enabled);
-        //Wild道具: 三个图标变成Wild
+        //没有Wild道具时用不了
         Assert.Equal(string.Empty, GameStart.Command("click PropPanel OnClickWild"));
         Spin();
-        for (int i = 0; i < 400 && GameObject.Find("WildProp") == null; i++) Engine.Step();
-        Assert.NotNull(GameObject.Find("WildProp"));
         WaitCanSpin();
-        Assert.Equal(3, GameObject.Find("RewardFather").GetComponentsInChildren<UISprite>().Length);
+        Assert.DoesNotContain("prop=", GameServer.Server.Requests.FindLast(r => r.StartsWith("spin ")));
         Assert.Equal("10%", Text("ExpNum"));
         //翻倍游戏: 赢钱后可以翻倍, 翻到的牌由服务器决定
         Spin();

@@ -18,6 +18,8 @@ namespace GameServer
         public static long Coins, Diamonds, Exp, Win;
         public static int Level;
         public static Dictionary<string, int> FreeSpins;
+        // props held by id (1001 wild, 1002 double)
+        public static Dictionary<string, int> Props;
         // a finished tournament's reward not yet told to the client (0: none)
         public static long RaceReward;
         // the actions received, "action field=value ..." (also written to standard error)
@@ -40,6 +42,7 @@ namespace GameServer
             Win = 0;
             Level = 1;
             FreeSpins = new Dictionary<string, int>();
+            Props = new Dictionary<string, int> { ["1001"] = 0, ["1002"] = 0 };
             RaceReward = 0;
             Requests = new List<string>();
             s_Spins = 0;
@@ -234,14 +237,24 @@ namespace GameServer
             // a full diamond bar (dia="bar_count_bonus") and a time bar (tb="collect_extra_total") pay their totals
             if (bonus > 0)
             {
-                text = text.Replace("</root>", File.ReadAllText(Path.Combine(s_Replies, "lvup.xml")) + "</root>");
+                string lvup = File.ReadAllText(Path.Combine(s_Replies, "lvup.xml"));
+                text = text.Replace("</root>", lvup + "</root>");
+                // the level's prop (prop="id_num") is kept
+                Match prop = Regex.Match(lvup, "prop=\"(\\d+)_(\\d+)\"");
+                Props[prop.Groups[1].Value] += int.Parse(prop.Groups[2].Value);
             }
             foreach (Match paid in Regex.Matches(text, " (?:task=\"(?:\\w+_){5}|dia=\"[^_\"]*_\\d+_|tb=\"\\d+_\\d+_)(\\d+)[_\"]"))
             {
                 Coins += long.Parse(paid.Groups[1].Value);
             }
-            // the wild prop (1001) turns three icons into wilds
-            string extra = "lv=\"" + Level + "\" need=\"" + Level * 1000L + "\" lvbonus=\"" + bonus + "\"" + (Field(fields, "prop") == "1001" ? " wild=\"2_7_12\"" : "");
+            // a prop is used only when the player has one; the wild prop (1001) turns three icons into wilds
+            int props;
+            bool used = Props.TryGetValue(Field(fields, "prop"), out props) && props > 0;
+            if (used)
+            {
+                Props[Field(fields, "prop")]--;
+            }
+            string extra = "lv=\"" + Level + "\" need=\"" + Level * 1000L + "\" lvbonus=\"" + bonus + "\"" + (used && Field(fields, "prop") == "1001" ? " wild=\"2_7_12\"" : "");
             return Fill(text.Replace("<result ", "<result " + extra + " "), fields);
         }
 
@@ -275,7 +288,7 @@ namespace GameServer
             return string.Join(",", open.Where(m => m.Lv == open.Min(o => o.Lv)).Select(m => m.Name));
         }
 
-        // placeholders: {coins} {diamonds} {level} {exp} {uid} {bet} {win} {free[:SID]} {credit:N} (adds N coins, gives the new balance) {server} {url} {field:NAME} {include:FILE}
+        // placeholders: {coins} {diamonds} {level} {exp} {uid} {bet} {win} {free[:SID]} {prop:ID} {credit:N} (adds N coins, gives the new balance) {server} {url} {field:NAME} {include:FILE}
         // {next} (machines to fetch ahead) {new} (1 for a client with no saved account id) {race} (the tournament's reward)
         static string Fill(string text, Dictionary<string, string> fields)
         {
@@ -298,6 +311,7 @@ namespace GameServer
                     case "next": return Next();
                     case "new": return Field(fields, "id") == "0" ? "1" : "0";
                     case "race": return RaceReward.ToString();
+                    case "prop": return Props[arg].ToString();
                     case "url": return "http://" + s_Server + "/";
                     case "field": return WebUtility.HtmlEncode(Field(fields, arg));
                     case "include": return Fill(File.ReadAllText(Path.Combine(s_Replies, arg)), fields);

@@ -26,9 +26,12 @@ public class CollectMissionInfo_pre : ViewBase
         CollectBtn.SetActive(info.Now >= info.All);
     }
 
-    //领取奖励
+    //领取奖励(完成的任务才有按钮)
     void OnClickCollect()
     {
-        m_Father.SendMessage("OnClickRankClose", m_Lv);
+        if (CollectBtn.activeSelf)
+        {
+            m_Father.SendMessage("OnClickRankClose", m_Lv);
+        }
     }
 }

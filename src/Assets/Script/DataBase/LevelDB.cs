@@ -511,9 +511,15 @@ public class LevelDB : DataBase
     //增加道具
     public void F_SetmPropNum(int id, int num)
     {
-        int old;
-        m_PropNum.TryGetValue(id, out old);
-        m_PropNum[id] = old + num;
+        m_PropNum[id] = F_GetPropNum(id) + num;
+    }
+
+    //道具数量
+    public int F_GetPropNum(int id)
+    {
+        int num;
+        m_PropNum.TryGetValue(id, out num);
+        return num;
     }
 
     private void ReadVideo777(XmlNode node)

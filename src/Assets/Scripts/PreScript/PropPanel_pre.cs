@@ -33,14 +33,30 @@ public class PropPanel_pre : ViewBase
     //下一次Spin使用Wild道具
     void OnClickWild()
     {
-        m_ControlMgr.m_DBMgr.m_slotsDB.F_UseProp(true);
-        WildUsed.enabled = true;
+        if (UseProp(EM_PropList.Wild, WildUsed))
+        {
+            m_ControlMgr.m_DBMgr.m_slotsDB.F_UseProp(true);
+        }
     }
 
     //下一次Spin使用金币翻倍道具
     void OnClickCoin()
     {
-        m_ControlMgr.m_DBMgr.m_slotsDB.F_UseProp(false);
-        CoinUsed.enabled = true;
+        if (UseProp(EM_PropList.Double, CoinUsed))
+        {
+            m_ControlMgr.m_DBMgr.m_slotsDB.F_UseProp(false);
+        }
+    }
+
+    //有这种道具且还没选中时: 用掉一个并选中
+    bool UseProp(EM_PropList prop, UISprite used)
+    {
+        if (used.enabled || m_ControlMgr.m_DBMgr.m_LvDB.F_GetPropNum((int)prop) <= 0)
+        {
+            return false;
+        }
+        m_ControlMgr.m_DBMgr.m_LvDB.F_SetmPropNum((int)prop, -1);
+        used.enabled = true;
+        return true;
     }
 }

@@ -15,7 +15,8 @@ public class GameSoundManager : MonoBehaviour
     /// </summary>
     public AudioSource F_PlayNewAudioClip(AudioClip clip, bool IfLoop = false)
     {
-        AudioSource source = m_SourceList.Find(s => !s.isPlaying);
+        //只重用放过同一声音且已停的声源: 调用者会留着声源再播放或停止
+        AudioSource source = m_SourceList.Find(s => !s.isPlaying && s.clip == clip);
         if (source == null)
         {
             source = gameObject.AddComponent<AudioSource>();
