@@ -38,9 +38,13 @@ public static class GameStart
         ServerUrl = serverUrl ?? GameServer.Server.Start();
         Engine.Reset(dataPath);
         ViewBase.m_ControlMgr = null;
+        //设备回复的常驻对象DataMgr(PhoneHelper)先建: 统计启动前读好设备设置
+        GameObject data = Engine.LoadView("DataMgr");
+        GameObject.DontDestroyOnLoad(data);
         GameObject control = Engine.LoadView("ControlManager");
         GameObject.DontDestroyOnLoad(control);
         ControlManager manager = control.GetComponent<ControlManager>();
+        manager.m_PhoneHelper = data.GetComponent<PhoneHelper>();
         manager.m_PhoneHelper.m_CheckVerAdd = ServerUrl.TrimEnd('/') + "/slot/loading2";
         Engine.RegisterScene("Scence", () => Engine.LoadView("Scenes/Scence"));
         Engine.RegisterScene("Game", () => Engine.LoadView("Scenes/Game"));

@@ -181,7 +181,7 @@ public class LobbyTests : LobbyWorld
     public void FacebookBonus_TheDeviceMessageOpensTheBonusAlert()
     {
         Lobby();
-        cm.gameObject.SendMessage("FacebookBonus_CallBack", "bid42");
+        cm.m_PhoneHelper.gameObject.SendMessage("FacebookBonus_CallBack", "bid42");
         Assert.True(Shown("FaceBookBonus"));
         Assert.False(cm.m_PhoneHelper.IfFacebookBonus);
         Assert.Equal("bid42", cm.m_PhoneHelper.FacebookBonusBid);
@@ -228,7 +228,7 @@ public class LobbyTests : LobbyWorld
         cm.m_DBMgr.m_LvDB.CardInfo_CallBack("<cards can=\"1\" buy=\"1001\" day=\"30\"/>", false, false);
         cm.m_DBMgr.m_LvDB.FundInfo_CallBack("<fund max=\"5\" got=\"\"/>", false);
         cm.m_DBMgr.m_SettingDB.FirstPurch_CallBack("<root><first rate=\"1\" ratefirst=\"1\"/></root>");
-        cm.gameObject.SendMessage("FacebookBonus_CallBack", "bid42");
+        cm.m_PhoneHelper.gameObject.SendMessage("FacebookBonus_CallBack", "bid42");
         Close();
         Assert.True(lobby.NoviceTips.activeSelf);
         Assert.False(cm.m_AlertMgr.F_IsHasAlert());

@@ -15,7 +15,7 @@ public class PhoneHelperTests : LobbyWorld
         Cmd("click Camera OnClickSetting");
         Cmd("key escape");
         cm.m_PhoneHelper.GetSocialTrack("fb", "share", "socil_share_lvlup");
-        Cmd("click ControlManager BuyItemInfo_CallBack not-json");
+        Cmd("click DataMgr BuyItemInfo_CallBack not-json");
         Assert.True(Called(Analytics + "getEventTrack(click_setting, CLICK23, UI, 1)"));
         Assert.True(Called(Analytics + "getTimingTrack(game_time, "));
         Assert.True(Called(Analytics + "getSocialTrack(fb, share, socil_share_lvlup)"));
@@ -67,12 +67,27 @@ public class PhoneHelperTests : LobbyWorld
     }
 
     [Fact]
+    public void VersionCheck_AnUnreachableServerGivesTheRetryThatReachesTheLobbyOnceItIsUp()
+    {
+        string url = GameServer.Server.Start();
+        GameServer.Server.Stop();
+        cm = GameStart.Setup(DataPath, url).GetComponent<ControlManager>();
+        Engine.Run(0.15f);
+        Assert.True(Shown("errInfo"));
+        GameServer.Server.Start(new Uri(url).Port);
+        Close();
+        for (int i = 0; i < 400 && !Shown("Camera"); i++) Engine.Step();
+        GameServer.Server.Stop();
+        Assert.True(Shown("Camera"));
+    }
+
+    [Fact]
     public void Pages_RateLikeSupportStoreEmailAndQuitReachTheDevice()
     {
         Lobby();
         foreach (string m in new[] { "F_GotoPlayLike", "F_LikeUs", "F_SupportUser", "F_GotoNewPlayLike", "F_SendEmail", "OutApp" })
-            Cmd("click ControlManager " + m);
-        Cmd("click ControlManager F_GotoGolgleShop http://127.0.0.1/store");
+            Cmd("click DataMgr " + m);
+        Cmd("click DataMgr F_GotoGolgleShop http://127.0.0.1/store");
         string s = GameStart.ServerUrl;
         Assert.Equal(new[] { s + "rate", s + "fb/fans", "http://support.example", s + "download", "http://127.0.0.1/store" }, Application.OpenedUrls);
         Assert.True(Called(Utils + "SendEmail(support@example.com, Please describe your problem:\n\n\nName: Guest10001\nLevel: 1\nID: 10001\nPlatform: Google\nGame: Vallatro Slots 2.3 (23), Support request )"));
@@ -80,17 +95,22 @@ public class PhoneHelperTests : LobbyWorld
     }
 
     [Fact]
-    public void Purchase_GoesToBillingStaysUnpaidAndTellsPayTrack()
+    public void Purchase_TheStoreAnswersDataMgrUnpaidAndTheUnpaidScreenShows()
     {
         Lobby();
+        Cmd("enter GoldRush");
+        Engine.Run(8f);
+        Cmd("click Console OnClickSpin");
+        Cmd("click Console OnClickedSpinRelease");
+        Engine.Run(8f);
         long coins = cm.m_DBMgr.m_LvDB.V_GetNowPoint;
-        cm.m_PhoneHelper.F_BuyItem("coins_1");
-        Assert.True(Called("com.example.vallatro.Billing.purchase(coins_1, 1, )"));
-        string cancel = "{\"ret\":\"false\",\"desc\":\"d\",\"sign\":\"s\",\"msg\":\"cancelled\"}";
-        Cmd("click ControlManager BuyItemInfo_CallBack " + cancel);
-        Assert.Contains("payTrack msg=" + cancel, GameServer.Server.Requests);
-        Assert.True(Shown("ShopPayEnd"));
+        Cmd("click RandomActiveInfo OnClickGoto");
+        Assert.True(Called("com.example.vallatro.Billing.purchase(act_pack_1, 10001, "));
+        Assert.Contains("payTrack msg={\"ret\":\"false\",\"desc\":\"\",\"sign\":\"\",\"msg\":\"cancelled\"}", GameServer.Server.Requests);
+        Engine.Step();
+        Assert.True(Shown("FailsObj"));
         Assert.Equal(coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal(GameServer.Server.Coins, coins);
         Assert.False(cm.m_DBMgr.m_SettingDB.IfLastPurchase());
     }
 
@@ -98,8 +118,9 @@ public class PhoneHelperTests : LobbyWorld
     public void Ads_NoAdAvailableGivesEachPathItsCode()
     {
         Lobby(EM_GAMEEVENT.MoneyNotEnoughAd);
-        foreach (string m in new[] { "F_MoneyNotEnoughVideoRequest", "F_MoneyNotEnoughVideoFisrtRequest", "F_MoneyNotEnoughVideo", "onAdEnd_CallBack true", "OnMBEResultReceived CLOSE_ABORTED" })
-            Cmd("click ControlManager " + m);
+        foreach (string m in new[] { "F_MoneyNotEnoughVideoRequest", "F_MoneyNotEnoughVideoFisrtRequest", "F_MoneyNotEnoughVideo", "onAdEnd_CallBack true" })
+            Cmd("click DataMgr " + m);
+        Cmd("click ControlManager OnMBEResultReceived CLOSE_ABORTED");
         cm.PlatformType = EM_PlatformType.Amazon;
         cm.StartAdFirst(true);
         cm.StartAd();

@@ -248,13 +248,9 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void ShopPayEnd_UnpaidFromTheDeviceOrPaidWithVipLevelUp()
+    public void ShopPayEnd_PaidWithVipLevelUp()
     {
         Lobby();
-        C("click ControlManager BuyItemInfo_CallBack {\"ret\":\"false\",\"desc\":\"d\",\"sign\":\"s\",\"msg\":\"cancelled\"}");
-        Engine.Step();
-        Assert.True(Shown("FailsObj"));
-        C("click ShopPayEnd OnClickClose");
         ShopDB shop = Cm.m_DBMgr.m_ShopDB;
         shop.V_GetGold = 72000;
         shop.V_NorGold = 60000;

@@ -43,16 +43,16 @@ public class NetManager
         /// <param name="IfCheckDisconnect">失败时是否算作断线(后台轮询的请求为false)</param>
         public void F_PostInfoGetResult(string action, Hashtable param, RequestCallbackStringTable callback, bool IfCheckDisconnect = true)
         {
-            StartCoroutine(PostInfo(m_WebUrl + action, param, callback, IfCheckDisconnect));
+            StartCoroutine(PostInfo(m_WebUrl + action, param, callback, IfCheckDisconnect, false));
         }
 
-        //发送到完整地址(版本检查)
+        //发送到完整地址(版本检查); 失败时回调收到空回复(版本检查读不了就弹出重试)
         public void F_PostInfoGetResultFirst(string url, Hashtable param, RequestCallbackStringTable callback)
         {
-            StartCoroutine(PostInfo(url, param, callback, true));
+            StartCoroutine(PostInfo(url, param, callback, true, true));
         }
 
-        private IEnumerator PostInfo(string url, Hashtable param, RequestCallbackStringTable callback, bool IfCheckDisconnect)
+        private IEnumerator PostInfo(string url, Hashtable param, RequestCallbackStringTable callback, bool IfCheckDisconnect, bool IfCallbackOnError)
         {
             WWWForm form = new WWWForm();
             if (param != null)
@@ -70,6 +70,10 @@ public class NetManager
                 if (IfCheckDisconnect)
                 {
                     m_IfDisconnect = true;
+                }
+                if (IfCallbackOnError && callback != null)
+                {
+                    callback(string.Empty);
                 }
                 yield break;
             }
