@@ -117,7 +117,7 @@ public class DataTests : World
         missions.F_GetAllSlotsInfo();
         Engine.Step();
         Assert.Equal(new List<object> { 0 }, ok.Got);
-        Assert.Equal(22, missions.V_MissionNum);
+        Assert.Equal(24, missions.V_MissionNum);
         Assert.Equal("FruitParty", missions.F_GetChapterInfoById(1002).name);
         Assert.Equal("FruitParty", missions.F_GetChapterInfoById2(2).name);
         Assert.Null(missions.F_GetChapterInfoById(999));

@@ -227,6 +227,20 @@ public class SlotPopupTests : World
     }
 
     [Fact]
+    public void FreeSpinStart_ShowsTheScreenThatItsSpinGives()
+    {
+        Enter("JungleBeat", 0);
+        Spin("Nothing");
+        string shown = Spin("FreeSpinStart");
+        Assert.Contains("StartBG [FreeSpinStartBG]", shown);
+        Assert.Contains("FreeSpinNum2 \"2\"", shown);
+        Assert.Equal(new Vector3(0, -40, -1), GameObject.Find("FreeSpinNum2").transform.localPosition);
+        Assert.Equal(new Vector3(0, -170, -1), GameObject.Find("StartBox").transform.localPosition);
+        Click("FreeSpinStart", "OnClickStart");
+        Closed(EM_AlertRetVal.OK);
+    }
+
+    [Fact]
     public void FreeSpinChoice_TheChosenOptionGoesWithTheNextSpin()
     {
         Enter("FreeChoice", 0);

@@ -1,4 +1,5 @@
 // The slots screen (issue 5): each job run from the lobby through the start's commands.
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -257,6 +258,66 @@ public class SlotsScreenTests : World
         Assert.Equal(GameServer.Server.Coins, m_Cm.m_DBMgr.m_LvDB.V_GetNowPoint);
     }
 
+    //正在放的声音(大厅的声音也还在)
+    static string Music() { return GameStart.Show("ControlManager").Split('\n')[0]; }
+
+    [Fact]
+    public void MachineMusic_BackgroundSpinAndFreeSpinMusicPlayAndStopAsTheScreenSays()
+    {
+        Enter("JungleBeat");
+        Engine.Run(4.5f);
+        Assert.Contains("<playing JungleBG>", Music());
+        Spin();
+        Assert.Contains("<playing Spin>", Music());
+        WaitCanSpin();
+        Engine.Run(6f);   //没中奖: 5秒后停
+        Assert.DoesNotContain("<playing Spin>", Music());
+        //FreeSpin中换成FreeSpin的背景与转动音乐, 结束时停下
+        Spin();
+        ClickAlert("FreeSpinStart", "OnClickStart");
+        Engine.Run(1f);
+        Assert.Contains("<playing JungleFreeBG>", Music());
+        Assert.Contains("<playing FreeSpin>", Music());
+        Assert.DoesNotContain("<playing JungleBG>", Music());
+        for (int i = 0; i < 2000 && GameObject.Find("FreeSpinEnd") == null; i++) Engine.Step();
+        GameStart.Command("event EndFreeSpin 1");
+        Assert.DoesNotContain("<playing JungleFreeBG>", Music());
+        Assert.DoesNotContain("<playing FreeSpin>", Music());
+        GameStart.Command("close");
+        WaitCanSpin();
+        Spin();
+        Assert.Contains("<playing JungleBG>", Music());
+    }
+
+    //等到done, 记下其间Reward中显示过的特效
+    static void Played(List<string> played, System.Func<bool> done)
+    {
+        for (int i = 0; i < 2000 && !done(); i++)
+        {
+            Engine.Step();
+            GameObject reward = GameObject.Find("Reward");
+            if (reward == null) continue;
+            foreach (Transform eff in reward.transform)
+                if (eff.gameObject.activeSelf && !played.Contains(eff.name)) played.Add(eff.name);
+        }
+    }
+
+    [Fact]
+    public void AfterSpinEffects_EachPlaysInTurnOnTheSpinThatCarriesItThenSpinComesBack()
+    {
+        m_Cm = StartInLobby().GetComponent<ControlManager>();
+        GameStart.Command("enter MagicReels");
+        List<string> played = new List<string>();
+        Played(played, () => Sprite("SpinBG") == "spin");   //进关卡时立着的Wild
+        Spin();
+        Played(played, () => played.Contains("BlockIcon1") && Sprite("SpinBG") == "spin");
+        Assert.Equal(new[] { "StandWild", "HotSymbol", "CompassWild", "NtoNWild", "MiddleBigIcon", "Reveal", "ChangeWild", "BigRankWild",
+            "Movie", "BigIcon1", "IconWild", "PositionBonus", "BlockIcon1" }, played);
+        Engine.Run(8f);
+        Assert.Equal("$50,025", Text("GoldNum"));
+        Assert.Equal(50025, GameServer.Server.Coins);
+    }
+
     [Fact]
     public void WaysMachine_ThreeFourFiveReelsShowTheWinAtTheReplysPositions()
     {
@@ -279,9 +340,11 @@ public class SlotsScreenTests : World
         Spin();
         for (int i = 0; i < 400 && m_Cm.m_DBMgr.m_slotsDB.V_RespinNum != 1; i++) Engine.Step();
         Assert.Equal(2, Spins());   //触发之后第一次Respin自己转
+        Assert.NotNull(GameObject.Find("Reward/Respin"));   //Respin特效留到全部Respin结束
         Spin();   //Respin中按Spin只是停下, 不多转
         for (int i = 0; i < 1000 && (m_Cm.m_DBMgr.m_slotsDB.V_RespinNum != -1 || Sprite("SpinBG") != "spin"); i++) Engine.Step();
         Assert.Equal(3, Spins());
+        Assert.Null(GameObject.Find("Reward/Respin"));
         Engine.Run(8f);
         Assert.Equal("$50,025", Text("GoldNum"));   //只付触发的一次, 最后一次赢125
         Assert.Equal(50025, GameServer.Server.Coins);

@@ -14,10 +14,12 @@ public class SlotsRewardMgr : ViewBase
     GameObject m_WildProp;
     GameObject m_Caller;
     string m_CallBack;
+    //显示中的图标方块(按类型)
+    string m_BlockIcon = "BlockIcon";
 
     public void StartSpin()
     {
-        Show("BlockIcon", false);
+        Show(m_BlockIcon, false);
         if (m_WildProp != null)
         {
             Destroy(m_WildProp);
@@ -34,36 +36,80 @@ public class SlotsRewardMgr : ViewBase
         }
     }
 
-    //播放特效, 结束后回调
-    IEnumerator PlayEff(string effName, GameObject caller, string callBack)
+    //播放特效, 结束后回调(keep: 特效留着)
+    IEnumerator PlayEff(string effName, GameObject caller, string callBack, bool keep)
     {
         Show(effName, true);
         yield return new WaitForSeconds(EffTime);
-        Show(effName, false);
+        Show(effName, keep);
         caller.SendMessage(callBack);
     }
 
     void Play(string effName, GameObject caller, string callBack)
     {
-        StartCoroutine(PlayEff(effName, caller, callBack));
+        StartCoroutine(PlayEff(effName, caller, callBack, false));
     }
 
     public void F_PlayJackPot(GameObject caller, string callBack) { Play("JackPot", caller, callBack); }
     public void F_PlayDragons(GameObject caller, string callBack) { Play("Dragons", caller, callBack); }
-    public void F_PlayRespin(GameObject caller, string callBack, bool IfRespin) { Play("Respin", caller, callBack); }
+    //Respin中(IfRespin)特效留到全部Respin结束(CleanAllRespin)
+    public void F_PlayRespin(GameObject caller, string callBack, bool IfRespin)
+    {
+        StartCoroutine(PlayEff("Respin", caller, callBack, IfRespin));
+    }
+
     public void F_PlayHotSymbol(GameObject caller, string callBack) { Play("HotSymbol", caller, callBack); }
     public void F_PlayCompassWild(GameObject caller, string callBack) { Play("CompassWild", caller, callBack); }
     public void F_PlayNtoNWild(GameObject caller, string callBack) { Play("NtoNWild", caller, callBack); }
     public void F_PlayReveal(GameObject caller, string callBack) { Play("Reveal", caller, callBack); }
     public void F_PlayPositionBonus(GameObject caller, string callBack) { Play("PositionBonus", caller, callBack); }
     public void F_PlayMiddleBigIconEff(GameObject caller, string callBack) { Play("MiddleBigIcon", caller, callBack); }
-    public void F_PlayStandWildAnim(GameObject caller, string callBack) { Play("StandWild", caller, callBack); }
-    public void F_StartChangeWildAnim(GameObject caller, string callBack) { Play("ChangeWild", caller, callBack); }
-    public void F_CreateIconWildMain(GameObject caller, string callBack) { Play("IconWild", caller, callBack); }
-    public void F_CreateBigRankWildMain(GameObject caller, string callBack) { Play("BigRankWild", caller, callBack); }
-    public void F_StartMoviePlay(GameObject caller, string callBack) { Play("Movie", caller, callBack); }
-    public void F_StartBigIconAnim(EM_BigAdminType type, GameObject caller, string callBack) { Play("BigIcon", caller, callBack); }
-    public void F_StartBlockIconAnim(EM_IconBlockType type) { Show("BlockIcon", true); }
+
+    //以下特效做完它的事(Wild立好, 图标变好, 影片放完), 这次不用再播
+    public void F_PlayStandWildAnim(GameObject caller, string callBack)
+    {
+        m_ControlMgr.m_DBMgr.m_slotsDB.V_StartStandWildPos = string.Empty;
+        Play("StandWild", caller, callBack);
+    }
+
+    public void F_StartChangeWildAnim(GameObject caller, string callBack)
+    {
+        m_ControlMgr.m_DBMgr.m_slotsDB.V_IsNeedChangeWild = false;
+        Play("ChangeWild", caller, callBack);
+    }
+
+    public void F_CreateIconWildMain(GameObject caller, string callBack)
+    {
+        m_ControlMgr.m_DBMgr.m_slotsDB.V_IsNeedChangeWild2 = false;
+        Play("IconWild", caller, callBack);
+    }
+
+    public void F_CreateBigRankWildMain(GameObject caller, string callBack)
+    {
+        m_ControlMgr.m_DBMgr.m_slotsDB.V_IsNeedBigRankWild = false;
+        Play("BigRankWild", caller, callBack);
+    }
+
+    public void F_StartMoviePlay(GameObject caller, string callBack)
+    {
+        m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCombMovie = false;
+        Play("Movie", caller, callBack);
+    }
+
+    //大图标动画: 播放这个类型的特效
+    public void F_StartBigIconAnim(EM_BigAdminType type, GameObject caller, string callBack)
+    {
+        m_ControlMgr.m_DBMgr.m_slotsDB.V_BigIconAdminType = EM_BigAdminType.rien;
+        Play("BigIcon" + (int)type, caller, callBack);
+    }
+
+    //图标方块: 显示这个类型的方块, 到下次Spin
+    public void F_StartBlockIconAnim(EM_IconBlockType type)
+    {
+        m_BlockIcon = "BlockIcon" + (int)type;
+        Show(m_BlockIcon, true);
+    }
+
     public void F_PlayFreeSpinAniAnim() { Show("FreeSpinAni", true); }
     public void F_DesFreeSpinAniAnim() { Show("FreeSpinAni", false); }
     public void CleanAllRespin() { Show("Respin", false); }

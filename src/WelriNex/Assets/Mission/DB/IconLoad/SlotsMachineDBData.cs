@@ -156,6 +156,7 @@ public partial class SlotsMachineDB
                 m_SlotPanel = (EM_SlotPanelType)Enum.Parse(typeof(EM_SlotPanelType), st);
             }
         }
+        InitSlotsStyle(mission);
         switch (m_SlotPanel)
         {
             case EM_SlotPanelType.FourToFive:
@@ -212,6 +213,57 @@ public partial class SlotsMachineDB
             num += m_IconEachRow[row];
         }
         return row;
+    }
+    #endregion
+
+    #region 关卡的声音与玩法
+    //st中的"名字"或"名字_值"
+    Dictionary<string, string> m_SlotsStyle = new Dictionary<string, string>();
+
+    /// <summary>
+    /// 关卡的声音, 玩法与特效: st中列出(名字即关卡资源包中的名字, 没有时为空); pl中的全奖池与消除条
+    /// </summary>
+    private void InitSlotsStyle(MissionDB.MissionInfo mission)
+    {
+        m_SlotsStyle.Clear();
+        foreach (string st in mission.SlotsType)
+        {
+            string[] t = st.Split(new char[] { '_' }, 2);
+            m_SlotsStyle[t[0]] = t[t.Length - 1];
+        }
+        V_BoxAnimType = int.Parse(SlotsStyle("BoxAnimType", "0"));
+        V_New256 = SlotsStyle("New256");
+        V_BGSound = SlotsStyle("BGSound");
+        V_BGFreeSound = SlotsStyle("BGFreeSound");
+        V_BGAndSpinMusic = SlotsStyle("BGAndSpinMusic");
+        V_NoWin = SlotsStyle("NoWin");
+        V_NoBonus = SlotsStyle("NoBonus");
+        V_HotSymbol = SlotsStyle("HotSymbol");
+        V_CompassWild = SlotsStyle("CompassWild");
+        V_NtoNWild = SlotsStyle("NtoNWild");
+        V_MiddleBigIcon = SlotsStyle("MiddleBigIcon");
+        V_Reveal = SlotsStyle("Reveal");
+        V_PositionBonus = SlotsStyle("PositionBonus");
+        V_BigIconVideo = int.Parse(SlotsStyle("BigIconVideo", "0"));
+        V_StartStandWildPos = SlotsStyle("StartStandWildPos");
+        V_FreeSpinTurn = SlotsStyle("FreeSpinTurn");
+        V_SpecShowImg = SlotsStyle("SpecShowImg");
+        V_MiniGameNameEffOnce = SlotsStyle("MiniGameNameEffOnce");
+        V_Mulitiply = SlotsStyle("Mulitiply");
+        V_SpinBonus = SlotsStyle("SpinBonus");
+        V_LineMultipe = SlotsStyle("LineMultipe");
+        V_RespinLab = SlotsStyle("RespinLab");
+        OnceJackPotBarOpen = (EM_OnceJackPotOpenType)int.Parse(SlotsStyle("OnceJackPotBarOpen", "0"));
+        V_ALLjackPotName = mission.AllJackPot.Count > 0 ? "ALLjackPot" : string.Empty;
+        V_OneJackPotName = mission.OneJackPotAll > 0 ? "OneJackPot" : string.Empty;
+        CollectTitle = (EM_CollectTitle)mission.CollectSprite;
+    }
+
+    //st中这个名字的值, 没有时为none
+    private string SlotsStyle(string name, string none = "")
+    {
+        string value;
+        return m_SlotsStyle.TryGetValue(name, out value) ? value : none;
     }
     #endregion
 
@@ -303,6 +355,7 @@ public partial class SlotsMachineDB
             }
             m_InFreeSpin = m_NowMission.FreeTime > 0;
             m_IsStartMiniGame = root.Attributes["game"] != null;
+            ReadSpinEffect(root);
             SpinExtra_CallBack(root);
             ReadPopupResult(root);
             ReadCommonPopup(root);
@@ -422,6 +475,41 @@ public partial class SlotsMachineDB
         {
             m_ControlMgr.m_DBMgr.m_LvDB.F_SetSpinExp(int.Parse(root.Attributes["lv"].Value), long.Parse(root.Attributes["exp"].Value), long.Parse(root.Attributes["need"].Value), long.Parse(root.Attributes["lvbonus"].Value));
         }
+    }
+    #endregion
+
+    #region Spin后的特效
+    /// <summary>
+    /// spin返回中Spin后的特效: fx="特效名,.."(SlotsRewardMgr中的特效名; FreeSpinTurn为FreeSpin转盘), it="大图标动画类型_图标方块类型";
+    /// FreeSpin开始画面 fss="背景图_次数位置_按钮位置_标签位置_再触发图_再触发次数位置_特效_两段特效"(图为关卡资源包中的名字, 位置为x,y, 特效为序号)
+    /// </summary>
+    private void ReadSpinEffect(XmlNode root)
+    {
+        List<string> fx = new List<string>((Attr(root, "fx") ?? string.Empty).Split(','));
+        V_IfHotSymbolOnce = fx.Contains("HotSymbol");
+        V_IfCompassWild = fx.Contains("CompassWild");
+        V_IfNtoNWild = fx.Contains("NtoNWild");
+        V_IfMiddleBigIcon = fx.Contains("MiddleBigIcon");
+        V_IfReveal = fx.Contains("Reveal");
+        V_IfPositionBonusOnce = fx.Contains("PositionBonus");
+        V_IsNeedChangeWild = fx.Contains("ChangeWild");
+        V_IsNeedChangeWild2 = fx.Contains("IconWild");
+        V_IsNeedBigRankWild = fx.Contains("BigRankWild");
+        V_PlayCombMovie = fx.Contains("Movie");
+        m_IfFreeSpinTurn = fx.Contains("FreeSpinTurn");
+        string[] t = (Attr(root, "it") ?? "0_0").Split('_');
+        V_BigIconAdminType = (EM_BigAdminType)int.Parse(t[0]);
+        V_IconBlock = (EM_IconBlockType)int.Parse(t[1]);
+        //没有开始画面时全为空
+        t = (Attr(root, "fss") ?? "_______").Split('_');
+        V_FreeSpinStartBg = t[0];
+        V_FreeSpinStartPosNum = t[1];
+        V_FreeSpinStartPosButton = t[2];
+        V_FreeSpinStartPosLab = t[3];
+        V_FreeSpinRetrigger = t[4];
+        V_FreeSpinRetriggerNum = t[5];
+        V_FreeSpinResNameEffOnce = t[6];
+        V_FreeSpinResNameEffOnceOld = t[7];
     }
     #endregion
 
@@ -567,7 +655,7 @@ public partial class SlotsMachineDB
             V_RespinNum = int.Parse(V_Respin.Split('_')[0]);
             m_NowMission.RespinAll = int.Parse(V_Respin.Split('_')[1]);
         }
-        //全奖池 ajp="类型_奖励_奖励类型_钻石,钻石,.."
+        //全奖池 ajp="类型_奖励_奖励类型_钻石,钻石,..[_单奖池类型_单奖池奖励]"
         if ((v = Attr(root, "ajp")) != null)
         {
             string[] t = v.Split('_');
@@ -576,9 +664,11 @@ public partial class SlotsMachineDB
             m_NowMission.AllJackPotBonus = long.Parse(t[1]);
             V_AllJackPotBonusType = t[2];
             m_NowMission.AllJackPotDia = t[3] == string.Empty ? new List<int>() : t[3].Split(',').Select(int.Parse).ToList();
+            V_OneJackPotBonusType = t.Length > 5 ? int.Parse(t[4]) : 0;
+            V_OneJackPotBonusValue = t.Length > 5 ? long.Parse(t[5]) : 0;
             allJackPotPlaying = true;
         }
-        //移动条 top="进度_奖励格_奖励类型_位置,位置_金币_FreeSpin_小游戏倍数,.."
+        //移动条 top="进度_奖励格_奖励类型_位置,位置_金币_FreeSpin_小游戏倍数,..[_FreeSpin的下注]"
         if ((v = Attr(root, "top")) != null)
         {
             string[] t = v.Split('_');
@@ -589,6 +679,7 @@ public partial class SlotsMachineDB
             RewardCoins = OnlyRewardCoins = long.Parse(t[4]);
             FreeSpinNum = int.Parse(t[5]);
             TopCollectMinigame = t[6] == string.Empty ? new List<int>() : t[6].Split(',').Select(int.Parse).ToList();
+            FreeSpinMult = t.Length > 7 ? float.Parse(t[7]) : 0;
             HasTopCollect = true;
         }
         //FreeSpin选择 sel="类型_特效_序号,..._次数,..._金币,..."
@@ -617,7 +708,7 @@ public partial class SlotsMachineDB
     public int V_AddPropType { get; set; }
     public int V_AddPropValue { get; set; }
     public bool V_IfGuidProp { get; set; }
-    //spin返回中通用弹窗的数据: 评价金币 rate, 随机活动 ract, 每日任务 task, 升级 lvup(道具 prop="类型_数量")
+    //spin返回中通用弹窗的数据: 评价金币 rate, 随机活动 ract, 每日任务 task, 升级 lvup(道具 prop="类型_数量[_1为道具引导]")
     private void ReadCommonPopup(XmlNode root)
     {
         string v;
@@ -641,6 +732,7 @@ public partial class SlotsMachineDB
         {
             V_AddPropType = int.Parse(v.Split('_')[0]);
             V_AddPropValue = int.Parse(v.Split('_')[1]);
+            V_IfGuidProp = v.Split('_').Length > 2 && v.Split('_')[2] == "1";
             V_IfStartAddProp = true;
         }
     }
