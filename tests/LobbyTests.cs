@@ -163,7 +163,6 @@ public class LobbyTests : LobbyWorld
     public void RaceRewards_AreAskedEvery20sOnceCheckedAndAWinShown()
     {
         Lobby();
-        GameServer.Server.RaceReward = 50000;
         Cmd("event ScenceViewRace");
         Engine.Run(25f);
         Assert.Equal(0, Posted("getRaceReward"));
@@ -173,6 +172,8 @@ public class LobbyTests : LobbyWorld
         Engine.Run(20.1f);
         Assert.Equal(1, Posted("getRaceReward"));
         Assert.True(Shown("RaceEndIsWin"));
+        Assert.Equal(50000 + 55000, GameServer.Server.Coins);
+        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
         Engine.Run(20f);
         Assert.Single(cm.m_AlertMgr.GetComponentsInChildren<Transform>(), t => t.name == "RaceEndIsWin");
     }

@@ -210,25 +210,27 @@ public class PopupTests : World
     {
         Lobby();
         ScenceView lobby = Returning();
-        Lv.CardInfo_CallBack("<cards can=\"1\" buy=\"1002\" day=\"12\"><c id=\"1001\" bonus=\"20000\" diam=\"20\"/><c id=\"1002\" bonus=\"60000\" diam=\"50\"/><c id=\"1003\" bonus=\"150000\" diam=\"100\"/></cards>", false, false);
+        C("alert Card");
+        Engine.Run(0.2f);
+        Assert.Equal(0, Lv.V_BuyCardId);   //还没有买卡
+        C("click Card OnClickBuy3");
+        Assert.True(Shown("NotEnoughDiam"));
+        C("click Card OnclickCloseBuyDiam");
+        C("click Card OnClickBuy2");
+        Engine.Run(0.2f);
+        Assert.Equal(0, Lv.V_GetNowDaim);
+        Assert.Equal(0, GameServer.Server.Diamonds);
+        C("click Card OnClickClose");
         lobby.CheckNeedShowOtherWin();
         Engine.Step();
         Assert.Equal("1002", Get<UISprite>("CollectCard").spriteName);
-        Assert.Equal("12 DAYS LEFT", Text("CollectDay"));
+        Assert.Equal("30 DAYS LEFT", Text("CollectDay"));
         long coins = Lv.V_GetNowPoint;
         C("click Card OnClickCollect");
         Engine.Run(0.2f);
         Assert.Equal(coins + 60000, Lv.V_GetNowPoint);
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
         Assert.False(Shown("Card"));
-        C("alert Card");
-        Engine.Run(0.2f);
-        C("click Card OnClickBuy3");
-        Assert.True(Shown("NotEnoughDiam"));
-        C("click Card OnclickCloseBuyDiam");
-        C("click Card OnClickBuy1");
-        Engine.Run(0.2f);
-        Assert.Equal(30, Lv.V_GetNowDaim);
-        Assert.Equal("20,000", Text("CollectCoins"));
     }
 
     [Fact]
@@ -346,6 +348,7 @@ public class PopupTests : World
         long coins = Lv.V_GetNowPoint;
         C("click DayBouns OnClickCollect");
         Assert.Equal(coins + 5000, Lv.V_GetNowPoint);
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
         Engine.Run(3.1f);
         Assert.Equal("ONLY $2.99", Text("Price"));
         C("click DayBouns OnClick299");
@@ -373,6 +376,10 @@ public class PopupTests : World
         Assert.True(Shown("Btn2/YesObj"));
         Assert.Equal(10 / 30f, Get<UISlider>("SpriteLoading").sliderValue, 3);
         Assert.Equal(coins + 2000, Lv.V_GetNowPoint);
+        C("click DayBouns2 OnClickCollectRight");
+        Engine.Run(0.2f);
+        Assert.Equal(coins + 2000 + 50000, Lv.V_GetNowPoint);
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
         C("click DayBouns2 OnClickCollectVip");
         Assert.True(Shown("VipInfo"));
         Assert.False(Shown("DayBouns2"));
@@ -394,6 +401,7 @@ public class PopupTests : World
         long coins = Lv.V_GetNowPoint;
         C("click DailyTurntable OnClickCollect");
         Assert.Equal(coins + 20000, Lv.V_GetNowPoint);
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
         Assert.False(Shown("DailyTurntable"));
     }
 

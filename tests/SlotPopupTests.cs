@@ -128,6 +128,7 @@ public class SlotPopupTests : World
         Click("RankBox_0", "OnClickCollect");
         Engine.Run(0.5f);
         Assert.Equal(coins + 30000, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
         Click("CollectMission", "OnClickClose");
         Closed(EM_AlertRetVal.forgo);
         CanSpinAgain();
@@ -193,9 +194,14 @@ public class SlotPopupTests : World
         Engine.Run(15f);
         //第2格: 3600 + 180 - 2 * 36 度
         Assert.InRange(GameObject.Find("Spin").transform.localEulerAngles.z, 251f, 254f);
-        Engine.Run(3.1f);
-        Closed(EM_AlertRetVal.Cancel);
+        WaitFor("BigWinEff");
+        Click("BigWinEff", "OnClickClose");
+        Assert.Contains("WinNum \"5,000\"", GameStart.Show("BigWinEff"));   //第2格的5000是大奖
+        Click("BigWinEff", "OnClickClose");
+        Closed(EM_AlertRetVal.forgo);
         CanSpinAgain();
+        Assert.Equal(50000 - Db.V_PlayCost + 5000, GameServer.Server.Coins);   //第2格的5000
+        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
     }
 
     [Fact]
@@ -253,7 +259,10 @@ public class SlotPopupTests : World
         Assert.Contains("label2 \"10\"", Spin("MoveBarWinStep"));
         Click("MoveBarWinStep", "OnClickClose");
         Assert.Null(GameObject.Find("MoveBarWinStep"));
-        Spin("Nothing");
+        Engine.Run(45f);   //10次FreeSpin自己转, 不扣钱
+        Assert.NotNull(GameObject.Find("FreeSpinEnd"));
+        Assert.Equal(50000 - Db.V_PlayCost, GameServer.Server.Coins);
+        GameStart.Command("close");
         Assert.Contains("WinNumLab \"$20,000\"", Spin("MoveBarMinigame"));
         long coins = cm.m_DBMgr.m_LvDB.V_GetNowPoint;
         for (int i = 1; i <= 7; i++) Click("Icon" + i, "OnClick");
@@ -262,6 +271,7 @@ public class SlotPopupTests : World
         Assert.Contains("label2 \"20,000\"", GameStart.Show("MoveBarWinStep"));
         Engine.Run(10f);
         Assert.Equal(coins + 20000, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
         CanSpinAgain();
     }
 
@@ -281,6 +291,8 @@ public class SlotPopupTests : World
         Engine.Run(4.1f);
         Closed(EM_AlertRetVal.forgo);
         CanSpinAgain();
+        Assert.Equal(50000 - Db.V_PlayCost + 100000, GameServer.Server.Coins);
+        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
     }
 
     [Fact]

@@ -18,8 +18,6 @@ namespace GameServer
         public static long Coins, Diamonds, Exp, Win;
         public static int Level;
         public static Dictionary<string, int> FreeSpins;
-        // a finished tournament's reward not yet told to the client (0: none)
-        public static long RaceReward;
         // the actions received, "action field=value ..." (also written to standard error)
         public static List<string> Requests = new List<string>();
         public static string Uid = "10001";
@@ -30,6 +28,10 @@ namespace GameServer
         static int s_Spins;
         // respins left (respin="left_all" in a board): spun without a bet
         static int s_Respins;
+        // the tournament's reward was told; the card bought (0: none) and whether its coins can be collected
+        static bool s_RaceTold;
+        static int s_Card;
+        static bool s_CardCan;
 
         // a new player each start; returns the base URL http://127.0.0.1:PORT/
         public static string Start(int port = 0)
@@ -40,7 +42,9 @@ namespace GameServer
             Win = 0;
             Level = 1;
             FreeSpins = new Dictionary<string, int>();
-            RaceReward = 0;
+            s_RaceTold = false;
+            s_Card = 0;
+            s_CardCan = false;
             Requests = new List<string>();
             s_Spins = 0;
             s_Respins = 0;
@@ -142,17 +146,25 @@ namespace GameServer
                 }
                 return Double(fields);
             }
-            string file = Path.Combine(s_Replies, action + ".xml");
+            // an action of one kind (its type or method field) may have its own reply: ACTION-KIND.xml
+            string file = Path.Combine(s_Replies, action + "-" + Field(fields, "type") + Field(fields, "method") + ".xml");
+            if (!File.Exists(file))
+            {
+                file = Path.Combine(s_Replies, action + ".xml");
+            }
             string dir = Path.Combine(s_Replies, action);
-            // a tournament's reward is told once
+            // the tournament is over at the first request for its reward, which is told (and paid) once
             if (action == "getRaceReward")
             {
-                if (RaceReward == 0)
+                if (s_RaceTold)
                 {
                     return "<root/>";
                 }
-                try { return Fill(File.ReadAllText(file), fields); }
-                finally { RaceReward = 0; }
+                s_RaceTold = true;
+            }
+            if (action == "getCard")
+            {
+                return Card(fields, File.ReadAllText(file));
             }
             if (File.Exists(file))
             {
@@ -195,18 +207,17 @@ namespace GameServer
                 dir = Path.Combine(s_Replies, "spin", "FiveToThree");
             }
             string[] boards = Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal).ToArray();
-            // during free spins, boards that add free spins or start a game are skipped (at most one round of boards)
+            // during free spins, boards that add free spins, start a game or fill the move bar (put away then) are skipped (at most one round of boards)
             string text;
             int tries = 0;
             do
             {
                 text = File.ReadAllText(boards[s_Spins++ % boards.Length]);
             }
-            while (free > 0 && ++tries < boards.Length && (text.Contains("addfree") || text.Contains("game=")));
+            while (free > 0 && ++tries < boards.Length && (text.Contains("addfree") || text.Contains("game=") || text.Contains("top=")));
             text = Regex.Replace(text, @"\{bet:(\d+)\}", m => (long.Parse(m.Groups[1].Value) * lineBet).ToString());
             text = Regex.Replace(text, @"\{field:(\w+)\}", m => Field(fields, m.Groups[1].Value));
             Win = long.Parse(Regex.Match(text, "win=\"(\\d+)\"").Groups[1].Value);
-            Match addFree = Regex.Match(text, "addfree=\"(\\d+)\"");
             if (free > 0)
             {
                 free--;
@@ -218,7 +229,7 @@ namespace GameServer
             }
             Match respin = Regex.Match(text, "respin=\"(\\d+)_");
             s_Respins = respin.Success ? int.Parse(respin.Groups[1].Value) : 0;
-            FreeSpins[sid] = free + (addFree.Success ? int.Parse(addFree.Groups[1].Value) : 0);
+            FreeSpins[sid] = free + AddFree(text);
             // one experience point per coin bet; a level needs 1000 points a level, and gives 1000 coins a level
             Coins += Win - cost;
             Exp += cost;
@@ -231,18 +242,26 @@ namespace GameServer
                 Coins += bonus;
             }
             // a level up tells its rewards (replies/lvup.xml); a finished daily task (task="type_scr_all_go_bonus_total"),
-            // a full diamond bar (dia="bar_count_bonus") and a time bar (tb="collect_extra_total") pay their totals
+            // a full diamond bar (dia="bar_count_bonus"), a time bar (tb="collect_extra_total"), the all-jackpot (ajp="type_bonus_...")
+            // and the move bar (top="progress_cell_type_pos_coins_...") pay their totals
             if (bonus > 0)
             {
                 text = text.Replace("</root>", File.ReadAllText(Path.Combine(s_Replies, "lvup.xml")) + "</root>");
             }
-            foreach (Match paid in Regex.Matches(text, " (?:task=\"(?:\\w+_){5}|dia=\"[^_\"]*_\\d+_|tb=\"\\d+_\\d+_)(\\d+)[_\"]"))
+            foreach (Match paid in Regex.Matches(text, " (?:task=\"(?:\\w+_){5}|dia=\"[^_\"]*_\\d+_|tb=\"\\d+_\\d+_|ajp=\"\\d+_|top=\"(?:[^_\"]*_){4})(\\d+)[_\"]"))
             {
                 Coins += long.Parse(paid.Groups[1].Value);
             }
             // the wild prop (1001) turns three icons into wilds
             string extra = "lv=\"" + Level + "\" need=\"" + Level * 1000L + "\" lvbonus=\"" + bonus + "\"" + (Field(fields, "prop") == "1001" ? " wild=\"2_7_12\"" : "");
             return Fill(text.Replace("<result ", "<result " + extra + " "), fields);
+        }
+
+        // free spins that a board adds: addfree="N", or the move bar's top="progress_cell_type_pos_coins_N_..."
+        static int AddFree(string text)
+        {
+            Match add = Regex.Match(text, "(?:addfree=\"|top=\"(?:[^_\"]*_){5})(\\d+)");
+            return add.Success ? int.Parse(add.Groups[1].Value) : 0;
         }
 
         // the double game on the last win: a win doubles it, a loss takes it back
@@ -253,6 +272,35 @@ namespace GameServer
             Coins += won ? Win : -Win;
             Win = won ? Win * 2 : 0;
             return text;
+        }
+
+        // the card (type 0: bought with its diamonds, 1: its coins collected, once; 3: asked), from the cards in the template;
+        // what cannot be done gives no result
+        static string Card(Dictionary<string, string> fields, string text)
+        {
+            int id = (int)Num(fields, "id");
+            Match card = Regex.Match(text, "id=\"" + id + "\" bonus=\"(\\d+)\" diam=\"(\\d+)\"");
+            string type = Field(fields, "type");
+            if (type == "0")
+            {
+                if (!card.Success || Diamonds < long.Parse(card.Groups[2].Value))
+                {
+                    return "<root/>";
+                }
+                Diamonds -= long.Parse(card.Groups[2].Value);
+                s_Card = id;
+                s_CardCan = true;
+            }
+            else if (type == "1")
+            {
+                if (id != s_Card || !s_CardCan)
+                {
+                    return "<root/>";
+                }
+                Coins += long.Parse(card.Groups[1].Value);
+                s_CardCan = false;
+            }
+            return Fill(text, fields);
         }
 
         static string Field(Dictionary<string, string> fields, string name)
@@ -276,7 +324,7 @@ namespace GameServer
         }
 
         // placeholders: {coins} {diamonds} {level} {exp} {uid} {bet} {win} {free[:SID]} {credit:N} (adds N coins, gives the new balance) {server} {url} {field:NAME} {include:FILE}
-        // {next} (machines to fetch ahead) {new} (1 for a client with no saved account id) {race} (the tournament's reward)
+        // {next} (machines to fetch ahead) {new} (1 for a client with no saved account id) {card} {card:can} (the card bought, 0: none; 1 if its coins can be collected)
         static string Fill(string text, Dictionary<string, string> fields)
         {
             return Regex.Replace(text, @"\{(\w+)(?::([^}]*))?\}", m =>
@@ -297,7 +345,7 @@ namespace GameServer
                     case "server": return s_Server;
                     case "next": return Next();
                     case "new": return Field(fields, "id") == "0" ? "1" : "0";
-                    case "race": return RaceReward.ToString();
+                    case "card": return arg == "can" ? (s_CardCan ? "1" : "0") : s_Card.ToString();
                     case "url": return "http://" + s_Server + "/";
                     case "field": return WebUtility.HtmlEncode(Field(fields, arg));
                     case "include": return Fill(File.ReadAllText(Path.Combine(s_Replies, arg)), fields);

@@ -44,6 +44,7 @@ public class RaceDB : DataBase
         m_RaceEndInfo.Reward = node.Attributes["reward"].Value;
         m_RaceEndInfo.VipMore = node.Attributes["vipmore"].Value;
         m_RaceEndInfo.TurntablePid = node.Attributes["pid"].Value;
+        m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPoint(long.Parse(m_RaceEndInfo.Reward) + long.Parse(m_RaceEndInfo.VipMore));   //奖励与VIP加成记入金币
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ScenceViewRace, null, null);
     }
 

@@ -577,6 +577,7 @@ public partial class SlotsMachineDB
             V_AllJackPotBonusType = t[2];
             m_NowMission.AllJackPotDia = t[3] == string.Empty ? new List<int>() : t[3].Split(',').Select(int.Parse).ToList();
             allJackPotPlaying = true;
+            m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly(m_NowMission.AllJackPotBonus);   //奖励记入金币(动画由弹窗发)
         }
         //移动条 top="进度_奖励格_奖励类型_位置,位置_金币_FreeSpin_小游戏倍数,.."
         if ((v = Attr(root, "top")) != null)
