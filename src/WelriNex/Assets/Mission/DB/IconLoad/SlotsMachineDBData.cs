@@ -667,6 +667,7 @@ public partial class SlotsMachineDB
             V_OneJackPotBonusType = t.Length > 5 ? int.Parse(t[4]) : 0;
             V_OneJackPotBonusValue = t.Length > 5 ? long.Parse(t[5]) : 0;
             allJackPotPlaying = true;
+            m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly(m_NowMission.AllJackPotBonus);   //奖励记入金币(动画由弹窗发)
         }
         //移动条 top="进度_奖励格_奖励类型_位置,位置_金币_FreeSpin_小游戏倍数,..[_FreeSpin的下注]"
         if ((v = Attr(root, "top")) != null)
