@@ -34,8 +34,9 @@ public static class GameStart
     public static GameObject Setup(string dataPath, string serverUrl = null)
     {
         if (s_OwnServer) GameServer.Server.Stop();
-        s_OwnServer = serverUrl == null;
-        ServerUrl = serverUrl ?? GameServer.Server.Start();
+        //没有地址或只有路径(tutorial/): 用服务器替身(在这个路径上)
+        s_OwnServer = serverUrl == null || !serverUrl.StartsWith("http");
+        ServerUrl = s_OwnServer ? GameServer.Server.Start() + serverUrl : serverUrl;
         Engine.Reset(dataPath);
         ViewBase.m_ControlMgr = null;
         GameObject control = Engine.LoadView("ControlManager");

@@ -1,5 +1,5 @@
 // Starts the game as Unity would and reads the player's commands from standard input.
-// An optional argument is the game server's URL; without it the server stand-in is started.
+// An optional argument is the game server's URL, or a path on the server stand-in (tutorial/); without it the stand-in is started.
 using System;
 using System.IO;
 

@@ -12,10 +12,13 @@ public abstract class LobbyWorld : World, EventHandler
 
     public void HandleEventMsg(EM_GAMEEVENT eventId, object p1, object p2) { Heard.Add(eventId + ":" + p1); }
 
+    //做完了新手引导的玩家
+    protected bool Tutored;
+
     protected void Lobby(params EM_GAMEEVENT[] listen)
     {
         AndroidJavaObject.Calls.Clear();
-        cm = StartInLobby().GetComponent<ControlManager>();
+        cm = (Tutored ? StartTutored() : StartInLobby()).GetComponent<ControlManager>();
         lobby = GameObject.Find("Camera").GetComponent<ScenceView>();
         Close();
         foreach (EM_GAMEEVENT e in listen) cm.m_EventMgr.RegisterEvent(e, this);
@@ -93,10 +96,10 @@ public class LobbyTests : LobbyWorld
     public void VipInfoOk_ShowsTheVipLevel()
     {
         Lobby();
-        cm.m_DBMgr.m_VipDB.VipInfo_CallBack("<vip lv=\"3\"/>");
+        cm.m_DBMgr.m_VipDB.VipInfo_CallBack("<vip lv=\"3\" exp=\"30%\" shopexp=\"0\" up=\"0\"/>");
         Assert.Equal("3", lobby.vipLvNum.text);
         Assert.Equal("3", lobby.DoublevipLvNum.text);
-        cm.m_DBMgr.m_VipDB.VipInfo_CallBack("<vip lv=\"-1\"/>");
+        cm.m_DBMgr.m_VipDB.VipInfo_CallBack("<vip lv=\"-1\" exp=\"0%\" shopexp=\"0\" up=\"0\"/>");
         Assert.Equal("0", lobby.vipLvNum.text);
     }
 
@@ -162,12 +165,12 @@ public class LobbyTests : LobbyWorld
     [Fact]
     public void RaceRewards_AreAskedEvery20sOnceCheckedAndAWinShown()
     {
+        Tutored = true;
         Lobby();
         GameServer.Server.RaceReward = 50000;
         Cmd("event ScenceViewRace");
         Engine.Run(25f);
         Assert.Equal(0, Posted("getRaceReward"));
-        cm.m_DBMgr.m_SettingDB.V_IfNoviceTipsThird = 1;
         lobby.CheckNeedShowOtherWin();
         while (cm.m_AlertMgr.F_IsHasAlert()) Close();
         Engine.Run(20.1f);
@@ -221,8 +224,9 @@ public class LobbyTests : LobbyWorld
     }
 
     [Fact]
-    public void PopUpSequence_ShowsEachInTurnAndGoesOnAtEachClose()
+    public void PopUpSequence_AfterTheTutorialShowsEachInTurnAndGoesOnAtEachClose()
     {
+        Tutored = true;
         Lobby();
         Engine.Run(5f);
         cm.m_DBMgr.m_LvDB.CardInfo_CallBack("<cards can=\"1\" buy=\"1001\" day=\"30\"/>", false, false);
@@ -230,10 +234,7 @@ public class LobbyTests : LobbyWorld
         cm.m_DBMgr.m_SettingDB.FirstPurch_CallBack("<root><first rate=\"1\" ratefirst=\"1\"/></root>");
         cm.gameObject.SendMessage("FacebookBonus_CallBack", "bid42");
         Close();
-        Assert.True(lobby.NoviceTips.activeSelf);
-        Assert.False(cm.m_AlertMgr.F_IsHasAlert());
-        cm.m_DBMgr.m_SettingDB.V_IfNoviceTipsThird = 1;
-        lobby.CheckNeedShowOtherWin();
+        Assert.False(lobby.NoviceTips.activeSelf);
         foreach (string alert in new[] { "Card", "Fund", "ActiveInfo", "FirstPurch" })
         {
             Assert.True(Shown(alert), alert);

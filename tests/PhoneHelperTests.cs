@@ -25,8 +25,8 @@ public class PhoneHelperTests : LobbyWorld
     [Fact]
     public void Reload_After90sAwayRechecksTheVersionAndTheDailyTurntable()
     {
+        Tutored = true;
         Lobby();
-        cm.m_DBMgr.m_SettingDB.V_IfNoviceTipsThird = 1;
         //设备把游戏放在后台91秒
         typeof(PhoneHelper).GetField("m_TimeOutReloadGo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cm.m_PhoneHelper, DateTime.Now.AddSeconds(-91));
         Engine.Run(0.15f);

@@ -75,12 +75,10 @@ public class PopupTests : World
         Engine.Run(8f);
     }
 
-    //老玩家: 新手引导已完成, 欢迎弹窗已关
+    //老玩家: 做完了新手引导
     ScenceView Returning()
     {
-        Cm.m_DBMgr.m_SettingDB.V_NoviceTips = 1;
-        Cm.m_DBMgr.m_SettingDB.V_IfNoviceTipsThird = 1;
-        Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);
+        Cm = StartTutored().GetComponent<ControlManager>();
         return Get<ScenceView>("Camera");
     }
 
@@ -88,7 +86,7 @@ public class PopupTests : World
     public void Quit_FromEscapeOldOrAdvertisedGame()
     {
         Lobby();
-        Returning();
+        Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);
         C("key escape");
         Engine.Step();
         Assert.True(Shown("OldQuit"));
@@ -96,10 +94,7 @@ public class PopupTests : World
         Assert.Contains(AndroidJavaObject.Calls, c => c.EndsWith(".exit()"));
         C("key escape");
         Assert.False(Shown("Quit"));
-        Lv.F_GetVideo777Info();
-        Directory.CreateDirectory(Path.Combine(DataPath, "Quit"));
-        File.WriteAllText(Path.Combine(DataPath, "Quit/2_back.png"), "png");
-        Engine.Run(0.5f);
+        Engine.Run(5f);
         C("key escape");
         Engine.Step();
         Assert.Equal("Quit/2_back.png", Get<UISprite>("QuitBackImg").spriteName);
@@ -208,7 +203,6 @@ public class PopupTests : World
     [Fact]
     public void Card_FromTheLobbyCollectAndBuyWithDiamonds()
     {
-        Lobby();
         ScenceView lobby = Returning();
         Lv.CardInfo_CallBack("<cards can=\"1\" buy=\"1002\" day=\"12\"><c id=\"1001\" bonus=\"20000\" diam=\"20\"/><c id=\"1002\" bonus=\"60000\" diam=\"50\"/><c id=\"1003\" bonus=\"150000\" diam=\"100\"/></cards>", false, false);
         lobby.CheckNeedShowOtherWin();
@@ -259,8 +253,6 @@ public class PopupTests : World
         shop.V_GetGold = 72000;
         shop.V_NorGold = 60000;
         shop.V_VipBonus = 12000;
-        Cm.m_DBMgr.m_VipDB.V_VipInfo.ShopAddExp = "500";
-        Cm.m_DBMgr.m_VipDB.V_VipInfo.isLvUp = true;
         C("alert ShopPayEnd true");
         Engine.Step();
         Assert.Equal(new[] { "60,000", "VIP BONUS", "12,000", "72,000", "500" },
@@ -278,7 +270,7 @@ public class PopupTests : World
         C("click Console OnClickMaxBet");
         Spin();
         C("click PlayerLvUp OnClickclose");
-        Engine.Run(1f);
+        Engine.Run(2f);
         Assert.True(Shown("WildEff"));
         Engine.Run(2.1f);
         Assert.Equal("+3", Text("WildAddLab"));
@@ -315,6 +307,7 @@ public class PopupTests : World
         C("click PlayerLvUp OnClickclose");
         Engine.Run(1f);
         Open(EM_AlertStyle.PlayerLevelUp, "", "CloseLvUp");
+        Assert.Equal("UNLOCKS AT LEVEL 3", Text("UnLockLab"));
         C("click PlayerLevelUp OnClickShowBonus");
         Assert.True(Shown("LevelUpObj"));
         C("click PlayerLevelUp OnClickShare");
@@ -361,7 +354,6 @@ public class PopupTests : World
     [Fact]
     public void DaySignIn_FromTheLobbySignsTodayCollectsAndSendsNonVipToVip()
     {
-        Lobby();
         ScenceView lobby = Returning();
         lobby.m_NeedShowDayBonus = true;
         lobby.CheckNeedShowOtherWin();

@@ -68,10 +68,16 @@ public class SlotPopupTests : World
         string shown = GameStart.Show("BigWinEff");
         Assert.Contains("LineBonus \"2,500\"", shown);
         Assert.Contains("Icon2 [5]", shown);
+        Assert.Equal("IconAtlas4", GameObject.Find("Icon2").GetComponent<UISprite>().atlas.name);
         Click("BigWinEff", "OnClickClose");
         Assert.Contains("WinNum \"2,500\"", GameStart.Show("BigWinEff"));
         Assert.NotNull(GameObject.Find("WinCollect"));
+        //第一次大奖进了排行榜
         Click("BigWinEff", "OnClickClose");
+        Assert.NotNull(GameObject.Find("AddRank/Eff0"));
+        Click("AddRank", "OnClickClose");
+        Assert.Null(GameObject.Find("AddRank/Eff0"));
+        Engine.Run(0.7f);
         Closed(EM_AlertRetVal.forgo);
         CanSpinAgain();
     }

@@ -224,10 +224,6 @@ public class SlotsScreenTests : World
         Engine.Run(8f);
         Assert.NotNull(GameObject.Find("TruBo/Info/FirstObj"));
         Assert.NotEqual(badge, GameObject.Find("TruBo/Move").transform.localPosition);
-        m_Cm.m_EventMgr.SendEvent(EM_GAMEEVENT.AddRank, 2);
-        Assert.NotNull(GameObject.Find("AddRank/Eff1"));
-        Assert.Equal(string.Empty, GameStart.Command("click AddRank OnClickClose"));
-        Assert.Null(GameObject.Find("AddRank/Eff1"));
         MissionAnim_pre anim = GameObject.Find("MissionAnim").GetComponent<MissionAnim_pre>();
         anim.F_StartPlay();
         Assert.True(anim.AnimSprite.enabled);
@@ -266,7 +262,7 @@ public class SlotsScreenTests : World
         WaitCanSpin();
         Spin();
         ClickAlert("PlayerLvUp", "OnClickclose");
-        Engine.Run(2f);
+        Engine.Run(3f);
         Assert.Equal("2,6,1,5,6,3,8,6,4,1,7,2,3,6,5,8,4,1,7", Icons("Slots345"));
         Assert.Equal(new[] { 1, 4, 7, 13 }, m_Cm.m_DBMgr.m_slotsDB.V_RewardBoxAnim.ToArray());
         Assert.Equal("$40", Text("WinNum"));

@@ -24,6 +24,20 @@ public abstract class World : IDisposable
         return control;
     }
 
+    //新玩家在让客户端做新手引导的服务器(tutorial/)上进关卡做完引导, 再次启动进入大厅
+    protected GameObject StartTutored()
+    {
+        GameStart.Setup(DataPath, "tutorial/");
+        Engine.Run(8f);
+        GameStart.Command("close");   //欢迎弹窗(空白)
+        GameStart.Command("enter LuckySevens");
+        Engine.Run(8f);
+        GameStart.Command("click Console OnClickSpin");
+        GameStart.Command("click Console OnClickedSpinRelease");
+        Engine.Run(8f);
+        return StartInLobby();
+    }
+
     public void Dispose()
     {
         try { Directory.Delete(DataPath, true); } catch (IOException) { }

@@ -26,6 +26,8 @@ namespace GameServer
 
         static HttpListener s_Listener;
         static string s_Replies = Path.Combine(AppContext.BaseDirectory, "replies");
+        // the top boards the player is on (1 big win, 2 level, 3 free spins)
+        static HashSet<string> s_Ranks;
         static string s_Server;
         static int s_Spins;
         // respins left (respin="left_all" in a board): spun without a bet
@@ -44,6 +46,7 @@ namespace GameServer
             Requests = new List<string>();
             s_Spins = 0;
             s_Respins = 0;
+            s_Ranks = new HashSet<string>();
             if (port == 0)
             {
                 TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -129,6 +132,11 @@ namespace GameServer
 
         static string Reply(string action, Dictionary<string, string> fields)
         {
+            // tutorial/: a server that leaves the tutorial to the client (its loading reply has no guide flag)
+            if (action == "tutorial/loading2")
+            {
+                return Reply("loading2", fields).Replace(" guide=\"1\"", "");
+            }
             if (action == "spin")
             {
                 return Spin(fields);
@@ -230,6 +238,12 @@ namespace GameServer
                 bonus = Level * 1000L;
                 Coins += bonus;
             }
+            // the first big win (ten times the bet), level up and free spins put the player on those top boards (rank="1,2,3")
+            string rank = string.Join(",", new[] { Win > 0 && Win >= 10 * lineBet * (long)Num(fields, "line") ? "1" : "", bonus > 0 ? "2" : "", addFree.Success ? "3" : "" }.Where(r => r != "" && s_Ranks.Add(r)));
+            if (rank != "")
+            {
+                text = text.Replace("<result ", "<result rank=\"" + rank + "\" ");
+            }
             // a level up tells its rewards (replies/lvup.xml); a finished daily task (task="type_scr_all_go_bonus_total"),
             // a full diamond bar (dia="bar_count_bonus") and a time bar (tb="collect_extra_total") pay their totals
             if (bonus > 0)
@@ -267,12 +281,13 @@ namespace GameServer
             return v != "" ? double.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : 0;
         }
 
-        // the machines that the next opening level opens (rq=0: opened at level a); the client fetches their packs ahead
-        static string Next()
+        // the machines that the next opening level opens (rq=0: opened at level a), or that level ({nextlv}, 0: none); the client fetches their packs ahead
+        static string Next(bool level)
         {
             var open = Regex.Matches(File.ReadAllText(Path.Combine(s_Replies, "loading2", "15-slots.xml")), "n=\"(\\w+)\"[^>]* rq=\"0\" a=\"(\\d+)\"")
                 .Select(m => new { Name = m.Groups[1].Value, Lv = int.Parse(m.Groups[2].Value) }).Where(m => m.Lv > Level).ToList();
-            return string.Join(",", open.Where(m => m.Lv == open.Min(o => o.Lv)).Select(m => m.Name));
+            int lv = open.Count > 0 ? open.Min(o => o.Lv) : 0;
+            return level ? lv.ToString() : string.Join(",", open.Where(m => m.Lv == lv).Select(m => m.Name));
         }
 
         // placeholders: {coins} {diamonds} {level} {exp} {uid} {bet} {win} {free[:SID]} {credit:N} (adds N coins, gives the new balance) {server} {url} {field:NAME} {include:FILE}
@@ -295,7 +310,8 @@ namespace GameServer
                     case "win": return Win.ToString();
                     case "free": return (FreeSpins.TryGetValue(arg != "" ? arg : Field(fields, "sid"), out free) ? free : 0).ToString();
                     case "server": return s_Server;
-                    case "next": return Next();
+                    case "next": return Next(false);
+                    case "nextlv": return Next(true);
                     case "new": return Field(fields, "id") == "0" ? "1" : "0";
                     case "race": return RaceReward.ToString();
                     case "url": return "http://" + s_Server + "/";

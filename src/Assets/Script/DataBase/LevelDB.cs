@@ -523,6 +523,12 @@ public class LevelDB : DataBase
         {
             m_Video777Info.m_Id777 = node.Attributes["id"].Value;
             m_Video777Info.m_Url777 = node.Attributes["url"].Value;
+            //退出弹窗的图, 和活动图一样没有时下载
+            string back = "Quit/" + m_Video777Info.m_Id777 + "_back.png";
+            if (!m_ControlMgr.m_ResHelper.F_IsExitsFileInRes(back))
+            {
+                m_ControlMgr.m_ResHelper.F_DownLoadFile(node.Attributes["img"].Value, back);
+            }
         }
     }
 
@@ -752,6 +758,9 @@ public class LevelDB : DataBase
         V_FbShare = node.Attributes["share"].Value;
         V_NowInfo = ReadLvBonus(node.SelectSingleNode("now"));
         V_NextInfo = ReadLvBonus(node.SelectSingleNode("next"));
+        //下一个开放的关卡与开放等级
+        V_LevelLog.RightName = node.Attributes["next"].Value;
+        V_LevelLog.RightLevel = int.Parse(node.Attributes["nextlv"].Value);
     }
 
     //等级奖励: 称号, 道具(图名与数量), 金币, 钻石, Wild, Double

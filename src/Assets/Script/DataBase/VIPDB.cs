@@ -27,6 +27,9 @@ public class VIPDB : DataBase
     {
         m_xmlDoc.LoadXml(xml);
         m_VipInfo.Lv = int.Parse(m_xmlDoc.DocumentElement.Attributes["lv"].Value);
+        m_VipInfo.AddExp = m_xmlDoc.DocumentElement.Attributes["exp"].Value;
+        m_VipInfo.ShopAddExp = m_xmlDoc.DocumentElement.Attributes["shopexp"].Value;
+        m_VipInfo.isLvUp = m_xmlDoc.DocumentElement.Attributes["up"].Value == "1";
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.VipInfoOk, null, null);
     }
 

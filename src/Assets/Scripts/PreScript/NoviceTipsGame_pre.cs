@@ -38,6 +38,7 @@ public class NoviceTipsGame_pre : ViewBase
     {
         TipWin.SetActive(true);
         m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips = (int)SettingDB.EM_CloseNoviceTipsStyle.Show;
+        m_ControlMgr.m_DBMgr.m_SettingDB.V_IfNoviceTipsThird = 1;
         m_ControlMgr.m_DBMgr.m_SettingDB.SaveNoviceTipsInfo();
         Invoke("Close", 2f);
     }

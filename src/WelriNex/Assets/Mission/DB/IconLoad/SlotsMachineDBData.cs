@@ -418,6 +418,11 @@ public partial class SlotsMachineDB
         }
         V_IfWildProp = m_UseWildResult.Count > 0;
         V_UseDoubleCoinResult = root.Attributes["dc"] != null ? int.Parse(root.Attributes["dc"].Value) : 0;
+        //进入排行榜 rank="1,2,3": 大奖, 等级, FreeSpin(AddRank的类型)
+        List<string> rank = new List<string>((Attr(root, "rank") ?? string.Empty).Split(','));
+        m_IfTopBigWin = rank.Contains("1");
+        m_IfTopLevel = rank.Contains("2");
+        m_IfTopFreeSpin = rank.Contains("3");
         if (root.Attributes["lv"] != null)
         {
             m_ControlMgr.m_DBMgr.m_LvDB.F_SetSpinExp(int.Parse(root.Attributes["lv"].Value), long.Parse(root.Attributes["exp"].Value), long.Parse(root.Attributes["need"].Value), long.Parse(root.Attributes["lvbonus"].Value));
@@ -428,7 +433,21 @@ public partial class SlotsMachineDB
     #region Slot Popups Bonus
     //面板与图标
     public EM_SlotPanelType V_SlotPanel { get { return m_SlotPanel; } }
-    public List<string> V_SlotIcon { get; } = new List<string>();
+    //大奖弹窗的图标图集: st中的SlotIcon_图集_..
+    public List<string> V_SlotIcon
+    {
+        get
+        {
+            foreach (string st in m_NowMission.SlotsType)
+            {
+                if (st.StartsWith("SlotIcon_"))
+                {
+                    return new List<string>(st.Substring(9).Split('_'));
+                }
+            }
+            return new List<string>();
+        }
+    }
     public List<int> V_SlotsIconNumLow { get { return m_SlotsIconNumLow; } }
     public List<int> V_SlotsIconNumHigh { get { return m_SlotsIconNumHigh; } }
     public Dictionary<int, int> V_AddIconDList { get { return m_AddIconDList; } }
