@@ -11,7 +11,6 @@ public class PopupTests : World
     class Opener : MonoBehaviour
     {
         public List<string> Got = new List<string>();
-        void Back(EM_AlertRetVal r) { Got.Add("Back " + r); }
         void CloseLvUp() { Got.Add("CloseLvUp"); }
     }
 
@@ -131,14 +130,29 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void BackToLobby_YesOrCloseHandsItsAnswerBack()
+    public void BackToLobby_TheBackClickAsksCloseStaysYesGoesToTheLobbyWithTheCoins()
     {
-        Lobby();
-        Open(EM_AlertStyle.BackToLobby, "", "Back");
+        Slots("LuckySevens");
+        Spin();
+        C("click BackLobby OnClick");
+        C("click BackToLobby OnClickClose");
+        Assert.True(Ready);
+        C("click BackLobby OnClick");
         C("click BackToLobby OnClickYes");
-        Open(EM_AlertStyle.BackToLobby, "", "Back");
+        Engine.Run(8f);
+        Assert.NotNull(Get<ScenceView>("Camera"));
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
+    }
+
+    [Fact]
+    public void Escape_OnTheSlotsScreenAsksBackToLobbyThenClosesThatAlert()
+    {
+        Slots("LuckySevens");
         C("key escape");
-        Assert.Equal(new[] { "Back OK", "Back forgo" }, Op.Got);
+        Assert.True(Shown("BackToLobby"));
+        C("key escape");
+        Assert.False(Shown("BackToLobby"));
+        Assert.True(Ready);
     }
 
     [Fact]

@@ -303,18 +303,22 @@ public class SlotPopupTests : World
     }
 
     [Fact]
-    public void PayTable_FadesInShowsItsPagesAndGoesBackToTheGame()
+    public void PayTable_TheClickFadesInTheMachinesPagesThatPageThroughAndGoesBackToTheGame()
     {
         Enter("PayTables", 0);
-        PlayTablePanel_pre panel = Engine.LoadView("PlayTable").GetComponent<PlayTablePanel_pre>();
-        GameObject bg = Engine.LoadView("PlayTableBG");
-        bg.GetComponent<PlayTableSonBG_pre>().F_InitPlayTableFather(panel.gameObject);
-        panel.F_InitPlayTable(bg, "PlayTable");
+        Click("PlayTableBox", "OnClick");
+        Assert.Equal("PlayTableGray", GameObject.Find("Console/PlayTableBG").GetComponent<UISprite>().spriteName);
         Engine.Run(1.1f);
-        Assert.NotNull(GameObject.Find("MissionGroup_2/EndObj"));
+        Assert.Equal("PayTablesPlayTable2", GameObject.Find("MissionGroup_1/BGImg").GetComponent<UISprite>().spriteName);
+        Click("MissionGroup_0", "OnClickRight");
+        Assert.Null(GameObject.Find("MissionGroup_0/EndObj"));
+        Assert.NotNull(GameObject.Find("MissionGroup_1/EndObj"));
+        Click("MissionGroup_1", "OnClickLeft");
+        Assert.NotNull(GameObject.Find("MissionGroup_0/EndObj"));
         Click("MissionGroup_0", "OnClickBackToGame");
         Engine.Run(1.1f);
         Assert.Null(GameObject.Find("MissionGroup_0"));
-        Assert.True(bg == null);
+        Assert.Equal("PlayTable", GameObject.Find("Console/PlayTableBG").GetComponent<UISprite>().spriteName);
+        CanSpinAgain();
     }
 }

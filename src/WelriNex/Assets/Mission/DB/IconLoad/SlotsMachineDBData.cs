@@ -521,15 +521,27 @@ public partial class SlotsMachineDB
     public int FreeSpinNum { get; set; }
     public float FreeSpinMult { get; set; }
     public float m_selMultLast;
-    //赔率表: 各页背景, 结束页, 左右按钮(关卡资源包中的图名)
+    //赔率表: 各页背景, 结束页, 左右按钮(关卡资源包中的图名, 以关卡名开头)
     public class PlayerTableInfo
     {
-        public string BG = "PlayTable1,PlayTable2,PlayTable3";
-        public string End = "PlayTableEnd";
-        public string Left = "PlayTableLeft";
-        public string Right = "PlayTableRight";
+        public string BG;
+        public string End;
+        public string Left;
+        public string Right;
     }
-    public PlayerTableInfo V_PlayerTable { get; } = new PlayerTableInfo();
+    public PlayerTableInfo V_PlayerTable
+    {
+        get
+        {
+            string name = m_NowMission.name + "PlayTable";
+            PlayerTableInfo info = new PlayerTableInfo();
+            info.BG = name + "1," + name + "2," + name + "3";
+            info.End = name + "End";
+            info.Left = name + "Left";
+            info.Right = name + "Right";
+            return info;
+        }
+    }
 
     //spin返回中弹窗用到的数据
     private void ReadPopupResult(XmlNode root)
