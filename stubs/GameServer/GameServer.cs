@@ -238,8 +238,8 @@ namespace GameServer
                 bonus = Level * 1000L;
                 Coins += bonus;
             }
-            // the first big win (ten times the bet), level up and free spins put the player on those top boards (rank="1,2,3")
-            string rank = string.Join(",", new[] { Win > 0 && Win >= 10 * lineBet * (long)Num(fields, "line") ? "1" : "", bonus > 0 ? "2" : "", addFree.Success ? "3" : "" }.Where(r => r != "" && s_Ranks.Add(r)));
+            // the first big line win (ten times the bet), level up and free spins put the player on those top boards (rank="1,2,3")
+            string rank = string.Join(",", new[] { Win > 0 && Win >= 10 * lineBet * (long)Num(fields, "line") && !text.Contains("line=\"\"") ? "1" : "", bonus > 0 ? "2" : "", FreeSpins[sid] > free ? "3" : "" }.Where(r => r != "" && s_Ranks.Add(r)));
             if (rank != "")
             {
                 text = text.Replace("<result ", "<result rank=\"" + rank + "\" ");
