@@ -11,7 +11,6 @@ public class PopupTests : World
     class Opener : MonoBehaviour
     {
         public List<string> Got = new List<string>();
-        void Back(EM_AlertRetVal r) { Got.Add("Back " + r); }
         void CloseLvUp() { Got.Add("CloseLvUp"); }
     }
 
@@ -75,12 +74,10 @@ public class PopupTests : World
         Engine.Run(8f);
     }
 
-    //老玩家: 新手引导已完成, 欢迎弹窗已关
+    //老玩家: 做完了新手引导
     ScenceView Returning()
     {
-        Cm.m_DBMgr.m_SettingDB.V_NoviceTips = 1;
-        Cm.m_DBMgr.m_SettingDB.V_IfNoviceTipsThird = 1;
-        Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);
+        Cm = StartTutored().GetComponent<ControlManager>();
         return Get<ScenceView>("Camera");
     }
 
@@ -88,7 +85,7 @@ public class PopupTests : World
     public void Quit_FromEscapeOldOrAdvertisedGame()
     {
         Lobby();
-        Returning();
+        Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);
         C("key escape");
         Engine.Step();
         Assert.True(Shown("OldQuit"));
@@ -96,10 +93,7 @@ public class PopupTests : World
         Assert.Contains(AndroidJavaObject.Calls, c => c.EndsWith(".exit()"));
         C("key escape");
         Assert.False(Shown("Quit"));
-        Lv.F_GetVideo777Info();
-        Directory.CreateDirectory(Path.Combine(DataPath, "Quit"));
-        File.WriteAllText(Path.Combine(DataPath, "Quit/2_back.png"), "png");
-        Engine.Run(0.5f);
+        Engine.Run(5f);
         C("key escape");
         Engine.Step();
         Assert.Equal("Quit/2_back.png", Get<UISprite>("QuitBackImg").spriteName);
@@ -136,14 +130,29 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void BackToLobby_YesOrCloseHandsItsAnswerBack()
+    public void BackToLobby_TheBackClickAsksCloseStaysYesGoesToTheLobbyWithTheCoins()
     {
-        Lobby();
-        Open(EM_AlertStyle.BackToLobby, "", "Back");
+        Slots("LuckySevens");
+        Spin();
+        C("click BackLobby OnClick");
+        C("click BackToLobby OnClickClose");
+        Assert.True(Ready);
+        C("click BackLobby OnClick");
         C("click BackToLobby OnClickYes");
-        Open(EM_AlertStyle.BackToLobby, "", "Back");
+        Engine.Run(8f);
+        Assert.NotNull(Get<ScenceView>("Camera"));
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
+    }
+
+    [Fact]
+    public void Escape_OnTheSlotsScreenAsksBackToLobbyThenClosesThatAlert()
+    {
+        Slots("LuckySevens");
         C("key escape");
-        Assert.Equal(new[] { "Back OK", "Back forgo" }, Op.Got);
+        Assert.True(Shown("BackToLobby"));
+        C("key escape");
+        Assert.False(Shown("BackToLobby"));
+        Assert.True(Ready);
     }
 
     [Fact]
@@ -208,7 +217,6 @@ public class PopupTests : World
     [Fact]
     public void Card_FromTheLobbyCollectAndBuyWithDiamonds()
     {
-        Lobby();
         ScenceView lobby = Returning();
         C("alert Card");
         Engine.Run(0.2f);
@@ -257,8 +265,6 @@ public class PopupTests : World
         shop.V_GetGold = 72000;
         shop.V_NorGold = 60000;
         shop.V_VipBonus = 12000;
-        Cm.m_DBMgr.m_VipDB.V_VipInfo.ShopAddExp = "500";
-        Cm.m_DBMgr.m_VipDB.V_VipInfo.isLvUp = true;
         C("alert ShopPayEnd true");
         Engine.Step();
         Assert.Equal(new[] { "60,000", "VIP BONUS", "12,000", "72,000", "500" },
@@ -276,7 +282,7 @@ public class PopupTests : World
         C("click Console OnClickMaxBet");
         Spin();
         C("click PlayerLvUp OnClickclose");
-        Engine.Run(1f);
+        Engine.Run(2f);
         Assert.True(Shown("WildEff"));
         Engine.Run(2.1f);
         Assert.Equal("+3", Text("WildAddLab"));
@@ -322,6 +328,7 @@ public class PopupTests : World
         C("click PlayerLvUp OnClickclose");
         Engine.Run(1f);
         Open(EM_AlertStyle.PlayerLevelUp, "", "CloseLvUp");
+        Assert.Equal("UNLOCKS AT LEVEL 3", Text("UnLockLab"));
         C("click PlayerLevelUp OnClickShowBonus");
         Assert.True(Shown("LevelUpObj"));
         C("click PlayerLevelUp OnClickShare");
@@ -370,7 +377,6 @@ public class PopupTests : World
     [Fact]
     public void DaySignIn_FromTheLobbySignsTodayCollectsAndSendsNonVipToVip()
     {
-        Lobby();
         ScenceView lobby = Returning();
         lobby.m_NeedShowDayBonus = true;
         lobby.CheckNeedShowOtherWin();
