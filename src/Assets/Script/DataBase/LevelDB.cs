@@ -324,7 +324,7 @@ public class LevelDB : DataBase
     }
     #endregion
 
-    #region The slots screen
+    #region 下注与经验
     //下注范围(随等级开放的下注), 当前下注
     public float V_MaxBet { get { return m_BetList[m_BetList.Count - 1]; } }
     public float V_MinBet { get { return m_BetList[0]; } }
@@ -382,7 +382,7 @@ public class LevelDB : DataBase
     }
     #endregion
 
-    #region Slot Popups Bonus
+    #region 收集任务
     //收集任务(lv: 任务号, now/all: 进度, bonus: 奖励)
     public class CollectMisInfo
     {
@@ -447,7 +447,7 @@ public class LevelDB : DataBase
     }
     #endregion
 
-    #region Common pop-ups list
+    #region 签到 升级 道具 退出推荐
     //会员卡
     public class CardInfo
     {

@@ -48,13 +48,8 @@ public class RaceDB : DataBase
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ScenceViewRace, null, null);
     }
 
-    #region The slots screen
     //锦标赛奖励还没有加到金币动画
     public bool V_GetRankBonus { get; set; }
-    #endregion
-
-    #region Common pop-ups list
     //锦标赛中出现的随机活动类型
     public string M_RandomActivityType = string.Empty;
-    #endregion
 }

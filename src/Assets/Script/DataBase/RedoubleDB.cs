@@ -3,7 +3,7 @@
  */
 public class RedoubleDB : DataBase
 {
-    #region The slots screen
+    #region 小游戏
     //小游戏: 是否玩过, 得分, 进关卡时要显示的得分
     public bool V_IsPlayedMiniGame { get; set; }
     public int V_GetAllReward { get; set; }

@@ -27,7 +27,10 @@ public class SettingDB : DataBase
         public int Type;
         public int CountTime;
         //作为活动信息弹窗的参数时为活动id
-        public static implicit operator string(ActivityInfo info) { return info != null ? info.Id : string.Empty; }
+        public static implicit operator string(ActivityInfo info)
+        {
+            return info != null ? info.Id : string.Empty;
+        }
     }
     //公告
     public class NewsInfo
@@ -54,8 +57,15 @@ public class SettingDB : DataBase
     public string RateBonus = string.Empty;
 
     #region PlayerPrefs存储的设置
-    static int GetInt(string key, int def) { return PlayerPrefs.GetInt(key, def); }
-    static void SetInt(string key, int val) { PlayerPrefs.SetInt(key, val); }
+    static int GetInt(string key, int def)
+    {
+        return PlayerPrefs.GetInt(key, def);
+    }
+
+    static void SetInt(string key, int val)
+    {
+        PlayerPrefs.SetInt(key, val);
+    }
 
     public int V_Effect { get { return GetInt("Effect", 1); } set { SetInt("Effect", value); } }
     public string V_UsedUserId { get { return PlayerPrefs.GetString("UsedUserId", "0"); } set { PlayerPrefs.SetString("UsedUserId", value); } }
@@ -270,7 +280,7 @@ public class SettingDB : DataBase
         F_GetAllNews();
     }
 
-    #region The slots screen
+    #region 新手引导 排行 评价
     public enum EM_SetStyle { Close }
     public enum EM_CloseNoviceTipsStyle { Close, Show }
     public enum EM_CloseNoviceTipsSecondStyle { Close, Show }
@@ -338,7 +348,7 @@ public class SettingDB : DataBase
     }
     #endregion
 
-    #region Slot Popups Bonus
+    #region 关卡资源
     //记下关卡资源的使用时间
     public void F_SaveMissionRes(int id, List<int> date)
     {
@@ -346,7 +356,7 @@ public class SettingDB : DataBase
     }
     #endregion
 
-    #region Common pop-ups list
+    #region 随机活动 评价 广告
     //随机活动: 类型(1=购买 2=存钱猪 3=每日转盘 4=领奖 5=领奖后转盘), 图片, 按钮/关闭/金币/价格的位置(x, y, 宽/缩放x, 高/缩放y)
     public class ActivityInfo2
     {

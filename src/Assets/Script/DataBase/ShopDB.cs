@@ -186,12 +186,9 @@ public class ShopDB : DataBase
     }
     #endregion
 
-    #region The slots screen
+    #region 支付到帐
     //额外的限时商品个数
     public int V_ShopInfoExtra { get; set; }
-    #endregion
-
-    #region Common pop-ups list
     //支付到帐(验证通过的支付回复设置): 实际获得, 购买的金币, 首冲赠送, VIP赠送
     public long V_GetGold { get; set; }
     public long V_NorGold { get; set; }

@@ -50,20 +50,51 @@ public class SlotsRewardMgr : ViewBase
         StartCoroutine(PlayEff(effName, caller, callBack, false));
     }
 
-    public void F_PlayJackPot(GameObject caller, string callBack) { Play("JackPot", caller, callBack); }
-    public void F_PlayDragons(GameObject caller, string callBack) { Play("Dragons", caller, callBack); }
+    public void F_PlayJackPot(GameObject caller, string callBack)
+    {
+        Play("JackPot", caller, callBack);
+    }
+
+    public void F_PlayDragons(GameObject caller, string callBack)
+    {
+        Play("Dragons", caller, callBack);
+    }
+
     //Respin中(IfRespin)特效留到全部Respin结束(CleanAllRespin)
     public void F_PlayRespin(GameObject caller, string callBack, bool IfRespin)
     {
         StartCoroutine(PlayEff("Respin", caller, callBack, IfRespin));
     }
 
-    public void F_PlayHotSymbol(GameObject caller, string callBack) { Play("HotSymbol", caller, callBack); }
-    public void F_PlayCompassWild(GameObject caller, string callBack) { Play("CompassWild", caller, callBack); }
-    public void F_PlayNtoNWild(GameObject caller, string callBack) { Play("NtoNWild", caller, callBack); }
-    public void F_PlayReveal(GameObject caller, string callBack) { Play("Reveal", caller, callBack); }
-    public void F_PlayPositionBonus(GameObject caller, string callBack) { Play("PositionBonus", caller, callBack); }
-    public void F_PlayMiddleBigIconEff(GameObject caller, string callBack) { Play("MiddleBigIcon", caller, callBack); }
+    public void F_PlayHotSymbol(GameObject caller, string callBack)
+    {
+        Play("HotSymbol", caller, callBack);
+    }
+
+    public void F_PlayCompassWild(GameObject caller, string callBack)
+    {
+        Play("CompassWild", caller, callBack);
+    }
+
+    public void F_PlayNtoNWild(GameObject caller, string callBack)
+    {
+        Play("NtoNWild", caller, callBack);
+    }
+
+    public void F_PlayReveal(GameObject caller, string callBack)
+    {
+        Play("Reveal", caller, callBack);
+    }
+
+    public void F_PlayPositionBonus(GameObject caller, string callBack)
+    {
+        Play("PositionBonus", caller, callBack);
+    }
+
+    public void F_PlayMiddleBigIconEff(GameObject caller, string callBack)
+    {
+        Play("MiddleBigIcon", caller, callBack);
+    }
 
     //以下特效做完它的事(Wild立好, 图标变好, 影片放完), 这次不用再播
     public void F_PlayStandWildAnim(GameObject caller, string callBack)
@@ -110,9 +141,20 @@ public class SlotsRewardMgr : ViewBase
         Show(m_BlockIcon, true);
     }
 
-    public void F_PlayFreeSpinAniAnim() { Show("FreeSpinAni", true); }
-    public void F_DesFreeSpinAniAnim() { Show("FreeSpinAni", false); }
-    public void CleanAllRespin() { Show("Respin", false); }
+    public void F_PlayFreeSpinAniAnim()
+    {
+        Show("FreeSpinAni", true);
+    }
+
+    public void F_DesFreeSpinAniAnim()
+    {
+        Show("FreeSpinAni", false);
+    }
+
+    public void CleanAllRespin()
+    {
+        Show("Respin", false);
+    }
 
     /// <summary>
     /// Wild道具: 飞出Wild, 图标变成Wild后回调

@@ -30,12 +30,7 @@ public enum EM_AlertStyle
     OneJackPotBonus, OpenNewMission, PandaAnim, PigCoins, PlayerLvUp, Quit, RaceEndIsWin, RandomActiveInfo,
     SelectFreeSpin, SendCoin, Shop, ShopPayEnd, SpecRuleShow, SpinBonus, SpinBonusNew, TimeBarBonus,
     TurntableScattar, VipInfo, WelcomeNovice, errInfo, topRankInfo,
-    #region Slot Popups Bonus
-    ReSpinStart,
-    #endregion
-    #region Common pop-ups list
-    AboutUs, BackToLobby, InBoxInfo, RateUsGift, DailyTurntable, PlayerLevelUp,
-    #endregion
+    ReSpinStart, AboutUs, BackToLobby, InBoxInfo, RateUsGift, DailyTurntable, PlayerLevelUp,
 }
 
 //弹窗返回值

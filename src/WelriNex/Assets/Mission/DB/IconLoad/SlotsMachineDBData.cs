@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Xml;
 
 /*
@@ -25,6 +24,7 @@ public partial class SlotsMachineDB
     {
         get { return m_IconEachRow; }
     }
+
     int m_RowCount;
     int m_IconInRowCount;
     List<int> m_iconStyle = new List<int>();
@@ -170,7 +170,11 @@ public partial class SlotsMachineDB
                 break;
         }
         m_RowCount = m_IconEachRow.Count;
-        m_IconInRowCount = m_IconEachRow.Max();
+        m_IconInRowCount = 0;
+        foreach (int num in m_IconEachRow)
+        {
+            m_IconInRowCount = Math.Max(m_IconInRowCount, num);
+        }
         m_iconStyle.Clear();
         foreach (string id in mission.icon.Split(','))
         {
@@ -254,6 +258,11 @@ public partial class SlotsMachineDB
         V_LineMultipe = SlotsStyle("LineMultipe");
         V_RespinLab = SlotsStyle("RespinLab");
         OnceJackPotBarOpen = (EM_OnceJackPotOpenType)int.Parse(SlotsStyle("OnceJackPotBarOpen", "0"));
+        V_SlotIcon.Clear();
+        if (SlotsStyle("SlotIcon") != string.Empty)
+        {
+            V_SlotIcon.AddRange(SlotsStyle("SlotIcon").Split('_'));
+        }
         V_ALLjackPotName = mission.AllJackPot.Count > 0 ? "ALLjackPot" : string.Empty;
         V_OneJackPotName = mission.OneJackPotAll > 0 ? "OneJackPot" : string.Empty;
         CollectTitle = (EM_CollectTitle)mission.CollectSprite;
@@ -374,12 +383,16 @@ public partial class SlotsMachineDB
     }
     #endregion
 
-    #region The slots screen
+    #region 老虎机界面用到的数据
     //面板与图标
     public int V_AllIconCount { get { return m_slotsIcon.Count; } }
     public int V_BoxAnimType { get; set; }
     public string V_New256 { get; set; } = string.Empty;
-    public void F_SetIconIntByIndex(int index, int icon) { m_slotsIcon[index] = icon; }
+    public void F_SetIconIntByIndex(int index, int icon)
+    {
+        m_slotsIcon[index] = icon;
+    }
+
     //关卡声音(资源包中的名字, 空为没有)与中奖声音时长
     public string V_BGSound { get; set; } = string.Empty;
     public string V_BGFreeSound { get; set; } = string.Empty;
@@ -390,12 +403,39 @@ public partial class SlotsMachineDB
     public long V_SmallWinTime { get; set; }
     public long V_MidWinTime { get; set; }
     //中奖线: 线号,图标,个数,赢钱[,位置_位置]
-    public string F_GetLineIdListByIndex(int index) { return m_winLine[index].Length > 4 ? m_winLine[index][4].Replace('_', ',') : string.Empty; }
+    public string F_GetLineIdListByIndex(int index)
+    {
+        return m_winLine[index].Length > 4 ? m_winLine[index][4].Replace('_', ',') : string.Empty;
+    }
+
     //任意位置中奖: 线号,图标,位置_位置
-    public int F_GetSpeWinLineIdByIndex(int index) { return int.Parse(m_speLine[index][0]); }
-    public int F_GetSpeWinIconIdByIndex(int index) { return int.Parse(m_speLine[index][1]); }
-    public string F_GetSpeWinIconPosByIndex(int index) { return m_speLine[index][2]; }
-    public bool F_IsAllSpeWinLineHasId() { return m_speLine.TrueForAll(l => l[0] != "0"); }
+    public int F_GetSpeWinLineIdByIndex(int index)
+    {
+        return int.Parse(m_speLine[index][0]);
+    }
+
+    public int F_GetSpeWinIconIdByIndex(int index)
+    {
+        return int.Parse(m_speLine[index][1]);
+    }
+
+    public string F_GetSpeWinIconPosByIndex(int index)
+    {
+        return m_speLine[index][2];
+    }
+
+    public bool F_IsAllSpeWinLineHasId()
+    {
+        foreach (string[] line in m_speLine)
+        {
+            if (line[0] == "0")
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
     //特殊玩法(关卡没有时为空)
     public string V_ALLTopCollectName { get; set; } = string.Empty;
     public string V_ALLjackPotName { get; set; } = string.Empty;
@@ -443,6 +483,7 @@ public partial class SlotsMachineDB
         get { return m_DailyBarBonusAll; }
         set { m_DailyBarBonusAll = (int)value; }
     }
+
     public string V_SpecShowImg { get; set; } = string.Empty;
     public string V_MiniGameNameEffOnce { get; set; } = string.Empty;
     public string V_Mulitiply { get; set; } = string.Empty;
@@ -454,7 +495,17 @@ public partial class SlotsMachineDB
     public List<int> V_UseWildResult { get { return m_UseWildResult; } }
     public bool V_IfWildProp { get; set; }
     public int V_UseDoubleCoinResult { get; set; }
-    public void F_UseProp(bool isWild) { if (isWild) m_IfUseWild = true; else m_IfUseCoin = true; }
+    public void F_UseProp(bool isWild)
+    {
+        if (isWild)
+        {
+            m_IfUseWild = true;
+        }
+        else
+        {
+            m_IfUseCoin = true;
+        }
+    }
 
     //Spin返回的其它信息: 奖池(jp), 翻倍游戏(double), Wild道具位置(wild), 金币翻倍(dc), 经验与升级
     private void SpinExtra_CallBack(XmlNode root)
@@ -518,35 +569,46 @@ public partial class SlotsMachineDB
     }
     #endregion
 
-    #region Slot Popups Bonus
+    #region 弹窗用到的数据
     //面板与图标
     public EM_SlotPanelType V_SlotPanel { get { return m_SlotPanel; } }
     //大奖弹窗的图标图集: st中的SlotIcon_图集_..
-    public List<string> V_SlotIcon
-    {
-        get
-        {
-            foreach (string st in m_NowMission.SlotsType)
-            {
-                if (st.StartsWith("SlotIcon_"))
-                {
-                    return new List<string>(st.Substring(9).Split('_'));
-                }
-            }
-            return new List<string>();
-        }
-    }
+    public List<string> V_SlotIcon { get; } = new List<string>();
     public List<int> V_SlotsIconNumLow { get { return m_SlotsIconNumLow; } }
     public List<int> V_SlotsIconNumHigh { get { return m_SlotsIconNumHigh; } }
     public Dictionary<int, int> V_AddIconDList { get { return m_AddIconDList; } }
-    public bool F_IsExitsSlotsType(EM_SlotsGameStyle style) { return m_NowMission.SlotsType.Contains(style.ToString()); }
+    public bool F_IsExitsSlotsType(EM_SlotsGameStyle style)
+    {
+        return m_NowMission.SlotsType.Contains(style.ToString());
+    }
+
     //位置上的图标(图名/图标号)
-    public string F_GetIconByIndex(int pos) { return m_slotsIcon[pos].ToString(); }
-    public int F_GetIconIntByIndex(int pos) { return m_slotsIcon[pos]; }
+    public string F_GetIconByIndex(int pos)
+    {
+        return m_slotsIcon[pos].ToString();
+    }
+
+    public int F_GetIconIntByIndex(int pos)
+    {
+        return m_slotsIcon[pos];
+    }
+
     //第i条中奖线: 线号(没有时-1), 个数, 赢钱, 任意位置中奖的位置
-    public int F_GetLineIdByIndex(int i) { return i < m_winLine.Count ? int.Parse(m_winLine[i][0]) : -1; }
-    public int F_GetWinIconNumByLine(int i) { return int.Parse(m_winLine[i][2]); }
-    public string F_GetLineBonusByIndex(int i) { return m_winLine[i][3]; }
+    public int F_GetLineIdByIndex(int i)
+    {
+        return i < m_winLine.Count ? int.Parse(m_winLine[i][0]) : -1;
+    }
+
+    public int F_GetWinIconNumByLine(int i)
+    {
+        return int.Parse(m_winLine[i][2]);
+    }
+
+    public string F_GetLineBonusByIndex(int i)
+    {
+        return m_winLine[i][3];
+    }
+
     //大奖
     public int V_BeforeBigWinEff { get; set; } = -1;
     public bool m_BigWinShow;
@@ -563,8 +625,16 @@ public partial class SlotsMachineDB
     public int V_FreeSpinSelectType { get { return m_FreeSpinSelectType; } }
     public int V_FreeSpinSelectEffType { get; set; }
     public string V_LineMultipe { get; set; } = string.Empty;
-    public void SetSellectFreeSpin(int index) { m_SendFreeSpinSelect = index; }
-    public void SetSellectBonusAndSpin(int bonus, int index) { m_SendFreeSpinSelect = index; }
+    public void SetSellectFreeSpin(int index)
+    {
+        m_SendFreeSpinSelect = index;
+    }
+
+    public void SetSellectBonusAndSpin(int bonus, int index)
+    {
+        m_SendFreeSpinSelect = index;
+    }
+
     //转盘: 类型, 结果格, 五格奖励
     public string V_TurntableType { get; set; } = string.Empty;
     public int V_TurntableScattarResult { get; set; } = -1;
@@ -617,6 +687,7 @@ public partial class SlotsMachineDB
         public string Left;
         public string Right;
     }
+
     public PlayerTableInfo V_PlayerTable
     {
         get
@@ -642,7 +713,7 @@ public partial class SlotsMachineDB
             string[] t = v.Split('_');
             V_TurntableType = t[0];
             V_TurntableScattarResult = int.Parse(t[1]);
-            V_TurntableScattarList = t[2].Split(',').Select(int.Parse).ToList();
+            V_TurntableScattarList = new List<string>(t[2].Split(',')).ConvertAll(int.Parse);
             V_IfTurntableScattar = true;
         }
         //钻石收集满 dia="收集条_收集数_奖励[_奖励名]"
@@ -660,7 +731,7 @@ public partial class SlotsMachineDB
         m_DoubleJackPotIconList.Clear();
         if ((v = Attr(root, "djp")) != null)
         {
-            m_DoubleJackPotIconList.AddRange(v.Split(',').Select(int.Parse));
+            m_DoubleJackPotIconList.AddRange(new List<string>(v.Split(',')).ConvertAll(int.Parse));
         }
         //收集任务 drop="图名" cmb="1"
         if ((v = Attr(root, "drop")) != null)
@@ -694,7 +765,7 @@ public partial class SlotsMachineDB
             m_NowMission.AllJackPotType = int.Parse(t[0]);
             m_NowMission.AllJackPotBonus = long.Parse(t[1]);
             V_AllJackPotBonusType = t[2];
-            m_NowMission.AllJackPotDia = t[3] == string.Empty ? new List<int>() : t[3].Split(',').Select(int.Parse).ToList();
+            m_NowMission.AllJackPotDia = t[3] == string.Empty ? new List<int>() : new List<string>(t[3].Split(',')).ConvertAll(int.Parse);
             V_OneJackPotBonusType = t.Length > 5 ? int.Parse(t[4]) : 0;
             V_OneJackPotBonusValue = t.Length > 5 ? long.Parse(t[5]) : 0;
             allJackPotPlaying = true;
@@ -710,7 +781,7 @@ public partial class SlotsMachineDB
             TopCollectIconPos = t[3].Split(',');
             RewardCoins = OnlyRewardCoins = long.Parse(t[4]);
             FreeSpinNum = int.Parse(t[5]);
-            TopCollectMinigame = t[6] == string.Empty ? new List<int>() : t[6].Split(',').Select(int.Parse).ToList();
+            TopCollectMinigame = t[6] == string.Empty ? new List<int>() : new List<string>(t[6].Split(',')).ConvertAll(int.Parse);
             FreeSpinMult = t.Length > 7 ? float.Parse(t[7]) : 0;
             HasTopCollect = true;
         }
@@ -720,9 +791,9 @@ public partial class SlotsMachineDB
             string[] t = v.Split('_');
             m_FreeSpinSelectType = int.Parse(t[0]);
             V_FreeSpinSelectEffType = int.Parse(t[1]);
-            m_NowMission.m_SellectFreeSpinIndexOne = t[2].Split(',').Select(int.Parse).ToList();
-            m_NowMission.m_SellectFreeSpinNumOne = t[3].Split(',').Select(int.Parse).ToList();
-            m_NowMission.m_SellectFreeSpinBonusOne = t[4].Split(',').Select(long.Parse).ToList();
+            m_NowMission.m_SellectFreeSpinIndexOne = new List<string>(t[2].Split(',')).ConvertAll(int.Parse);
+            m_NowMission.m_SellectFreeSpinNumOne = new List<string>(t[3].Split(',')).ConvertAll(int.Parse);
+            m_NowMission.m_SellectFreeSpinBonusOne = new List<string>(t[4].Split(',')).ConvertAll(long.Parse);
             m_IsSellectFreeSpin = true;
         }
         //升级开放的新关卡 open="关卡名"
@@ -735,7 +806,7 @@ public partial class SlotsMachineDB
     }
     #endregion
 
-    #region Common pop-ups list
+    #region 道具与通用弹窗
     //转动得到的道具(1001=wild 1002=double), 数量, 是否道具引导
     public int V_AddPropType { get; set; }
     public int V_AddPropValue { get; set; }
