@@ -144,24 +144,14 @@ public class DataTests : World
     }
 
     [Fact]
-    public void JackpotAndTournamentNotices_QueueOnce_AndNameTheirMachine()
+    public void TournamentNotices_NameTheirMachine()
     {
         StartInLobby();
         MissionDB missions = Db.m_MissionDB;
-        missions.F_GetJackPotInfo();
         missions.F_GetRaceInfo();
         Engine.Step();
-        Assert.Equal(530000, missions.F_GetChapterInfoByName("FruitParty").AllJackPot[1]);
-        Assert.True(missions.F_IfScenceJackPotIndex());
-        MissionDB.ScenceJackPotInfo jackpot = missions.F_GetScenceJackPot(missions.F_GetScenceJackPotIndex());
-        Assert.Equal("FruitParty", missions.F_GetChapterInfoById2(jackpot.sid).name);
-        Assert.False(missions.F_IfScenceJackPotIndex());
-        Assert.Equal("", missions.F_GetScenceJackPotIndex());
         Assert.Equal("LuckySevens", missions.F_GetChapterInfoById2(missions.F_GetScenceTournament(missions.F_GetScenceTournamentIndex()).sid).name);
         Assert.Null(missions.F_GetScenceTournament("nope"));
-        missions.F_GetJackPotInfo();
-        Engine.Step();
-        Assert.False(missions.F_IfScenceJackPotIndex());
     }
 
     [Fact]
@@ -182,7 +172,7 @@ public class DataTests : World
     }
 
     [Fact]
-    public void LinesAndBets_WrapAround_GoThroughTheLevelBets_AndMoneyLimitsTheBet()
+    public void LinesAndMoneyLimitedBet_OneLineOrAll_AndTheBetThatTheMoneyAllows()
     {
         Enter("LuckySevens");
         SlotsMachineDB slots = Db.m_slotsDB;
@@ -190,14 +180,6 @@ public class DataTests : World
         Assert.Equal(1, slots.V_SelectRuleNum);
         slots.F_SetUseRuleLine(false);
         Assert.Equal(20, slots.V_SelectRuleNum);
-        slots.F_SetSlotsMult(true);
-        Assert.Equal(200, slots.V_PlayCost);
-        slots.F_SetMaxBet();
-        Assert.Equal(2000, slots.V_PlayCost);
-        slots.F_SetSlotsMult(true);
-        Assert.Equal(1, slots.V_SelMult);
-        slots.F_SetSlotsMult(false);
-        Assert.Equal(100, slots.V_SelMult);
         Db.m_LvDB.F_ChangePlayerPoint(-49000);
         slots.F_SetCanUseBet();
         Assert.Equal(50, slots.V_SelMult);
@@ -206,81 +188,8 @@ public class DataTests : World
         Assert.Equal(1, slots.V_SelMult);
     }
 
-    //玩家点Spin时游戏做的: 扣下注, 向服务器要结果
-    void Spin(SlotsMachineDB slots)
-    {
-        Db.m_LvDB.F_ChangePlayerPoint(-slots.V_PlayCost);
-        slots.F_RandFromServer();
-        Engine.Step();
-    }
-
     [Fact]
-    public void Spin_ParsesIconsLinesWinAndExp_KeepingCoinsWithTheServer()
-    {
-        Enter("LuckySevens");
-        SlotsMachineDB slots = Db.m_slotsDB;
-        Seen result = Listen(EM_GAMEEVENT.slotsResultOk);
-        Spin(slots);
-        Assert.Equal(EM_RewardStyle.noReward, slots.V_RewardStyle);
-        Spin(slots);
-        Assert.Equal("5,3,2", slots.F_GetSlotsRowInfo(0));
-        Assert.Equal(2, slots.V_WinRuleNum);
-        Assert.Equal(125, slots.V_LastWin);
-        Assert.Equal(EM_RewardStyle.multiGoldReward, slots.V_RewardStyle);
-        Spin(slots);
-        Assert.Equal(10, slots.V_FreeSpinNum);
-        Assert.Equal(3, result.Got.Count);
-        Assert.Equal(GameServer.Server.Coins, Db.m_LvDB.V_GetNowPoint);
-        Assert.Equal(GameServer.Server.Exp, Db.m_LvDB.V_CutExpNum);
-        Assert.True(Db.m_LvDB.V_CutExpNum > 0);
-        Db.m_MissionDB.F_GetAllSlotsInfo();
-        Engine.Step();
-        Assert.Equal(10, Db.m_MissionDB.F_GetChapterInfoById(1001).FreeTime);
-    }
-
-    [Fact]
-    public void Spin_NewPlayerGetsTheTutorialReply_TooLittleMoneyGetsNoResult()
-    {
-        Enter("LuckySevens");
-        SlotsMachineDB slots = Db.m_slotsDB;
-        Db.m_SettingDB.V_NoviceTips = 0;
-        slots.F_RandFromServer();
-        Assert.Equal("5,2,3", slots.F_GetSlotsRowInfo(0));
-        Assert.Equal(100, slots.V_LastWin);
-        Assert.Equal(50100, Db.m_LvDB.V_GetNowPoint);
-        Assert.Equal(50000, GameServer.Server.Coins);
-        Db.m_SettingDB.V_NoviceTips = 1;
-        Seen result = Listen(EM_GAMEEVENT.slotsResultOk);
-        Db.m_LvDB.F_ChangePlayerPoint(-50100);
-        GameServer.Server.Coins = 0;
-        Spin(slots);
-        Assert.True(slots.V_NotEnoughMoney);
-        Assert.Single(result.Got);
-    }
-
-    [Fact]
-    public void DoubleGame_AWinDoublesTheStake_ALossTakesTheWinAway()
-    {
-        Enter("LuckySevens");
-        for (int n = 0; n < 2; n++)
-        {
-            GameStart.Command("click Console OnClickSpin");
-            GameStart.Command("click Console OnClickedSpinRelease");
-            Engine.Run(8f);
-        }
-        GameStart.Command("click Console OnClickDouble");
-        GameStart.Command("click DoubleGame OnClick1");
-        Assert.Equal(50000 - 200 + 250, GameServer.Server.Coins);
-        GameStart.Command("click DoubleGame OnClick2");
-        Assert.Equal(0, Db.m_slotsDB.V_DoubleGameValue);
-        Assert.Null(GameObject.Find("DoubleGame/Pick"));
-        GameStart.Command("click DoubleGame OnClickClose");
-        Assert.Equal(50000 - 200, GameServer.Server.Coins);
-        Assert.Equal(GameServer.Server.Coins, Db.m_LvDB.V_GetNowPoint);
-    }
-
-    [Fact]
-    public void TimeBarStartsWithoutPaying_DailyBarKeepsItsBonus()
+    public void TimeBar_StartsWithoutPaying_NotWithoutCoins()
     {
         Enter("LuckySevens");
         SlotsMachineDB slots = Db.m_slotsDB;
@@ -293,9 +202,5 @@ public class DataTests : World
         slots.F_TimeBarServer();
         Engine.Step();
         Assert.Single(bar.Got);
-        slots.DailyBarFirst("<task result=\"2_win_10_10_500_2500\"/>");
-        Assert.Equal(2500, slots.V_DailyBarBonusAll);
-        slots.DailyBarFirst("<root/>");
-        Assert.Equal(0, slots.V_DailyBarBonusAll);
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Holoville.HOTween;
 using UnityEngine;
 using Xunit;
 
@@ -38,60 +37,6 @@ public class EngineJobsTests : World
         Engine.Step();
         events.SendEvent(EM_GAMEEVENT.SpinEnd, 4);
         Assert.Equal(2, a.Got.Count);
-    }
-
-    [Fact]
-    public void TestMove_FliesToItsEndThenRestartsFrom600x300WithTheNextEase()
-    {
-        StartInLobby();
-        TestMove_pre move = new GameObject("Turbo").AddComponent<TestMove_pre>();
-        move.m_end = new Vector3(100, 50, 0);
-        move.IndexList = new[] { 0, 5, 9 };
-        Engine.Step();
-        Vector3 start = move.transform.localPosition;
-        Engine.Run(1f);
-        Assert.NotEqual(start, move.transform.localPosition);
-        Vector3 before = move.transform.localPosition;
-        for (int i = 0; i < 200 && move.index == 0; i++)
-        {
-            before = move.transform.localPosition;
-            Engine.Step();
-        }
-        Assert.True((move.m_end - before).magnitude < 30f);
-        Assert.Equal(1, move.index);
-        Assert.Equal((EaseType)5, move.m_ease);
-        Assert.True((new Vector3(600, 300, 0) - move.transform.localPosition).magnitude < 30f);
-    }
-
-    [Fact]
-    public void ShowInfo_ClickPlaysForwardHidesAndAfterSixSecondsPlaysBack()
-    {
-        StartInLobby();
-        GameObject badge = new GameObject("Race");
-        ShowInfo_pre info = badge.AddComponent<ShowInfo_pre>();
-        info.FirstObj = new GameObject("First");
-        info.RaceBox = new GameObject("Box").AddComponent<BoxCollider>();
-        TweenPosition tween = new GameObject("Second").AddComponent<TweenPosition>();
-        tween.from = Vector3.zero;
-        tween.to = new Vector3(0, 200, 0);
-        tween.duration = 0.5f;
-        tween.eventReceiver = badge;
-        tween.callWhenFinished = "MoveEnd";
-        tween.enabled = false;
-        info.SecondTween = tween;
-        Engine.Step();
-
-        badge.SendMessage("OnClickFirst");
-        Assert.False(info.FirstObj.activeSelf);
-        Assert.False(info.RaceBox.enabled);
-        Engine.Run(1f);
-        Assert.Equal(new Vector3(0, 200, 0), tween.transform.localPosition);
-        Assert.False(info.FirstObj.activeSelf);
-
-        Engine.Run(6f);
-        Assert.Equal(Vector3.zero, tween.transform.localPosition);
-        Assert.True(info.FirstObj.activeSelf);
-        Assert.True(info.RaceBox.enabled);
     }
 
     [Fact]

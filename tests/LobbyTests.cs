@@ -204,15 +204,20 @@ public class LobbyTests : LobbyWorld
     }
 
     [Fact]
-    public void Jackpot_IsSyncedEvery45s()
+    public void Jackpot_IsSyncedEvery45s_EachNoticeQueuedOnceAndNamingItsMachine()
     {
         Lobby();
+        MissionDB missions = cm.m_DBMgr.m_MissionDB;
         Engine.Run(8f);
-        Assert.False(cm.m_DBMgr.m_MissionDB.F_IfScenceJackPotIndex());
+        Assert.False(missions.F_IfScenceJackPotIndex());
         Engine.Run(1.5f);
-        Assert.Equal("j1", cm.m_DBMgr.m_MissionDB.F_GetScenceJackPotIndex());
+        Assert.Equal(530000, missions.F_GetChapterInfoByName("FruitParty").AllJackPot[1]);
+        Assert.Equal("FruitParty", missions.F_GetChapterInfoById2(missions.F_GetScenceJackPot(missions.F_GetScenceJackPotIndex()).sid).name);
+        Assert.False(missions.F_IfScenceJackPotIndex());
+        Assert.Equal("", missions.F_GetScenceJackPotIndex());
         Engine.Run(45f);
         Assert.Equal(2, Posted("getJackpot"));
+        Assert.False(missions.F_IfScenceJackPotIndex());
     }
 
     [Fact]

@@ -61,14 +61,8 @@ public class PopupTests : World
     static bool Ready { get { return Shown("SpinBG") && Get<UISprite>("SpinBG").spriteName == "spin"; } }
     long ServerCoins { get { return GameServer.Server.Coins; } }
 
-    //先关上一个弹窗, 再Spin一次
-    void Spin(string close = null)
+    void Spin()
     {
-        if (close != null)
-        {
-            C("click " + close + " OnClickClose");
-            Engine.Run(4f);
-        }
         C("click Console OnClickSpin");
         C("click Console OnClickedSpinRelease");
         Engine.Run(8f);
@@ -156,9 +150,10 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void GoToRate_FromASpinWithRateCoinsStoreCollectThenTheReels()
+    public void PharaohGoldsSpins_RateThenRandomActivityThenDailyBarBonusThenTheDayBonusWheel()
     {
-        Slots("PharaohGold");
+        Slots("PharaohGold", EM_GAMEEVENT.DailyBar, EM_GAMEEVENT.OnlyAddCoinAdmin);
+        //评分: 金币, 去商店, 领取后回到转轴
         Spin();
         Assert.Equal("5,000", Text("MoneyLab"));
         C("click GoToRate OnClickOk");
@@ -170,6 +165,50 @@ public class PopupTests : World
         Assert.True(Ready);
         Assert.Equal(50000 - 200 + 5000, Lv.V_GetNowPoint);
         Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
+        //随机活动: 服务器的图片, 领取getRb的奖励
+        Spin();
+        Assert.True(File.Exists(Path.Combine(DataPath, "active/2_back.png")));
+        Assert.Equal("active/2_goto.png", Get<UISprite>("Btn").spriteName);
+        Assert.Equal("30,000", Text("Coins"));
+        C("click RandomActiveInfo OnClickGoto");
+        Engine.Run(1f);
+        Assert.False(Shown("RandomActiveInfo"));
+        Assert.True(Ready);
+        Assert.Equal(50000 - 400 + 5000 + 30000, Lv.V_GetNowPoint);
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
+        //每日任务完成: 总奖金, 飞金币, 回到转轴
+        Events.Got.Clear();
+        Spin();
+        Assert.Equal("$20,000", Text("TimeBarT"));
+        C("click DailyBarBonus OnClickClose");
+        Engine.Run(3.2f);
+        Assert.Equal(new[] { "DailyBar Off", "OnlyAddCoinAdmin 20000", "DailyBar On" }, Events.Got);
+        Assert.False(Shown("DailyBarBonus"));
+        Assert.True(Ready);
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
+        //每日转盘的随机活动: 转到奖品, 领取, 再推荐付费转盘
+        Spin();
+        C("click RandomActiveInfo OnClickGoto");
+        Assert.Equal("50,000", Text("TurntableList14"));
+        Assert.Equal("X1.50", Text("VipValueList1"));
+        C("click DayBouns OnClickSpin");
+        Engine.Run(15.2f);
+        Assert.Equal("5,000", Text("AllBonusText"));
+        Assert.NotEqual(0f, GameObject.Find("Wheel").transform.localEulerAngles.z);
+        long coins = Lv.V_GetNowPoint;
+        C("click DayBouns OnClickCollect");
+        Assert.Equal(coins + 5000, Lv.V_GetNowPoint);
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
+        Engine.Run(3.1f);
+        Assert.Equal("ONLY $2.99", Text("Price"));
+        C("click DayBouns OnClick299");
+        Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("purchase(wheel_pay_1"));
+        C("click DayBouns OnClickCloseSecond");
+        Assert.Equal("WIN UP TO 500,000 COINS", Text("ThirdLab1"));
+        C("click DayBouns OnClickCloseForgo");
+        Assert.False(Shown("DayBouns"));
+        Engine.Run(1f);
+        Assert.True(Ready);
     }
 
     [Fact]
@@ -184,23 +223,6 @@ public class PopupTests : World
         Assert.True(Get<UIDraggablePanel>("List").enabled);
         C("key escape");
         Assert.False(Shown("InBoxInfo"));
-    }
-
-    [Fact]
-    public void RandomActivity_FromASpinImagesFromTheServerThenTheGetRbReward()
-    {
-        Slots("PharaohGold");
-        Spin();
-        Spin("GoToRate");
-        Assert.True(File.Exists(Path.Combine(DataPath, "active/2_back.png")));
-        Assert.Equal("active/2_goto.png", Get<UISprite>("Btn").spriteName);
-        Assert.Equal("30,000", Text("Coins"));
-        C("click RandomActiveInfo OnClickGoto");
-        Engine.Run(1f);
-        Assert.False(Shown("RandomActiveInfo"));
-        Assert.True(Ready);
-        Assert.Equal(50000 - 400 + 30000, Lv.V_GetNowPoint);
-        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
     }
 
     [Fact]
@@ -239,22 +261,6 @@ public class PopupTests : World
         Assert.Equal(coins + 60000, Lv.V_GetNowPoint);
         Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
         Assert.False(Shown("Card"));
-    }
-
-    [Fact]
-    public void DailyBarBonus_ASpinEndingTheDailyTaskShowsItsTotalFliesTheCoinsThenTheReels()
-    {
-        Slots("PharaohGold", EM_GAMEEVENT.DailyBar, EM_GAMEEVENT.OnlyAddCoinAdmin);
-        Spin();
-        Spin("GoToRate");
-        Spin("RandomActiveInfo");
-        Assert.Equal("$20,000", Text("TimeBarT"));
-        C("click DailyBarBonus OnClickClose");
-        Engine.Run(3.2f);
-        Assert.Equal(new[] { "DailyBar Off", "OnlyAddCoinAdmin 20000", "DailyBar On" }, Events.Got);
-        Assert.False(Shown("DailyBarBonus"));
-        Assert.True(Ready);
-        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
     }
 
     [Fact]
@@ -341,37 +347,6 @@ public class PopupTests : World
         Assert.Equal(2, Lv.F_GetPropNum((int)EM_PropList.Wild));
         Engine.Run(4.1f);
         Assert.Equal(new[] { "CloseLvUp" }, Op.Got);
-    }
-
-    [Fact]
-    public void DayBonusWheel_FromASpinsRandomActivitySpinsToThePrizeCollectsOffersThePaidWheel()
-    {
-        Slots("PharaohGold");
-        Spin();
-        Spin("GoToRate");
-        Spin("RandomActiveInfo");
-        Spin("DailyBarBonus");
-        C("click RandomActiveInfo OnClickGoto");
-        Assert.Equal("50,000", Text("TurntableList14"));
-        Assert.Equal("X1.50", Text("VipValueList1"));
-        C("click DayBouns OnClickSpin");
-        Engine.Run(15.2f);
-        Assert.Equal("5,000", Text("AllBonusText"));
-        Assert.NotEqual(0f, GameObject.Find("Wheel").transform.localEulerAngles.z);
-        long coins = Lv.V_GetNowPoint;
-        C("click DayBouns OnClickCollect");
-        Assert.Equal(coins + 5000, Lv.V_GetNowPoint);
-        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
-        Engine.Run(3.1f);
-        Assert.Equal("ONLY $2.99", Text("Price"));
-        C("click DayBouns OnClick299");
-        Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("purchase(wheel_pay_1"));
-        C("click DayBouns OnClickCloseSecond");
-        Assert.Equal("WIN UP TO 500,000 COINS", Text("ThirdLab1"));
-        C("click DayBouns OnClickCloseForgo");
-        Assert.False(Shown("DayBouns"));
-        Engine.Run(1f);
-        Assert.True(Ready);
     }
 
     [Fact]

@@ -56,16 +56,23 @@ public class SlotPopupTests : World
     }
 
     [Fact]
-    public void BigWin_TheSpinsEffectThenTheCountUpAndCollectBackToTheScreen()
+    public void DiamondBonusAndBigWin_TheBarsCountAndBonus_ThenTheBigWinsEffectCountUpAndCollect_GenieBarsGoToTheMiniGame()
     {
         Enter("DiamondMine", 0);
         Spin("Nothing");
-        Spin("DiamondBonus");
+        string shown = Spin("DiamondBonus");
+        Assert.Contains("DiamondLab \"10\"", shown);
+        Assert.Contains("BonusLab \"25,000\"", shown);
         Click("DiamondBonus", "OnClickClose");
+        Closed(EM_AlertRetVal.Cancel);
+        CanSpinAgain();
+        Assert.Equal(50000 - 2 * Db.V_PlayCost + 25000, GameServer.Server.Coins);
+        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+        //大奖: 先是Spin的特效, 再数钱, 收下
         Assert.Contains("Eff0", Spin("BeforeBigWinEff"));
         WaitFor("BigWinEff");
         Engine.Run(2f);
-        string shown = GameStart.Show("BigWinEff");
+        shown = GameStart.Show("BigWinEff");
         Assert.Contains("LineBonus \"2,500\"", shown);
         Assert.Contains("Icon2 [5]", shown);
         Assert.Equal("IconAtlas4", GameObject.Find("Icon2").GetComponent<UISprite>().atlas.name);
@@ -80,6 +87,12 @@ public class SlotPopupTests : World
         Engine.Run(0.7f);
         Closed(EM_AlertRetVal.forgo);
         CanSpinAgain();
+        //精灵收集栏(替身服务器没有这样的盘面): 进入小游戏
+        Db.V_DiamondBarName = "GeniesBar";
+        cm.m_DBMgr.m_RedoubleDB.V_GetScoreNumTemp = 7;
+        Open("DiamondBonus", "", 8f);
+        Assert.Equal("MiniGame", Application.loadedLevelName);
+        Assert.Equal(0, cm.m_DBMgr.m_RedoubleDB.V_GetScoreNumTemp);
     }
 
     [Fact]
@@ -95,26 +108,7 @@ public class SlotPopupTests : World
         CanSpinAgain();
         Spin("Nothing");
         Assert.Equal(-1, Db.V_SelectedDoubleJackPot);
-    }
-
-    [Fact]
-    public void DiamondBonus_ShowsTheBarsCountAndBonusAndGenieBarsGoToTheMiniGame()
-    {
-        Enter("DiamondMine", 0);
-        Spin("Nothing");
-        string shown = Spin("DiamondBonus");
-        Assert.Contains("DiamondLab \"10\"", shown);
-        Assert.Contains("BonusLab \"25,000\"", shown);
-        Click("DiamondBonus", "OnClickClose");
-        Closed(EM_AlertRetVal.Cancel);
-        CanSpinAgain();
-        Assert.Equal(50000 - 2 * Db.V_PlayCost + 25000, GameServer.Server.Coins);
-        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
-        Db.V_DiamondBarName = "GeniesBar";
-        cm.m_DBMgr.m_RedoubleDB.V_GetScoreNumTemp = 7;
-        Open("DiamondBonus", "", 8f);
-        Assert.Equal("MiniGame", Application.loadedLevelName);
-        Assert.Equal(0, cm.m_DBMgr.m_RedoubleDB.V_GetScoreNumTemp);
+        Assert.Empty(Db.V_DoubleJackPotIconList);
     }
 
     [Fact]
@@ -228,19 +222,6 @@ public class SlotPopupTests : World
     }
 
     [Fact]
-    public void NewFreeSpin_ShowsTheFreeSpinsWonAndStarts()
-    {
-        Enter("LuckySevens", 0);
-        Spin("Nothing");
-        Spin("Nothing");
-        Assert.Contains("FreeMoreNum \"10\"", Spin("FreeSpinStart"));
-        Click("FreeSpinStart", "OnClickStart");
-        Closed(EM_AlertRetVal.OK);
-        Engine.Run(10f);
-        Assert.InRange(GameServer.Server.FreeSpins["1001"], 1, 9);
-    }
-
-    [Fact]
     public void FreeSpinStart_ShowsTheScreenThatItsSpinGives()
     {
         Enter("JungleBeat", 0);
@@ -282,9 +263,8 @@ public class SlotPopupTests : World
         Click("MoveBarWinStep", "OnClickClose");
         Assert.Null(GameObject.Find("MoveBarWinStep"));
         Engine.Run(45f);   //10次FreeSpin自己转, 不扣钱
-        Assert.NotNull(GameObject.Find("FreeSpinEnd"));
         Assert.Equal(50000 - Db.V_PlayCost, GameServer.Server.Coins);
-        GameStart.Command("close");
+        Click("FreeSpinEnd", "OnClickClose");
         Assert.Contains("WinNumLab \"$20,000\"", Spin("MoveBarMinigame"));
         long coins = cm.m_DBMgr.m_LvDB.V_GetNowPoint;
         for (int i = 1; i <= 7; i++) Click("Icon" + i, "OnClick");
@@ -316,19 +296,6 @@ public class SlotPopupTests : World
         CanSpinAgain();
         Assert.Equal(50000 - Db.V_PlayCost + 100000, GameServer.Server.Coins);
         Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
-    }
-
-    [Fact]
-    public void ASpinWithoutTheFeature_ClearsWhatTheLastOneOpened()
-    {
-        Enter("TwinJackpots", 1);
-        Assert.Equal(new[] { 1, 7, 13 }, Db.V_DoubleJackPotIconList);
-        Db.F_RandFromServer();
-        Engine.Run(0.5f);
-        Assert.Empty(Db.V_DoubleJackPotIconList);
-        Assert.Equal(-1, Db.V_BeforeBigWinEff);
-        Assert.False(Db.V_IfCollectMissionBonus);
-        Assert.Equal("", cm.m_DBMgr.m_LvDB.V_LvUpOpenMission);
     }
 
     [Fact]

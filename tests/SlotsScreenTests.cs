@@ -54,6 +54,15 @@ public class SlotsScreenTests : World
     }
 
     [Fact]
+    public void Tutorial_ANewPlayersFirstSpinIsTheTutorialsBoardWonOnTheClientOnly()
+    {
+        Tutorial();
+        Assert.Equal("5,2,3,4,5,1,5,4,3,4,3,2,5,1,1", Icons("Slots5x3"));
+        Assert.Equal("$50,100", Text("GoldNum"));
+        Assert.Equal(50000, GameServer.Server.Coins);
+    }
+
+    [Fact]
     public void Bet_AddMinusMaxWithinTheLevelsBetsAndGreyWhileSpinning()
     {
         Enter("LuckySevens");
@@ -67,11 +76,14 @@ public class SlotsScreenTests : World
         Assert.Equal("100", Text("Bet"));
         Assert.Equal(m_Cm.m_DBMgr.F_GetStrById(60060), Text("BetTitle"));
         Assert.True(GameObject.Find("MaxClick").GetComponent<UISprite>().enabled);
-        //超过最大下注: 回到最小
+        //超过最大下注: 回到最小, 再减回到最大
         Click("OnClickAdd");
         Assert.Equal("1", Text("Bet"));
         Assert.Equal("20", Text("TotalBet"));
         Assert.False(GameObject.Find("MaxClick").GetComponent<UISprite>().enabled);
+        Click("OnClickMinus");
+        Assert.Equal("100", Text("Bet"));
+        Click("OnClickAdd");
         Spin();
         Assert.Equal("addNot", Sprite("AddBG"));
         Assert.False(GameObject.Find("AddBox").GetComponent<BoxCollider>().enabled);
@@ -155,6 +167,8 @@ public class SlotsScreenTests : World
             WaitCanSpin();
             Spin();
         }
+        for (int i = 0; i < 2000 && GameObject.Find("FreeSpinStart") == null; i++) Engine.Step();
+        Assert.Equal("10", Text("FreeMoreNum"));
         ClickAlert("FreeSpinStart", "OnClickStart");
         Engine.Run(1f);
         Assert.Equal("10", Text("FreeNumAllLab"));
@@ -208,7 +222,7 @@ public class SlotsScreenTests : World
     }
 
     [Fact]
-    public void ScreenWidgets_DoubleGameExpBarJackpotNoticeMissionAnimRankBadgesAndWildProp()
+    public void ScreenWidgets_ExpBarJackpotNoticeMissionAnimRankBadgesAndWildProp()
     {
         //大厅10秒后取得奖池公告
         Enter("LuckySevens", 10f);
@@ -220,10 +234,17 @@ public class SlotsScreenTests : World
         GameStart.Command("close");
         Assert.Equal(string.Empty, GameStart.Command("click TruBo/Info OnClickFirst"));
         Assert.Null(GameObject.Find("TruBo/Info/FirstObj"));
-        Vector3 badge = GameObject.Find("TruBo/Move").transform.localPosition;
+        //徽章飞到终点, 再从(600,300)按下一个缓动飞
+        TestMove_pre move = GameObject.Find("TruBo/Move").GetComponent<TestMove_pre>();
+        int leg = move.index;
+        Holoville.HOTween.EaseType ease = move.m_ease;
+        Vector3 before = move.transform.localPosition;
+        for (int i = 0; i < 400 && move.index == leg; i++, Engine.Step()) before = move.transform.localPosition;
+        Assert.True((move.m_end - before).magnitude < 30f);
+        Assert.True((new Vector3(600, 300, 0) - move.transform.localPosition).magnitude < 30f);
+        Assert.NotEqual(ease, move.m_ease);
         Engine.Run(8f);
         Assert.NotNull(GameObject.Find("TruBo/Info/FirstObj"));
-        Assert.NotEqual(badge, GameObject.Find("TruBo/Move").transform.localPosition);
         MissionAnim_pre anim = GameObject.Find("MissionAnim").GetComponent<MissionAnim_pre>();
         anim.F_StartPlay();
         Assert.True(anim.AnimSprite.enabled);
@@ -235,15 +256,27 @@ public class SlotsScreenTests : World
         WaitCanSpin();
         Assert.DoesNotContain("prop=", GameServer.Server.Requests.FindLast(r => r.StartsWith("spin ")));
         Assert.Equal("10%", Text("ExpNum"));
-        //翻倍游戏: 赢钱后选一张牌, 服务器翻的牌赢了, 收下翻倍的赢钱
+    }
+
+    [Fact]
+    public void DoubleGame_AWinDoublesTheStakeAndShowsTheCard_ALossTakesTheWinAway()
+    {
+        Enter("LuckySevens");
+        Spin();
+        WaitCanSpin();
         Spin();
         WaitCanSpin();
         Assert.NotNull(GameObject.Find("BtnDouble"));
         Click("OnClickDouble");
-        Assert.Equal(string.Empty, GameStart.Command("click DoubleGame OnClick1"));
+        GameStart.Command("click DoubleGame OnClick1");
         Assert.Equal("3", Sprite("DoubleGame/Pai(Clone)/PaiSprite"));
         Assert.Equal("250", Text("DoubleValue"));
+        Assert.Equal(50000 - 200 + 250, GameServer.Server.Coins);
+        GameStart.Command("click DoubleGame OnClick2");
+        Assert.Equal("0", Text("DoubleValue"));
+        Assert.Null(GameObject.Find("DoubleGame/Pick"));
         Assert.Equal(string.Empty, GameStart.Command("click DoubleGame OnClickClose"));
+        Assert.Equal(50000 - 200, GameServer.Server.Coins);
         Assert.Equal(GameServer.Server.Coins, m_Cm.m_DBMgr.m_LvDB.V_GetNowPoint);
     }
 
@@ -268,14 +301,13 @@ public class SlotsScreenTests : World
         Assert.Contains("<playing JungleFreeBG>", Music());
         Assert.Contains("<playing FreeSpin>", Music());
         Assert.DoesNotContain("<playing JungleBG>", Music());
-        for (int i = 0; i < 2000 && GameObject.Find("FreeSpinEnd") == null; i++) Engine.Step();
-        GameStart.Command("event EndFreeSpin 1");
+        ClickAlert("FreeSpinEnd", "OnClickClose");
         Assert.DoesNotContain("<playing JungleFreeBG>", Music());
         Assert.DoesNotContain("<playing FreeSpin>", Music());
-        GameStart.Command("close");
         WaitCanSpin();
         Spin();
         Assert.Contains("<playing JungleBG>", Music());
+        Assert.Contains("<playing Spin>", Music());
     }
 
     //等到done, 记下其间Reward中显示过的特效

@@ -24,8 +24,8 @@ public abstract class World : IDisposable
         return control;
     }
 
-    //新玩家在让客户端做新手引导的服务器(tutorial/)上进关卡做完引导, 再次启动进入大厅
-    protected GameObject StartTutored()
+    //新玩家在让客户端做新手引导的服务器(tutorial/)上进关卡做完引导
+    protected void Tutorial()
     {
         GameStart.Setup(DataPath, "tutorial/");
         Engine.Run(8f);
@@ -35,6 +35,12 @@ public abstract class World : IDisposable
         GameStart.Command("click Console OnClickSpin");
         GameStart.Command("click Console OnClickedSpinRelease");
         Engine.Run(8f);
+    }
+
+    //做完引导后再次启动进入大厅
+    protected GameObject StartTutored()
+    {
+        Tutorial();
         return StartInLobby();
     }
 
