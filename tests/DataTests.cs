@@ -117,6 +117,7 @@ public class DataTests : World
         StartInLobby();
         Seen ok = Listen(EM_GAMEEVENT.missionInfoOk);
         MissionDB missions = Db.m_MissionDB;
+        GameServer.Server.FreeSpins["1002"] = 4;   //服务器上还剩的FreeSpin
         missions.F_GetAllSlotsInfo();
         Engine.Step();
         Assert.Equal(new List<object> { 0 }, ok.Got);
@@ -135,7 +136,7 @@ public class DataTests : World
         Assert.False(fruit.islcok);
         missions.F_ChangeMissionFreeSpin(2, true, 5);
         missions.F_ChangeMissionFreeSpin(99, true, 5);
-        Assert.Equal(5, fruit.FreeTime);
+        Assert.Equal(4 + 5, fruit.FreeTime);
         Assert.True(missions.F_GetChapterInfoByName("VampireCash").IsCome);
         missions.AddComingSoon();
         missions.DelComingSoon("VampireCash");

@@ -96,11 +96,10 @@ public class LobbyTests : LobbyWorld
     public void VipInfoOk_ShowsTheVipLevel()
     {
         Lobby();
+        //替身服务器的玩家没有VIP等级(lv=-1, 见CoreStartTests)
         cm.m_DBMgr.m_VipDB.VipInfo_CallBack("<vip lv=\"3\" exp=\"30%\" shopexp=\"0\" up=\"0\"/>");
         Assert.Equal("3", lobby.vipLvNum.text);
         Assert.Equal("3", lobby.DoublevipLvNum.text);
-        cm.m_DBMgr.m_VipDB.VipInfo_CallBack("<vip lv=\"-1\" exp=\"0%\" shopexp=\"0\" up=\"0\"/>");
-        Assert.Equal("0", lobby.vipLvNum.text);
     }
 
     [Fact]
@@ -128,17 +127,17 @@ public class LobbyTests : LobbyWorld
     }
 
     [Fact]
-    public void ChangeSound_StopsAndPlaysTheLobbyMusicOnlyWithSoundOn()
+    public void ChangeSound_TheDailyTurntableStopsTheLobbyMusicItsClosePlaysItOnlyWithSoundOn()
     {
         Lobby();
         Assert.True(cm.m_SoundMgr.F_IsPlayingSoundEff(lobby.BGSound));
-        Cmd("event ChangeSound 0");
+        Cmd("alert DailyTurntable");
         Assert.False(cm.m_SoundMgr.F_IsPlayingSoundEff(lobby.BGSound));
-        Cmd("event ChangeSound 1");
+        Cmd("click DailyTurntable OnClickClose");
         Assert.True(cm.m_SoundMgr.F_IsPlayingSoundEff(lobby.BGSound));
-        Cmd("event ChangeSound 0");
-        cm.m_DBMgr.m_SettingDB.V_Effect = 0;
-        Cmd("event ChangeSound 1");
+        Cmd("alert DailyTurntable");
+        cm.m_DBMgr.m_SettingDB.V_Effect = 0;   //没有设置它的代码(设置面板缺少)
+        Cmd("click DailyTurntable OnClickClose");
         Assert.False(cm.m_SoundMgr.F_IsPlayingSoundEff(lobby.BGSound));
     }
 
@@ -151,13 +150,14 @@ public class LobbyTests : LobbyWorld
     }
 
     [Fact]
-    public void GetBag_NotOkHandsBackToTheSequenceOkWaitsForAStartBag()
+    public void GetBag_TheGiftsReplyWaitsForAStartBag_NotOkHandsBackToTheSequence()
     {
         Lobby();
-        lobby.waitAnim.SetActive(true);
-        Cmd("event GetBagOK");
+        lobby.gameObject.SendMessage("CloseStartGameBag");   //开始礼包弹窗关闭时做的(没有代码打开它: CheckStartGameBag)
+        Engine.Step();
+        Assert.Equal(1, Posted("getGift"));
         Assert.True(lobby.waitAnim.activeSelf);
-        Cmd("event GetBagNotOK");
+        Cmd("event GetBagNotOK");   //替身服务器的礼包总是成功
         Assert.False(lobby.waitAnim.activeSelf);
         Assert.True(lobby.NoviceTips.activeSelf);
     }
@@ -167,11 +167,11 @@ public class LobbyTests : LobbyWorld
     {
         Tutored = true;
         Lobby();
-        Cmd("event ScenceViewRace");
         Engine.Run(25f);
         Assert.Equal(0, Posted("getRaceReward"));
-        lobby.CheckNeedShowOtherWin();
-        while (cm.m_AlertMgr.F_IsHasAlert()) Close();
+        BackAfter91s();
+        Cmd("close");   //ActiveInfo(空白)
+        Cmd("click DayBouns2 OnClickClose");
         Engine.Run(20.1f);
         Assert.Equal(1, Posted("getRaceReward"));
         Assert.True(Shown("RaceEndIsWin"));
@@ -241,7 +241,8 @@ public class LobbyTests : LobbyWorld
         cm.m_PhoneHelper.gameObject.SendMessage("FacebookBonus_CallBack", "bid42");
         Close();
         Assert.False(lobby.NoviceTips.activeSelf);
-        foreach (string alert in new[] { "Card", "Fund", "ActiveInfo", "FirstPurch" })
+        Cmd("click Card OnClickClose");
+        foreach (string alert in new[] { "Fund", "ActiveInfo", "FirstPurch" })
         {
             Assert.True(Shown(alert), alert);
             Close();

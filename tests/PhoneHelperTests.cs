@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -23,19 +22,33 @@ public class PhoneHelperTests : LobbyWorld
     }
 
     [Fact]
-    public void Reload_After90sAwayRechecksTheVersionAndTheDailyTurntable()
+    public void Reload_After90sAwayRechecksTheVersionAndTheDailyTurntableWhoseSignInSignsTodayCollectsAndSendsNonVipToVip()
     {
         Tutored = true;
         Lobby();
-        //设备把游戏放在后台91秒
-        typeof(PhoneHelper).GetField("m_TimeOutReloadGo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cm.m_PhoneHelper, DateTime.Now.AddSeconds(-91));
-        Engine.Run(0.15f);
+        BackAfter91s();
         Assert.Equal(1, Posted("getVersion"));
         Assert.Equal(2, Posted("dailyMegaSpin"));
         Assert.False(cm.m_PhoneHelper.CheckingVersion || cm.m_PhoneHelper.reLoadOK);
         Assert.True(Shown("DayBouns2") && Shown("ActiveInfo"));
         Engine.Run(1f);
         Assert.Equal(1, Posted("getVersion"));
+        //关上上面的活动(空白), 每日签到: 今天签到, 领取, 非VIP去VIP
+        Cmd("close");
+        Assert.Equal(new[] { "12/3", "2,000", "7/7", "BET 10 DAYS IN A ROW" }, Array.ConvertAll(new[] { "Btn2/DayLab", "DayLeftCoin", "DayRightDay", "DayBetDay1" }, n => GameObject.Find(n).GetComponent<UILabel>().text));
+        long coins = cm.m_DBMgr.m_LvDB.V_GetNowPoint;
+        Cmd("click Btn2 OnClick");
+        Engine.Run(0.2f);
+        Assert.True(Shown("Btn2/YesObj"));
+        Assert.Equal(10 / 30f, GameObject.Find("SpriteLoading").GetComponent<UISlider>().sliderValue, 3);
+        Assert.Equal(coins + 2000, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Cmd("click DayBouns2 OnClickCollectRight");
+        Engine.Run(0.2f);
+        Assert.Equal(coins + 2000 + 50000, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Cmd("click DayBouns2 OnClickCollectVip");
+        Assert.True(Shown("VipInfo"));
+        Assert.False(Shown("DayBouns2"));
     }
 
     [Fact]
@@ -122,8 +135,8 @@ public class PhoneHelperTests : LobbyWorld
             Cmd("click DataMgr " + m);
         Cmd("click ControlManager OnMBEResultReceived CLOSE_ABORTED");
         cm.PlatformType = EM_PlatformType.Amazon;
-        cm.StartAdFirst(true);
-        cm.StartAd();
+        Cmd("click DataMgr F_MoneyNotEnoughVideoFisrtRequest");
+        Cmd("click DataMgr F_MoneyNotEnoughVideoRequest");
         Engine.Run(16f);
         Assert.Equal(new[] { "MoneyNotEnoughAd:7", "MoneyNotEnoughAd:7", "MoneyNotEnoughAd:4", "MoneyNotEnoughAd:3", "MoneyNotEnoughAd:40", "MoneyNotEnoughAd:7", "MoneyNotEnoughAd:7" }, Heard);
     }

@@ -53,7 +53,7 @@ public class PopupTests : World
     void Slots(string machine, params EM_GAMEEVENT[] listen)
     {
         Cm = StartInLobby().GetComponent<ControlManager>();
-        Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);
+        C("close");
         C("enter " + machine);
         for (int i = 0; i < 600 && !Ready; i++) Engine.Step();
         Listen(listen);
@@ -69,17 +69,16 @@ public class PopupTests : World
     }
 
     //老玩家: 做完了新手引导
-    ScenceView Returning()
+    void Returning()
     {
         Cm = StartTutored().GetComponent<ControlManager>();
-        return Get<ScenceView>("Camera");
     }
 
     [Fact]
     public void Quit_FromEscapeOldOrAdvertisedGame()
     {
         Lobby();
-        Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);
+        C("close");
         C("key escape");
         Engine.Step();
         Assert.True(Shown("OldQuit"));
@@ -212,11 +211,12 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void InBox_ListsTheNewsAndScrollsWhenLong()
+    public void InBox_ListsTheNewsTheLobbyFetchedAndScrollsWhenLong()
     {
-        Lobby();
-        Cm.m_DBMgr.m_SettingDB.F_GetAllNews();
-        Engine.Step();
+        Returning();
+        BackAfter91s();   //回来时大厅检查要弹的窗, 取公告
+        C("close");   //ActiveInfo(空白)
+        C("click DayBouns2 OnClickClose");
         C("alert InBoxInfo");
         Assert.Equal("Double coins this weekend.", GameObject.Find("new_2").GetComponent<InBoxListBox_pre>().InfoLab.text);
         Assert.Equal(-170f, GameObject.Find("new_2").transform.localPosition.y);
@@ -239,7 +239,7 @@ public class PopupTests : World
     [Fact]
     public void Card_FromTheLobbyCollectAndBuyWithDiamonds()
     {
-        ScenceView lobby = Returning();
+        Returning();
         C("alert Card");
         Engine.Run(0.2f);
         Assert.Equal(0, Lv.V_BuyCardId);   //还没有买卡
@@ -251,8 +251,7 @@ public class PopupTests : World
         Assert.Equal(0, Lv.V_GetNowDaim);
         Assert.Equal(0, GameServer.Server.Diamonds);
         C("click Card OnClickClose");
-        lobby.CheckNeedShowOtherWin();
-        Engine.Step();
+        BackAfter91s();   //大厅再检查要弹的窗
         Assert.Equal("1002", Get<UISprite>("CollectCard").spriteName);
         Assert.Equal("30 DAYS LEFT", Text("CollectDay"));
         long coins = Lv.V_GetNowPoint;
@@ -307,7 +306,7 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void LevelUpNew_FromASpinThatLevelsUpBonusShareVideoCoinsNoSpinMeanwhile()
+    public void LevelUpNew_FromASpinThatLevelsUpBonusShareVideoCoinsNoSpinMeanwhile_ThenTheShopsVideoCoins()
     {
         Slots("LuckySevens", EM_GAMEEVENT.LevelUpAddCoinAinm);
         C("click Console OnClickMaxBet");
@@ -323,6 +322,11 @@ public class PopupTests : World
         Assert.Equal(new[] { "LevelUpAddCoinAinm 1", "LevelUpAddCoinAinm 1" }, Events.Got);
         Engine.Run(3f);
         Assert.True(Shown("NotEnoughCoinsAd"));
+        //关卡中的商店: 视频金币是升级的广告金币, 请求关卡的广告
+        C("click Console OnClickBuy");
+        Assert.Equal("2,000", Text("CollectLable"));
+        C("click VideoCoins OnClick");
+        Assert.Equal("1", Cm.m_PhoneHelper.ClickAdType);
     }
 
     [Fact]
@@ -350,29 +354,6 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void DaySignIn_FromTheLobbySignsTodayCollectsAndSendsNonVipToVip()
-    {
-        ScenceView lobby = Returning();
-        lobby.m_NeedShowDayBonus = true;
-        lobby.CheckNeedShowOtherWin();
-        Engine.Step();
-        Assert.Equal(new[] { "12/3", "2,000", "7/7", "BET 10 DAYS IN A ROW" }, new[] { "DayLab", "DayLeftCoin", "DayRightDay", "DayBetDay1" }.Select(n => Text(n == "DayLab" ? "Btn2/DayLab" : n)));
-        long coins = Lv.V_GetNowPoint;
-        C("click Btn2 OnClick");
-        Engine.Run(0.2f);
-        Assert.True(Shown("Btn2/YesObj"));
-        Assert.Equal(10 / 30f, Get<UISlider>("SpriteLoading").sliderValue, 3);
-        Assert.Equal(coins + 2000, Lv.V_GetNowPoint);
-        C("click DayBouns2 OnClickCollectRight");
-        Engine.Run(0.2f);
-        Assert.Equal(coins + 2000 + 50000, Lv.V_GetNowPoint);
-        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
-        C("click DayBouns2 OnClickCollectVip");
-        Assert.True(Shown("VipInfo"));
-        Assert.False(Shown("DayBouns2"));
-    }
-
-    [Fact]
     public void DailyTurntable_SpinsToThePrizeCannotCloseMeanwhileCollects()
     {
         Lobby();
@@ -390,22 +371,15 @@ public class PopupTests : World
         Assert.Equal(coins + 20000, Lv.V_GetNowPoint);
         Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
         Assert.False(Shown("DailyTurntable"));
-        Assert.True(Cm.m_SoundMgr.F_IsPlayingSoundEff(Get<ScenceView>("Camera").BGSound));
     }
 
     [Fact]
-    public void ShopVideoCoins_ShowsOnlyWithTheSlotsSpeedUpAndAsksForTheAd()
+    public void ShopVideoCoins_OutsideTheSlotsScreenAsksForTheLobbysAd()
     {
         Lobby();
         C("alert Shop 0");
         Engine.Step();
         C("click VideoCoins OnClick");
         Assert.Equal("0", Cm.m_PhoneHelper.ClickAdType);
-        new GameObject("SpeedUp");
-        Lv.V_AdCoins = "3000";
-        Engine.Step();
-        Assert.Equal("3,000", Text("CollectLable"));
-        C("click VideoCoins OnClick");
-        Assert.Equal("1", Cm.m_PhoneHelper.ClickAdType);
     }
 }

@@ -7,14 +7,13 @@ public class SlotPopupTests : World
     ControlManager cm;
     SlotsMachineDB Db { get { return cm.m_DBMgr.m_slotsDB; } }
 
-    //进入关卡并按服务器的顺序spin几次(数据层, 用于没有打开者的弹窗)
-    void Enter(string machine, int spins)
+    //进入关卡
+    void Enter(string machine)
     {
         cm = StartInLobby().GetComponent<ControlManager>();
-        cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);   //大厅的欢迎窗(没有脚本)
+        GameStart.Command("close");   //大厅的欢迎窗(没有脚本)
         GameStart.Command("enter " + machine);
         Engine.Run(8f);
-        for (int i = 0; i < spins; i++) { Db.F_RandFromServer(); Engine.Run(0.5f); }
     }
 
     //在画面上Spin, 等到弹窗打开
@@ -58,7 +57,7 @@ public class SlotPopupTests : World
     [Fact]
     public void DiamondBonusAndBigWin_TheBarsCountAndBonus_ThenTheBigWinsEffectCountUpAndCollect_GenieBarsGoToTheMiniGame()
     {
-        Enter("DiamondMine", 0);
+        Enter("DiamondMine");
         Spin("Nothing");
         string shown = Spin("DiamondBonus");
         Assert.Contains("DiamondLab \"10\"", shown);
@@ -98,7 +97,7 @@ public class SlotPopupTests : World
     [Fact]
     public void DoubleJackpot_OpensOnReenteringAfterTheSpinAndThePickGoesWithTheNextSpin()
     {
-        Enter("TwinJackpots", 0);
+        Enter("TwinJackpots");
         Spin("Nothing");
         GameStart.Command("enter TwinJackpots");
         Assert.Contains("[OneJackPotDouble]", WaitFor("DoubleJackPot"));
@@ -114,7 +113,7 @@ public class SlotPopupTests : World
     [Fact]
     public void CollectMission_TheDroppedPieceThenTheListCollectsAFinishedOne()
     {
-        Enter("MissionHunt", 0);
+        Enter("MissionHunt");
         Assert.Contains("MySprite1 [Gem]", Spin("DropCollectMis"));
         Click("DropCollectMis", "OnStartCollect");
         Click("DropCollectMis", "OnClickCollect");
@@ -138,7 +137,7 @@ public class SlotPopupTests : World
     [Fact]
     public void HighRoller_ShowsTheBetItNeedsAndTheTickSetsTheOnceFlag()
     {
-        Enter("HighStakes", 0);
+        Enter("HighStakes");
         Assert.Contains("BET 2,000 OR MORE", WaitFor("HighRoller"));
         Click("HighRoller", "OnClickShow");
         Click("HighRoller", "OnClickClose");
@@ -154,19 +153,22 @@ public class SlotPopupTests : World
     [Fact]
     public void ReSpinStart_ShowsTheRespinsLeftAndStartsByItself()
     {
-        Enter("RespinRiches", 2);   //没有打开者: 数据层spin(触发, 第一次Respin)之后用alert
-        Assert.Contains("FreeSpinNum \"2\"", Open("ReSpinStart"));
-        Engine.Run(2.5f);
-        Closed(EM_AlertRetVal.OK);
+        Enter("RespinRiches");
+        Click("Console", "OnClickSpin");
+        Click("Console", "OnClickedSpinRelease");
+        for (int i = 0; i < 400 && Db.V_RespinNum != 1; i++) Engine.Step();   //没有打开者: 触发和第一次Respin之后用alert
         Assert.Contains("FreeSpinNum2 \"2/2\"", Open("ReSpinStart", "1"));
         Engine.Run(3.1f);
+        Closed(EM_AlertRetVal.OK);
+        Assert.Contains("FreeSpinNum \"2\"", Open("ReSpinStart"));
+        Engine.Run(2.5f);
         Closed(EM_AlertRetVal.OK);
     }
 
     [Fact]
     public void TimeBarBonus_ShowsTheBonusesAndCollectsThem()
     {
-        Enter("LemonTime", 0);
+        Enter("LemonTime");
         string shown = Spin("TimeBarBonus");
         Assert.Contains("TimeBarC \"$15,000\"", shown);
         Assert.Contains("TimeBarT \"$20,000\"", shown);
@@ -187,7 +189,7 @@ public class SlotPopupTests : World
     [Fact]
     public void TurntableScattar_ShowsThePrizesSpinsToTheServersPrizeAndGoes()
     {
-        Enter("WheelOfRa", 0);
+        Enter("WheelOfRa");
         Spin("TurntableScattar");
         Engine.Run(6f);
         Assert.Contains("Prize4 \"50,000\"", GameStart.Show("TurntableScattar"));
@@ -209,7 +211,7 @@ public class SlotPopupTests : World
     [Fact]
     public void UnlockNewMission_AfterTheLevelUpOfASpinPlayGoesToTheLobbyAtItsGroup()
     {
-        Enter("PayTables", 0);
+        Enter("PayTables");
         Click("Console", "OnClickMaxBet");
         Spin("PlayerLvUp");
         Click("PlayerLvUp", "OnClickclose");
@@ -222,23 +224,9 @@ public class SlotPopupTests : World
     }
 
     [Fact]
-    public void FreeSpinStart_ShowsTheScreenThatItsSpinGives()
-    {
-        Enter("JungleBeat", 0);
-        Spin("Nothing");
-        string shown = Spin("FreeSpinStart");
-        Assert.Contains("StartBG [FreeSpinStartBG]", shown);
-        Assert.Contains("FreeSpinNum2 \"2\"", shown);
-        Assert.Equal(new Vector3(0, -40, -1), GameObject.Find("FreeSpinNum2").transform.localPosition);
-        Assert.Equal(new Vector3(0, -170, -1), GameObject.Find("StartBox").transform.localPosition);
-        Click("FreeSpinStart", "OnClickStart");
-        Closed(EM_AlertRetVal.OK);
-    }
-
-    [Fact]
     public void FreeSpinChoice_TheChosenOptionGoesWithTheNextSpin()
     {
-        Enter("FreeChoice", 0);
+        Enter("FreeChoice");
         Spin("SelectFreeSpin");
         Click("SelectFreeSpin", "OnClickEnd");
         Engine.Step();
@@ -257,7 +245,7 @@ public class SlotPopupTests : World
     [Fact]
     public void MoveBar_FillsFromTheCollectedSymbolsThenTheMiniGameAndItsWinSteps()
     {
-        Enter("CandyBar", 0);
+        Enter("CandyBar");
         Assert.NotNull(GameObject.Find("SlotsAndReward/MoveBarObj"));
         Assert.Contains("label2 \"10\"", Spin("MoveBarWinStep"));
         Click("MoveBarWinStep", "OnClickClose");
@@ -280,7 +268,7 @@ public class SlotPopupTests : World
     [Fact]
     public void AllJackPot_CountsUpTheJackpotAndThePickGameEndsOnThreeAlike()
     {
-        Enter("IndiaGold", 0);
+        Enter("IndiaGold");
         Spin("AllJackPotReward");
         Click("Dias/DiaSon#1", "OnClickDiamond");
         Assert.Equal("collider off Dias/DiaSon#1\n", GameStart.Command("click Dias/DiaSon#1 OnClickDiamond"));
@@ -301,7 +289,7 @@ public class SlotPopupTests : World
     [Fact]
     public void PayTable_TheClickFadesInTheMachinesPagesThatPageThroughAndGoesBackToTheGame()
     {
-        Enter("PayTables", 0);
+        Enter("PayTables");
         Click("PlayTableBox", "OnClick");
         Assert.Equal("PlayTableGray", GameObject.Find("Console/PlayTableBG").GetComponent<UISprite>().spriteName);
         Engine.Run(1.1f);

@@ -234,6 +234,7 @@ public class SlotsScreenTests : World
         GameStart.Command("close");
         Assert.Equal(string.Empty, GameStart.Command("click TruBo/Info OnClickFirst"));
         Assert.Null(GameObject.Find("TruBo/Info/FirstObj"));
+        Assert.False(GameObject.Find("TruBo/Info/RaceBox").GetComponent<BoxCollider>().enabled);
         //徽章飞到终点, 再从(600,300)按下一个缓动飞
         TestMove_pre move = GameObject.Find("TruBo/Move").GetComponent<TestMove_pre>();
         int leg = move.index;
@@ -284,7 +285,7 @@ public class SlotsScreenTests : World
     static string Music() { return GameStart.Show("ControlManager").Split('\n')[0]; }
 
     [Fact]
-    public void MachineMusic_BackgroundSpinAndFreeSpinMusicPlayAndStopAsTheScreenSays()
+    public void MachineMusic_BackgroundSpinAndFreeSpinMusicPlayAndStopAsTheScreenSays_TheFreeSpinStartIsTheMachines()
     {
         Enter("JungleBeat");
         Engine.Run(4.5f);
@@ -294,8 +295,14 @@ public class SlotsScreenTests : World
         WaitCanSpin();
         Engine.Run(6f);   //没中奖: 5秒后停
         Assert.DoesNotContain("<playing Spin>", Music());
-        //FreeSpin中换成FreeSpin的背景与转动音乐, 结束时停下
+        //FreeSpin的开始画面是这台机器的; FreeSpin中换成FreeSpin的背景与转动音乐, 结束时停下
         Spin();
+        for (int i = 0; i < 600 && GameObject.Find("FreeSpinStart") == null; i++) Engine.Step();
+        Engine.Run(0.5f);
+        Assert.Equal("FreeSpinStartBG", Sprite("StartBG"));
+        Assert.Equal("2", Text("FreeSpinNum2"));
+        Assert.Equal(new Vector3(0, -40, -1), GameObject.Find("FreeSpinNum2").transform.localPosition);
+        Assert.Equal(new Vector3(0, -170, -1), GameObject.Find("StartBox").transform.localPosition);
         ClickAlert("FreeSpinStart", "OnClickStart");
         Engine.Run(1f);
         Assert.Contains("<playing JungleFreeBG>", Music());

@@ -1,6 +1,7 @@
 // Each test runs in a fresh world and a fresh persistent-data folder, one test at a time.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -42,6 +43,13 @@ public abstract class World : IDisposable
     {
         Tutorial();
         return StartInLobby();
+    }
+
+    //设备把游戏放在后台91秒又回来: 大厅再检查版本和要弹的窗
+    protected static void BackAfter91s()
+    {
+        typeof(PhoneHelper).GetField("m_TimeOutReloadGo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ViewBase.m_ControlMgr.m_PhoneHelper, DateTime.Now.AddSeconds(-91));
+        Engine.Run(0.15f);
     }
 
     public void Dispose()
