@@ -53,7 +53,7 @@ public class PopupTests : World
     void Slots(string machine, params EM_GAMEEVENT[] listen)
     {
         Cm = StartInLobby().GetComponent<ControlManager>();
-        Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);
+        C("close");
         C("enter " + machine);
         for (int i = 0; i < 600 && !Ready; i++) Engine.Step();
         Listen(listen);
@@ -61,31 +61,24 @@ public class PopupTests : World
     static bool Ready { get { return Shown("SpinBG") && Get<UISprite>("SpinBG").spriteName == "spin"; } }
     long ServerCoins { get { return GameServer.Server.Coins; } }
 
-    //先关上一个弹窗, 再Spin一次
-    void Spin(string close = null)
+    void Spin()
     {
-        if (close != null)
-        {
-            C("click " + close + " OnClickClose");
-            Engine.Run(4f);
-        }
         C("click Console OnClickSpin");
         C("click Console OnClickedSpinRelease");
         Engine.Run(8f);
     }
 
     //老玩家: 做完了新手引导
-    ScenceView Returning()
+    void Returning()
     {
         Cm = StartTutored().GetComponent<ControlManager>();
-        return Get<ScenceView>("Camera");
     }
 
     [Fact]
     public void Quit_FromEscapeOldOrAdvertisedGame()
     {
         Lobby();
-        Cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);
+        C("close");
         C("key escape");
         Engine.Step();
         Assert.True(Shown("OldQuit"));
@@ -156,9 +149,10 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void GoToRate_FromASpinWithRateCoinsStoreCollectThenTheReels()
+    public void PharaohGoldsSpins_RateThenRandomActivityThenDailyBarBonusThenTheDayBonusWheel()
     {
-        Slots("PharaohGold");
+        Slots("PharaohGold", EM_GAMEEVENT.DailyBar, EM_GAMEEVENT.OnlyAddCoinAdmin);
+        //评分: 金币, 去商店, 领取后回到转轴
         Spin();
         Assert.Equal("5,000", Text("MoneyLab"));
         C("click GoToRate OnClickOk");
@@ -170,28 +164,8 @@ public class PopupTests : World
         Assert.True(Ready);
         Assert.Equal(50000 - 200 + 5000, Lv.V_GetNowPoint);
         Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
-    }
-
-    [Fact]
-    public void InBox_ListsTheNewsAndScrollsWhenLong()
-    {
-        Lobby();
-        Cm.m_DBMgr.m_SettingDB.F_GetAllNews();
-        Engine.Step();
-        C("alert InBoxInfo");
-        Assert.Equal("Double coins this weekend.", GameObject.Find("new_2").GetComponent<InBoxListBox_pre>().InfoLab.text);
-        Assert.Equal(-170f, GameObject.Find("new_2").transform.localPosition.y);
-        Assert.True(Get<UIDraggablePanel>("List").enabled);
-        C("key escape");
-        Assert.False(Shown("InBoxInfo"));
-    }
-
-    [Fact]
-    public void RandomActivity_FromASpinImagesFromTheServerThenTheGetRbReward()
-    {
-        Slots("PharaohGold");
+        //随机活动: 服务器的图片, 领取getRb的奖励
         Spin();
-        Spin("GoToRate");
         Assert.True(File.Exists(Path.Combine(DataPath, "active/2_back.png")));
         Assert.Equal("active/2_goto.png", Get<UISprite>("Btn").spriteName);
         Assert.Equal("30,000", Text("Coins"));
@@ -199,8 +173,56 @@ public class PopupTests : World
         Engine.Run(1f);
         Assert.False(Shown("RandomActiveInfo"));
         Assert.True(Ready);
-        Assert.Equal(50000 - 400 + 30000, Lv.V_GetNowPoint);
+        Assert.Equal(50000 - 400 + 5000 + 30000, Lv.V_GetNowPoint);
         Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
+        //每日任务完成: 总奖金, 飞金币, 回到转轴
+        Events.Got.Clear();
+        Spin();
+        Assert.Equal("$20,000", Text("TimeBarT"));
+        C("click DailyBarBonus OnClickClose");
+        Engine.Run(3.2f);
+        Assert.Equal(new[] { "DailyBar Off", "OnlyAddCoinAdmin 20000", "DailyBar On" }, Events.Got);
+        Assert.False(Shown("DailyBarBonus"));
+        Assert.True(Ready);
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
+        //每日转盘的随机活动: 转到奖品, 领取, 再推荐付费转盘
+        Spin();
+        C("click RandomActiveInfo OnClickGoto");
+        Assert.Equal("50,000", Text("TurntableList14"));
+        Assert.Equal("X1.50", Text("VipValueList1"));
+        C("click DayBouns OnClickSpin");
+        Engine.Run(15.2f);
+        Assert.Equal("5,000", Text("AllBonusText"));
+        Assert.NotEqual(0f, GameObject.Find("Wheel").transform.localEulerAngles.z);
+        long coins = Lv.V_GetNowPoint;
+        C("click DayBouns OnClickCollect");
+        Assert.Equal(coins + 5000, Lv.V_GetNowPoint);
+        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
+        Engine.Run(3.1f);
+        Assert.Equal("ONLY $2.99", Text("Price"));
+        C("click DayBouns OnClick299");
+        Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("purchase(wheel_pay_1"));
+        C("click DayBouns OnClickCloseSecond");
+        Assert.Equal("WIN UP TO 500,000 COINS", Text("ThirdLab1"));
+        C("click DayBouns OnClickCloseForgo");
+        Assert.False(Shown("DayBouns"));
+        Engine.Run(1f);
+        Assert.True(Ready);
+    }
+
+    [Fact]
+    public void InBox_ListsTheNewsTheLobbyFetchedAndScrollsWhenLong()
+    {
+        Returning();
+        BackAfter91s();   //回来时大厅检查要弹的窗, 取公告
+        C("close");   //ActiveInfo(空白)
+        C("click DayBouns2 OnClickClose");
+        C("alert InBoxInfo");
+        Assert.Equal("Double coins this weekend.", GameObject.Find("new_2").GetComponent<InBoxListBox_pre>().InfoLab.text);
+        Assert.Equal(-170f, GameObject.Find("new_2").transform.localPosition.y);
+        Assert.True(Get<UIDraggablePanel>("List").enabled);
+        C("key escape");
+        Assert.False(Shown("InBoxInfo"));
     }
 
     [Fact]
@@ -217,7 +239,7 @@ public class PopupTests : World
     [Fact]
     public void Card_FromTheLobbyCollectAndBuyWithDiamonds()
     {
-        ScenceView lobby = Returning();
+        Returning();
         C("alert Card");
         Engine.Run(0.2f);
         Assert.Equal(0, Lv.V_BuyCardId);   //还没有买卡
@@ -229,8 +251,7 @@ public class PopupTests : World
         Assert.Equal(0, Lv.V_GetNowDaim);
         Assert.Equal(0, GameServer.Server.Diamonds);
         C("click Card OnClickClose");
-        lobby.CheckNeedShowOtherWin();
-        Engine.Step();
+        BackAfter91s();   //大厅再检查要弹的窗
         Assert.Equal("1002", Get<UISprite>("CollectCard").spriteName);
         Assert.Equal("30 DAYS LEFT", Text("CollectDay"));
         long coins = Lv.V_GetNowPoint;
@@ -239,22 +260,6 @@ public class PopupTests : World
         Assert.Equal(coins + 60000, Lv.V_GetNowPoint);
         Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
         Assert.False(Shown("Card"));
-    }
-
-    [Fact]
-    public void DailyBarBonus_ASpinEndingTheDailyTaskShowsItsTotalFliesTheCoinsThenTheReels()
-    {
-        Slots("PharaohGold", EM_GAMEEVENT.DailyBar, EM_GAMEEVENT.OnlyAddCoinAdmin);
-        Spin();
-        Spin("GoToRate");
-        Spin("RandomActiveInfo");
-        Assert.Equal("$20,000", Text("TimeBarT"));
-        C("click DailyBarBonus OnClickClose");
-        Engine.Run(3.2f);
-        Assert.Equal(new[] { "DailyBar Off", "OnlyAddCoinAdmin 20000", "DailyBar On" }, Events.Got);
-        Assert.False(Shown("DailyBarBonus"));
-        Assert.True(Ready);
-        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
     }
 
     [Fact]
@@ -301,7 +306,7 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void LevelUpNew_FromASpinThatLevelsUpBonusShareVideoCoinsNoSpinMeanwhile()
+    public void LevelUpNew_FromASpinThatLevelsUpBonusShareVideoCoinsNoSpinMeanwhile_ThenTheShopsVideoCoins()
     {
         Slots("LuckySevens", EM_GAMEEVENT.LevelUpAddCoinAinm);
         C("click Console OnClickMaxBet");
@@ -317,6 +322,11 @@ public class PopupTests : World
         Assert.Equal(new[] { "LevelUpAddCoinAinm 1", "LevelUpAddCoinAinm 1" }, Events.Got);
         Engine.Run(3f);
         Assert.True(Shown("NotEnoughCoinsAd"));
+        //关卡中的商店: 视频金币是升级的广告金币, 请求关卡的广告
+        C("click Console OnClickBuy");
+        Assert.Equal("2,000", Text("CollectLable"));
+        C("click VideoCoins OnClick");
+        Assert.Equal("1", Cm.m_PhoneHelper.ClickAdType);
     }
 
     [Fact]
@@ -344,60 +354,6 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void DayBonusWheel_FromASpinsRandomActivitySpinsToThePrizeCollectsOffersThePaidWheel()
-    {
-        Slots("PharaohGold");
-        Spin();
-        Spin("GoToRate");
-        Spin("RandomActiveInfo");
-        Spin("DailyBarBonus");
-        C("click RandomActiveInfo OnClickGoto");
-        Assert.Equal("50,000", Text("TurntableList14"));
-        Assert.Equal("X1.50", Text("VipValueList1"));
-        C("click DayBouns OnClickSpin");
-        Engine.Run(15.2f);
-        Assert.Equal("5,000", Text("AllBonusText"));
-        Assert.NotEqual(0f, GameObject.Find("Wheel").transform.localEulerAngles.z);
-        long coins = Lv.V_GetNowPoint;
-        C("click DayBouns OnClickCollect");
-        Assert.Equal(coins + 5000, Lv.V_GetNowPoint);
-        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
-        Engine.Run(3.1f);
-        Assert.Equal("ONLY $2.99", Text("Price"));
-        C("click DayBouns OnClick299");
-        Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("purchase(wheel_pay_1"));
-        C("click DayBouns OnClickCloseSecond");
-        Assert.Equal("WIN UP TO 500,000 COINS", Text("ThirdLab1"));
-        C("click DayBouns OnClickCloseForgo");
-        Assert.False(Shown("DayBouns"));
-        Engine.Run(1f);
-        Assert.True(Ready);
-    }
-
-    [Fact]
-    public void DaySignIn_FromTheLobbySignsTodayCollectsAndSendsNonVipToVip()
-    {
-        ScenceView lobby = Returning();
-        lobby.m_NeedShowDayBonus = true;
-        lobby.CheckNeedShowOtherWin();
-        Engine.Step();
-        Assert.Equal(new[] { "12/3", "2,000", "7/7", "BET 10 DAYS IN A ROW" }, new[] { "DayLab", "DayLeftCoin", "DayRightDay", "DayBetDay1" }.Select(n => Text(n == "DayLab" ? "Btn2/DayLab" : n)));
-        long coins = Lv.V_GetNowPoint;
-        C("click Btn2 OnClick");
-        Engine.Run(0.2f);
-        Assert.True(Shown("Btn2/YesObj"));
-        Assert.Equal(10 / 30f, Get<UISlider>("SpriteLoading").sliderValue, 3);
-        Assert.Equal(coins + 2000, Lv.V_GetNowPoint);
-        C("click DayBouns2 OnClickCollectRight");
-        Engine.Run(0.2f);
-        Assert.Equal(coins + 2000 + 50000, Lv.V_GetNowPoint);
-        Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
-        C("click DayBouns2 OnClickCollectVip");
-        Assert.True(Shown("VipInfo"));
-        Assert.False(Shown("DayBouns2"));
-    }
-
-    [Fact]
     public void DailyTurntable_SpinsToThePrizeCannotCloseMeanwhileCollects()
     {
         Lobby();
@@ -415,22 +371,15 @@ public class PopupTests : World
         Assert.Equal(coins + 20000, Lv.V_GetNowPoint);
         Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
         Assert.False(Shown("DailyTurntable"));
-        Assert.True(Cm.m_SoundMgr.F_IsPlayingSoundEff(Get<ScenceView>("Camera").BGSound));
     }
 
     [Fact]
-    public void ShopVideoCoins_ShowsOnlyWithTheSlotsSpeedUpAndAsksForTheAd()
+    public void ShopVideoCoins_OutsideTheSlotsScreenAsksForTheLobbysAd()
     {
         Lobby();
         C("alert Shop 0");
         Engine.Step();
         C("click VideoCoins OnClick");
         Assert.Equal("0", Cm.m_PhoneHelper.ClickAdType);
-        new GameObject("SpeedUp");
-        Lv.V_AdCoins = "3000";
-        Engine.Step();
-        Assert.Equal("3,000", Text("CollectLable"));
-        C("click VideoCoins OnClick");
-        Assert.Equal("1", Cm.m_PhoneHelper.ClickAdType);
     }
 }

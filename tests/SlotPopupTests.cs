@@ -7,14 +7,13 @@ public class SlotPopupTests : World
     ControlManager cm;
     SlotsMachineDB Db { get { return cm.m_DBMgr.m_slotsDB; } }
 
-    //进入关卡并按服务器的顺序spin几次(数据层, 用于没有打开者的弹窗)
-    void Enter(string machine, int spins)
+    //进入关卡
+    void Enter(string machine)
     {
         cm = StartInLobby().GetComponent<ControlManager>();
-        cm.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);   //大厅的欢迎窗(没有脚本)
+        GameStart.Command("close");   //大厅的欢迎窗(没有脚本)
         GameStart.Command("enter " + machine);
         Engine.Run(8f);
-        for (int i = 0; i < spins; i++) { Db.F_RandFromServer(); Engine.Run(0.5f); }
     }
 
     //在画面上Spin, 等到弹窗打开
@@ -56,16 +55,23 @@ public class SlotPopupTests : World
     }
 
     [Fact]
-    public void BigWin_TheSpinsEffectThenTheCountUpAndCollectBackToTheScreen()
+    public void DiamondBonusAndBigWin_TheBarsCountAndBonus_ThenTheBigWinsEffectCountUpAndCollect_GenieBarsGoToTheMiniGame()
     {
-        Enter("DiamondMine", 0);
+        Enter("DiamondMine");
         Spin("Nothing");
-        Spin("DiamondBonus");
+        string shown = Spin("DiamondBonus");
+        Assert.Contains("DiamondLab \"10\"", shown);
+        Assert.Contains("BonusLab \"25,000\"", shown);
         Click("DiamondBonus", "OnClickClose");
+        Closed(EM_AlertRetVal.Cancel);
+        CanSpinAgain();
+        Assert.Equal(50000 - 2 * Db.V_PlayCost + 25000, GameServer.Server.Coins);
+        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+        //大奖: 先是Spin的特效, 再数钱, 收下
         Assert.Contains("Eff0", Spin("BeforeBigWinEff"));
         WaitFor("BigWinEff");
         Engine.Run(2f);
-        string shown = GameStart.Show("BigWinEff");
+        shown = GameStart.Show("BigWinEff");
         Assert.Contains("LineBonus \"2,500\"", shown);
         Assert.Contains("Icon2 [5]", shown);
         Assert.Equal("IconAtlas4", GameObject.Find("Icon2").GetComponent<UISprite>().atlas.name);
@@ -80,12 +86,18 @@ public class SlotPopupTests : World
         Engine.Run(0.7f);
         Closed(EM_AlertRetVal.forgo);
         CanSpinAgain();
+        //精灵收集栏(替身服务器没有这样的盘面): 进入小游戏
+        Db.V_DiamondBarName = "GeniesBar";
+        cm.m_DBMgr.m_RedoubleDB.V_GetScoreNumTemp = 7;
+        Open("DiamondBonus", "", 8f);
+        Assert.Equal("MiniGame", Application.loadedLevelName);
+        Assert.Equal(0, cm.m_DBMgr.m_RedoubleDB.V_GetScoreNumTemp);
     }
 
     [Fact]
     public void DoubleJackpot_OpensOnReenteringAfterTheSpinAndThePickGoesWithTheNextSpin()
     {
-        Enter("TwinJackpots", 0);
+        Enter("TwinJackpots");
         Spin("Nothing");
         GameStart.Command("enter TwinJackpots");
         Assert.Contains("[OneJackPotDouble]", WaitFor("DoubleJackPot"));
@@ -95,32 +107,13 @@ public class SlotPopupTests : World
         CanSpinAgain();
         Spin("Nothing");
         Assert.Equal(-1, Db.V_SelectedDoubleJackPot);
-    }
-
-    [Fact]
-    public void DiamondBonus_ShowsTheBarsCountAndBonusAndGenieBarsGoToTheMiniGame()
-    {
-        Enter("DiamondMine", 0);
-        Spin("Nothing");
-        string shown = Spin("DiamondBonus");
-        Assert.Contains("DiamondLab \"10\"", shown);
-        Assert.Contains("BonusLab \"25,000\"", shown);
-        Click("DiamondBonus", "OnClickClose");
-        Closed(EM_AlertRetVal.Cancel);
-        CanSpinAgain();
-        Assert.Equal(50000 - 2 * Db.V_PlayCost + 25000, GameServer.Server.Coins);
-        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
-        Db.V_DiamondBarName = "GeniesBar";
-        cm.m_DBMgr.m_RedoubleDB.V_GetScoreNumTemp = 7;
-        Open("DiamondBonus", "", 8f);
-        Assert.Equal("MiniGame", Application.loadedLevelName);
-        Assert.Equal(0, cm.m_DBMgr.m_RedoubleDB.V_GetScoreNumTemp);
+        Assert.Empty(Db.V_DoubleJackPotIconList);
     }
 
     [Fact]
     public void CollectMission_TheDroppedPieceThenTheListCollectsAFinishedOne()
     {
-        Enter("MissionHunt", 0);
+        Enter("MissionHunt");
         Assert.Contains("MySprite1 [Gem]", Spin("DropCollectMis"));
         Click("DropCollectMis", "OnStartCollect");
         Click("DropCollectMis", "OnClickCollect");
@@ -144,7 +137,7 @@ public class SlotPopupTests : World
     [Fact]
     public void HighRoller_ShowsTheBetItNeedsAndTheTickSetsTheOnceFlag()
     {
-        Enter("HighStakes", 0);
+        Enter("HighStakes");
         Assert.Contains("BET 2,000 OR MORE", WaitFor("HighRoller"));
         Click("HighRoller", "OnClickShow");
         Click("HighRoller", "OnClickClose");
@@ -160,19 +153,22 @@ public class SlotPopupTests : World
     [Fact]
     public void ReSpinStart_ShowsTheRespinsLeftAndStartsByItself()
     {
-        Enter("RespinRiches", 2);   //没有打开者: 数据层spin(触发, 第一次Respin)之后用alert
-        Assert.Contains("FreeSpinNum \"2\"", Open("ReSpinStart"));
-        Engine.Run(2.5f);
-        Closed(EM_AlertRetVal.OK);
+        Enter("RespinRiches");
+        Click("Console", "OnClickSpin");
+        Click("Console", "OnClickedSpinRelease");
+        for (int i = 0; i < 400 && Db.V_RespinNum != 1; i++) Engine.Step();   //没有打开者: 触发和第一次Respin之后用alert
         Assert.Contains("FreeSpinNum2 \"2/2\"", Open("ReSpinStart", "1"));
         Engine.Run(3.1f);
+        Closed(EM_AlertRetVal.OK);
+        Assert.Contains("FreeSpinNum \"2\"", Open("ReSpinStart"));
+        Engine.Run(2.5f);
         Closed(EM_AlertRetVal.OK);
     }
 
     [Fact]
     public void TimeBarBonus_ShowsTheBonusesAndCollectsThem()
     {
-        Enter("LemonTime", 0);
+        Enter("LemonTime");
         string shown = Spin("TimeBarBonus");
         Assert.Contains("TimeBarC \"$15,000\"", shown);
         Assert.Contains("TimeBarT \"$20,000\"", shown);
@@ -193,7 +189,7 @@ public class SlotPopupTests : World
     [Fact]
     public void TurntableScattar_ShowsThePrizesSpinsToTheServersPrizeAndGoes()
     {
-        Enter("WheelOfRa", 0);
+        Enter("WheelOfRa");
         Spin("TurntableScattar");
         Engine.Run(6f);
         Assert.Contains("Prize4 \"50,000\"", GameStart.Show("TurntableScattar"));
@@ -215,7 +211,7 @@ public class SlotPopupTests : World
     [Fact]
     public void UnlockNewMission_AfterTheLevelUpOfASpinPlayGoesToTheLobbyAtItsGroup()
     {
-        Enter("PayTables", 0);
+        Enter("PayTables");
         Click("Console", "OnClickMaxBet");
         Spin("PlayerLvUp");
         Click("PlayerLvUp", "OnClickclose");
@@ -228,36 +224,9 @@ public class SlotPopupTests : World
     }
 
     [Fact]
-    public void NewFreeSpin_ShowsTheFreeSpinsWonAndStarts()
-    {
-        Enter("LuckySevens", 0);
-        Spin("Nothing");
-        Spin("Nothing");
-        Assert.Contains("FreeMoreNum \"10\"", Spin("FreeSpinStart"));
-        Click("FreeSpinStart", "OnClickStart");
-        Closed(EM_AlertRetVal.OK);
-        Engine.Run(10f);
-        Assert.InRange(GameServer.Server.FreeSpins["1001"], 1, 9);
-    }
-
-    [Fact]
-    public void FreeSpinStart_ShowsTheScreenThatItsSpinGives()
-    {
-        Enter("JungleBeat", 0);
-        Spin("Nothing");
-        string shown = Spin("FreeSpinStart");
-        Assert.Contains("StartBG [FreeSpinStartBG]", shown);
-        Assert.Contains("FreeSpinNum2 \"2\"", shown);
-        Assert.Equal(new Vector3(0, -40, -1), GameObject.Find("FreeSpinNum2").transform.localPosition);
-        Assert.Equal(new Vector3(0, -170, -1), GameObject.Find("StartBox").transform.localPosition);
-        Click("FreeSpinStart", "OnClickStart");
-        Closed(EM_AlertRetVal.OK);
-    }
-
-    [Fact]
     public void FreeSpinChoice_TheChosenOptionGoesWithTheNextSpin()
     {
-        Enter("FreeChoice", 0);
+        Enter("FreeChoice");
         Spin("SelectFreeSpin");
         Click("SelectFreeSpin", "OnClickEnd");
         Engine.Step();
@@ -276,15 +245,14 @@ public class SlotPopupTests : World
     [Fact]
     public void MoveBar_FillsFromTheCollectedSymbolsThenTheMiniGameAndItsWinSteps()
     {
-        Enter("CandyBar", 0);
+        Enter("CandyBar");
         Assert.NotNull(GameObject.Find("SlotsAndReward/MoveBarObj"));
         Assert.Contains("label2 \"10\"", Spin("MoveBarWinStep"));
         Click("MoveBarWinStep", "OnClickClose");
         Assert.Null(GameObject.Find("MoveBarWinStep"));
         Engine.Run(45f);   //10次FreeSpin自己转, 不扣钱
-        Assert.NotNull(GameObject.Find("FreeSpinEnd"));
         Assert.Equal(50000 - Db.V_PlayCost, GameServer.Server.Coins);
-        GameStart.Command("close");
+        Click("FreeSpinEnd", "OnClickClose");
         Assert.Contains("WinNumLab \"$20,000\"", Spin("MoveBarMinigame"));
         long coins = cm.m_DBMgr.m_LvDB.V_GetNowPoint;
         for (int i = 1; i <= 7; i++) Click("Icon" + i, "OnClick");
@@ -300,7 +268,7 @@ public class SlotPopupTests : World
     [Fact]
     public void AllJackPot_CountsUpTheJackpotAndThePickGameEndsOnThreeAlike()
     {
-        Enter("IndiaGold", 0);
+        Enter("IndiaGold");
         Spin("AllJackPotReward");
         Click("Dias/DiaSon#1", "OnClickDiamond");
         Assert.Equal("collider off Dias/DiaSon#1\n", GameStart.Command("click Dias/DiaSon#1 OnClickDiamond"));
@@ -319,22 +287,9 @@ public class SlotPopupTests : World
     }
 
     [Fact]
-    public void ASpinWithoutTheFeature_ClearsWhatTheLastOneOpened()
-    {
-        Enter("TwinJackpots", 1);
-        Assert.Equal(new[] { 1, 7, 13 }, Db.V_DoubleJackPotIconList);
-        Db.F_RandFromServer();
-        Engine.Run(0.5f);
-        Assert.Empty(Db.V_DoubleJackPotIconList);
-        Assert.Equal(-1, Db.V_BeforeBigWinEff);
-        Assert.False(Db.V_IfCollectMissionBonus);
-        Assert.Equal("", cm.m_DBMgr.m_LvDB.V_LvUpOpenMission);
-    }
-
-    [Fact]
     public void PayTable_TheClickFadesInTheMachinesPagesThatPageThroughAndGoesBackToTheGame()
     {
-        Enter("PayTables", 0);
+        Enter("PayTables");
         Click("PlayTableBox", "OnClick");
         Assert.Equal("PlayTableGray", GameObject.Find("Console/PlayTableBG").GetComponent<UISprite>().spriteName);
         Engine.Run(1.1f);

@@ -1,6 +1,7 @@
 // Each test runs in a fresh world and a fresh persistent-data folder, one test at a time.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -24,8 +25,8 @@ public abstract class World : IDisposable
         return control;
     }
 
-    //新玩家在让客户端做新手引导的服务器(tutorial/)上进关卡做完引导, 再次启动进入大厅
-    protected GameObject StartTutored()
+    //新玩家在让客户端做新手引导的服务器(tutorial/)上进关卡做完引导
+    protected void Tutorial()
     {
         GameStart.Setup(DataPath, "tutorial/");
         Engine.Run(8f);
@@ -35,7 +36,20 @@ public abstract class World : IDisposable
         GameStart.Command("click Console OnClickSpin");
         GameStart.Command("click Console OnClickedSpinRelease");
         Engine.Run(8f);
+    }
+
+    //做完引导后再次启动进入大厅
+    protected GameObject StartTutored()
+    {
+        Tutorial();
         return StartInLobby();
+    }
+
+    //设备把游戏放在后台91秒又回来: 大厅再检查版本和要弹的窗
+    protected static void BackAfter91s()
+    {
+        typeof(PhoneHelper).GetField("m_TimeOutReloadGo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ViewBase.m_ControlMgr.m_PhoneHelper, DateTime.Now.AddSeconds(-91));
+        Engine.Run(0.15f);
     }
 
     public void Dispose()
