@@ -179,6 +179,15 @@ public class LobbyTests : LobbyWorld
         Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
         Engine.Run(20f);
         Assert.Single(cm.m_AlertMgr.gameObject.GetComponentsInChildren<Transform>(), t => t.name == "RaceEndIsWin");
+        //收下后在老虎机上不再弹出
+        Cmd("click RaceEndIsWin OnClickClose");
+        Cmd("enter LuckySevens");
+        Engine.Run(8f);
+        Cmd("click Console OnClickSpin");
+        Cmd("click Console OnClickedSpinRelease");
+        Engine.Run(8f);
+        Assert.False(Shown("RaceEndIsWin"));
+        Assert.Equal("[spin]", GameStart.Show("SpinBG").Trim().Substring(7));
     }
 
     [Fact]

@@ -135,6 +135,8 @@ public class PopupTests : World
         Engine.Run(8f);
         Assert.NotNull(Get<ScenceView>("Camera"));
         Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
+        //老虎机上停下的大厅音乐只放一次
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(GameStart.Show("ControlManager"), "<playing BGSound>"));
     }
 
     [Fact]

@@ -31,6 +31,15 @@ public class GameSoundManager : MonoBehaviour
         return source;
     }
 
+    //换场景时停下上一场景放的声音
+    void OnLevelWasLoaded(int level)
+    {
+        foreach (AudioSource source in m_SourceList)
+        {
+            source.Stop();
+        }
+    }
+
     //读取Resources下的声音
     public AudioClip F_GetResAudioClip(string path)
     {
