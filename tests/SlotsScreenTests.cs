@@ -269,19 +269,19 @@ public class SlotsScreenTests : World
         WaitCanSpin();
         Assert.NotNull(GameObject.Find("BtnDouble"));
         Click("OnClickDouble");
-        GameStart.Command("click DoubleGame OnClick1");
+        Assert.Equal(string.Empty, GameStart.Command("click Pick1 OnClick"));
         Assert.Equal("3", Sprite("DoubleGame/Pai(Clone)/PaiSprite"));
         Assert.Equal("250", Text("DoubleValue"));
         Assert.Equal(50000 - 200 + 250, GameServer.Server.Coins);
-        GameStart.Command("click DoubleGame OnClick2");
+        Assert.Equal(string.Empty, GameStart.Command("click Pick2 OnClick"));
         Assert.Equal("0", Text("DoubleValue"));
-        Assert.Null(GameObject.Find("DoubleGame/Pick"));
+        Assert.Equal("no active object Pick1\n", GameStart.Command("click Pick1 OnClick"));
         Assert.Equal(string.Empty, GameStart.Command("click DoubleGame OnClickClose"));
         Assert.Equal(50000 - 200, GameServer.Server.Coins);
         Assert.Equal(GameServer.Server.Coins, m_Cm.m_DBMgr.m_LvDB.V_GetNowPoint);
     }
 
-    //正在放的声音(大厅的声音也还在)
+    //正在放的声音
     static string Music() { return GameStart.Show("ControlManager").Split('\n')[0]; }
 
     [Fact]
