@@ -187,7 +187,7 @@ public class LobbyTests : LobbyWorld
         Cmd("click Console OnClickedSpinRelease");
         Engine.Run(8f);
         Assert.False(Shown("RaceEndIsWin"));
-        Assert.Equal("[spin]", GameStart.Show("SpinBG").Trim().Substring(7));
+        Assert.Equal("SpinBG [spin]\n", GameStart.Show("SpinBG"));
     }
 
     [Fact]
