@@ -386,22 +386,83 @@ public partial class SlotsMachineDB
     #region 老虎机界面用到的数据
     //面板与图标
     public int V_AllIconCount { get { return m_slotsIcon.Count; } }
-    public int V_BoxAnimType { get; set; }
-    public string V_New256 { get; set; } = string.Empty;
+    //中奖框特效的序号
+    int m_BoxAnimType;
+    public int V_BoxAnimType
+    {
+        get { return m_BoxAnimType; }
+        set { m_BoxAnimType = value; }
+    }
+    //Wild道具用256的动画图集(空为旧图集)
+    string m_New256 = string.Empty;
+    public string V_New256
+    {
+        get { return m_New256; }
+        set { m_New256 = value; }
+    }
+
     public void F_SetIconIntByIndex(int index, int icon)
     {
         m_slotsIcon[index] = icon;
     }
 
     //关卡声音(资源包中的名字, 空为没有)与中奖声音时长
-    public string V_BGSound { get; set; } = string.Empty;
-    public string V_BGFreeSound { get; set; } = string.Empty;
-    public string V_BGAndSpinMusic { get; set; } = string.Empty;
-    public string V_NoBonus { get; set; } = string.Empty;
-    public string V_NoWin { get; set; } = string.Empty;
-    public long V_TinyWinTime { get; set; }
-    public long V_SmallWinTime { get; set; }
-    public long V_MidWinTime { get; set; }
+    //背景音乐
+    string m_BGSound = string.Empty;
+    public string V_BGSound
+    {
+        get { return m_BGSound; }
+        set { m_BGSound = value; }
+    }
+    //FreeSpin中的背景音乐
+    string m_BGFreeSound = string.Empty;
+    public string V_BGFreeSound
+    {
+        get { return m_BGFreeSound; }
+        set { m_BGFreeSound = value; }
+    }
+    //背景与Spin合在一起的音乐
+    string m_BGAndSpinMusic = string.Empty;
+    public string V_BGAndSpinMusic
+    {
+        get { return m_BGAndSpinMusic; }
+        set { m_BGAndSpinMusic = value; }
+    }
+    //NoBonus玩法(不为空时没有Bonus声音)
+    string m_NoBonus = string.Empty;
+    public string V_NoBonus
+    {
+        get { return m_NoBonus; }
+        set { m_NoBonus = value; }
+    }
+    //NoWin玩法("0"时Spin结束后停一下)
+    string m_NoWin = string.Empty;
+    public string V_NoWin
+    {
+        get { return m_NoWin; }
+        set { m_NoWin = value; }
+    }
+    //极小中奖声音时长(秒)
+    long m_TinyWinTime;
+    public long V_TinyWinTime
+    {
+        get { return m_TinyWinTime; }
+        set { m_TinyWinTime = value; }
+    }
+    //小中奖声音时长(秒)
+    long m_SmallWinTime;
+    public long V_SmallWinTime
+    {
+        get { return m_SmallWinTime; }
+        set { m_SmallWinTime = value; }
+    }
+    //中等中奖声音时长(秒)
+    long m_MidWinTime;
+    public long V_MidWinTime
+    {
+        get { return m_MidWinTime; }
+        set { m_MidWinTime = value; }
+    }
     //中奖线: 线号,图标,个数,赢钱[,位置_位置]
     public string F_GetLineIdListByIndex(int index)
     {
@@ -437,46 +498,268 @@ public partial class SlotsMachineDB
     }
 
     //特殊玩法(关卡没有时为空)
-    public string V_ALLTopCollectName { get; set; } = string.Empty;
-    public string V_ALLjackPotName { get; set; } = string.Empty;
-    public string V_OneJackPotName { get; set; } = string.Empty;
-    public bool V_IfOneJackPotCollect { get; set; }
-    public bool V_IfOneJackPotBonus { get; set; }
-    public EM_CollectTitle CollectTitle { get; set; }
-    public EM_OnceJackPotOpenType OnceJackPotBarOpen { get; set; }
+    //全移动条
+    string m_ALLTopCollectName = string.Empty;
+    public string V_ALLTopCollectName
+    {
+        get { return m_ALLTopCollectName; }
+        set { m_ALLTopCollectName = value; }
+    }
+    //全奖池
+    string m_ALLjackPotName = string.Empty;
+    public string V_ALLjackPotName
+    {
+        get { return m_ALLjackPotName; }
+        set { m_ALLjackPotName = value; }
+    }
+    //单奖池
+    string m_OneJackPotName = string.Empty;
+    public string V_OneJackPotName
+    {
+        get { return m_OneJackPotName; }
+        set { m_OneJackPotName = value; }
+    }
+    //单奖池收集
+    bool m_IfOneJackPotCollect;
+    public bool V_IfOneJackPotCollect
+    {
+        get { return m_IfOneJackPotCollect; }
+        set { m_IfOneJackPotCollect = value; }
+    }
+    //单奖池中奖
+    bool m_IfOneJackPotBonus;
+    public bool V_IfOneJackPotBonus
+    {
+        get { return m_IfOneJackPotBonus; }
+        set { m_IfOneJackPotBonus = value; }
+    }
+    //收集标题
+    EM_CollectTitle m_CollectTitle;
+    public EM_CollectTitle CollectTitle
+    {
+        get { return m_CollectTitle; }
+        set { m_CollectTitle = value; }
+    }
+    //单奖池条的打开方式
+    EM_OnceJackPotOpenType m_OnceJackPotBarOpen;
+    public EM_OnceJackPotOpenType OnceJackPotBarOpen
+    {
+        get { return m_OnceJackPotBarOpen; }
+        set { m_OnceJackPotBarOpen = value; }
+    }
     public bool m_hasCollectSprite;
     public bool m_hasOnceJackPotCollect;
     public bool jackPotCollectFlag;
-    public string M_RandomActivityType { get; set; } = string.Empty;
-    public bool RandomActivityOnce { get; set; } = true;
-    public string V_Respin { get; set; } = string.Empty;
-    public bool V_IfRespin { get; set; }
-    public string V_HotSymbol { get; set; } = string.Empty;
-    public bool V_IfHotSymbolOnce { get; set; }
-    public string V_CompassWild { get; set; } = string.Empty;
-    public bool V_IfCompassWild { get; set; }
-    public string V_NtoNWild { get; set; } = string.Empty;
-    public bool V_IfNtoNWild { get; set; }
-    public string V_MiddleBigIcon { get; set; } = string.Empty;
-    public bool V_IfMiddleBigIcon { get; set; }
-    public string V_Reveal { get; set; } = string.Empty;
-    public bool V_IfReveal { get; set; }
-    public string V_PositionBonus { get; set; } = string.Empty;
-    public bool V_IfPositionBonusOnce { get; set; }
-    public bool V_DragonsValue { get; set; }
-    public bool V_IsNeedChangeWild { get; set; }
-    public bool V_IsNeedChangeWild2 { get; set; }
-    public bool V_IsNeedBigRankWild { get; set; }
-    public bool V_PlayCombMovie { get; set; }
-    public int V_BigIconVideo { get; set; }
-    public EM_BigAdminType V_BigIconAdminType { get; set; }
-    public EM_IconBlockType V_IconBlock { get; set; }
-    public string V_StandWildPos { get; set; } = string.Empty;
-    public string V_StartStandWildPos { get; set; } = string.Empty;
-    public string V_FreeSpinAniPos { get; set; } = string.Empty;
-    public string V_FreeSpinTurn { get; set; } = string.Empty;
-    public bool V_IfTurntableFreeSpin { get; set; }
-    public bool V_IfStartAddProp { get; set; }
+    //随机活动类型
+    string m_RandomActivityType = string.Empty;
+    public string M_RandomActivityType
+    {
+        get { return m_RandomActivityType; }
+        set { m_RandomActivityType = value; }
+    }
+    //随机活动只显示一次
+    bool m_RandomActivityOnce = true;
+    public bool RandomActivityOnce
+    {
+        get { return m_RandomActivityOnce; }
+        set { m_RandomActivityOnce = value; }
+    }
+    //Respin: 剩余次数_总次数
+    string m_Respin = string.Empty;
+    public string V_Respin
+    {
+        get { return m_Respin; }
+        set { m_Respin = value; }
+    }
+    //在Respin中
+    bool m_IfRespin;
+    public bool V_IfRespin
+    {
+        get { return m_IfRespin; }
+        set { m_IfRespin = value; }
+    }
+    //热图标玩法
+    string m_HotSymbol = string.Empty;
+    public string V_HotSymbol
+    {
+        get { return m_HotSymbol; }
+        set { m_HotSymbol = value; }
+    }
+    //本次Spin播放热图标
+    bool m_IfHotSymbolOnce;
+    public bool V_IfHotSymbolOnce
+    {
+        get { return m_IfHotSymbolOnce; }
+        set { m_IfHotSymbolOnce = value; }
+    }
+    //罗盘Wild玩法
+    string m_CompassWild = string.Empty;
+    public string V_CompassWild
+    {
+        get { return m_CompassWild; }
+        set { m_CompassWild = value; }
+    }
+    //本次Spin播放罗盘Wild
+    bool m_IfCompassWild;
+    public bool V_IfCompassWild
+    {
+        get { return m_IfCompassWild; }
+        set { m_IfCompassWild = value; }
+    }
+    //N变N Wild玩法
+    string m_NtoNWild = string.Empty;
+    public string V_NtoNWild
+    {
+        get { return m_NtoNWild; }
+        set { m_NtoNWild = value; }
+    }
+    //本次Spin播放N变N Wild
+    bool m_IfNtoNWild;
+    public bool V_IfNtoNWild
+    {
+        get { return m_IfNtoNWild; }
+        set { m_IfNtoNWild = value; }
+    }
+    //中间变大图标玩法
+    string m_MiddleBigIcon = string.Empty;
+    public string V_MiddleBigIcon
+    {
+        get { return m_MiddleBigIcon; }
+        set { m_MiddleBigIcon = value; }
+    }
+    //本次Spin播放中间变大图标
+    bool m_IfMiddleBigIcon;
+    public bool V_IfMiddleBigIcon
+    {
+        get { return m_IfMiddleBigIcon; }
+        set { m_IfMiddleBigIcon = value; }
+    }
+    //神秘图标玩法
+    string m_Reveal = string.Empty;
+    public string V_Reveal
+    {
+        get { return m_Reveal; }
+        set { m_Reveal = value; }
+    }
+    //本次Spin播放神秘图标
+    bool m_IfReveal;
+    public bool V_IfReveal
+    {
+        get { return m_IfReveal; }
+        set { m_IfReveal = value; }
+    }
+    //位置奖励玩法
+    string m_PositionBonus = string.Empty;
+    public string V_PositionBonus
+    {
+        get { return m_PositionBonus; }
+        set { m_PositionBonus = value; }
+    }
+    //本次Spin播放位置奖励
+    bool m_IfPositionBonusOnce;
+    public bool V_IfPositionBonusOnce
+    {
+        get { return m_IfPositionBonusOnce; }
+        set { m_IfPositionBonusOnce = value; }
+    }
+    //播放龙的动画
+    bool m_DragonsValue;
+    public bool V_DragonsValue
+    {
+        get { return m_DragonsValue; }
+        set { m_DragonsValue = value; }
+    }
+    //本次Spin变Wild
+    bool m_IsNeedChangeWild;
+    public bool V_IsNeedChangeWild
+    {
+        get { return m_IsNeedChangeWild; }
+        set { m_IsNeedChangeWild = value; }
+    }
+    //本次Spin图标变Wild
+    bool m_IsNeedChangeWild2;
+    public bool V_IsNeedChangeWild2
+    {
+        get { return m_IsNeedChangeWild2; }
+        set { m_IsNeedChangeWild2 = value; }
+    }
+    //本次Spin大Wild
+    bool m_IsNeedBigRankWild;
+    public bool V_IsNeedBigRankWild
+    {
+        get { return m_IsNeedBigRankWild; }
+        set { m_IsNeedBigRankWild = value; }
+    }
+    //本次Spin播放组合动画
+    bool m_PlayCombMovie;
+    public bool V_PlayCombMovie
+    {
+        get { return m_PlayCombMovie; }
+        set { m_PlayCombMovie = value; }
+    }
+    //大图标播放视频(1时)
+    int m_BigIconVideo;
+    public int V_BigIconVideo
+    {
+        get { return m_BigIconVideo; }
+        set { m_BigIconVideo = value; }
+    }
+    //大图标动画类型
+    EM_BigAdminType m_BigIconAdminType;
+    public EM_BigAdminType V_BigIconAdminType
+    {
+        get { return m_BigIconAdminType; }
+        set { m_BigIconAdminType = value; }
+    }
+    //图标方块类型
+    EM_IconBlockType m_IconBlock;
+    public EM_IconBlockType V_IconBlock
+    {
+        get { return m_IconBlock; }
+        set { m_IconBlock = value; }
+    }
+    //本次固定Wild的位置
+    string m_StandWildPos = string.Empty;
+    public string V_StandWildPos
+    {
+        get { return m_StandWildPos; }
+        set { m_StandWildPos = value; }
+    }
+    //开始时固定Wild的位置
+    string m_StartStandWildPos = string.Empty;
+    public string V_StartStandWildPos
+    {
+        get { return m_StartStandWildPos; }
+        set { m_StartStandWildPos = value; }
+    }
+    //FreeSpin动画的位置
+    string m_FreeSpinAniPos = string.Empty;
+    public string V_FreeSpinAniPos
+    {
+        get { return m_FreeSpinAniPos; }
+        set { m_FreeSpinAniPos = value; }
+    }
+    //FreeSpin转盘玩法
+    string m_FreeSpinTurn = string.Empty;
+    public string V_FreeSpinTurn
+    {
+        get { return m_FreeSpinTurn; }
+        set { m_FreeSpinTurn = value; }
+    }
+    //打开FreeSpin转盘
+    bool m_IfTurntableFreeSpin;
+    public bool V_IfTurntableFreeSpin
+    {
+        get { return m_IfTurntableFreeSpin; }
+        set { m_IfTurntableFreeSpin = value; }
+    }
+    //打开得到道具的弹窗
+    bool m_IfStartAddProp;
+    public bool V_IfStartAddProp
+    {
+        get { return m_IfStartAddProp; }
+        set { m_IfStartAddProp = value; }
+    }
     //每日任务完成的奖励
     public long V_DailyBarBonusAll
     {
@@ -484,17 +767,59 @@ public partial class SlotsMachineDB
         set { m_DailyBarBonusAll = (int)value; }
     }
 
-    public string V_SpecShowImg { get; set; } = string.Empty;
-    public string V_MiniGameNameEffOnce { get; set; } = string.Empty;
-    public string V_Mulitiply { get; set; } = string.Empty;
-    public string V_SpinBonus { get; set; } = string.Empty;
+    //特殊玩法的提示图
+    string m_SpecShowImg = string.Empty;
+    public string V_SpecShowImg
+    {
+        get { return m_SpecShowImg; }
+        set { m_SpecShowImg = value; }
+    }
+    //小游戏开始画面
+    string m_MiniGameNameEffOnce = string.Empty;
+    public string V_MiniGameNameEffOnce
+    {
+        get { return m_MiniGameNameEffOnce; }
+        set { m_MiniGameNameEffOnce = value; }
+    }
+    //倍数玩法
+    string m_Mulitiply = string.Empty;
+    public string V_Mulitiply
+    {
+        get { return m_Mulitiply; }
+        set { m_Mulitiply = value; }
+    }
+    //赠送玩法
+    string m_SpinBonusName = string.Empty;
+    public string V_SpinBonus
+    {
+        get { return m_SpinBonusName; }
+        set { m_SpinBonusName = value; }
+    }
     //奖池: 本次Spin中了奖池
-    public bool V_JackPotValue { get; set; }
+    bool m_JackPotValue;
+    public bool V_JackPotValue
+    {
+        get { return m_JackPotValue; }
+        set { m_JackPotValue = value; }
+    }
     //道具: Wild道具变成Wild的位置, 金币翻倍
     List<int> m_UseWildResult = new List<int>();
     public List<int> V_UseWildResult { get { return m_UseWildResult; } }
-    public bool V_IfWildProp { get; set; }
-    public int V_UseDoubleCoinResult { get; set; }
+    //本次Spin用了Wild道具
+    bool m_IfWildProp;
+    public bool V_IfWildProp
+    {
+        get { return m_IfWildProp; }
+        set { m_IfWildProp = value; }
+    }
+    //金币翻倍的结果
+    int m_UseDoubleCoinResult;
+    public int V_UseDoubleCoinResult
+    {
+        get { return m_UseDoubleCoinResult; }
+        set { m_UseDoubleCoinResult = value; }
+    }
+
     public void F_UseProp(bool isWild)
     {
         if (isWild)
@@ -523,7 +848,12 @@ public partial class SlotsMachineDB
         V_IfWildProp = m_UseWildResult.Count > 0;
         V_UseDoubleCoinResult = root.Attributes["dc"] != null ? int.Parse(root.Attributes["dc"].Value) : 0;
         //进入排行榜 rank="1,2,3": 大奖, 等级, FreeSpin(AddRank的类型)
-        List<string> rank = new List<string>((Attr(root, "rank") ?? string.Empty).Split(','));
+        string v = Attr(root, "rank");
+        if (v == null)
+        {
+            v = string.Empty;
+        }
+        List<string> rank = new List<string>(v.Split(','));
         m_IfTopBigWin = rank.Contains("1");
         m_IfTopLevel = rank.Contains("2");
         m_IfTopFreeSpin = rank.Contains("3");
@@ -541,7 +871,12 @@ public partial class SlotsMachineDB
     /// </summary>
     private void ReadSpinEffect(XmlNode root)
     {
-        List<string> fx = new List<string>((Attr(root, "fx") ?? string.Empty).Split(','));
+        string v = Attr(root, "fx");
+        if (v == null)
+        {
+            v = string.Empty;
+        }
+        List<string> fx = new List<string>(v.Split(','));
         V_IfHotSymbolOnce = fx.Contains("HotSymbol");
         V_IfCompassWild = fx.Contains("CompassWild");
         V_IfNtoNWild = fx.Contains("NtoNWild");
@@ -553,11 +888,21 @@ public partial class SlotsMachineDB
         V_IsNeedBigRankWild = fx.Contains("BigRankWild");
         V_PlayCombMovie = fx.Contains("Movie");
         m_IfFreeSpinTurn = fx.Contains("FreeSpinTurn");
-        string[] t = (Attr(root, "it") ?? "0_0").Split('_');
+        v = Attr(root, "it");
+        if (v == null)
+        {
+            v = "0_0";
+        }
+        string[] t = v.Split('_');
         V_BigIconAdminType = (EM_BigAdminType)int.Parse(t[0]);
         V_IconBlock = (EM_IconBlockType)int.Parse(t[1]);
         //没有开始画面时全为空
-        t = (Attr(root, "fss") ?? "_______").Split('_');
+        v = Attr(root, "fss");
+        if (v == null)
+        {
+            v = "_______";
+        }
+        t = v.Split('_');
         V_FreeSpinStartBg = t[0];
         V_FreeSpinStartPosNum = t[1];
         V_FreeSpinStartPosButton = t[2];
@@ -573,7 +918,11 @@ public partial class SlotsMachineDB
     //面板与图标
     public EM_SlotPanelType V_SlotPanel { get { return m_SlotPanel; } }
     //大奖弹窗的图标图集: st中的SlotIcon_图集_..
-    public List<string> V_SlotIcon { get; } = new List<string>();
+    List<string> m_SlotIcon = new List<string>();
+    public List<string> V_SlotIcon
+    {
+        get { return m_SlotIcon; }
+    }
     public List<int> V_SlotsIconNumLow { get { return m_SlotsIconNumLow; } }
     public List<int> V_SlotsIconNumHigh { get { return m_SlotsIconNumHigh; } }
     public Dictionary<int, int> V_AddIconDList { get { return m_AddIconDList; } }
@@ -610,21 +959,88 @@ public partial class SlotsMachineDB
     }
 
     //大奖
-    public int V_BeforeBigWinEff { get; set; } = -1;
+    //大奖前的特效序号(没有时-1)
+    int m_BeforeBigWinEff = -1;
+    public int V_BeforeBigWinEff
+    {
+        get { return m_BeforeBigWinEff; }
+        set { m_BeforeBigWinEff = value; }
+    }
     public bool m_BigWinShow;
     //FreeSpin开始画面(关卡资源中的特效与图)
-    public string V_FreeSpinResNameEffOnce { get; set; } = string.Empty;
-    public string V_FreeSpinResNameEffOnceOld { get; set; } = string.Empty;
-    public string V_FreeSpinRetrigger { get; set; } = string.Empty;
-    public string V_FreeSpinRetriggerNum { get; set; } = string.Empty;
-    public string V_FreeSpinStartBg { get; set; } = string.Empty;
-    public string V_FreeSpinStartPosNum { get; set; } = string.Empty;
-    public string V_FreeSpinStartPosButton { get; set; } = string.Empty;
-    public string V_FreeSpinStartPosLab { get; set; } = string.Empty;
+    //特效
+    string m_FreeSpinResNameEffOnce = string.Empty;
+    public string V_FreeSpinResNameEffOnce
+    {
+        get { return m_FreeSpinResNameEffOnce; }
+        set { m_FreeSpinResNameEffOnce = value; }
+    }
+    //分两段播放的特效
+    string m_FreeSpinResNameEffOnceOld = string.Empty;
+    public string V_FreeSpinResNameEffOnceOld
+    {
+        get { return m_FreeSpinResNameEffOnceOld; }
+        set { m_FreeSpinResNameEffOnceOld = value; }
+    }
+    //再触发图
+    string m_FreeSpinRetrigger = string.Empty;
+    public string V_FreeSpinRetrigger
+    {
+        get { return m_FreeSpinRetrigger; }
+        set { m_FreeSpinRetrigger = value; }
+    }
+    //再触发次数的位置
+    string m_FreeSpinRetriggerNum = string.Empty;
+    public string V_FreeSpinRetriggerNum
+    {
+        get { return m_FreeSpinRetriggerNum; }
+        set { m_FreeSpinRetriggerNum = value; }
+    }
+    //背景图
+    string m_FreeSpinStartBg = string.Empty;
+    public string V_FreeSpinStartBg
+    {
+        get { return m_FreeSpinStartBg; }
+        set { m_FreeSpinStartBg = value; }
+    }
+    //次数的位置
+    string m_FreeSpinStartPosNum = string.Empty;
+    public string V_FreeSpinStartPosNum
+    {
+        get { return m_FreeSpinStartPosNum; }
+        set { m_FreeSpinStartPosNum = value; }
+    }
+    //按钮的位置
+    string m_FreeSpinStartPosButton = string.Empty;
+    public string V_FreeSpinStartPosButton
+    {
+        get { return m_FreeSpinStartPosButton; }
+        set { m_FreeSpinStartPosButton = value; }
+    }
+    //标签的位置
+    string m_FreeSpinStartPosLab = string.Empty;
+    public string V_FreeSpinStartPosLab
+    {
+        get { return m_FreeSpinStartPosLab; }
+        set { m_FreeSpinStartPosLab = value; }
+    }
     //FreeSpin选择: 类型(0次数 1金币+次数 2一次性Wild), 特效, 选择后随下次spin发送
     public int V_FreeSpinSelectType { get { return m_FreeSpinSelectType; } }
-    public int V_FreeSpinSelectEffType { get; set; }
-    public string V_LineMultipe { get; set; } = string.Empty;
+    //FreeSpin选择的特效
+    int m_FreeSpinSelectEffType;
+    public int V_FreeSpinSelectEffType
+    {
+        get { return m_FreeSpinSelectEffType; }
+        set { m_FreeSpinSelectEffType = value; }
+    }
+    //线倍数玩法
+    string m_LineMultipe = string.Empty;
+    public string V_LineMultipe
+    {
+        get { return m_LineMultipe; }
+        set { m_LineMultipe = value; }
+    }
+
     public void SetSellectFreeSpin(int index)
     {
         m_SendFreeSpinSelect = index;
@@ -636,48 +1052,203 @@ public partial class SlotsMachineDB
     }
 
     //转盘: 类型, 结果格, 五格奖励
-    public string V_TurntableType { get; set; } = string.Empty;
-    public int V_TurntableScattarResult { get; set; } = -1;
-    public List<int> V_TurntableScattarList { get; set; } = new List<int>();
-    public bool V_IfTurntableScattar { get; set; }
+    //转盘类型
+    string m_TurntableType = string.Empty;
+    public string V_TurntableType
+    {
+        get { return m_TurntableType; }
+        set { m_TurntableType = value; }
+    }
+    //转盘结果格(没有时-1)
+    int m_TurntableScattarResult = -1;
+    public int V_TurntableScattarResult
+    {
+        get { return m_TurntableScattarResult; }
+        set { m_TurntableScattarResult = value; }
+    }
+    //转盘五格奖励
+    List<int> m_TurntableScattarList = new List<int>();
+    public List<int> V_TurntableScattarList
+    {
+        get { return m_TurntableScattarList; }
+        set { m_TurntableScattarList = value; }
+    }
+    //打开转盘
+    bool m_IfTurntableScattar;
+    public bool V_IfTurntableScattar
+    {
+        get { return m_IfTurntableScattar; }
+        set { m_IfTurntableScattar = value; }
+    }
     //钻石收集奖励
-    public string V_DiamondBarName { get; set; } = string.Empty;
-    public string V_DiamondBonusName { get; set; } = string.Empty;
+    //钻石收集条
+    string m_DiamondBarName = string.Empty;
+    public string V_DiamondBarName
+    {
+        get { return m_DiamondBarName; }
+        set { m_DiamondBarName = value; }
+    }
+    //钻石收集奖励名
+    string m_DiamondBonusName = string.Empty;
+    public string V_DiamondBonusName
+    {
+        get { return m_DiamondBonusName; }
+        set { m_DiamondBonusName = value; }
+    }
     //双奖池选择
     public List<int> V_DoubleJackPotIconList { get { return m_DoubleJackPotIconList; } }
     public int V_SelectedDoubleJackPot { get { return m_SelectedDoubleJackPot; } set { m_SelectedDoubleJackPot = value; } }
     //高额下注提示不再显示
-    public bool HighRollerOnce { get; set; }
+    bool m_HighRollerOnce;
+    public bool HighRollerOnce
+    {
+        get { return m_HighRollerOnce; }
+        set { m_HighRollerOnce = value; }
+    }
     //收集任务: 掉落的图, 掉落, 任务完成
-    public string V_DropName { get; set; } = string.Empty;
-    public bool V_IfDropCollect { get; set; }
-    public bool V_IfCollectMissionBonus { get; set; }
+    //掉落的图
+    string m_DropName = string.Empty;
+    public string V_DropName
+    {
+        get { return m_DropName; }
+        set { m_DropName = value; }
+    }
+    //收集任务掉落
+    bool m_IfDropCollect;
+    public bool V_IfDropCollect
+    {
+        get { return m_IfDropCollect; }
+        set { m_IfDropCollect = value; }
+    }
+    //收集任务完成
+    bool m_IfCollectMissionBonus;
+    public bool V_IfCollectMissionBonus
+    {
+        get { return m_IfCollectMissionBonus; }
+        set { m_IfCollectMissionBonus = value; }
+    }
     //TimeBar奖励: 收集, 额外, 合计
-    public long V_TimeBarBonusC { get; set; }
-    public long V_TimeBarBonusT { get; set; }
-    public long V_TimeBarBonusAll { get; set; }
+    //TimeBar收集奖励
+    long m_TimeBarBonusC;
+    public long V_TimeBarBonusC
+    {
+        get { return m_TimeBarBonusC; }
+        set { m_TimeBarBonusC = value; }
+    }
+    //TimeBar额外奖励
+    long m_TimeBarBonusT;
+    public long V_TimeBarBonusT
+    {
+        get { return m_TimeBarBonusT; }
+        set { m_TimeBarBonusT = value; }
+    }
+    //TimeBar合计奖励
+    long m_TimeBarBonusAll;
+    public long V_TimeBarBonusAll
+    {
+        get { return m_TimeBarBonusAll; }
+        set { m_TimeBarBonusAll = value; }
+    }
     //Respin剩余次数(关卡没有Respin时为-1)
     public int V_RespinNum { get { return m_NowMission.RespinAll > 0 ? m_NowMission.RespinNum : -1; } set { m_NowMission.RespinNum = value; } }
     public int V_RespinAll { get { return m_NowMission.RespinAll; } }
-    public string V_RespinLab { get; set; } = string.Empty;
+    //Respin标签
+    string m_RespinLab = string.Empty;
+    public string V_RespinLab
+    {
+        get { return m_RespinLab; }
+        set { m_RespinLab = value; }
+    }
     //全奖池: 奖励类型(""无 "0"全奖池 "1"单奖池), 中奖时的奖池值
-    public string V_AllJackPotBonusType { get; set; } = string.Empty;
-    public int V_OneJackPotBonusType { get; set; }
-    public long V_OneJackPotBonusValue { get; set; }
-    public List<long> V_JackPotOld { get; set; } = new List<long>();
+    //全奖池奖励类型
+    string m_AllJackPotBonusType = string.Empty;
+    public string V_AllJackPotBonusType
+    {
+        get { return m_AllJackPotBonusType; }
+        set { m_AllJackPotBonusType = value; }
+    }
+    //单奖池奖励类型
+    int m_OneJackPotBonusType;
+    public int V_OneJackPotBonusType
+    {
+        get { return m_OneJackPotBonusType; }
+        set { m_OneJackPotBonusType = value; }
+    }
+    //单奖池奖励
+    long m_OneJackPotBonusValue;
+    public long V_OneJackPotBonusValue
+    {
+        get { return m_OneJackPotBonusValue; }
+        set { m_OneJackPotBonusValue = value; }
+    }
+    //中奖时的奖池值
+    List<long> m_JackPotOld = new List<long>();
+    public List<long> V_JackPotOld
+    {
+        get { return m_JackPotOld; }
+        set { m_JackPotOld = value; }
+    }
     public bool allJackPotPlaying;
     //移动条: 进度, 奖励, 中奖图标位置, 小游戏倍数, 奖励金币/FreeSpin
     public float AllTopCollectNum { get { return m_NowMission.AllTopCollectNum; } }
     public float NowTopCollectNum { get { return m_NowMission.NowTopCollectNum; } }
     public int RewardTopCollectNum { get { return m_NowMission.RewardTopCollectNum; } }
-    public int StartRewardTopCollectNum { get; set; }
-    public bool HasTopCollect { get; set; }
-    public string[] TopCollectIconPos { get; set; } = new string[0];
-    public List<int> TopCollectMinigame { get; set; } = new List<int>();
-    public long RewardCoins { get; set; }
-    public long OnlyRewardCoins { get; set; }
-    public int FreeSpinNum { get; set; }
-    public float FreeSpinMult { get; set; }
+    //移动条奖励类型
+    int m_StartRewardTopCollectNum;
+    public int StartRewardTopCollectNum
+    {
+        get { return m_StartRewardTopCollectNum; }
+        set { m_StartRewardTopCollectNum = value; }
+    }
+    //移动条中奖
+    bool m_HasTopCollect;
+    public bool HasTopCollect
+    {
+        get { return m_HasTopCollect; }
+        set { m_HasTopCollect = value; }
+    }
+    //移动条中奖图标位置
+    string[] m_TopCollectIconPos = new string[0];
+    public string[] TopCollectIconPos
+    {
+        get { return m_TopCollectIconPos; }
+        set { m_TopCollectIconPos = value; }
+    }
+    //移动条小游戏倍数
+    List<int> m_TopCollectMinigame = new List<int>();
+    public List<int> TopCollectMinigame
+    {
+        get { return m_TopCollectMinigame; }
+        set { m_TopCollectMinigame = value; }
+    }
+    //移动条奖励金币
+    long m_RewardCoins;
+    public long RewardCoins
+    {
+        get { return m_RewardCoins; }
+        set { m_RewardCoins = value; }
+    }
+    //移动条只有金币的奖励
+    long m_OnlyRewardCoins;
+    public long OnlyRewardCoins
+    {
+        get { return m_OnlyRewardCoins; }
+        set { m_OnlyRewardCoins = value; }
+    }
+    //移动条奖励FreeSpin次数
+    int m_FreeSpinNum;
+    public int FreeSpinNum
+    {
+        get { return m_FreeSpinNum; }
+        set { m_FreeSpinNum = value; }
+    }
+    //移动条FreeSpin的下注
+    float m_FreeSpinMult;
+    public float FreeSpinMult
+    {
+        get { return m_FreeSpinMult; }
+        set { m_FreeSpinMult = value; }
+    }
     public float m_selMultLast;
     //赔率表: 各页背景, 结束页, 左右按钮(关卡资源包中的图名, 以关卡名开头)
     public class PlayerTableInfo
@@ -705,19 +1276,21 @@ public partial class SlotsMachineDB
     //spin返回中弹窗用到的数据
     private void ReadPopupResult(XmlNode root)
     {
-        string v;
-        V_BeforeBigWinEff = (v = Attr(root, "bbw")) != null ? int.Parse(v) : -1;
+        string v = Attr(root, "bbw");
+        V_BeforeBigWinEff = v != null ? int.Parse(v) : -1;
         //转盘 turn="类型_结果_奖励,奖励,.."
-        if ((v = Attr(root, "turn")) != null)
+        v = Attr(root, "turn");
+        if (v != null)
         {
             string[] t = v.Split('_');
             V_TurntableType = t[0];
             V_TurntableScattarResult = int.Parse(t[1]);
-            V_TurntableScattarList = new List<string>(t[2].Split(',')).ConvertAll(int.Parse);
+            V_TurntableScattarList = ToIntList(t[2]);
             V_IfTurntableScattar = true;
         }
         //钻石收集满 dia="收集条_收集数_奖励[_奖励名]"
-        if ((v = Attr(root, "dia")) != null)
+        v = Attr(root, "dia");
+        if (v != null)
         {
             string[] t = v.Split('_');
             V_DiamondBarName = t[0];
@@ -729,19 +1302,22 @@ public partial class SlotsMachineDB
         }
         //双奖池 djp="位置,位置"
         m_DoubleJackPotIconList.Clear();
-        if ((v = Attr(root, "djp")) != null)
+        v = Attr(root, "djp");
+        if (v != null)
         {
-            m_DoubleJackPotIconList.AddRange(new List<string>(v.Split(',')).ConvertAll(int.Parse));
+            m_DoubleJackPotIconList.AddRange(ToIntList(v));
         }
         //收集任务 drop="图名" cmb="1"
-        if ((v = Attr(root, "drop")) != null)
+        v = Attr(root, "drop");
+        if (v != null)
         {
             V_DropName = v;
             V_IfDropCollect = true;
         }
         V_IfCollectMissionBonus = Attr(root, "cmb") != null;
         //TimeBar tb="收集_额外_合计"
-        if ((v = Attr(root, "tb")) != null)
+        v = Attr(root, "tb");
+        if (v != null)
         {
             string[] t = v.Split('_');
             V_TimeBarBonusC = long.Parse(t[0]);
@@ -750,7 +1326,12 @@ public partial class SlotsMachineDB
             m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly(V_TimeBarBonusAll);   //奖励记入金币(动画由弹窗发)
         }
         //Respin respin="剩余次数_总次数"(触发的一次也算在总次数中), 没有时不在Respin中
-        V_Respin = Attr(root, "respin") ?? string.Empty;
+        v = Attr(root, "respin");
+        if (v == null)
+        {
+            v = string.Empty;
+        }
+        V_Respin = v;
         V_IfRespin = V_Respin != string.Empty;
         if (V_IfRespin)
         {
@@ -758,21 +1339,23 @@ public partial class SlotsMachineDB
             m_NowMission.RespinAll = int.Parse(V_Respin.Split('_')[1]);
         }
         //全奖池 ajp="类型_奖励_奖励类型_钻石,钻石,..[_单奖池类型_单奖池奖励]"
-        if ((v = Attr(root, "ajp")) != null)
+        v = Attr(root, "ajp");
+        if (v != null)
         {
             string[] t = v.Split('_');
             V_JackPotOld = new List<long>(m_NowMission.AllJackPot);
             m_NowMission.AllJackPotType = int.Parse(t[0]);
             m_NowMission.AllJackPotBonus = long.Parse(t[1]);
             V_AllJackPotBonusType = t[2];
-            m_NowMission.AllJackPotDia = t[3] == string.Empty ? new List<int>() : new List<string>(t[3].Split(',')).ConvertAll(int.Parse);
+            m_NowMission.AllJackPotDia = t[3] == string.Empty ? new List<int>() : ToIntList(t[3]);
             V_OneJackPotBonusType = t.Length > 5 ? int.Parse(t[4]) : 0;
             V_OneJackPotBonusValue = t.Length > 5 ? long.Parse(t[5]) : 0;
             allJackPotPlaying = true;
             m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly(m_NowMission.AllJackPotBonus);   //奖励记入金币(动画由弹窗发)
         }
         //移动条 top="进度_奖励格_奖励类型_位置,位置_金币_FreeSpin_小游戏倍数,..[_FreeSpin的下注]"
-        if ((v = Attr(root, "top")) != null)
+        v = Attr(root, "top");
+        if (v != null)
         {
             string[] t = v.Split('_');
             m_NowMission.NowTopCollectNum = float.Parse(t[0]);
@@ -781,57 +1364,106 @@ public partial class SlotsMachineDB
             TopCollectIconPos = t[3].Split(',');
             RewardCoins = OnlyRewardCoins = long.Parse(t[4]);
             FreeSpinNum = int.Parse(t[5]);
-            TopCollectMinigame = t[6] == string.Empty ? new List<int>() : new List<string>(t[6].Split(',')).ConvertAll(int.Parse);
+            TopCollectMinigame = t[6] == string.Empty ? new List<int>() : ToIntList(t[6]);
             FreeSpinMult = t.Length > 7 ? float.Parse(t[7]) : 0;
             HasTopCollect = true;
         }
         //FreeSpin选择 sel="类型_特效_序号,..._次数,..._金币,..."
-        if ((v = Attr(root, "sel")) != null)
+        v = Attr(root, "sel");
+        if (v != null)
         {
             string[] t = v.Split('_');
             m_FreeSpinSelectType = int.Parse(t[0]);
             V_FreeSpinSelectEffType = int.Parse(t[1]);
-            m_NowMission.m_SellectFreeSpinIndexOne = new List<string>(t[2].Split(',')).ConvertAll(int.Parse);
-            m_NowMission.m_SellectFreeSpinNumOne = new List<string>(t[3].Split(',')).ConvertAll(int.Parse);
-            m_NowMission.m_SellectFreeSpinBonusOne = new List<string>(t[4].Split(',')).ConvertAll(long.Parse);
+            m_NowMission.m_SellectFreeSpinIndexOne = ToIntList(t[2]);
+            m_NowMission.m_SellectFreeSpinNumOne = ToIntList(t[3]);
+            List<long> bonus = new List<long>();
+            foreach (string num in t[4].Split(','))
+            {
+                bonus.Add(long.Parse(num));
+            }
+            m_NowMission.m_SellectFreeSpinBonusOne = bonus;
             m_IsSellectFreeSpin = true;
         }
         //升级开放的新关卡 open="关卡名"
-        m_ControlMgr.m_DBMgr.m_LvDB.V_LvUpOpenMission = Attr(root, "open") ?? string.Empty;
+        v = Attr(root, "open");
+        if (v == null)
+        {
+            v = string.Empty;
+        }
+        m_ControlMgr.m_DBMgr.m_LvDB.V_LvUpOpenMission = v;
     }
 
     private static string Attr(XmlNode node, string name)
     {
         return node.Attributes[name] == null ? null : node.Attributes[name].Value;
     }
+
+    //以,分隔的整数
+    private static List<int> ToIntList(string text)
+    {
+        List<int> list = new List<int>();
+        foreach (string num in text.Split(','))
+        {
+            list.Add(int.Parse(num));
+        }
+        return list;
+    }
     #endregion
 
     #region 道具与通用弹窗
     //转动得到的道具(1001=wild 1002=double), 数量, 是否道具引导
-    public int V_AddPropType { get; set; }
-    public int V_AddPropValue { get; set; }
-    public bool V_IfGuidProp { get; set; }
+    //得到的道具类型
+    int m_AddPropType;
+    public int V_AddPropType
+    {
+        get { return m_AddPropType; }
+        set { m_AddPropType = value; }
+    }
+    //得到的道具数量
+    int m_AddPropValue;
+    public int V_AddPropValue
+    {
+        get { return m_AddPropValue; }
+        set { m_AddPropValue = value; }
+    }
+    //道具引导
+    bool m_IfGuidProp;
+    public bool V_IfGuidProp
+    {
+        get { return m_IfGuidProp; }
+        set { m_IfGuidProp = value; }
+    }
     //spin返回中通用弹窗的数据: 评价金币 rate, 随机活动 ract, 每日任务 task, 升级 lvup(道具 prop="类型_数量[_1为道具引导]")
     private void ReadCommonPopup(XmlNode root)
     {
-        string v;
-        if ((v = Attr(root, "rate")) != null) m_ControlMgr.m_DBMgr.m_SettingDB.V_RateCoins = int.Parse(v);
+        string v = Attr(root, "rate");
+        if (v != null)
+        {
+            m_ControlMgr.m_DBMgr.m_SettingDB.V_RateCoins = int.Parse(v);
+        }
         //新的随机活动显示一次
-        if ((v = Attr(root, "ract")) != null)
+        v = Attr(root, "ract");
+        if (v != null)
         {
             M_RandomActivityType = v;
             RandomActivityOnce = true;
         }
         //每日任务完成时奖励记入金币(动画由弹窗发)
-        if ((v = Attr(root, "task")) != null)
+        v = Attr(root, "task");
+        if (v != null)
         {
             DailyBar_CallBack(v);
             m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly(m_DailyBarBonusAll);
         }
         XmlNode lvup = root.SelectSingleNode("../lvup");
-        if (lvup == null) return;
+        if (lvup == null)
+        {
+            return;
+        }
         m_ControlMgr.m_DBMgr.m_LvDB.LvUp_CallBack(lvup);
-        if ((v = Attr(lvup, "prop")) != null)
+        v = Attr(lvup, "prop");
+        if (v != null)
         {
             V_AddPropType = int.Parse(v.Split('_')[0]);
             V_AddPropValue = int.Parse(v.Split('_')[1]);
