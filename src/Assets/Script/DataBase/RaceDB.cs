@@ -49,7 +49,12 @@ public class RaceDB : DataBase
     }
 
     //锦标赛奖励还没有加到金币动画
-    public bool V_GetRankBonus { get; set; }
+    bool m_GetRankBonus;
+    public bool V_GetRankBonus
+    {
+        get { return m_GetRankBonus; }
+        set { m_GetRankBonus = value; }
+    }
     //锦标赛中出现的随机活动类型
     public string M_RandomActivityType = string.Empty;
 }

@@ -47,14 +47,44 @@ public class SettingDB : DataBase
         public string PurchaseValue3 = string.Empty;
         public string PurchaseValue4 = string.Empty;
     }
+    //等级排名: 我和前后玩家的等级, 下一级的经验,奖励,下注
+    public class WinsLog
+    {
+        public int MyLevel;
+        public int LeftLevel;
+        public int RightLevel;
+        public string LeftName = string.Empty;
+        public string RightName = string.Empty;
+        public long NextLevelExp;
+        public long NextLevelBonus;
+        public long NextLevelBet;
+    }
+    //随机活动: 类型(1=购买 2=存钱猪 3=每日转盘 4=领奖 5=领奖后转盘), 图片, 按钮/关闭/金币/价格的位置(x, y, 宽/缩放x, 高/缩放y)
+    public class ActivityInfo2
+    {
+        public int type;
+        public string Id = string.Empty;
+        public string Pid = string.Empty;
+        public string Coins = "0";
+        public string Price = string.Empty;
+        public string ActiveImgAdd = string.Empty;
+        public string GotoImgAdd = string.Empty;
+        public string CloseImgAdd = string.Empty;
+        public Vector4 GotoInfo;
+        public Vector4 CloseInfo;
+        public Vector4 CoinsInfo;
+        public Vector4 PriceInfo;
+    }
+    //音效开关的值
+    public enum EM_SetStyle { Close }
+    //新手引导开关
+    public enum EM_CloseNoviceTipsStyle { Close, Show }
+    public enum EM_CloseNoviceTipsSecondStyle { Close, Show }
     #endregion
 
     XmlDocument m_xmlDoc = new XmlDocument { XmlResolver = null };
     List<ActivityInfo> m_ActivityList = new List<ActivityInfo>();
     List<NewsInfo> m_NewsList = new List<NewsInfo>();
-
-    //评价奖励标志(去评价时设置,回到游戏时领取)
-    public string RateBonus = string.Empty;
 
     #region PlayerPrefs存储的设置
     static int GetInt(string key, int def)
@@ -67,28 +97,131 @@ public class SettingDB : DataBase
         PlayerPrefs.SetInt(key, val);
     }
 
-    public int V_Effect { get { return GetInt("Effect", 1); } set { SetInt("Effect", value); } }
-    public string V_UsedUserId { get { return PlayerPrefs.GetString("UsedUserId", "0"); } set { PlayerPrefs.SetString("UsedUserId", value); } }
+    //音效开关
+    public int V_Effect
+    {
+        get { return GetInt("Effect", 1); }
+        set { SetInt("Effect", value); }
+    }
+    //上次登录的用户id
+    public string V_UsedUserId
+    {
+        get { return PlayerPrefs.GetString("UsedUserId", "0"); }
+        set { PlayerPrefs.SetString("UsedUserId", value); }
+    }
+    //Facebook账号, 昵称, 登录状态
     public string V_UsedFBId { get { return PlayerPrefs.GetString("UsedFBId", "0"); } }
     public string V_FBNickName { get { return PlayerPrefs.GetString("FBNickName", "0"); } }
     public int V_FBState { get { return GetInt("FBState", 0); } }
+    //看过的公告时间
     public string V_NewsTime { get { return PlayerPrefs.GetString("NewsTime", "0"); } }
-    public int V_LastShowGroup { get { return GetInt("LastShowGroup", 0); } set { SetInt("LastShowGroup", value); } }
+    //上次显示的关卡组
+    public int V_LastShowGroup
+    {
+        get { return GetInt("LastShowGroup", 0); }
+        set { SetInt("LastShowGroup", value); }
+    }
 
     //统计用的教程步骤(每步只记一次)
     public string V_TestInfo { get { return PlayerPrefs.GetString("TestInfo", "0"); } }
-    public bool V_TestSttep2 { get { return GetInt("TestSttep2", 1) == 1; } set { SetInt("TestSttep2", value ? 1 : 0); } }
-    public bool V_TestSttep3 { get { return GetInt("TestSttep3", 1) == 1; } set { SetInt("TestSttep3", value ? 1 : 0); } }
-    public bool V_TestSttep5 { get { return GetInt("TestSttep5", 1) == 1; } set { SetInt("TestSttep5", value ? 1 : 0); } }
-    public bool V_TestSttepRes { get { return GetInt("TestSttepRes", 1) == 1; } set { SetInt("TestSttepRes", value ? 1 : 0); } }
+    public bool V_TestSttep2
+    {
+        get { return GetInt("TestSttep2", 1) == 1; }
+        set { SetInt("TestSttep2", value ? 1 : 0); }
+    }
+    public bool V_TestSttep3
+    {
+        get { return GetInt("TestSttep3", 1) == 1; }
+        set { SetInt("TestSttep3", value ? 1 : 0); }
+    }
+    public bool V_TestSttep5
+    {
+        get { return GetInt("TestSttep5", 1) == 1; }
+        set { SetInt("TestSttep5", value ? 1 : 0); }
+    }
+    public bool V_TestSttepRes
+    {
+        get { return GetInt("TestSttepRes", 1) == 1; }
+        set { SetInt("TestSttepRes", value ? 1 : 0); }
+    }
 
     //新手引导
-    public int V_NoviceTips { get { return GetInt("NoviceTips", 0); } set { SetInt("NoviceTips", value); } }
-    public int V_IfNoviceTipsThird { get { return GetInt("IfNoviceTipsThird", 0); } set { SetInt("IfNoviceTipsThird", value); } }
-    public int V_NewNoviceTips { get { return GetInt("NewNoviceTips", 0); } set { SetInt("NewNoviceTips", value); } }
-    public int V_NewIfNoviceTips_00 { get { return GetInt("NewIfNoviceTips_00", 0); } set { SetInt("NewIfNoviceTips_00", value); } }
-    public int V_NewIfNoviceTips_3 { get { return GetInt("NewIfNoviceTips_3", 0); } set { SetInt("NewIfNoviceTips_3", value); } }
-    public int V_NewIfNoviceTips_7 { get { return GetInt("NewIfNoviceTips_7", 0); } set { SetInt("NewIfNoviceTips_7", value); } }
+    public int V_NoviceTips
+    {
+        get { return GetInt("NoviceTips", 0); }
+        set { SetInt("NoviceTips", value); }
+    }
+    public int V_IfNoviceTipsThird
+    {
+        get { return GetInt("IfNoviceTipsThird", 0); }
+        set { SetInt("IfNoviceTipsThird", value); }
+    }
+    public int V_NewNoviceTips
+    {
+        get { return GetInt("NewNoviceTips", 0); }
+        set { SetInt("NewNoviceTips", value); }
+    }
+    public int V_NewIfNoviceTips_00
+    {
+        get { return GetInt("NewIfNoviceTips_00", 0); }
+        set { SetInt("NewIfNoviceTips_00", value); }
+    }
+    public int V_NewIfNoviceTips_3
+    {
+        get { return GetInt("NewIfNoviceTips_3", 0); }
+        set { SetInt("NewIfNoviceTips_3", value); }
+    }
+    public int V_NewIfNoviceTips_7
+    {
+        get { return GetInt("NewIfNoviceTips_7", 0); }
+        set { SetInt("NewIfNoviceTips_7", value); }
+    }
+    public int V_NewIfNoviceTips_0
+    {
+        get { return GetInt("NewIfNoviceTips_0", 0); }
+        set { SetInt("NewIfNoviceTips_0", value); }
+    }
+    public int V_NewIfNoviceTips_5
+    {
+        get { return GetInt("NewIfNoviceTips_5", 0); }
+        set { SetInt("NewIfNoviceTips_5", value); }
+    }
+    public int V_NewIfNoviceTips_6
+    {
+        get { return GetInt("NewIfNoviceTips_6", 0); }
+        set { SetInt("NewIfNoviceTips_6", value); }
+    }
+    public int V_NewIfNoviceTips_10
+    {
+        get { return GetInt("NewIfNoviceTips_10", 0); }
+        set { SetInt("NewIfNoviceTips_10", value); }
+    }
+    public int V_NewIfNoviceTips_11
+    {
+        get { return GetInt("NewIfNoviceTips_11", 0); }
+        set { SetInt("NewIfNoviceTips_11", value); }
+    }
+    public int V_NoviceTipsSecond
+    {
+        get { return GetInt("NoviceTipsSecond", (int)EM_CloseNoviceTipsSecondStyle.Show); }
+        set { SetInt("NoviceTipsSecond", value); }
+    }
+    public int V_IfNoviceTipsFifthth
+    {
+        get { return GetInt("IfNoviceTipsFifthth", 0); }
+        set { SetInt("IfNoviceTipsFifthth", value); }
+    }
+    public int V_IfNoviceTipsSixth
+    {
+        get { return GetInt("IfNoviceTipsSixth", 0); }
+        set { SetInt("IfNoviceTipsSixth", value); }
+    }
+    //信息提示只显示一次
+    public int V_InfoNotice
+    {
+        get { return GetInt("InfoNotice", 0); }
+        set { SetInt("InfoNotice", value); }
+    }
 
     //引导标志写入磁盘
     public void SaveNoviceTipsInfo()
@@ -144,19 +277,86 @@ public class SettingDB : DataBase
     #endregion
 
     #region 离开游戏期间的状态(广告,安装应用)
-    public int V_AppNum { get; set; }
-    public int V_AppFileNum { get; set; }
-    public string V_AppNumType { get; set; } = string.Empty;
-    public int V_AppIfNotEnough { get; set; }
-    public string V_GoogleNum { get; set; } = string.Empty;
-    public string V_GoogleFileNum { get; set; } = string.Empty;
-    public string V_NoAlertCoins { get; set; } = "0";
+    //离开前已安装的应用数
+    int m_AppNum;
+    public int V_AppNum
+    {
+        get { return m_AppNum; }
+        set { m_AppNum = value; }
+    }
+    //离开前的内部文件数
+    int m_AppFileNum;
+    public int V_AppFileNum
+    {
+        get { return m_AppFileNum; }
+        set { m_AppFileNum = value; }
+    }
+    //广告奖励的类型
+    string m_AppNumType = string.Empty;
+    public string V_AppNumType
+    {
+        get { return m_AppNumType; }
+        set { m_AppNumType = value; }
+    }
+    //是否因金币不足去看广告(1=是)
+    int m_AppIfNotEnough;
+    public int V_AppIfNotEnough
+    {
+        get { return m_AppIfNotEnough; }
+        set { m_AppIfNotEnough = value; }
+    }
+    //要安装的应用
+    string m_GoogleNum = string.Empty;
+    public string V_GoogleNum
+    {
+        get { return m_GoogleNum; }
+        set { m_GoogleNum = value; }
+    }
+    //安装应用后领取的礼包
+    string m_GoogleFileNum = string.Empty;
+    public string V_GoogleFileNum
+    {
+        get { return m_GoogleFileNum; }
+        set { m_GoogleFileNum = value; }
+    }
+    //看广告回来时不弹金币窗("1"=是)
+    string m_NoAlertCoins = "0";
+    public string V_NoAlertCoins
+    {
+        get { return m_NoAlertCoins; }
+        set { m_NoAlertCoins = value; }
+    }
+    //看广告得到的金币
+    string m_AdCoins = "0";
+    public string V_AdCoins
+    {
+        get { return m_AdCoins; }
+        set { m_AdCoins = value; }
+    }
     #endregion
 
     #region 首冲
-    public bool V_IfFirstPurch { get; set; }
-    public float V_Rate { get; set; }
-    public float V_RateFirst { get; set; }
+    //有没有首冲
+    bool m_IfFirstPurch;
+    public bool V_IfFirstPurch
+    {
+        get { return m_IfFirstPurch; }
+        set { m_IfFirstPurch = value; }
+    }
+    //首冲弹窗的几率
+    float m_Rate;
+    public float V_Rate
+    {
+        get { return m_Rate; }
+        set { m_Rate = value; }
+    }
+    //首次时首冲弹窗的几率
+    float m_RateFirst;
+    public float V_RateFirst
+    {
+        get { return m_RateFirst; }
+        set { m_RateFirst = value; }
+    }
 
     public void FirstPurch_CallBack(string xml)
     {
@@ -172,7 +372,13 @@ public class SettingDB : DataBase
     #endregion
 
     #region 活动
-    public int V_ShowActiveIndex { get; set; }
+    //要显示的活动序号
+    int m_ShowActiveIndex;
+    public int V_ShowActiveIndex
+    {
+        get { return m_ShowActiveIndex; }
+        set { m_ShowActiveIndex = value; }
+    }
     public int V_ActivityInfoNum { get { return m_ActivityList.Count; } }
 
     public ActivityInfo F_GetActiveByIndex(int index)
@@ -191,6 +397,25 @@ public class SettingDB : DataBase
             }
         }
         return -1;
+    }
+
+    //某类型的活动, 没有为null
+    public ActivityInfo F_GetDouble(int type)
+    {
+        foreach (ActivityInfo info in m_ActivityList)
+        {
+            if (info.Type == type)
+            {
+                return info;
+            }
+        }
+        return null;
+    }
+
+    //某类型的活动(活动信息弹窗的参数)
+    public ActivityInfo F_GetDoubleIndex(int type)
+    {
+        return F_GetDouble(type);
     }
 
     //取得所有活动
@@ -256,6 +481,37 @@ public class SettingDB : DataBase
     #endregion
 
     #region 评价
+    //评价奖励标志(去评价时设置,回到游戏时领取)
+    public string RateBonus = string.Empty;
+    //评价: 评价奖励金币, 需要弹评价
+    int m_RateCoins;
+    public int V_RateCoins
+    {
+        get { return m_RateCoins; }
+        set { m_RateCoins = value; }
+    }
+    //需要弹评价
+    bool m_NeedShowRate;
+    public bool V_NeedShowRate
+    {
+        get { return m_NeedShowRate; }
+        set { m_NeedShowRate = value; }
+    }
+    //评价: 评价后领到的金币
+    long m_RateBonus;
+    public long V_RateBonus
+    {
+        get { return m_RateBonus; }
+        set { m_RateBonus = value; }
+    }
+    //去过商店评价
+    bool m_IsVistPlay;
+    public bool V_IsVistPlay
+    {
+        get { return m_IsVistPlay; }
+        set { m_IsVistPlay = value; }
+    }
+
     //领取评价奖励
     public void F_GetRateUsResult2()
     {
@@ -271,6 +527,23 @@ public class SettingDB : DataBase
             m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPoint(long.Parse(node.Attributes["coins"].Value));
         }
     }
+
+    //评价后取奖励(RateUsWindow: 1=有奖励 0=没有)
+    public void F_GetRateUsResult()
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("rateUs", null, RateResult_CallBack);
+    }
+
+    private void RateResult_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/rate");
+        if (node != null)
+        {
+            V_RateBonus = long.Parse(node.Attributes["coins"].Value);
+        }
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.RateUsWindow, node != null ? 1 : 0);
+    }
     #endregion
 
     //定时拉取活动与公告
@@ -280,47 +553,20 @@ public class SettingDB : DataBase
         F_GetAllNews();
     }
 
-    #region 新手引导 排行 评价
-    public enum EM_SetStyle { Close }
-    public enum EM_CloseNoviceTipsStyle { Close, Show }
-    public enum EM_CloseNoviceTipsSecondStyle { Close, Show }
-    //等级排名: 我和前后玩家的等级, 下一级的经验,奖励,下注
-    public class WinsLog
-    {
-        public int MyLevel;
-        public int LeftLevel;
-        public int RightLevel;
-        public string LeftName = string.Empty;
-        public string RightName = string.Empty;
-        public long NextLevelExp;
-        public long NextLevelBonus;
-        public long NextLevelBet;
-    }
-    public int V_NewIfNoviceTips_0 { get { return GetInt("NewIfNoviceTips_0", 0); } set { SetInt("NewIfNoviceTips_0", value); } }
-    public int V_NewIfNoviceTips_5 { get { return GetInt("NewIfNoviceTips_5", 0); } set { SetInt("NewIfNoviceTips_5", value); } }
-    public int V_NewIfNoviceTips_6 { get { return GetInt("NewIfNoviceTips_6", 0); } set { SetInt("NewIfNoviceTips_6", value); } }
-    public int V_NewIfNoviceTips_10 { get { return GetInt("NewIfNoviceTips_10", 0); } set { SetInt("NewIfNoviceTips_10", value); } }
-    public int V_NewIfNoviceTips_11 { get { return GetInt("NewIfNoviceTips_11", 0); } set { SetInt("NewIfNoviceTips_11", value); } }
-    public int V_NoviceTipsSecond { get { return GetInt("NoviceTipsSecond", (int)EM_CloseNoviceTipsSecondStyle.Show); } set { SetInt("NoviceTipsSecond", value); } }
-    //信息提示只显示一次
-    public int V_InfoNotice { get { return GetInt("InfoNotice", 0); } set { SetInt("InfoNotice", value); } }
+    #region 排行
     //排行提示: 点开的排行, 是否显示排行特效
-    public int V_ClickTop1 { get; set; }
-    public bool V_RankEff { get; set; }
-    //评价: 评价奖励金币, 需要弹评价
-    public int V_RateCoins { get; set; }
-    public bool V_NeedShowRate { get; set; }
-
-    //某类型的活动, 没有为null
-    public ActivityInfo F_GetDouble(int type)
+    int m_ClickTop1;
+    public int V_ClickTop1
     {
-        return m_ActivityList.Find(a => a.Type == type);
+        get { return m_ClickTop1; }
+        set { m_ClickTop1 = value; }
     }
-
-    //某类型的活动(活动信息弹窗的参数)
-    public ActivityInfo F_GetDoubleIndex(int type)
+    //是否显示排行特效
+    bool m_RankEff;
+    public bool V_RankEff
     {
-        return F_GetDouble(type);
+        get { return m_RankEff; }
+        set { m_RankEff = value; }
     }
 
     //等级排名
@@ -356,15 +602,7 @@ public class SettingDB : DataBase
     }
     #endregion
 
-    #region 随机活动 评价 广告
-    //随机活动: 类型(1=购买 2=存钱猪 3=每日转盘 4=领奖 5=领奖后转盘), 图片, 按钮/关闭/金币/价格的位置(x, y, 宽/缩放x, 高/缩放y)
-    public class ActivityInfo2
-    {
-        public int type;
-        public string Id = string.Empty, Pid = string.Empty, Coins = "0", Price = string.Empty;
-        public string ActiveImgAdd = string.Empty, GotoImgAdd = string.Empty, CloseImgAdd = string.Empty;
-        public Vector4 GotoInfo, CloseInfo, CoinsInfo, PriceInfo;
-    }
+    #region 随机活动
     public static ActivityInfo2 m_RActiveInfo = new ActivityInfo2();
     //关闭随机活动后不再显示迟到的回复
     public bool StopRandomCallBack;
@@ -405,32 +643,5 @@ public class SettingDB : DataBase
         string[] v = node.Attributes[name].Value.Split(',');
         return new Vector4(float.Parse(v[0]), float.Parse(v[1]), float.Parse(v[2]), float.Parse(v[3]));
     }
-
-    //评价: 评价后领到的金币
-    public long V_RateBonus { get; set; }
-    //去过商店评价
-    public bool V_IsVistPlay { get; set; }
-
-    //评价后取奖励(RateUsWindow: 1=有奖励 0=没有)
-    public void F_GetRateUsResult()
-    {
-        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("rateUs", null, RateResult_CallBack);
-    }
-
-    private void RateResult_CallBack(string xml)
-    {
-        m_xmlDoc.LoadXml(xml);
-        XmlNode node = m_xmlDoc.SelectSingleNode("root/rate");
-        if (node != null)
-        {
-            V_RateBonus = long.Parse(node.Attributes["coins"].Value);
-        }
-        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.RateUsWindow, node != null ? 1 : 0);
-    }
-
-    public int V_IfNoviceTipsFifthth { get { return GetInt("IfNoviceTipsFifthth", 0); } set { SetInt("IfNoviceTipsFifthth", value); } }
-    public int V_IfNoviceTipsSixth { get { return GetInt("IfNoviceTipsSixth", 0); } set { SetInt("IfNoviceTipsSixth", value); } }
-    //看广告得到的金币
-    public string V_AdCoins { get; set; } = "0";
     #endregion
 }

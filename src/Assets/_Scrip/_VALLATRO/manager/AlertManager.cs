@@ -160,7 +160,16 @@ public class AlertManager : MonoBehaviour
     //有需要背景的弹窗时显示背景
     private void RefreshBack()
     {
-        AlertBack.gameObject.SetActive(m_AlertList.Exists(a => a.IfShowBack));
+        bool ifShowBack = false;
+        foreach (AlertInfo info in m_AlertList)
+        {
+            if (info.IfShowBack)
+            {
+                ifShowBack = true;
+                break;
+            }
+        }
+        AlertBack.gameObject.SetActive(ifShowBack);
     }
     #endregion
 

@@ -16,7 +16,15 @@ public class GameSoundManager : MonoBehaviour
     public AudioSource F_PlayNewAudioClip(AudioClip clip, bool IfLoop = false)
     {
         //只重用放过同一声音且已停的声源: 调用者会留着声源再播放或停止
-        AudioSource source = m_SourceList.Find(s => !s.isPlaying && s.clip == clip);
+        AudioSource source = null;
+        foreach (AudioSource audio in m_SourceList)
+        {
+            if (!audio.isPlaying && audio.clip == clip)
+            {
+                source = audio;
+                break;
+            }
+        }
         if (source == null)
         {
             source = gameObject.AddComponent<AudioSource>();
@@ -49,6 +57,13 @@ public class GameSoundManager : MonoBehaviour
     //此声音是否正在播放
     public bool F_IsPlayingSoundEff(AudioClip clip)
     {
-        return m_SourceList.Exists(s => s.isPlaying && s.clip == clip);
+        foreach (AudioSource source in m_SourceList)
+        {
+            if (source.isPlaying && source.clip == clip)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 }
