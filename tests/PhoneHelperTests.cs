@@ -42,11 +42,13 @@ public class PhoneHelperTests : LobbyWorld
         Assert.True(Shown("Btn2/YesObj"));
         Assert.Equal(10 / 30f, GameObject.Find("SpriteLoading").GetComponent<UISlider>().sliderValue, 3);
         Assert.Equal(coins + 2000, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
-        Cmd("click DayBouns2 OnClickCollectRight");
+        Cmd("click RightCoin OnClick");
         Engine.Run(0.2f);
+        Assert.Single(GameServer.Server.Requests.FindAll(r => r.StartsWith("dayBonusGet ") && r.Contains(" type=3")));
+        Assert.Equal("collider off RightCoin\n", GameStart.Command("click RightCoin OnClick"));
         Assert.Equal(coins + 2000 + 50000, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
         Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
-        Cmd("click DayBouns2 OnClickCollectVip");
+        Cmd("click LeftVip OnClick");
         Assert.True(Shown("VipInfo"));
         Assert.False(Shown("DayBouns2"));
     }

@@ -268,14 +268,13 @@ public class PopupTests : World
     public void ShopPayEnd_PaidWithVipLevelUp()
     {
         Lobby();
-        ShopDB shop = Cm.m_DBMgr.m_ShopDB;
-        shop.V_GetGold = 72000;
-        shop.V_NorGold = 60000;
-        shop.V_VipBonus = 12000;
-        C("alert ShopPayEnd true");
+        //商店(测试自己)回复付了钱, 服务器验证通过
+        GameServer.Server.Paid = "<root><pay ok=\"1\" get=\"72000\" nor=\"60000\" first=\"0\" vip=\"12000\"/><collect point=\"{credit:72000}\" diam=\"{diamonds}\"/></root>";
+        C("click DataMgr BuyItemInfo_CallBack {\"ret\":\"true\",\"desc\":\"d\",\"sign\":\"s\"}");
         Engine.Step();
         Assert.Equal(new[] { "60,000", "VIP BONUS", "12,000", "72,000", "500" },
             new[] { "BuyCoins", "FirstBuyStr", "FirstBuyNum", "TotalNum", "VipExp" }.Select(Text));
+        Assert.Equal(GameServer.Server.Coins, Lv.V_GetNowPoint);
         C("key escape");
         Assert.False(Shown("ShopPayEnd"));
         Assert.True(Shown("VipInfo"));
@@ -341,6 +340,7 @@ public class PopupTests : World
         Engine.Run(1f);
         Open(EM_AlertStyle.PlayerLevelUp, "", "CloseLvUp");
         Assert.Equal("UNLOCKS AT LEVEL 3", Text("UnLockLab"));
+        Assert.Equal("FruitParty", Get<UISprite>("MissionIcon").spriteName);
         C("click PlayerLevelUp OnClickShowBonus");
         Assert.True(Shown("LevelUpObj"));
         C("click PlayerLevelUp OnClickShare");

@@ -128,10 +128,16 @@ public class SlotPopupTests : World
         Click("RankBox_0/CollectBtn", "OnClick");
         Engine.Run(0.5f);
         Assert.Equal(coins + 30000, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
-        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
         Click("CollectMission", "OnClickClose");
         Closed(EM_AlertRetVal.forgo);
-        CanSpinAgain();
+        //收过的任务从0开始, 不再领
+        Spin("DropCollectMis");
+        Click("DropCollectMis", "OnClickCollect");
+        Engine.Run(3.1f);
+        Assert.Contains("NumLab \"0/10\"", Spin("CollectMission"));
+        Assert.Null(GameObject.Find("RankBox_0/CollectBtn"));
+        Assert.Equal(50000 - 4 * 100 + 30000, GameServer.Server.Coins);
+        Assert.Equal(GameServer.Server.Coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
     }
 
     [Fact]

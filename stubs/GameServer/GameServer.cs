@@ -23,6 +23,8 @@ namespace GameServer
         // the actions received, "action field=value ..." (also written to standard error)
         public static List<string> Requests = new List<string>();
         public static string Uid = "10001";
+        // the next pay reply, a verified purchase with figures of a test's choosing, set only by a test's own call (null: unpaid, replies/pay.xml)
+        public static string Paid;
 
         static HttpListener s_Listener;
         static string s_Replies = Path.Combine(AppContext.BaseDirectory, "replies");
@@ -38,6 +40,8 @@ namespace GameServer
         static bool s_RaceTold;
         static int s_Card;
         static bool s_CardCan;
+        // the collect missions collected (by lv): they start again from 0
+        static HashSet<string> s_Collected;
 
         // a new player each start; returns the base URL http://127.0.0.1:PORT/
         public static string Start(int port = 0)
@@ -52,6 +56,8 @@ namespace GameServer
             s_RaceTold = false;
             s_Card = 0;
             s_CardCan = false;
+            s_Collected = new HashSet<string>();
+            Paid = null;
             Requests = new List<string>();
             s_Spins = 0;
             s_Doubles = 0;
@@ -151,6 +157,12 @@ namespace GameServer
             {
                 return Spin(fields);
             }
+            if (action == "pay" && Paid != null)
+            {
+                string paid = Paid;
+                Paid = null;
+                return Fill(paid, fields);
+            }
             // the double game: no result without a win to double
             if (action == "wm")
             {
@@ -179,6 +191,10 @@ namespace GameServer
             if (action == "getCard")
             {
                 return Card(fields, File.ReadAllText(file));
+            }
+            if (action.StartsWith("getCollectMission"))
+            {
+                return Missions(fields, action);
             }
             if (File.Exists(file))
             {
@@ -332,6 +348,25 @@ namespace GameServer
                 s_CardCan = false;
             }
             return Fill(text, fields);
+        }
+
+        // the collect missions, a collected one at 0; the bonus (getCollectMissionBonus lv=) is paid only for a mission at its full count
+        static string Missions(Dictionary<string, string> fields, string action)
+        {
+            string text = File.ReadAllText(Path.Combine(s_Replies, "getCollectMission.xml"));
+            text = Regex.Replace(text, "(lv=\"(\\d+)\"[^>]* now=\")\\d+", m => s_Collected.Contains(m.Groups[2].Value) ? m.Groups[1].Value + "0" : m.Value);
+            if (action == "getCollectMission")
+            {
+                return text;
+            }
+            Match full = Regex.Match(text, "lv=\"" + Regex.Escape(Field(fields, "lv")) + "\"[^>]* now=\"(\\d+)\" all=\"\\1\" bonus=\"(\\d+)\"");
+            if (!full.Success)
+            {
+                return "<root/>";
+            }
+            s_Collected.Add(Field(fields, "lv"));
+            Coins += long.Parse(full.Groups[2].Value);
+            return "<root><bonus coins=\"" + full.Groups[2].Value + "\" gold=\"" + Coins + "\"/></root>";
         }
 
         static string Field(Dictionary<string, string> fields, string name)

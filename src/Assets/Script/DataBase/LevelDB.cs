@@ -743,6 +743,17 @@ public class LevelDB : DataBase
         XmlNode node = m_xmlDoc.SelectSingleNode("root/daybonus");
         m_PlayerDayPayBonus.Bonus = long.Parse(node.Attributes["bonus"].Value);
         m_PlayerDayPayBonus.gold = long.Parse(node.Attributes["gold"].Value);
+        //今天签到后今天已签(签到窗口据此重开领取按钮)
+        if (m_DayBonusType == 0)
+        {
+            foreach (SignDay day in m_PlayerDayPayBonus.DayBonusData)
+            {
+                if (day.ThisMonth == m_PlayerDayPayBonus.DayBonusMonth && day.DayLab == m_PlayerDayPayBonus.DayBonusDay)
+                {
+                    day.IfYes = true;
+                }
+            }
+        }
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CheckDayBonus, m_DayBonusType);
     }
     #endregion
@@ -764,7 +775,7 @@ public class LevelDB : DataBase
         V_NowInfo = ReadLvBonus(node.SelectSingleNode("now"));
         V_NextInfo = ReadLvBonus(node.SelectSingleNode("next"));
         //下一个开放的关卡与开放等级
-        V_LevelLog.RightName = node.Attributes["next"].Value;
+        V_LevelLog.RightName = node.Attributes["next"].Value.Split(',')[0];
         V_LevelLog.RightLevel = int.Parse(node.Attributes["nextlv"].Value);
     }
 

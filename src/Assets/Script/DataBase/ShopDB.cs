@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 
@@ -10,25 +9,22 @@ using UnityEngine;
  */
 public class ShopDB : DataBase
 {
-    //商品
-    public class ShopItem
-    {
-        public string Pid = string.Empty;
-        public string Price = string.Empty;
-        public long Num;
-    }
-
     XmlDocument m_xmlDoc = new XmlDocument { XmlResolver = null };
-    List<ShopItem> m_ShopList = new List<ShopItem>();
-    List<ShopItem> m_DiamList = new List<ShopItem>();
-    //道具商城 key:类型
-    Dictionary<string, List<ShopItem>> m_PropList = new Dictionary<string, List<ShopItem>>();
 
     //商店促销特效 "1"=显示
     string m_BuyEffect = "0";
-    public string V_BuyEffect { get { return m_BuyEffect; } }
+    public string V_BuyEffect
+    {
+        get { return m_BuyEffect; }
+    }
+
     //是否有道具商城
-    public bool V_IfShopProp { get; set; }
+    bool m_IfShopProp;
+    public bool V_IfShopProp
+    {
+        get { return m_IfShopProp; }
+        set { m_IfShopProp = value; }
+    }
 
     #region 商城信息
     //金币商城(整个loading2返回)
@@ -39,37 +35,17 @@ public class ShopDB : DataBase
         if (node != null)
         {
             m_BuyEffect = node.Attributes["eff"].Value;
-            ReadItems(node, m_ShopList);
         }
     }
 
-    //钻石商城
+    //钻石商城(商品列表没有用到)
     public void DiamInfo_CallBack(string xml)
     {
-        m_xmlDoc.LoadXml(xml);
-        ReadItems(m_xmlDoc.DocumentElement, m_DiamList);
     }
 
-    //道具商城(每个mall节点一类)
+    //道具商城(每个mall节点一类, 商品列表没有用到)
     public void PropInfo_CallBack(string xml)
     {
-        m_xmlDoc.LoadXml(xml);
-        List<ShopItem> list = new List<ShopItem>();
-        ReadItems(m_xmlDoc.DocumentElement, list);
-        m_PropList[m_xmlDoc.DocumentElement.Attributes["type"].Value] = list;
-    }
-
-    private void ReadItems(XmlNode node, List<ShopItem> list)
-    {
-        list.Clear();
-        foreach (XmlNode item in node.SelectNodes("i"))
-        {
-            ShopItem info = new ShopItem();
-            info.Pid = item.Attributes["pid"].Value;
-            info.Price = item.Attributes["price"].Value;
-            info.Num = long.Parse(item.Attributes["num"].Value);
-            list.Add(info);
-        }
     }
     #endregion
 
@@ -151,6 +127,10 @@ public class ShopDB : DataBase
         XmlNode node = m_xmlDoc.SelectSingleNode("root/pay");
         if (node != null && node.Attributes["ok"].Value == "1")
         {
+            m_GetGold = long.Parse(node.Attributes["get"].Value);
+            m_NorGold = long.Parse(node.Attributes["nor"].Value);
+            m_FirstBuy = long.Parse(node.Attributes["first"].Value);
+            m_VipBonus = long.Parse(node.Attributes["vip"].Value);
             m_ControlMgr.m_DBMgr.m_SettingDB.F_SaveLastPurchase(0, string.Empty, string.Empty, string.Empty, string.Empty);
             m_ControlMgr.m_DBMgr.m_LvDB.UserCollect_CallBack(xml);
             m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.ShopPayEnd, "true", null, string.Empty, true);
@@ -188,11 +168,38 @@ public class ShopDB : DataBase
 
     #region 支付到帐
     //额外的限时商品个数
-    public int V_ShopInfoExtra { get; set; }
-    //支付到帐(验证通过的支付回复设置): 实际获得, 购买的金币, 首冲赠送, VIP赠送
-    public long V_GetGold { get; set; }
-    public long V_NorGold { get; set; }
-    public long V_FirstBuy { get; set; }
-    public long V_VipBonus { get; set; }
+    int m_ShopInfoExtra;
+    public int V_ShopInfoExtra
+    {
+        get { return m_ShopInfoExtra; }
+    }
+
+    //支付到帐(验证通过的支付回复设置): 实际获得
+    long m_GetGold;
+    public long V_GetGold
+    {
+        get { return m_GetGold; }
+    }
+
+    //购买的金币
+    long m_NorGold;
+    public long V_NorGold
+    {
+        get { return m_NorGold; }
+    }
+
+    //首冲赠送
+    long m_FirstBuy;
+    public long V_FirstBuy
+    {
+        get { return m_FirstBuy; }
+    }
+
+    //VIP赠送
+    long m_VipBonus;
+    public long V_VipBonus
+    {
+        get { return m_VipBonus; }
+    }
     #endregion
 }
