@@ -23,14 +23,23 @@ public class LevelDB : DataBase
         public long Bonus;
         public float VipBonus = 1f;
         //签到: 月, 今天, 每天, 今天的金币/VIP是否可领
-        public int DayBonusMonth, DayBonusDay;
+        public int DayBonusMonth;
+        public int DayBonusDay;
         public List<SignDay> DayBonusData = new List<SignDay>();
-        public bool DayBonussign, DayBonusVipsign;
+        public bool DayBonussign;
+        public bool DayBonusVipsign;
         //连续签到进度与三档倍数/天数
-        public int DayBonusSignProgress, DayBonusSignAll = 30;
-        public int DayBonusSignBet1, DayBonusSignBet2, DayBonusSignBet3, DayBonusSignData1, DayBonusSignData2, DayBonusSignData3;
+        public int DayBonusSignProgress;
+        public int DayBonusSignAll = 30;
+        public int DayBonusSignBet1;
+        public int DayBonusSignBet2;
+        public int DayBonusSignBet3;
+        public int DayBonusSignData1;
+        public int DayBonusSignData2;
+        public int DayBonusSignData3;
         //累计签到: 天数/所需天数/奖励/可领
-        public int DayBonusRightday, DayBonusRightdays;
+        public int DayBonusRightday;
+        public int DayBonusRightdays;
         public long DayBonusRightBonus;
         public bool DayBonusRightsign;
         //领取后服务器上的金币
@@ -41,11 +50,78 @@ public class LevelDB : DataBase
     {
         public string PigPid = string.Empty;
     }
+    //会员卡
+    public class CardInfo
+    {
+        public long Cardbonus;
+        public long CardDiam;
+    }
+    //签到的一天: 奖励金币, VIP金币, 钻石/道具类型/道具数(普通与VIP)
+    public class SignDay
+    {
+        public int ThisMonth;
+        public int DayLab;
+        public int DayDiam;
+        public int DayPropType;
+        public int DayPropValue;
+        public int VipDayDiam;
+        public int VipDayPropType;
+        public int VipDayPropValue;
+        public bool IfYes;
+        public long BonusValue;
+        public long VipValue;
+    }
+    //升级奖励: 称号, 物品数(1-4), 物品图片与数量
+    public class LevelBonusInfo
+    {
+        public string Title = string.Empty;
+        public int BagItemType;
+        public List<int> BagItemList = new List<int>();
+        public List<string> BagItemListValue = new List<string>();
+        public long Coin;
+        public long Diam;
+        public int Wild;
+        public int Double;
+    }
+    //升级时前后的关卡
+    public class LevelUpLog
+    {
+        public int MyLevel;
+        public int LeftLevel;
+        public int RightLevel;
+        public string LeftName = string.Empty;
+        public string RightName = string.Empty;
+        public long NextLevelExp;
+        public long NextLevelBonus;
+        public long NextLevelBet;
+    }
+    //退出时推荐的游戏
+    public class Video777Info
+    {
+        public bool m_If777;
+        public string m_Id777 = string.Empty;
+        public string m_Url777 = string.Empty;
+    }
+    //付费转盘付的钱
+    public class PlayerPayInfo
+    {
+        public long m_GetPay;
+    }
+    //收集任务(lv: 任务号, now/all: 进度, bonus: 奖励)
+    public class CollectMisInfo
+    {
+        public string Lv = string.Empty;
+        public string Name = string.Empty;
+        public int Now;
+        public int All;
+        public long Bonus;
+    }
     #endregion
 
     XmlDocument m_xmlDoc = new XmlDocument { XmlResolver = null };
 
     #region 帐号
+    //帐号: id, 昵称, 等级, 金币, 钻石, 经验, FB登录与头像
     string m_UserId = "0";
     public string V_UserId { get { return m_UserId; } }
     string m_UserNickName = string.Empty;
@@ -65,17 +141,39 @@ public class LevelDB : DataBase
     string m_FBAccount = string.Empty;
     public string V_FBAccount { get { return m_FBAccount; } }
     //是否已评价 "1"=已评价
-    public string V_IfRate { get; set; } = "0";
+    string m_IfRate = "0";
+    public string V_IfRate
+    {
+        get { return m_IfRate; }
+        set { m_IfRate = value; }
+    }
     //新玩家
     bool m_isNew;
     public bool V_isNew { get { return m_isNew; } }
     //本次登录第一次检查活动
-    public bool V_ActivityOne { get; set; } = true;
+    bool m_ActivityOne = true;
+    public bool V_ActivityOne
+    {
+        get { return m_ActivityOne; }
+        set { m_ActivityOne = value; }
+    }
+    //存钱猪
     PigInfo m_PigInfo = new PigInfo();
     public PigInfo V_PigInfo { get { return m_PigInfo; } }
     //需要后台下载的新开关卡
     List<string> m_NextOpenMission = new List<string>();
     public List<string> V_NextOpenMission { get { return m_NextOpenMission; } }
+    //钻石
+    public long V_GetNowDaim { get { return m_Diam; } }
+    //付费转盘付的钱
+    public PlayerPayInfo m_PlayerPayInfo = new PlayerPayInfo();
+    //看广告得到的金币
+    string m_AdCoins = "0";
+    public string V_AdCoins
+    {
+        get { return m_AdCoins; }
+        set { m_AdCoins = value; }
+    }
 
     //帐号信息(account或player节点)
     public void UserInfo_CallBack(string xml)
@@ -130,6 +228,24 @@ public class LevelDB : DataBase
         }
     }
 
+    //只改金币(动画由调用者发)
+    public void F_ChangePlayerPointOnly(long point)
+    {
+        m_Point += point;
+    }
+
+    public void F_SetPlayerPoint(long point)
+    {
+        m_Point = point;
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.PlayerInfoChange, null, null);
+    }
+
+    public void F_ChangePlayerDiam(long diam)
+    {
+        m_Diam += diam;
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.PlayerInfoChange, null, null);
+    }
+
     //新手礼包
     public void Novice_CallBack(string xml)
     {
@@ -142,6 +258,10 @@ public class LevelDB : DataBase
     //可用下注(随等级开放)
     List<float> m_BetList = new List<float>();
     float m_UseBet;
+    //下注范围(随等级开放的下注), 当前下注
+    public float V_MaxBet { get { return m_BetList[m_BetList.Count - 1]; } }
+    public float V_MinBet { get { return m_BetList[0]; } }
+    public float V_UseBet { get { return m_UseBet; } }
 
     public float F_ChangeBet(bool isAdd)
     {
@@ -182,26 +302,159 @@ public class LevelDB : DataBase
         }
         return m_UseBet;
     }
+
+    //奖池下注: 进关卡时先恢复原下注列表, 再加上关卡的奖池下注
+    List<float> m_BetListOld;
+    public void BetOld()
+    {
+        if (m_BetListOld != null)
+        {
+            m_BetList = new List<float>(m_BetListOld);
+        }
+        m_BetListOld = new List<float>(m_BetList);
+    }
+    public void AddBet(long bet)
+    {
+        if (!m_BetList.Contains(bet))
+        {
+            m_BetList.Add(bet);
+            m_BetList.Sort();
+        }
+    }
     #endregion
 
-    #region 每日转盘
-    List<string> m_DailyTurntable = new List<string>();
-    public List<string> V_DailyTurntable { get { return m_DailyTurntable; } }
-    DayBonusPay m_PlayerDayPayBonus = new DayBonusPay();
-    public DayBonusPay V_PlayerDayPayBonus { get { return m_PlayerDayPayBonus; } }
-
-    //转盘信息, 今天已转过则没有mega节点
-    public void DailyTruetable(string xml)
+    #region 经验与升级
+    //经验: 本级已有
+    public long V_CutExpNum { get { return m_Exp; } }
+    //经验: 升级所需
+    long m_NowNeedExpNum = 1;
+    public long V_NowNeedExpNum
     {
-        m_xmlDoc.LoadXml(xml);
-        m_DailyTurntable.Clear();
-        XmlNode node = m_xmlDoc.SelectSingleNode("root/mega");
-        if (node != null)
+        get { return m_NowNeedExpNum; }
+    }
+
+    //升级: 奖励金币
+    long m_LvUpGetBonus;
+    public long V_LvUpGetBonus
+    {
+        get { return m_LvUpGetBonus; }
+    }
+
+    //升级奖励是否还没有显示
+    bool m_GetLvUpBonue;
+    public bool V_GetLvUpBonue
+    {
+        get { return m_GetLvUpBonue; }
+        set { m_GetLvUpBonue = value; }
+    }
+
+    //升级开放的新关卡
+    string m_LvUpOpenMission = string.Empty;
+    public string V_LvUpOpenMission
+    {
+        get { return m_LvUpOpenMission; }
+        set { m_LvUpOpenMission = value; }
+    }
+
+    //是否刚升级(读一次)
+    bool m_IsLvUped;
+    public bool V_IsLvUped
+    {
+        get
         {
-            m_DailyTurntable.AddRange(node.Attributes["list"].Value.Split(','));
-            m_PlayerDayPayBonus.Pid2 = node.Attributes["pid"].Value;
-            ReadDayWheel(node);
+            bool lvUp = m_IsLvUped;
+            m_IsLvUped = false;
+            return lvUp;
         }
+    }
+
+    //Spin返回的等级与经验, 升级时加奖励
+    public void F_SetSpinExp(int level, long exp, long need, long bonus)
+    {
+        m_Exp = exp;
+        m_NowNeedExpNum = need;
+        if (level > m_Level)
+        {
+            m_Level = level;
+            m_IsLvUped = true;
+            m_LvUpGetBonus = bonus;
+            V_GetLvUpBonue = true;
+            m_Point += bonus;
+        }
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.PlayerInfoChange, null, null);
+    }
+
+    //升级类型
+    int m_LevelType;
+    public int V_LevelType
+    {
+        get { return m_LevelType; }
+    }
+
+    //本级的奖励
+    LevelBonusInfo m_NowInfo = new LevelBonusInfo();
+    public LevelBonusInfo V_NowInfo
+    {
+        get { return m_NowInfo; }
+    }
+
+    //下级的奖励
+    LevelBonusInfo m_NextInfo = new LevelBonusInfo();
+    public LevelBonusInfo V_NextInfo
+    {
+        get { return m_NextInfo; }
+    }
+
+    //升级时前后的关卡
+    LevelUpLog m_LevelLog = new LevelUpLog();
+    public LevelUpLog V_LevelLog
+    {
+        get { return m_LevelLog; }
+    }
+
+    //升级后的新下注
+    float m_NewBet;
+    public float V_NewBet
+    {
+        get { return m_NewBet; }
+    }
+
+    //分享奖励, "0"=没有
+    string m_FbShare = "0";
+    public string V_FbShare
+    {
+        get { return m_FbShare; }
+    }
+
+    //转动升级: 类型, 新下注, 分享奖励, 本级与下级的奖励
+    public void LvUp_CallBack(XmlNode node)
+    {
+        m_LevelType = int.Parse(node.Attributes["type"].Value);
+        m_NewBet = float.Parse(node.Attributes["bet"].Value);
+        m_FbShare = node.Attributes["share"].Value;
+        m_NowInfo = ReadLvBonus(node.SelectSingleNode("now"));
+        m_NextInfo = ReadLvBonus(node.SelectSingleNode("next"));
+        //下一个开放的关卡与开放等级
+        V_LevelLog.RightName = node.Attributes["next"].Value.Split(',')[0];
+        V_LevelLog.RightLevel = int.Parse(node.Attributes["nextlv"].Value);
+    }
+
+    //等级奖励: 称号, 道具(图名与数量), 金币, 钻石, Wild, Double
+    LevelBonusInfo ReadLvBonus(XmlNode n)
+    {
+        LevelBonusInfo info = new LevelBonusInfo();
+        info.Title = n.Attributes["title"].Value;
+        foreach (string item in n.Attributes["items"].Value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            info.BagItemList.Add(int.Parse(item));
+        }
+        info.BagItemListValue = new List<string>(n.Attributes["values"].Value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+        info.BagItemType = info.BagItemList.Count;
+        info.Coin = long.Parse(n.Attributes["coin"].Value);
+        info.Diam = long.Parse(n.Attributes["diam"].Value);
+        info.Wild = int.Parse(n.Attributes["wild"].Value);
+        info.Double = int.Parse(n.Attributes["double"].Value);
+        return info;
     }
     #endregion
 
@@ -231,9 +484,19 @@ public class LevelDB : DataBase
     }
     #endregion
 
-    #region 会员卡 基金 道具
+    #region 会员卡
+    //会员卡: 今天能否领取, 已买的卡, 剩余天数, 卡的列表与信息
     bool m_IfCanCollectCard;
     public bool V_IfCanCollectCard { get { return m_IfCanCollectCard; } }
+    int m_BuyCardId;
+    public int V_BuyCardId { get { return m_BuyCardId; } }
+    int m_BuyCardDuration;
+    public int V_BuyCardDuration { get { return m_BuyCardDuration; } }
+    List<int> m_CardIndexList = new List<int>();
+    public List<int> V_CardIndexList { get { return m_CardIndexList; } }
+    Dictionary<int, CardInfo> m_CardDic = new Dictionary<int, CardInfo>();
+    //请求的类型
+    int m_CardType;
 
     //ifBuy: 购买后返回, ifCollect: 领取后返回
     public void CardInfo_CallBack(string xml, bool ifBuy, bool ifCollect)
@@ -250,303 +513,6 @@ public class LevelDB : DataBase
             m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.GetCardResultt, null, null);
         }
     }
-
-    //基金: 可领取的最高档(-1没有买), 已领取的档
-    int m_BuyFundCollectMax = -1;
-    public int V_BuyFundCollectMax { get { return m_BuyFundCollectMax; } }
-    List<int> m_BuyFundCollect = new List<int>();
-    public List<int> V_BuyFundCollect { get { return m_BuyFundCollect; } }
-
-    public void FundInfo_CallBack(string xml, bool ifBuy)
-    {
-        m_xmlDoc.LoadXml(xml);
-        XmlNode node = m_xmlDoc.DocumentElement;
-        m_BuyFundCollectMax = int.Parse(node.Attributes["max"].Value);
-        m_BuyFundCollect.Clear();
-        foreach (string lv in node.Attributes["got"].Value.Split(','))
-        {
-            if (lv != string.Empty)
-            {
-                m_BuyFundCollect.Add(int.Parse(lv));
-            }
-        }
-        if (ifBuy)
-        {
-            m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.PayOver, null, null);
-        }
-    }
-
-    //道具数量 key:道具id
-    Dictionary<int, int> m_PropNum = new Dictionary<int, int>();
-
-    public void PropsInfo_CallBack(string xml)
-    {
-        m_xmlDoc.LoadXml(xml);
-        m_PropNum.Clear();
-        foreach (XmlNode node in m_xmlDoc.SelectNodes("props/p"))
-        {
-            m_PropNum[int.Parse(node.Attributes["id"].Value)] = int.Parse(node.Attributes["num"].Value);
-        }
-    }
-    #endregion
-
-    #region 奖励请求
-    //安装推荐应用的奖励
-    public void F_GetGoogleBag(string fileNum)
-    {
-        Hashtable hash = new Hashtable();
-        hash.Add("file", fileNum);
-        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("googleBag", hash, Bonus_CallBack);
-    }
-
-    //奖励到帐(root/bonus节点), 推荐应用与广告的奖励共用
-    public void Bonus_CallBack(string xml)
-    {
-        m_xmlDoc.LoadXml(xml);
-        XmlNode node = m_xmlDoc.SelectSingleNode("root/bonus");
-        if (node != null)
-        {
-            F_ChangePlayerPoint(long.Parse(node.Attributes["coins"].Value));
-        }
-    }
-
-    //看视频奖励信息
-    public void F_GetVideo777Info()
-    {
-        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("video777", null, Video777_CallBack, false);
-    }
-
-    private void Video777_CallBack(string xml)
-    {
-        m_xmlDoc.LoadXml(xml);
-        XmlNode node = m_xmlDoc.SelectSingleNode("root/video");
-        ReadVideo777(node);
-    }
-    #endregion
-
-    #region 下注与经验
-    //下注范围(随等级开放的下注), 当前下注
-    public float V_MaxBet { get { return m_BetList[m_BetList.Count - 1]; } }
-    public float V_MinBet { get { return m_BetList[0]; } }
-    public float V_UseBet { get { return m_UseBet; } }
-    //奖池下注: 进关卡时先恢复原下注列表, 再加上关卡的奖池下注
-    List<float> m_BetListOld;
-    public void BetOld()
-    {
-        if (m_BetListOld != null)
-        {
-            m_BetList = new List<float>(m_BetListOld);
-        }
-        m_BetListOld = new List<float>(m_BetList);
-    }
-    public void AddBet(long bet)
-    {
-        if (!m_BetList.Contains(bet))
-        {
-            m_BetList.Add(bet);
-            m_BetList.Sort();
-        }
-    }
-    //经验: 本级已有, 升级所需
-    public long V_CutExpNum { get { return m_Exp; } }
-    public long V_NowNeedExpNum { get; set; } = 1;
-    //升级: 奖励金币, 奖励是否还没有显示
-    public long V_LvUpGetBonus { get; set; }
-    public bool V_GetLvUpBonue { get; set; }
-    public string V_LvUpOpenMission { get; set; } = string.Empty;
-    bool m_IsLvUped;
-    //是否刚升级(读一次)
-    public bool V_IsLvUped
-    {
-        get
-        {
-            bool lvUp = m_IsLvUped;
-            m_IsLvUped = false;
-            return lvUp;
-        }
-    }
-    //Spin返回的等级与经验, 升级时加奖励
-    public void F_SetSpinExp(int level, long exp, long need, long bonus)
-    {
-        m_Exp = exp;
-        V_NowNeedExpNum = need;
-        if (level > m_Level)
-        {
-            m_Level = level;
-            m_IsLvUped = true;
-            V_LvUpGetBonus = bonus;
-            V_GetLvUpBonue = true;
-            m_Point += bonus;
-        }
-        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.PlayerInfoChange, null, null);
-    }
-    #endregion
-
-    #region 收集任务
-    //收集任务(lv: 任务号, now/all: 进度, bonus: 奖励)
-    public class CollectMisInfo
-    {
-        public string Lv = string.Empty;
-        public string Name = string.Empty;
-        public int Now;
-        public int All;
-        public long Bonus;
-    }
-    List<CollectMisInfo> m_CollectMission = new List<CollectMisInfo>();
-    public List<CollectMisInfo> V_CollectMission { get { return m_CollectMission; } }
-    //刚领取的收集任务奖励
-    public long V_CollectBoxBonus { get; set; }
-    //只改金币(动画由调用者发)
-    public void F_ChangePlayerPointOnly(long point)
-    {
-        m_Point += point;
-    }
-
-    //请求收集任务列表
-    public void F_GetCollectMission()
-    {
-        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getCollectMission", null, CollectMission_CallBack, false);
-    }
-
-    private void CollectMission_CallBack(string xml)
-    {
-        m_xmlDoc.LoadXml(xml);
-        m_CollectMission.Clear();
-        foreach (XmlNode node in m_xmlDoc.SelectNodes("root/mission"))
-        {
-            CollectMisInfo info = new CollectMisInfo();
-            info.Lv = node.Attributes["lv"].Value;
-            info.Name = node.Attributes["name"].Value;
-            info.Now = int.Parse(node.Attributes["now"].Value);
-            info.All = int.Parse(node.Attributes["all"].Value);
-            info.Bonus = long.Parse(node.Attributes["bonus"].Value);
-            m_CollectMission.Add(info);
-        }
-        //0: 列表到了 4: 没有任务
-        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectMission, m_CollectMission.Count > 0 ? 0 : 4, null);
-    }
-
-    //领取收集任务奖励
-    public void F_GetCollectMissionBonus(string lv)
-    {
-        Hashtable hash = new Hashtable();
-        hash.Add("lv", lv);
-        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getCollectMissionBonus", hash, CollectMissionBonus_CallBack, false);
-    }
-
-    private void CollectMissionBonus_CallBack(string xml)
-    {
-        m_xmlDoc.LoadXml(xml);
-        XmlNode node = m_xmlDoc.SelectSingleNode("root/bonus");
-        //3: 领到奖励 1: 领取失败
-        if (node != null)
-        {
-            V_CollectBoxBonus = long.Parse(node.Attributes["coins"].Value);
-        }
-        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectMission, node != null ? 3 : 1, null);
-    }
-    #endregion
-
-    #region 签到 升级 道具 退出推荐
-    //会员卡
-    public class CardInfo
-    {
-        public long Cardbonus;
-        public long CardDiam;
-    }
-    //签到的一天: 奖励金币, VIP金币, 钻石/道具类型/道具数(普通与VIP)
-    public class SignDay
-    {
-        public int ThisMonth, DayLab, DayDiam, DayPropType, DayPropValue, VipDayDiam, VipDayPropType, VipDayPropValue;
-        public bool IfYes;
-        public long BonusValue, VipValue;
-    }
-    //升级奖励: 称号, 物品数(1-4), 物品图片与数量
-    public class LevelBonusInfo
-    {
-        public string Title = string.Empty;
-        public int BagItemType;
-        public List<int> BagItemList = new List<int>();
-        public List<string> BagItemListValue = new List<string>();
-        public long Coin, Diam;
-        public int Wild, Double;
-    }
-    //升级时前后的关卡
-    public class LevelUpLog
-    {
-        public int MyLevel, LeftLevel, RightLevel;
-        public string LeftName = string.Empty, RightName = string.Empty;
-        public long NextLevelExp, NextLevelBonus, NextLevelBet;
-    }
-    //退出时推荐的游戏
-    public class Video777Info
-    {
-        public bool m_If777;
-        public string m_Id777 = string.Empty, m_Url777 = string.Empty;
-    }
-    public class PlayerPayInfo
-    {
-        public long m_GetPay;
-    }
-
-    public long V_GetNowDaim { get { return m_Diam; } }
-    public PlayerPayInfo m_PlayerPayInfo = new PlayerPayInfo();
-    Video777Info m_Video777Info = new Video777Info();
-    public Video777Info V_Video777 { get { return m_Video777Info; } }
-    //看广告得到的金币
-    public string V_AdCoins { get; set; } = "0";
-
-    public void F_SetPlayerPoint(long point)
-    {
-        m_Point = point;
-        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.PlayerInfoChange, null, null);
-    }
-
-    public void F_ChangePlayerDiam(long diam)
-    {
-        m_Diam += diam;
-        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.PlayerInfoChange, null, null);
-    }
-
-    //增加道具
-    public void F_SetmPropNum(int id, int num)
-    {
-        m_PropNum[id] = F_GetPropNum(id) + num;
-    }
-
-    //道具数量
-    public int F_GetPropNum(int id)
-    {
-        int num;
-        m_PropNum.TryGetValue(id, out num);
-        return num;
-    }
-
-    private void ReadVideo777(XmlNode node)
-    {
-        m_Video777Info.m_If777 = node != null && node.Attributes["if"].Value == "1";
-        if (m_Video777Info.m_If777)
-        {
-            m_Video777Info.m_Id777 = node.Attributes["id"].Value;
-            m_Video777Info.m_Url777 = node.Attributes["url"].Value;
-            //退出弹窗的图, 和活动图一样没有时下载
-            string back = "Quit/" + m_Video777Info.m_Id777 + "_back.png";
-            if (!m_ControlMgr.m_ResHelper.F_IsExitsFileInRes(back))
-            {
-                m_ControlMgr.m_ResHelper.F_DownLoadFile(node.Attributes["img"].Value, back);
-            }
-        }
-    }
-
-    #region 会员卡
-    int m_BuyCardId;
-    public int V_BuyCardId { get { return m_BuyCardId; } }
-    int m_BuyCardDuration;
-    public int V_BuyCardDuration { get { return m_BuyCardDuration; } }
-    List<int> m_CardIndexList = new List<int>();
-    public List<int> V_CardIndexList { get { return m_CardIndexList; } }
-    Dictionary<int, CardInfo> m_CardDic = new Dictionary<int, CardInfo>();
-    int m_CardType;
 
     public CardInfo F_GetCardDic(int id)
     {
@@ -602,11 +568,186 @@ public class LevelDB : DataBase
     }
     #endregion
 
+    #region 基金
+    //可领取的最高档(-1没有买), 已领取的档
+    int m_BuyFundCollectMax = -1;
+    public int V_BuyFundCollectMax { get { return m_BuyFundCollectMax; } }
+    List<int> m_BuyFundCollect = new List<int>();
+    public List<int> V_BuyFundCollect { get { return m_BuyFundCollect; } }
+
+    public void FundInfo_CallBack(string xml, bool ifBuy)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.DocumentElement;
+        m_BuyFundCollectMax = int.Parse(node.Attributes["max"].Value);
+        m_BuyFundCollect.Clear();
+        foreach (string lv in node.Attributes["got"].Value.Split(','))
+        {
+            if (lv != string.Empty)
+            {
+                m_BuyFundCollect.Add(int.Parse(lv));
+            }
+        }
+        if (ifBuy)
+        {
+            m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.PayOver, null, null);
+        }
+    }
+    #endregion
+
+    #region 道具
+    //道具数量 key:道具id
+    Dictionary<int, int> m_PropNum = new Dictionary<int, int>();
+
+    public void PropsInfo_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        m_PropNum.Clear();
+        foreach (XmlNode node in m_xmlDoc.SelectNodes("props/p"))
+        {
+            m_PropNum[int.Parse(node.Attributes["id"].Value)] = int.Parse(node.Attributes["num"].Value);
+        }
+    }
+
+    //增加道具
+    public void F_SetmPropNum(int id, int num)
+    {
+        m_PropNum[id] = F_GetPropNum(id) + num;
+    }
+
+    //道具数量
+    public int F_GetPropNum(int id)
+    {
+        int num;
+        m_PropNum.TryGetValue(id, out num);
+        return num;
+    }
+    #endregion
+
+    #region 奖励请求
+    //安装推荐应用的奖励
+    public void F_GetGoogleBag(string fileNum)
+    {
+        Hashtable hash = new Hashtable();
+        hash.Add("file", fileNum);
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("googleBag", hash, Bonus_CallBack);
+    }
+
+    //奖励到帐(root/bonus节点), 推荐应用与广告的奖励共用
+    public void Bonus_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/bonus");
+        if (node != null)
+        {
+            F_ChangePlayerPoint(long.Parse(node.Attributes["coins"].Value));
+        }
+    }
+    #endregion
+
+    #region 退出推荐
+    //退出时推荐的游戏
+    Video777Info m_Video777Info = new Video777Info();
+    public Video777Info V_Video777 { get { return m_Video777Info; } }
+
+    //看视频奖励信息
+    public void F_GetVideo777Info()
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("video777", null, Video777_CallBack, false);
+    }
+
+    private void Video777_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/video");
+        ReadVideo777(node);
+    }
+
+    private void ReadVideo777(XmlNode node)
+    {
+        m_Video777Info.m_If777 = node != null && node.Attributes["if"].Value == "1";
+        if (m_Video777Info.m_If777)
+        {
+            m_Video777Info.m_Id777 = node.Attributes["id"].Value;
+            m_Video777Info.m_Url777 = node.Attributes["url"].Value;
+            //退出弹窗的图, 和活动图一样没有时下载
+            string back = "Quit/" + m_Video777Info.m_Id777 + "_back.png";
+            if (!m_ControlMgr.m_ResHelper.F_IsExitsFileInRes(back))
+            {
+                m_ControlMgr.m_ResHelper.F_DownLoadFile(node.Attributes["img"].Value, back);
+            }
+        }
+    }
+    #endregion
+
+    #region 收集任务
+    //收集任务列表
+    List<CollectMisInfo> m_CollectMission = new List<CollectMisInfo>();
+    public List<CollectMisInfo> V_CollectMission { get { return m_CollectMission; } }
+    //刚领取的收集任务奖励
+    long m_CollectBoxBonus;
+    public long V_CollectBoxBonus
+    {
+        get { return m_CollectBoxBonus; }
+    }
+
+    //请求收集任务列表
+    public void F_GetCollectMission()
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getCollectMission", null, CollectMission_CallBack, false);
+    }
+
+    private void CollectMission_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        m_CollectMission.Clear();
+        foreach (XmlNode node in m_xmlDoc.SelectNodes("root/mission"))
+        {
+            CollectMisInfo info = new CollectMisInfo();
+            info.Lv = node.Attributes["lv"].Value;
+            info.Name = node.Attributes["name"].Value;
+            info.Now = int.Parse(node.Attributes["now"].Value);
+            info.All = int.Parse(node.Attributes["all"].Value);
+            info.Bonus = long.Parse(node.Attributes["bonus"].Value);
+            m_CollectMission.Add(info);
+        }
+        //0: 列表到了 4: 没有任务
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectMission, m_CollectMission.Count > 0 ? 0 : 4, null);
+    }
+
+    //领取收集任务奖励
+    public void F_GetCollectMissionBonus(string lv)
+    {
+        Hashtable hash = new Hashtable();
+        hash.Add("lv", lv);
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getCollectMissionBonus", hash, CollectMissionBonus_CallBack, false);
+    }
+
+    private void CollectMissionBonus_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/bonus");
+        //3: 领到奖励 1: 领取失败
+        if (node != null)
+        {
+            m_CollectBoxBonus = long.Parse(node.Attributes["coins"].Value);
+        }
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectMission, node != null ? 3 : 1, null);
+    }
+    #endregion
+
     #region 每日转盘与签到
+    //每日转盘的奖励, 付费转盘与签到
+    List<string> m_DailyTurntable = new List<string>();
+    public List<string> V_DailyTurntable { get { return m_DailyTurntable; } }
+    DayBonusPay m_PlayerDayPayBonus = new DayBonusPay();
+    public DayBonusPay V_PlayerDayPayBonus { get { return m_PlayerDayPayBonus; } }
+    //VIP倍数: 名称对倍数, 名称对等级
     Dictionary<string, string> m_VipWheel = new Dictionary<string, string>();
     public Dictionary<string, string> V_VipWheel { get { return m_VipWheel; } }
     Dictionary<string, List<int>> m_VipWheel2 = new Dictionary<string, List<int>>();
     public Dictionary<string, List<int>> V_VipWheel2 { get { return m_VipWheel2; } }
+    //转到的奖励与VIP倍数
     long m_DailyTurntableBonus;
     public long V_DailyTurntableBonus { get { return m_DailyTurntableBonus; } }
     float m_DailyTurntableVip = 1f;
@@ -623,7 +764,12 @@ public class LevelDB : DataBase
         foreach (XmlNode v in node.SelectNodes("v"))
         {
             m_VipWheel[v.Attributes["n"].Value] = v.Attributes["x"].Value;
-            m_VipWheel2[v.Attributes["n"].Value] = new List<string>(v.Attributes["lv"].Value.Split(',')).ConvertAll(int.Parse);
+            List<int> lvs = new List<int>();
+            foreach (string lv in v.Attributes["lv"].Value.Split(','))
+            {
+                lvs.Add(int.Parse(lv));
+            }
+            m_VipWheel2[v.Attributes["n"].Value] = lvs;
         }
         ReadSign(node.OwnerDocument.SelectSingleNode("root/sign"));
     }
@@ -655,7 +801,11 @@ public class LevelDB : DataBase
         foreach (XmlNode d in node.SelectNodes("d"))
         {
             SignDay day = new SignDay();
-            List<int> props = new List<string>(d.Attributes["p"].Value.Split(',')).ConvertAll(int.Parse);
+            List<int> props = new List<int>();
+            foreach (string prop in d.Attributes["p"].Value.Split(','))
+            {
+                props.Add(int.Parse(prop));
+            }
             day.ThisMonth = int.Parse(d.Attributes["m"].Value);
             day.DayLab = int.Parse(d.Attributes["d"].Value);
             day.IfYes = d.Attributes["yes"].Value == "1";
@@ -756,43 +906,19 @@ public class LevelDB : DataBase
         }
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CheckDayBonus, m_DayBonusType);
     }
-    #endregion
 
-    #region 升级(由转动的回复设置)
-    public int V_LevelType { get; set; }
-    public LevelBonusInfo V_NowInfo { get; set; } = new LevelBonusInfo();
-    public LevelBonusInfo V_NextInfo { get; set; } = new LevelBonusInfo();
-    public LevelUpLog V_LevelLog { get; set; } = new LevelUpLog();
-    public float V_NewBet { get; set; }
-    //分享奖励, "0"=没有
-    public string V_FbShare { get; set; } = "0";
-    //转动升级: 类型, 新下注, 分享奖励, 本级与下级的奖励
-    public void LvUp_CallBack(XmlNode node)
+    //转盘信息, 今天已转过则没有mega节点
+    public void DailyTruetable(string xml)
     {
-        V_LevelType = int.Parse(node.Attributes["type"].Value);
-        V_NewBet = float.Parse(node.Attributes["bet"].Value);
-        V_FbShare = node.Attributes["share"].Value;
-        V_NowInfo = ReadLvBonus(node.SelectSingleNode("now"));
-        V_NextInfo = ReadLvBonus(node.SelectSingleNode("next"));
-        //下一个开放的关卡与开放等级
-        V_LevelLog.RightName = node.Attributes["next"].Value.Split(',')[0];
-        V_LevelLog.RightLevel = int.Parse(node.Attributes["nextlv"].Value);
+        m_xmlDoc.LoadXml(xml);
+        m_DailyTurntable.Clear();
+        XmlNode node = m_xmlDoc.SelectSingleNode("root/mega");
+        if (node != null)
+        {
+            m_DailyTurntable.AddRange(node.Attributes["list"].Value.Split(','));
+            m_PlayerDayPayBonus.Pid2 = node.Attributes["pid"].Value;
+            ReadDayWheel(node);
+        }
     }
-
-    //等级奖励: 称号, 道具(图名与数量), 金币, 钻石, Wild, Double
-    LevelBonusInfo ReadLvBonus(XmlNode n)
-    {
-        LevelBonusInfo info = new LevelBonusInfo();
-        info.Title = n.Attributes["title"].Value;
-        info.BagItemList = new List<string>(n.Attributes["items"].Value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)).ConvertAll(int.Parse);
-        info.BagItemListValue = new List<string>(n.Attributes["values"].Value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
-        info.BagItemType = info.BagItemList.Count;
-        info.Coin = long.Parse(n.Attributes["coin"].Value);
-        info.Diam = long.Parse(n.Attributes["diam"].Value);
-        info.Wild = int.Parse(n.Attributes["wild"].Value);
-        info.Double = int.Parse(n.Attributes["double"].Value);
-        return info;
-    }
-    #endregion
     #endregion
 }

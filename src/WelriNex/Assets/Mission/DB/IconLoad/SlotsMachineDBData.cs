@@ -1097,7 +1097,11 @@ public partial class SlotsMachineDB
     }
     //双奖池选择
     public List<int> V_DoubleJackPotIconList { get { return m_DoubleJackPotIconList; } }
-    public int V_SelectedDoubleJackPot { get { return m_SelectedDoubleJackPot; } set { m_SelectedDoubleJackPot = value; } }
+    public int V_SelectedDoubleJackPot
+    {
+        get { return m_SelectedDoubleJackPot; }
+        set { m_SelectedDoubleJackPot = value; }
+    }
     //高额下注提示不再显示
     bool m_HighRollerOnce;
     public bool HighRollerOnce
@@ -1150,7 +1154,11 @@ public partial class SlotsMachineDB
         set { m_TimeBarBonusAll = value; }
     }
     //Respin剩余次数(关卡没有Respin时为-1)
-    public int V_RespinNum { get { return m_NowMission.RespinAll > 0 ? m_NowMission.RespinNum : -1; } set { m_NowMission.RespinNum = value; } }
+    public int V_RespinNum
+    {
+        get { return m_NowMission.RespinAll > 0 ? m_NowMission.RespinNum : -1; }
+        set { m_NowMission.RespinNum = value; }
+    }
     public int V_RespinAll { get { return m_NowMission.RespinAll; } }
     //Respin标签
     string m_RespinLab = string.Empty;
