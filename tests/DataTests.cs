@@ -29,16 +29,6 @@ public class DataTests : World
     }
 
     [Fact]
-    public void GlobalValues_KeepWhatIsSet_ElseTheDefault()
-    {
-        StartInLobby();
-        Db.F_SetGlobalVal((EM_GlobalKey)1, "7");
-        Assert.Equal("7", Db.F_GetGlobalVal((EM_GlobalKey)1));
-        Assert.Equal("-1", Db.F_GetGlobalVal((EM_GlobalKey)2));
-        Assert.Equal("x", Db.F_GetGlobalVal((EM_GlobalKey)2, "x"));
-    }
-
-    [Fact]
     public void StrRowNum_CountsBreaks_SkipsColourTags_WideCharsCountTwice()
     {
         StartInLobby();

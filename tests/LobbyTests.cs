@@ -17,7 +17,6 @@ public abstract class LobbyWorld : World, EventHandler
 
     protected void Lobby(params EM_GAMEEVENT[] listen)
     {
-        AndroidJavaObject.Calls.Clear();
         cm = (Tutored ? StartTutored() : StartInLobby()).GetComponent<ControlManager>();
         lobby = GameObject.Find("Camera").GetComponent<ScenceView>();
         Close();

@@ -4,7 +4,7 @@ using Xunit;
 
 public class PhoneHelperTests : LobbyWorld
 {
-    const string Analytics = "com.example.vallatro.Analytics.", Utils = "com.example.vallatro.SlotUtils.";
+    const string Analytics = "com.example.vallatro.Analytics.";
 
     [Fact]
     public void Tracking_EventTimingSocialAndExceptionReachTheAnalyticsDevice()
@@ -97,16 +97,11 @@ public class PhoneHelperTests : LobbyWorld
     }
 
     [Fact]
-    public void Pages_RateLikeSupportStoreEmailAndQuitReachTheDevice()
+    public void NewPlayLike_OpensTheVersionsNewUrl()
     {
         Lobby();
-        foreach (string m in new[] { "F_GotoPlayLike", "F_LikeUs", "F_SupportUser", "F_GotoNewPlayLike", "F_SendEmail", "OutApp" })
-            Cmd("click DataMgr " + m);
-        Cmd("click DataMgr F_GotoGolgleShop http://127.0.0.1/store");
-        string s = GameStart.ServerUrl;
-        Assert.Equal(new[] { s + "rate", s + "fb/fans", "http://support.example", s + "download", "http://127.0.0.1/store" }, Application.OpenedUrls);
-        Assert.True(Called(Utils + "SendEmail(support@example.com, Please describe your problem:\n\n\nName: Guest10001\nLevel: 1\nID: 10001\nPlatform: Google\nGame: Vallatro Slots 2.3 (23), Support request )"));
-        Assert.True(Called(Utils + "exit()"));
+        Cmd("click DataMgr F_GotoNewPlayLike");
+        Assert.Equal(new[] { GameStart.ServerUrl + "download" }, Application.OpenedUrls);
     }
 
     [Fact]

@@ -38,7 +38,8 @@ public class PopupTests : World
         foreach (EM_GAMEEVENT id in listen) Cm.m_EventMgr.RegisterEvent(id, Events);
     }
 
-    string C(string line) { return GameStart.Command(line); }
+    //命令点到不在或关掉的对象时测试失败
+    static void C(string line) { Assert.Equal("", GameStart.Command(line)); }
     static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
     static string Text(string name) { return Get<UILabel>(name).text; }
     static bool Shown(string name) { return GameObject.Find(name) != null; }
@@ -103,8 +104,8 @@ public class PopupTests : World
         C("click AboutUs OnClickFBLike");
         C("click AboutUs OnClickSupport");
         C("click AboutUs OnClickEmail");
-        Assert.Equal(2, Application.OpenedUrls.Count);
-        Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("SendEmail(support@example.com"));
+        Assert.Equal(new[] { GameStart.ServerUrl + "fb/fans", "http://support.example" }, Application.OpenedUrls);
+        Assert.Contains("com.example.vallatro.SlotUtils.SendEmail(support@example.com, Please describe your problem:\n\n\nName: Guest10001\nLevel: 1\nID: 10001\nPlatform: Google\nGame: Vallatro Slots 2.3 (23), Support request )", AndroidJavaObject.Calls);
         C("key escape");
         Assert.False(Shown("AboutUs"));
     }
@@ -376,12 +377,15 @@ public class PopupTests : World
     }
 
     [Fact]
-    public void ShopVideoCoins_OutsideTheSlotsScreenAsksForTheLobbysAd()
+    public void ShopVideoCoins_OutsideTheSlotsScreenTheClickShowsNoAdAndAsksNoVideoCoins()
     {
         Lobby();
         C("alert Shop 0");
         Engine.Step();
         C("click VideoCoins OnClick");
-        Assert.Equal("0", Cm.m_PhoneHelper.ClickAdType);
+        Engine.Run(3f);
+        Assert.True(Shown("Shop"));
+        Assert.False(Shown("NotEnoughCoinsAd"));
+        Assert.DoesNotContain(GameServer.Server.Requests, r => r.StartsWith("video777"));
     }
 }

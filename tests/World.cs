@@ -14,6 +14,7 @@ public abstract class World : IDisposable
     protected World()
     {
         Directory.CreateDirectory(DataPath);
+        AndroidJavaObject.Calls.Clear();
     }
 
     //启动游戏并等到进入大厅
