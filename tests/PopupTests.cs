@@ -193,7 +193,7 @@ public class PopupTests : World
         C("click RandomActiveInfo OnClickGoto");
         Assert.Equal("50,000", Text("TurntableList14"));
         Assert.Equal("X1.50", Text("VipValueList1"));
-        C("click DayBouns OnClickSpin");
+        C("click First/Spin OnClick");
         Engine.Run(15.2f);
         Assert.Equal("5,000", Text("AllBonusText"));
         Assert.NotEqual(0f, GameObject.Find("Wheel").transform.localEulerAngles.z);
@@ -246,10 +246,10 @@ public class PopupTests : World
         C("alert Card");
         Engine.Run(0.2f);
         Assert.Equal(0, Lv.V_BuyCardId);   //还没有买卡
-        C("click Card OnClickBuy3");
+        C("click Buy1003 OnClick");
         Assert.True(Shown("NotEnoughDiam"));
         C("click Card OnclickCloseBuyDiam");
-        C("click Card OnClickBuy2");
+        C("click Buy1002 OnClick");
         Engine.Run(0.2f);
         Assert.Equal(0, Lv.V_GetNowDaim);
         Assert.Equal(0, GameServer.Server.Diamonds);
@@ -258,7 +258,7 @@ public class PopupTests : World
         Assert.Equal("1002", Get<UISprite>("CollectCard").spriteName);
         Assert.Equal("30 DAYS LEFT", Text("CollectDay"));
         long coins = Lv.V_GetNowPoint;
-        C("click Card OnClickCollect");
+        C("click AfterBuy/Collect OnClick");
         Engine.Run(0.2f);
         Assert.Equal(coins + 60000, Lv.V_GetNowPoint);
         Assert.Equal(ServerCoins, Lv.V_GetNowPoint);
@@ -329,6 +329,9 @@ public class PopupTests : World
         Assert.Equal("2,000", Text("CollectLable"));
         C("click VideoCoins OnClick");
         Assert.Equal("1", Cm.m_PhoneHelper.ClickAdType);
+        //商店关了, 广告弹窗留着
+        Assert.False(Shown("Shop"));
+        Assert.True(Shown("NotEnoughCoinsAd"));
     }
 
     [Fact]
@@ -362,7 +365,7 @@ public class PopupTests : World
         Lobby();
         C("alert DailyTurntable");
         Assert.Equal("500,000", Text("TurntableList27"));
-        C("click DailyTurntable OnClickSpin");
+        C("click Start/SpinBox OnClick");
         Engine.Run(0.2f);
         C("key escape");
         Assert.True(Shown("DailyTurntable"));

@@ -121,6 +121,23 @@ public class AlertManager : MonoBehaviour
         }
     }
 
+    //关闭指定的弹窗(它上面可能有后打开的弹窗)并把返回值发给打开者
+    public void F_CloseAlert(GameObject obj, EM_AlertRetVal retVal)
+    {
+        m_LastRetVal = retVal;
+        foreach (AlertInfo info in m_AlertList)
+        {
+            if (info.Obj == obj)
+            {
+                m_AlertList.Remove(info);
+                Destroy(info.Obj);
+                RefreshBack();
+                SendRetVal(info);
+                return;
+            }
+        }
+    }
+
     //afterMethod结束后回调打开者
     public void F_AfterSetAlertRetVal(EM_AlertRetVal retVal)
     {
