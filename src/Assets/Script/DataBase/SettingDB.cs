@@ -47,17 +47,9 @@ public class SettingDB : DataBase
         public string PurchaseValue3 = string.Empty;
         public string PurchaseValue4 = string.Empty;
     }
-    //等级排名: 我和前后玩家的等级, 下一级的经验,奖励,下注
-    public class WinsLog
+    //等级排名: 我和前后玩家的等级, 下一级的经验,奖励,下注(和升级时前后的关卡一样)
+    public class WinsLog : LevelDB.LevelUpLog
     {
-        public int MyLevel;
-        public int LeftLevel;
-        public int RightLevel;
-        public string LeftName = string.Empty;
-        public string RightName = string.Empty;
-        public long NextLevelExp;
-        public long NextLevelBonus;
-        public long NextLevelBet;
     }
     //随机活动: 类型(1=购买 2=存钱猪 3=每日转盘 4=领奖 5=领奖后转盘), 图片, 按钮/关闭/金币/价格的位置(x, y, 宽/缩放x, 高/缩放y)
     public class ActivityInfo2
