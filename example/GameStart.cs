@@ -65,9 +65,12 @@ public static class GameStart
         switch (words[0])
         {
             case "run":
-                Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+                float seconds;
+                if (words.Length < 2 || !float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds)) return "no seconds " + (words.Length > 1 ? words[1] : "") + "\n";
+                Engine.Run(seconds);
                 return string.Empty;
             case "click":
+                if (words.Length < 3) return "click needs OBJECT MESSAGE\n";
                 GameObject target = Find(words[1]);
                 if (target == null) return "no active object " + words[1] + "\n";
                 //和NGUI一样：碰撞体关掉的按钮点不到

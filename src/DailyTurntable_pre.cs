@@ -48,7 +48,7 @@ public class DailyTurntable_pre : ViewBase,
 		this.RegisterEventHandle (EM_GAMEEVENT.EscCloseAlert, this);
 		this.RegisterEventHandle (EM_GAMEEVENT.DailyTurntable, this);
 		for (int i = 0; i < this.TurntableList2.Count; i++) {
-			this.TurntableList2 [i].text = int.Parse (m_ControlMgr.m_DBMgr.m_LvDB.V_DailyTurntable [i]).ToString ("n0");		
+			this.TurntableList2 [i].text = long.Parse (m_ControlMgr.m_DBMgr.m_LvDB.V_DailyTurntable [i]).ToString ("n0");		
 		}
 
 		m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ChangeSound,0);

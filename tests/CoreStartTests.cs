@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -55,5 +56,23 @@ public class CoreStartTests : World
         Assert.NotNull(GameObject.Find("WelcomeNovice"));
         Assert.Contains("NewIfNoviceTips_7", File.ReadAllText(Path.Combine(DataPath, "PlayerPrefs.json")));
         Assert.True(cm.m_DBMgr.m_SettingDB.IfLastPurchase());
+    }
+
+    [Fact]
+    public void Launch_OnADeviceWritingDecimalCommas_ReadsTheServersDecimalPoints()
+    {
+        CultureInfo device = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+        try
+        {
+            ControlManager cm = StartInLobby().GetComponent<ControlManager>();
+            Assert.Equal(2.3f, cm.m_PhoneHelper.V_gameVerSetting);
+            Assert.Equal(1f, cm.m_DBMgr.m_MissionDB.F_GetChapterInfoByName("LuckySevens").NeedVer);
+            Assert.Equal(0.2f, cm.m_DBMgr.m_SettingDB.V_Rate);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = device;
+        }
     }
 }

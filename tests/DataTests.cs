@@ -45,6 +45,8 @@ public class DataTests : World
         Assert.Equal("no machine Nope\n", GameStart.Command("enter Nope"));
         Assert.Equal("no machine \n", GameStart.Command("enter"));
         Assert.Equal("no alert style \n", GameStart.Command("alert"));
+        Assert.Equal("no seconds \n", GameStart.Command("run"));
+        Assert.Equal("click needs OBJECT MESSAGE\n", GameStart.Command("click Camera"));
         GameStart.Command("enter GoldRush");
         Assert.Equal("changing scene\n", GameStart.Command("enter LuckySevens"));
         Engine.Run(1f);

@@ -54,6 +54,21 @@ public class PhoneHelperTests : LobbyWorld
     }
 
     [Fact]
+    public void SignIn_ARefusedClaimGivesNothingAndGivesTheWindowBackItsClose()
+    {
+        Lobby();
+        cm.m_AlertMgr.F_ShowAlert(EM_AlertStyle.DayBouns2, "0");   //签到窗口自己取签到信息
+        Engine.Run(0.2f);
+        long coins = cm.m_DBMgr.m_LvDB.V_GetNowPoint;
+        cm.m_WebHelper.V_WebUrl = GameStart.ServerUrl + "refused/slot/";   //没有回复文件的路径: 领取被拒(<root/>)
+        Cmd("click RightCoin OnClick");
+        Engine.Run(0.2f);
+        Assert.True(Shown("DayBouns2/AlertObj/CloseObj"));
+        Assert.Equal(coins, cm.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal(GameServer.Server.Coins, coins);
+    }
+
+    [Fact]
     public void VersionCheck_FollowsTheRedirectAndShowsMaintenance()
     {
         Lobby();

@@ -183,6 +183,7 @@ public class PopupTests : World
         Spin();
         Assert.Equal("$20,000", Text("TimeBarT"));
         C("click DailyBarBonus OnClickClose");
+        C("key escape");   //关闭中再按返回键: 奖励只加一次
         Engine.Run(3.2f);
         Assert.Equal(new[] { "DailyBar Off", "OnlyAddCoinAdmin 20000", "DailyBar On" }, Events.Got);
         Assert.False(Shown("DailyBarBonus"));
@@ -206,7 +207,7 @@ public class PopupTests : World
         C("click DayBouns OnClick299");
         Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("purchase(wheel_pay_1"));
         C("click DayBouns OnClickCloseSecond");
-        Assert.Equal("WIN UP TO 500,000 COINS", Text("ThirdLab1"));
+        Assert.Equal("WIN UP TO 5,000,000,000 COINS", Text("ThirdLab1"));
         C("click DayBouns OnClickCloseForgo");
         Assert.False(Shown("DayBouns"));
         Engine.Run(1f);
@@ -364,7 +365,7 @@ public class PopupTests : World
     {
         Lobby();
         C("alert DailyTurntable");
-        Assert.Equal("500,000", Text("TurntableList27"));
+        Assert.Equal("5,000,000,000", Text("TurntableList27"));
         C("click Start/SpinBox OnClick");
         Engine.Run(0.2f);
         C("key escape");

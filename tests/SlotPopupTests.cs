@@ -4,6 +4,13 @@ using Xunit;
 
 public class SlotPopupTests : World
 {
+    //数收到的消息
+    class Ear : EventHandler
+    {
+        public int Heard;
+        public void HandleEventMsg(EM_GAMEEVENT id, object p1, object p2) { Heard++; }
+    }
+
     ControlManager cm;
     SlotsMachineDB Db { get { return cm.m_DBMgr.m_slotsDB; } }
 
@@ -178,8 +185,12 @@ public class SlotPopupTests : World
         string shown = Spin("TimeBarBonus");
         Assert.Contains("TimeBarC \"$15,000\"", shown);
         Assert.Contains("TimeBarT \"$20,000\"", shown);
+        Ear added = new Ear();
+        cm.m_EventMgr.RegisterEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, added);
         Click("TimeBarBonus", "OnClickClose");
+        GameStart.Command("key escape");   //关闭中再按返回键: 奖励只加一次
         Engine.Run(3.1f);
+        Assert.Equal(1, added.Heard);
         Closed(EM_AlertRetVal.forgo);
         Assert.Equal(0, Db.V_TimeBarBonusAll);
         CanSpinAgain();
@@ -261,8 +272,10 @@ public class SlotPopupTests : World
         Click("FreeSpinEnd", "OnClickClose");
         Assert.Contains("WinNumLab \"$20,000\"", Spin("MoveBarMinigame"));
         long coins = cm.m_DBMgr.m_LvDB.V_GetNowPoint;
-        for (int i = 1; i <= 7; i++) Click("Icon" + i, "OnClick");
+        for (int i = 9; i >= 3; i--) Click("Icon" + i, "OnClick");   //从右往左翻: 2,3,5,2,3,5,2
         Assert.True(GameObject.Find("Titlex2/3").activeSelf);
+        GameObject[] values = GameObject.Find("MoveBarMinigame").GetComponent<MoveBarMniGame_pre>().Multiple;
+        Assert.Equal(new[] { "x3", "x5" }, new[] { values[0].GetComponent<UISprite>().spriteName, values[1].GetComponent<UISprite>().spriteName });   //没翻的是剩下的倍数
         Engine.Run(2.3f);
         Assert.Contains("label2 \"20,000\"", GameStart.Show("MoveBarWinStep"));
         Engine.Run(10f);

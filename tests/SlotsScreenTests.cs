@@ -260,6 +260,21 @@ public class SlotsScreenTests : World
     }
 
     [Fact]
+    public void LevelBar_TheClickShowsTheRankLog_ARefusedLogStillAnswersWithTheLastOne()
+    {
+        Enter("LuckySevens");
+        Assert.Equal(string.Empty, GameStart.Command("click LvExp OnClick"));
+        Engine.Run(0.2f);
+        Assert.Contains("LeftName \"Lucky Player\"", GameStart.Show("CountLevel"));
+        Assert.Equal(string.Empty, GameStart.Command("click LvExp OnClick"));
+        Assert.Null(GameObject.Find("CountLevel"));
+        m_Cm.m_WebHelper.V_WebUrl = GameStart.ServerUrl + "refused/slot/";   //没有回复文件的路径: 回复都是<root/>
+        Assert.Equal(string.Empty, GameStart.Command("click LvExp OnClick"));
+        Engine.Run(0.2f);
+        Assert.Contains("LeftName \"Lucky Player\"", GameStart.Show("CountLevel"));
+    }
+
+    [Fact]
     public void DoubleGame_AWinDoublesTheStakeAndShowsTheCard_ALossTakesTheWinAway()
     {
         Enter("LuckySevens");

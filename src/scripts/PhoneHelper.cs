@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using Facebook;
 using Facebook.MiniJSON;
@@ -127,9 +128,9 @@ public class PhoneHelper : ViewBase
       	AndroidSlotUitlsClass = ViewBase.m_ControlMgr.m_DBMgr.F_GetStrById(50006);      
       	AndroidBillingClass = ViewBase.m_ControlMgr.m_DBMgr.F_GetStrById(50007);
         m_PublicKey = ViewBase.m_ControlMgr.m_DBMgr.F_GetStrById(50008);
-        m_gameVer =float.Parse( ViewBase.m_ControlMgr.m_DBMgr.F_GetStrById(50009));
+        m_gameVer =float.Parse( ViewBase.m_ControlMgr.m_DBMgr.F_GetStrById(50009), CultureInfo.InvariantCulture);
         AndroidGoogleAnalyClass = ViewBase.m_ControlMgr.m_DBMgr.F_GetStrById(50011);
-        m_gameVerSetting = float.Parse(ViewBase.m_ControlMgr.m_DBMgr.F_GetStrById(50012));
+        m_gameVerSetting = float.Parse(ViewBase.m_ControlMgr.m_DBMgr.F_GetStrById(50012), CultureInfo.InvariantCulture);
         m_gamePlatform = ViewBase.m_ControlMgr.m_DBMgr.F_GetStrById(50013);  
         m_StartTime = DateTime.Now.Ticks;
         m_TimeOutReloadGo = DateTime.Now;
@@ -149,7 +150,7 @@ public class PhoneHelper : ViewBase
     {
         if (this.IfDebug)
         {
-            this.GoTime += Time.deltaTime;
+            this.GoTime -= Time.deltaTime;
             if (this.GoTime <= 0f)
             {
                 this.GoTime = 1f;
@@ -921,7 +922,7 @@ public class PhoneHelper : ViewBase
             float vGameVer = 0f;
             if (rootNode.Attributes["version"] != null)
             {                
-                float.TryParse(rootNode.Attributes["version"].Value, out vGameVer);
+                float.TryParse(rootNode.Attributes["version"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out vGameVer);
             }
             if (rootNode.Attributes["release"] != null)
             {                
@@ -1089,7 +1090,7 @@ public class PhoneHelper : ViewBase
                     return;
                 }
                 float vGameVer = 0f;
-                float.TryParse(rootNode.Attributes["version"].Value, out vGameVer);
+                float.TryParse(rootNode.Attributes["version"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out vGameVer);
                 this.m_serverUrl = "http://" + rootNode.Attributes["server"].Value + "/slot/";
                 if (rootNode.Attributes["rate"] != null)
                 {

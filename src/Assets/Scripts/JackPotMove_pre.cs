@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class JackPotMove_pre : ViewBase , EventHandler{
   
@@ -45,7 +46,7 @@ public class JackPotMove_pre : ViewBase , EventHandler{
                                 }
                                 JackPotStr.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10272), m_JackPotNoticeInfo.name, nameStr);
                                 JackPotBonus.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10285),
-                                              float.Parse(m_JackPotNoticeInfo.bonus).ToString("n0"));
+                                              float.Parse(m_JackPotNoticeInfo.bonus, CultureInfo.InvariantCulture).ToString("n0"));
                                 m_startMove = true;
                                 m_StartMoving = true;
                                 JackPotTween.Play(true);
@@ -64,7 +65,7 @@ public class JackPotMove_pre : ViewBase , EventHandler{
                                 }
                                 JackPotStr2.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10325), m_JackPotNoticeInfo.name, nameStr2);
                                 JackPotBonus2.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10285),
-                                              float.Parse(m_JackPotNoticeInfo.bonus).ToString("n0"));
+                                              float.Parse(m_JackPotNoticeInfo.bonus, CultureInfo.InvariantCulture).ToString("n0"));
                                 m_startMove = true;
                                 m_StartMoving = true;
                                 JackPotTween2.Play(true);
@@ -80,7 +81,7 @@ public class JackPotMove_pre : ViewBase , EventHandler{
                             }
                             JackPotStr.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10272), m_JackPotNoticeInfo.name, nameStr);
                             JackPotBonus.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10285),
-                                          float.Parse(m_JackPotNoticeInfo.bonus).ToString("n0"));
+                                          float.Parse(m_JackPotNoticeInfo.bonus, CultureInfo.InvariantCulture).ToString("n0"));
                             m_startMove = true;
                             m_StartMoving = true;
                             JackPotTween.Play(true);
@@ -99,7 +100,7 @@ public class JackPotMove_pre : ViewBase , EventHandler{
                             }
                             JackPotStr2.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10325), m_JackPotNoticeInfo.name,nameStr2);
                             JackPotBonus2.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10285),
-                                          float.Parse(m_JackPotNoticeInfo.bonus).ToString("n0"));
+                                          float.Parse(m_JackPotNoticeInfo.bonus, CultureInfo.InvariantCulture).ToString("n0"));
                             m_startMove = true;
                             m_StartMoving = true;
                             JackPotTween2.Play(true);

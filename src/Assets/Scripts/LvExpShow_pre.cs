@@ -80,7 +80,11 @@ public class LvExpShow_pre : ViewBase,EventHandler {
             }
         }
         if (m_AnimPlay) {
-            ExpSlider.sliderValue = (AddExpAnim.transform.localPosition.x * 0.75f)  + 0.25f;
+            if (IfScence) {
+                ExpSlider.sliderValue = (AddExpAnim.transform.localPosition.x * 0.72f) + 0.28f;
+            } else {
+                ExpSlider.sliderValue = (AddExpAnim.transform.localPosition.x * 0.75f) + 0.255f;
+            }
             if (AddExpAnim.transform.localPosition.x >= m_NeedUpInfo) {
                 m_AnimPlay = false;
                 m_UpLevelPercent = m_NeedUpInfo;

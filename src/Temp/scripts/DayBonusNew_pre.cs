@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using static LevelDB;
 
 public class DayBonusNew_pre : ViewBase, AlertHandler, EventHandler {
@@ -155,7 +156,7 @@ public class DayBonusNew_pre : ViewBase, AlertHandler, EventHandler {
         index = 0;
         foreach (string key in m_VipWheel.Keys) {
             VipNameList[index].text = key;
-            vipnum = float.Parse(m_VipWheel[key]);
+            vipnum = float.Parse(m_VipWheel[key], CultureInfo.InvariantCulture);
             if (vipnum - (int)vipnum > 0) {
                 VipValueList[index].text = "X" + vipnum.ToString("n2");
             } else {
@@ -307,8 +308,8 @@ public class DayBonusNew_pre : ViewBase, AlertHandler, EventHandler {
         m_PlayerDayBonus = m_ControlMgr.m_DBMgr.m_LvDB.V_PlayerDayPayBonus;
         for (int i = 0; i < TurntableList2.Count; i++) {
             TurntableList2[i].text = long.Parse(m_PlayerDayBonus.dayBonus2[i]).ToString("n0");
-            if (m_MaxNum <= int.Parse(m_PlayerDayBonus.dayBonus2[i])) {
-                m_MaxNum = int.Parse(m_PlayerDayBonus.dayBonus2[i]);
+            if (m_MaxNum <= long.Parse(m_PlayerDayBonus.dayBonus2[i])) {
+                m_MaxNum = long.Parse(m_PlayerDayBonus.dayBonus2[i]);
             }
         }
         Price2B.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10140), m_PlayerDayBonus.Price2);
@@ -348,7 +349,7 @@ public class DayBonusNew_pre : ViewBase, AlertHandler, EventHandler {
     public bool m_IfStartRotation2;
     bool m_IfStart2;
     bool m_IfBuyFormThree;
-    int m_MaxNum;
+    long m_MaxNum;
     public AudioClip BGSound;
     AudioSource m_BGSound;
     long m_BonusTurnTable;

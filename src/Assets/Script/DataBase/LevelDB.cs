@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -195,9 +196,9 @@ public class LevelDB : DataBase
         m_BetList.Clear();
         foreach (string bet in node.Attributes["bets"].Value.Split(','))
         {
-            m_BetList.Add(float.Parse(bet));
+            m_BetList.Add(float.Parse(bet, CultureInfo.InvariantCulture));
         }
-        m_UseBet = float.Parse(node.Attributes["bet"].Value);
+        m_UseBet = float.Parse(node.Attributes["bet"].Value, CultureInfo.InvariantCulture);
         m_NextOpenMission.Clear();
         if (node.Attributes["next"].Value != string.Empty)
         {
@@ -430,7 +431,7 @@ public class LevelDB : DataBase
     public void LvUp_CallBack(XmlNode node)
     {
         m_LevelType = int.Parse(node.Attributes["type"].Value);
-        m_NewBet = float.Parse(node.Attributes["bet"].Value);
+        m_NewBet = float.Parse(node.Attributes["bet"].Value, CultureInfo.InvariantCulture);
         m_FbShare = node.Attributes["share"].Value;
         m_NowInfo = ReadLvBonus(node.SelectSingleNode("now"));
         m_NextInfo = ReadLvBonus(node.SelectSingleNode("next"));
@@ -795,7 +796,7 @@ public class LevelDB : DataBase
         p.DayBonusVipsign = int.Parse(node.Attributes["vipsign"].Value) == 1;
         p.DayBonusRightday = int.Parse(node.Attributes["rday"].Value);
         p.DayBonusRightdays = int.Parse(node.Attributes["rdays"].Value);
-        p.DayBonusRightBonus = int.Parse(node.Attributes["rbonus"].Value);
+        p.DayBonusRightBonus = long.Parse(node.Attributes["rbonus"].Value);
         p.DayBonusRightsign = int.Parse(node.Attributes["rsign"].Value) == 1;
         p.DayBonusData.Clear();
         foreach (XmlNode d in node.SelectNodes("d"))
@@ -836,7 +837,7 @@ public class LevelDB : DataBase
         if (node != null)
         {
             m_DailyTurntableBonus = long.Parse(node.Attributes["bonus"].Value);
-            m_DailyTurntableVip = float.Parse(node.Attributes["vip"].Value);
+            m_DailyTurntableVip = float.Parse(node.Attributes["vip"].Value, CultureInfo.InvariantCulture);
         }
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.DailyTurntable, node != null ? 1 : 0);
     }
@@ -858,7 +859,7 @@ public class LevelDB : DataBase
         if (m_CollectType == 1 && node != null)
         {
             m_PlayerDayPayBonus.Bonus = long.Parse(node.Attributes["bonus"].Value);
-            m_PlayerDayPayBonus.VipBonus = float.Parse(node.Attributes["vip"].Value);
+            m_PlayerDayPayBonus.VipBonus = float.Parse(node.Attributes["vip"].Value, CultureInfo.InvariantCulture);
         }
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectOk, m_CollectType + 1);
     }
@@ -891,10 +892,15 @@ public class LevelDB : DataBase
     {
         m_xmlDoc.LoadXml(xml);
         XmlNode node = m_xmlDoc.SelectSingleNode("root/daybonus");
-        m_PlayerDayPayBonus.Bonus = long.Parse(node.Attributes["bonus"].Value);
-        m_PlayerDayPayBonus.gold = long.Parse(node.Attributes["gold"].Value);
+        //领取被拒(没有daybonus节点)时没有奖励, 今天也不算签到
+        m_PlayerDayPayBonus.Bonus = 0;
+        if (node != null)
+        {
+            m_PlayerDayPayBonus.Bonus = long.Parse(node.Attributes["bonus"].Value);
+            m_PlayerDayPayBonus.gold = long.Parse(node.Attributes["gold"].Value);
+        }
         //今天签到后今天已签(签到窗口据此重开领取按钮)
-        if (m_DayBonusType == 0)
+        if (m_DayBonusType == 0 && node != null)
         {
             foreach (SignDay day in m_PlayerDayPayBonus.DayBonusData)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -403,7 +404,7 @@ public class MissionDB : DataBase
                 
                 nm.FreeTime = int.Parse(nodeslist[i].Attributes["f"].Value);
                 nm.FreeAll = int.Parse(nodeslist[i].Attributes["fn"].Value);
-                nm.FreeBonusAll = float.Parse(nodeslist[i].Attributes["fb"].Value);
+                nm.FreeBonusAll = float.Parse(nodeslist[i].Attributes["fb"].Value, CultureInfo.InvariantCulture);
                 nm.MiniGame = int.Parse(nodeslist[i].Attributes["g"].Value);
                 if (nodeslist[i].Attributes["gt"] != null)
                 {
@@ -411,7 +412,7 @@ public class MissionDB : DataBase
                 }
                 if (nodeslist[i].Attributes["p"] != null)
                 {
-                    nm.RewardPool = int.Parse(nodeslist[i].Attributes["p"].Value);
+                    nm.RewardPool = long.Parse(nodeslist[i].Attributes["p"].Value);
                 }
                 if (nodeslist[i].Attributes["r"] != null)
                 {
@@ -496,10 +497,10 @@ public class MissionDB : DataBase
                 }
                 nm.islcok = (int.Parse(nodeslist[i].Attributes["io"].Value) == 0);
                 nm.isRace = (int.Parse(nodeslist[i].Attributes["itm"].Value) == 1);
-                nm.NeedVer = float.Parse(nodeslist[i].Attributes["sv"].Value);
+                nm.NeedVer = float.Parse(nodeslist[i].Attributes["sv"].Value, CultureInfo.InvariantCulture);
                 if (nodeslist[i].Attributes["mb"] != null)
                 {
-                    nm.MinBet = float.Parse(nodeslist[i].Attributes["mb"].Value);
+                    nm.MinBet = float.Parse(nodeslist[i].Attributes["mb"].Value, CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -570,7 +571,7 @@ public class MissionDB : DataBase
                         for (int j = 0; j < temp.Length; ++j)
                         {
                             string[] tempList = temp[j].Split('_');
-                            nm.IconBet.Add(float.Parse(tempList[0]), int.Parse(tempList[1]));
+                            nm.IconBet.Add(float.Parse(tempList[0], CultureInfo.InvariantCulture), int.Parse(tempList[1]));
                         }
                     }
                 }
@@ -596,7 +597,7 @@ public class MissionDB : DataBase
                 }
                 if (nodeslist[i].Attributes["ic_b"] != null)
                 {
-                    nm.IconBonus = int.Parse(nodeslist[i].Attributes["ic_b"].Value);
+                    nm.IconBonus = float.Parse(nodeslist[i].Attributes["ic_b"].Value, CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -636,8 +637,8 @@ public class MissionDB : DataBase
                                     if (NewPlayInfo[1] != string.Empty)
                                     {
                                         string[] temp = NewPlayInfo[1].Split('_');
-                                        nm.AllTopCollectNum = float.Parse(temp[0]);
-                                        nm.NowTopCollectNum = float.Parse(temp[1]);
+                                        nm.AllTopCollectNum = float.Parse(temp[0], CultureInfo.InvariantCulture);
+                                        nm.NowTopCollectNum = float.Parse(temp[1], CultureInfo.InvariantCulture);
                                         nm.RewardTopCollectNum = int.Parse(temp[2]);
                                     }
                                     else
@@ -655,7 +656,7 @@ public class MissionDB : DataBase
                                         string[] temp = NewPlayInfo[1].Split('_');
                                         nm.IconNowNum = int.Parse(temp[0]);
                                         nm.IconFullNum = int.Parse(temp[1]);
-                                        nm.IconBonus = float.Parse(temp[2]);
+                                        nm.IconBonus = float.Parse(temp[2], CultureInfo.InvariantCulture);
                                     }
                                     else
                                     {
@@ -766,7 +767,7 @@ public class MissionDB : DataBase
                                             nm.AllJackPotBet.Clear();
                                             for (int k = 0; k < tempValue.Length; k++)
                                             {
-                                                nm.AllJackPotBet.Add(float.Parse(tempValue[k]));
+                                                nm.AllJackPotBet.Add(float.Parse(tempValue[k], CultureInfo.InvariantCulture));
                                             }
                                         }
 
@@ -925,12 +926,8 @@ public class MissionDB : DataBase
         m_xmlDoc.LoadXml(xml);
         Debuger.Log("Jackpot日志：" + xml);
         XmlNodeList nodeslist = m_xmlDoc.SelectNodes("root/pool");
-        if (nodeslist != null)
+        if (nodeslist != null && nodeslist.Count > 0)
         {
-            if (nodeslist.Count == 0)
-            {
-                return;
-            }
             for (int i = 0; i < nodeslist.Count; i++)
             {
                 int id = int.Parse(nodeslist[i].Attributes["id"].Value);

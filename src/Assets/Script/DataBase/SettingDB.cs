@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -357,8 +358,8 @@ public class SettingDB : DataBase
         V_IfFirstPurch = node != null;
         if (node != null)
         {
-            V_Rate = float.Parse(node.Attributes["rate"].Value);
-            V_RateFirst = float.Parse(node.Attributes["ratefirst"].Value);
+            V_Rate = float.Parse(node.Attributes["rate"].Value, CultureInfo.InvariantCulture);
+            V_RateFirst = float.Parse(node.Attributes["ratefirst"].Value, CultureInfo.InvariantCulture);
         }
     }
     #endregion
@@ -427,8 +428,8 @@ public class SettingDB : DataBase
             info.ActiveImgAdd = node.Attributes["img"].Value;
             info.GotoImgAdd = node.Attributes["goto"].Value;
             info.CloseImgAdd = node.Attributes["close"].Value;
-            info.Rate = float.Parse(node.Attributes["rate"].Value);
-            info.RateFirst = float.Parse(node.Attributes["ratefirst"].Value);
+            info.Rate = float.Parse(node.Attributes["rate"].Value, CultureInfo.InvariantCulture);
+            info.RateFirst = float.Parse(node.Attributes["ratefirst"].Value, CultureInfo.InvariantCulture);
             if (node.Attributes["eff"] != null)
             {
                 info.Eff = int.Parse(node.Attributes["eff"].Value);
@@ -574,14 +575,18 @@ public class SettingDB : DataBase
     {
         m_xmlDoc.LoadXml(xml);
         XmlNode node = m_xmlDoc.SelectSingleNode("root/log");
-        m_SelfLog.MyLevel = int.Parse(node.Attributes["lv"].Value);
-        m_SelfLog.LeftLevel = int.Parse(node.Attributes["llv"].Value);
-        m_SelfLog.RightLevel = int.Parse(node.Attributes["rlv"].Value);
-        m_SelfLog.LeftName = node.Attributes["lname"].Value;
-        m_SelfLog.RightName = node.Attributes["rname"].Value;
-        m_SelfLog.NextLevelExp = long.Parse(node.Attributes["exp"].Value);
-        m_SelfLog.NextLevelBonus = long.Parse(node.Attributes["bonus"].Value);
-        m_SelfLog.NextLevelBet = long.Parse(node.Attributes["bet"].Value);
+        //没有log节点(出错)时留着上次的排名
+        if (node != null)
+        {
+            m_SelfLog.MyLevel = int.Parse(node.Attributes["lv"].Value);
+            m_SelfLog.LeftLevel = int.Parse(node.Attributes["llv"].Value);
+            m_SelfLog.RightLevel = int.Parse(node.Attributes["rlv"].Value);
+            m_SelfLog.LeftName = node.Attributes["lname"].Value;
+            m_SelfLog.RightName = node.Attributes["rname"].Value;
+            m_SelfLog.NextLevelExp = long.Parse(node.Attributes["exp"].Value);
+            m_SelfLog.NextLevelBonus = long.Parse(node.Attributes["bonus"].Value);
+            m_SelfLog.NextLevelBet = long.Parse(node.Attributes["bet"].Value);
+        }
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.SelfLog, null, null);
     }
     #endregion
@@ -633,7 +638,7 @@ public class SettingDB : DataBase
     private Vector4 ReadVector4(XmlNode node, string name)
     {
         string[] v = node.Attributes[name].Value.Split(',');
-        return new Vector4(float.Parse(v[0]), float.Parse(v[1]), float.Parse(v[2]), float.Parse(v[3]));
+        return new Vector4(float.Parse(v[0], CultureInfo.InvariantCulture), float.Parse(v[1], CultureInfo.InvariantCulture), float.Parse(v[2], CultureInfo.InvariantCulture), float.Parse(v[3], CultureInfo.InvariantCulture));
     }
     #endregion
 }

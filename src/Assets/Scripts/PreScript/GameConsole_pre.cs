@@ -1079,6 +1079,7 @@ public class GameConsole_pre : ViewBase, EventHandler
             if (m_noviceTipsTime < 0.0f)
             {
                 m_noviceTipsStart = false;
+                m_noviceTipsTime = 4f;
                 m_ControlMgr.m_DBMgr.m_slotsDB.F_RandFromServer();    
             }
             
@@ -2116,7 +2117,7 @@ public class GameConsole_pre : ViewBase, EventHandler
         {
             m_winNum = 0;
             m_ChangeWinNum = m_winNum;
-            m_WinChangeSpeed = ChangeGoldSpeedByValueFloat((int)m_NewWinNum);
+            m_WinChangeSpeed = ChangeGoldSpeedByValueFloat(m_NewWinNum);
             m_IsWinChange = true;
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_UseDoubleCoinResult > 0)
             {
@@ -2148,7 +2149,7 @@ public class GameConsole_pre : ViewBase, EventHandler
         {
             m_winNum = 0;
             m_ChangeWinNum = m_winNum;
-            m_WinChangeSpeed = ChangeGoldSpeedByValueFloat2((int)m_NewWinNum);
+            m_WinChangeSpeed = ChangeGoldSpeedByValueFloat2(m_NewWinNum);
             m_IsWinChange = true;
             
         }

@@ -102,7 +102,7 @@ public class WildPropMain_pre : ViewBase,EventHandler
                             {
                                 while (m_WildPosList.Count < m_WildIndex)
                                 {
-                                    RandomNumWild = Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount - 1);
+                                    RandomNumWild = Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount);
                                     if (!m_WildPosList.Contains(RandomNumWild))
                                     {
                                         m_WildPosList.Add(RandomNumWild);
@@ -126,7 +126,7 @@ public class WildPropMain_pre : ViewBase,EventHandler
         m_WildPosList.Clear();
         while (m_WildPosList.Count < m_WildIndex)
         {
-            RandomNumWild = Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount - 1);
+            RandomNumWild = Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount);
             if (!m_WildPosList.Contains(RandomNumWild))
             {
                 m_WildPosList.Add(RandomNumWild);
@@ -167,7 +167,7 @@ public class WildPropMain_pre : ViewBase,EventHandler
         NewWildPropSon.transform.parent = this.transform;
 
         Vector3 WildPropEndPos = Vector3.zero;
-        WildPropEndPos = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount - 1));//随机数
+        WildPropEndPos = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount));//随机数
 
         NewWildPropSon.transform.localPosition = new Vector3(WildPropEndPos.x, WildPropEndPos.y, -1);
         NewWildPropSon.transform.localScale = new Vector3(1, 1, 1);

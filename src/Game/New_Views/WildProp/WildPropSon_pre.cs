@@ -43,7 +43,7 @@ public class WildPropSon_pre : ViewBase
         m_SpeedUpAnim.AnimPlaySpeed = 7;
 
         this.m_Father = father;
-        m_ease = (EaseType)IndexList[Random.Range(0, IndexList.Length - 1)];
+        m_ease = (EaseType)IndexList[Random.Range(0, IndexList.Length)];
         m_time = Random.Range(3f, 4f);
 
         float randomH = Random.Range(-400f, 400f);

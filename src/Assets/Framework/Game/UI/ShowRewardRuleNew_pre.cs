@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// 一条中奖的显示: 线号, 赢钱, 中奖图标动画
@@ -22,7 +23,7 @@ public class ShowRewardRuleNew_pre : ViewBase
         m_IconPos = new string[num];
         System.Array.Copy(pos, m_IconPos, num);
         LineLab.text = lineId.ToString();
-        BonusLab.text = "$" + float.Parse(lineBonus).ToString("n0");
+        BonusLab.text = "$" + float.Parse(lineBonus, CultureInfo.InvariantCulture).ToString("n0");
     }
 
     //任意位置中奖: 线号, 位置_位置, 图标

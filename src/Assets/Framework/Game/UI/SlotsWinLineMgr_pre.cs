@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// 控制Reward的显示
@@ -40,6 +41,8 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
     bool m_StartCheckFinsh = false;
     bool m_IsCanSendFinsh = false;
     bool m_IfCanSendFinshDelay = false;
+    //延时发CanSpin的计时
+    float m_CanSendFinshTimeGo = 0.0f;
     bool m_waitIconStop;
     float m_CheckCount;
     bool m_WaitFreeSpinBox;
@@ -170,6 +173,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
 
         CheckSpecInStart();
         initSoundEff();
+        initMultiWildSoundEff();
         InitGetAudio();
         InitInStart();
         CreateRewardBox();
@@ -195,10 +199,10 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
 
         if (m_IfCanSendFinshDelay)
         {
-            m_FreeNoRewardTimeGo += Time.deltaTime;
-            if (m_FreeNoRewardTimeGo > m_CanSendFinshTime)
+            m_CanSendFinshTimeGo += Time.deltaTime;
+            if (m_CanSendFinshTimeGo > m_CanSendFinshTime)
             {
-                m_FreeNoRewardTimeGo = 0;
+                m_CanSendFinshTimeGo = 0;
                 m_IfCanSendFinshDelay = false;
 
                 if (m_ControlMgr.m_DBMgr.m_slotsDB.StartRewardTopCollectNum == (int)EM_StartRewardTopCollectType.Continue)           
@@ -974,7 +978,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
             }
             else
             {
-                if (m_showListNew.Count > m_ShowLineIndex + 1 && float.Parse(m_showListNew[m_ShowLineIndex ].F_GetLineBonus()) > 0)
+                if (m_showListNew.Count > m_ShowLineIndex && float.Parse(m_showListNew[m_ShowLineIndex ].F_GetLineBonus(), CultureInfo.InvariantCulture) > 0)
                 {
                     if (m_ShowLineIndex == 0&& (SlotLineIdLab.text == "WIN"))
                     {

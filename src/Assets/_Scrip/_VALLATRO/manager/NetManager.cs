@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 
 /*
@@ -59,7 +60,7 @@ public class NetManager
             {
                 foreach (DictionaryEntry item in param)
                 {
-                    form.AddField(item.Key.ToString(), Convert.ToString(item.Value));
+                    form.AddField(item.Key.ToString(), Convert.ToString(item.Value, CultureInfo.InvariantCulture));
                 }
             }
             WWW www = new WWW(url, form);

@@ -172,7 +172,7 @@ public class ReSpinStart_pre : ViewBase,AlertHandler, EventHandler
                         m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(MissionIcon2, IconResPath, LvBtnResPackTexture, "AllPngWH", "icon");
                     }
                 }
-                this.MissionIcon.transform.localScale = new Vector3(250, 250, 1);
+                this.MissionIcon2.transform.localScale = new Vector3(250, 250, 1);
             }
 
             FirstObj.SetActive(false);

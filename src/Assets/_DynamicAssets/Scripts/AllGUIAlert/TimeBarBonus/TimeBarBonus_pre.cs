@@ -76,6 +76,11 @@ public class TimeBarBonus_pre : ViewBase, AlertHandler, EventHandler
     }
     void OnClickClose()
     {
+        //已在关闭中: 奖励只加一次
+        if (m_IfDelay5)
+        {
+            return;
+        }
         m_IfDelay5 = true;
         main.SetActive(false);
         m_ControlMgr.m_AlertMgr.F_SetAlertBackAlpha(0);

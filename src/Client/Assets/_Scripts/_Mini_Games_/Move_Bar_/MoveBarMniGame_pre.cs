@@ -144,7 +144,7 @@ public class MoveBarMniGame_pre : ViewBase, AlertHandler, EventHandler
         {
             if (!HasOpen.Contains(i))
             {
-                multiple = "x" + m_ControlMgr.m_DBMgr.m_slotsDB.TopCollectMinigame[i];
+                multiple = "x" + m_ControlMgr.m_DBMgr.m_slotsDB.TopCollectMinigame[++Num];
                 Texture2D icon_tex = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(mission, multiple);
                 m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(Multiple[i].GetComponent<UISprite>(), multiple, icon_tex, "AllPngWH", string.Empty);
                 Multiple[i].GetComponent<UISprite>().MakePixelPerfect();

@@ -994,7 +994,7 @@ public partial class SlotsMachineDB : DataBase
         }
         set
         {
-            m_FreeBet = 0;
+            m_FreeBet = value;
         }
     }
     /// <summary>
@@ -1454,7 +1454,7 @@ public partial class SlotsMachineDB : DataBase
 
         int row = F_GetRowNum(position);
         int addNum = 0;
-        for (int i = 1; i <= row; i++)
+        for (int i = 0; i < row; i++)
         {
             addNum += m_IconEachRow[i];
         }

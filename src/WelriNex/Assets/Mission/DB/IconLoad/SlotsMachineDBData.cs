@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 /*
@@ -1366,14 +1367,14 @@ public partial class SlotsMachineDB
         if (v != null)
         {
             string[] t = v.Split('_');
-            m_NowMission.NowTopCollectNum = float.Parse(t[0]);
+            m_NowMission.NowTopCollectNum = float.Parse(t[0], CultureInfo.InvariantCulture);
             m_NowMission.RewardTopCollectNum = int.Parse(t[1]);
             StartRewardTopCollectNum = int.Parse(t[2]);
             TopCollectIconPos = t[3].Split(',');
             RewardCoins = OnlyRewardCoins = long.Parse(t[4]);
             FreeSpinNum = int.Parse(t[5]);
             TopCollectMinigame = t[6] == string.Empty ? new List<int>() : ToIntList(t[6]);
-            FreeSpinMult = t.Length > 7 ? float.Parse(t[7]) : 0;
+            FreeSpinMult = t.Length > 7 ? float.Parse(t[7], CultureInfo.InvariantCulture) : 0;
             HasTopCollect = true;
         }
         //FreeSpin选择 sel="类型_特效_序号,..._次数,..._金币,..."

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using UnityEngine;
 
 public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
@@ -183,7 +184,7 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
 				//计数
 				string[] lv_Numdex = m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinRetriggerNum.Split(',');
 				RestingerNum.text = lv_newFreeSpin.ToString();
-				RestingerNum.gameObject.transform.localPosition = new Vector3( float.Parse(lv_Numdex[0]), float.Parse(lv_Numdex[1]), -1);
+				RestingerNum.gameObject.transform.localPosition = new Vector3( float.Parse(lv_Numdex[0], CultureInfo.InvariantCulture), float.Parse(lv_Numdex[1], CultureInfo.InvariantCulture), -1);
 				m_IfRestinger = true;
 				initRestingerSoundEff();
 				PlayRestingerEff();
@@ -207,16 +208,16 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
 				//计数
 				string[] lv_Numdex = m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinStartPosNum.Split(',');
 				FreeSpinNum2.text = m_ControlMgr.m_DBMgr.m_slotsDB.V_NewFreeSpin.ToString();
-				FreeSpinNum2.gameObject.transform.localPosition = new Vector3( float.Parse(lv_Numdex[0]), float.Parse(lv_Numdex[1]), -1);
+				FreeSpinNum2.gameObject.transform.localPosition = new Vector3( float.Parse(lv_Numdex[0], CultureInfo.InvariantCulture), float.Parse(lv_Numdex[1], CultureInfo.InvariantCulture), -1);
 				//按钮
 				lv_Numdex = m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinStartPosButton.Split(',');
-				StartBox.gameObject.transform.localPosition = new Vector3( float.Parse(lv_Numdex[0]), float.Parse(lv_Numdex[1]), -1);
+				StartBox.gameObject.transform.localPosition = new Vector3( float.Parse(lv_Numdex[0], CultureInfo.InvariantCulture), float.Parse(lv_Numdex[1], CultureInfo.InvariantCulture), -1);
 				//标签
 				if( m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinStartPosLab != string.Empty)
 				{
 					lv_Numdex = m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinStartPosLab.Split(',');
 					FreeSpinLab.enabled = true;
-					FreeSpinLab.gameObject.transform.localPosition = new Vector3( float.Parse(lv_Numdex[0]), float.Parse(lv_Numdex[1]), -1);
+					FreeSpinLab.gameObject.transform.localPosition = new Vector3( float.Parse(lv_Numdex[0], CultureInfo.InvariantCulture), float.Parse(lv_Numdex[1], CultureInfo.InvariantCulture), -1);
 					int lv_TurEndStringIndex = 0;
 					//判断插入字符串内容类型
 					if( m_ControlMgr.m_DBMgr.m_slotsDB.V_TurntableType == "0" || m_ControlMgr.m_DBMgr.m_slotsDB.V_TurntableType == "2")
@@ -445,7 +446,7 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
 	
 	private void StopDiamondStartEff()
 	{
-		if( m_Audio != null)
+		if( m_Source != null)
 		{
 			if ( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0 && m_Source.isPlaying)
 				m_Source.Stop();

@@ -57,6 +57,11 @@ public class DailyBarBonus_pre : ViewBase, AlertHandler, EventHandler
 
 	private void OnClickClose()
 	{
+		//已在关闭中: 奖励只加一次
+		if (this.m_IfDelay5)
+		{
+			return;
+		}
 		this.m_IfDelay5 = true;
 		this.main.SetActive(false);
 		ViewBase.m_ControlMgr.m_AlertMgr.F_SetAlertBackAlpha(0f);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class BigWinNew_pre : ViewBase, AlertHandler, EventHandler
@@ -268,7 +269,7 @@ public class BigWinNew_pre : ViewBase, AlertHandler, EventHandler
 					this.IconSprite[j].spriteName = ViewBase.m_ControlMgr.m_DBMgr.m_slotsDB.F_GetIconByIndex(index);
 					this.IconSprite[j].enabled = true;
 				}
-				this.LineBonus.text = float.Parse(this.m_lineIdBonus).ToString("n0");
+				this.LineBonus.text = float.Parse(this.m_lineIdBonus, CultureInfo.InvariantCulture).ToString("n0");
 				this.lineGo++;
 				if (this.lineGo >= ViewBase.m_ControlMgr.m_DBMgr.m_slotsDB.V_WinRuleNum)
 				{
