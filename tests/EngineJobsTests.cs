@@ -40,11 +40,11 @@ public class EngineJobsTests : World
     }
 
     [Fact]
-    public void Araw_TriggerStartsWorkAddsTorqueAndFreezesAtZero()
+    public void Arrow_TriggerStartsWorkAddsTorqueAndFreezesAtZero()
     {
         StartInLobby();
         GameObject arrowObj = new GameObject("Arrow");
-        Araw_pre arrow = arrowObj.AddComponent<Araw_pre>();
+        Arrow_pre arrow = arrowObj.AddComponent<Arrow_pre>();
         arrow.arrow = arrowObj.AddComponent<Rigidbody>();
         arrowObj.transform.localRotation = Quaternion.Euler(0, 0, 30);
         Engine.Step();

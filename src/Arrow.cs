@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Araw_pre : MonoBehaviour
+public class Arrow_pre : MonoBehaviour
 {
     public Rigidbody arrow;
     private bool m_IfStartWork;
