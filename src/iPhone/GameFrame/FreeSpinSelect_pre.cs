@@ -408,12 +408,12 @@ void initSoundEff()
 		{
 		    string bannerName = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
 		    
-		   AudioClip   m_Audio2 = (AudioClip)m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(bannerName,"FreeSpinSelSound");
+		   AudioClip   m_Audio2 = m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(bannerName,"FreeSpinSelSound");
 	              
 		       if(m_Audio2 != null)
 		       {
 		      	//有特殊声音用特殊声音
-				m_Audio = (AudioClip)m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(bannerName,"FreeSpinSelSound");
+				m_Audio = m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(bannerName,"FreeSpinSelSound");
 		       }else{
 				//没有用通用声音
 				m_Audio = null;
