@@ -408,9 +408,9 @@ void initSoundEff()
 		{
 		    string bannerName = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
 		    
-		   AudioClip   m_Audio2 = m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(bannerName,"FreeSpinSelSound");
+		   AudioClip   selectAudio = m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(bannerName,"FreeSpinSelSound");
 	              
-		       if(m_Audio2 != null)
+		       if(selectAudio != null)
 		       {
 		      	//有特殊声音用特殊声音
 				m_Audio = m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(bannerName,"FreeSpinSelSound");
