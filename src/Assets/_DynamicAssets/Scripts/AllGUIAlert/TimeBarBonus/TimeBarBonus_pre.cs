@@ -84,7 +84,7 @@ public class TimeBarBonus_pre : ViewBase, AlertHandler, EventHandler
         m_IfDelay5 = true;
         main.SetActive(false);
         m_ControlMgr.m_AlertMgr.F_SetAlertBackAlpha(0);
-        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, (long)m_ControlMgr.m_DBMgr.m_slotsDB.V_TimeBarBonusAll, false);
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, m_ControlMgr.m_DBMgr.m_slotsDB.V_TimeBarBonusAll, false);
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.TimeBar, 2, null);
     }
     public void HandleEventMsg(EM_GAMEEVENT EventId, object Parameter1, object Parameter2)
