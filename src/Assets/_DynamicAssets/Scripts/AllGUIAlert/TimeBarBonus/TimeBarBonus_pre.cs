@@ -43,8 +43,8 @@ public class TimeBarBonus_pre : ViewBase, AlertHandler, EventHandler
         string bgRes = "TimeBarBonus";
 
         string slotsRes = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
-        Texture2D luokuangTexTure = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(slotsRes, bgRes);
-        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(MainBG, bgRes, luokuangTexTure, "AllPngWH", string.Empty);
+        Texture2D bgTexture = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(slotsRes, bgRes);
+        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(MainBG, bgRes, bgTexture, "AllPngWH", string.Empty);
         MainBG.MakePixelPerfect();
 
         long c = m_ControlMgr.m_DBMgr.m_slotsDB.V_TimeBarBonusC;
