@@ -19,8 +19,7 @@ public class DiamondBonus_Pre : ViewBase , AlertHandler {
         safeUseDB();
         initSoundEff();
         DiamondLab.text = m_ControlMgr.m_DBMgr.m_slotsDB.V_IconFullNumOld.ToString("n0");
-        string str = m_ControlMgr.m_DBMgr.m_slotsDB.V_IconColl.ToString("n0");
-        BonusLab.text = str;
+        BonusLab.text = m_ControlMgr.m_DBMgr.m_slotsDB.V_IconColl.ToString("n0");
         MiniGameTex.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(60025));
         if(m_ControlMgr.m_DBMgr.m_slotsDB.V_DiamondBonusName != string.Empty){
             BonusTex.text = m_ControlMgr.m_DBMgr.m_slotsDB.V_DiamondBonusName;
