@@ -9,7 +9,6 @@ public class pai_pre : ViewBase
 
     public void InitPai(bool Result, int DoubleIndex,int PaiAdd)
     {
-        string strResult = string.Empty;
         if (Result)
         {
             paiPos.from = new Vector3(0, 0, -0.3f-0.1f* PaiAdd);
@@ -27,8 +26,7 @@ public class pai_pre : ViewBase
 
         }
 
-        strResult = m_ControlMgr.m_DBMgr.m_slotsDB.V_DoubleGameResult2.ToString();
-        PaiSprite.spriteName = strResult;
+        PaiSprite.spriteName = m_ControlMgr.m_DBMgr.m_slotsDB.V_DoubleGameResult2.ToString();
 
     }
 
