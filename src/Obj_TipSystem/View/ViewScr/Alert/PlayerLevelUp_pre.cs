@@ -371,16 +371,16 @@ public class PlayerLevelUp_pre : ViewBase, AlertHandler, EventHandler
         }
         m_ControlMgr.m_DBMgr.m_SettingDB.F_GetAllPreferential();
 
-        bool Bres = false;
+        bool IfInAtlas = false;
         for (int i = 0; i < PrefabIconAtlas.Length; i++)
         {
             if (PrefabIconAtlas[i].GetListOfSprites().Contains(m_ControlMgr.m_DBMgr.m_LvDB.V_LevelLog.RightName))
             {
-                Bres = true;
+                IfInAtlas = true;
             }    
         }
 
-        if (Bres)
+        if (IfInAtlas)
         {
             for (int i = 0; i < PrefabIconAtlas.Length; i++)
             {
