@@ -276,19 +276,19 @@ public class MoveBar_pre : ViewBase, EventHandler
     {
         string CustomControlName = "MoveBar";
         string mission = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
-        Texture2D tex2d_testBG = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(mission, CustomControlName);
-        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(MoveBarBg, CustomControlName, tex2d_testBG, "AllPngWH", string.Empty);
+        Texture2D texture = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(mission, CustomControlName);
+        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(MoveBarBg, CustomControlName, texture, "AllPngWH", string.Empty);
         MoveBarBg.MakePixelPerfect();
         CustomControlName = "IconBG";
-        tex2d_testBG = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(mission, CustomControlName);
-        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(IconBg, CustomControlName, tex2d_testBG, "AllPngWH", string.Empty);
+        texture = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(mission, CustomControlName);
+        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(IconBg, CustomControlName, texture, "AllPngWH", string.Empty);
         IconBg.MakePixelPerfect();
 
 
         for (int i = 0; i < Step.Length; i++)
         {
-            tex2d_testBG = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(mission, (i + 1).ToString());
-            m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(Step[i], (i + 1).ToString(), tex2d_testBG, "AllPngWH", string.Empty);
+            texture = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(mission, (i + 1).ToString());
+            m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(Step[i], (i + 1).ToString(), texture, "AllPngWH", string.Empty);
             Step[i].MakePixelPerfect();
         }
     }
