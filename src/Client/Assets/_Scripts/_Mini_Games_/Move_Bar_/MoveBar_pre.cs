@@ -125,13 +125,13 @@ public class MoveBar_pre : ViewBase, EventHandler
         foreach (string index in posList)
         {
             Vector3 pos = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(int.Parse(index));
-            CreateOneJackPotPoint(pos);
+            CreateCollectMoveIcon(pos);
         }
 
 
     }
 
-    private void CreateOneJackPotPoint(Vector3 Pos)
+    private void CreateCollectMoveIcon(Vector3 Pos)
     {
         MoveIconObj = GameObject.Find("MoveIcon");
         MoveBarObj = GameObject.Find("MoveBarObj");
