@@ -374,12 +374,12 @@ public class AllJackPotReward_pre : ViewBase, AlertHandler, EventHandler
     {
         string strValue = m_ControlMgr.m_DBMgr.m_slotsDB.V_JackPotOld[m_ControlMgr.m_DBMgr.m_slotsDB.V_JackPotOld.Count-Index].ToString("n2");
 
-        GameObject Ojb = (GameObject)Instantiate(AllJackpotValue);
-        Ojb.name = "DiaSon";
-        Ojb.transform.parent = AllJackpotValueFather.transform;
-        Ojb.transform.localPosition = new Vector3(PosX, PosY, -1f);
-        Ojb.transform.localScale = new Vector3(ScalX, ScalY, 1f);
-        AllJackPotValue_pre Scp = Ojb.GetComponent<AllJackPotValue_pre>();
+        GameObject obj = (GameObject)Instantiate(AllJackpotValue);
+        obj.name = "DiaSon";
+        obj.transform.parent = AllJackpotValueFather.transform;
+        obj.transform.localPosition = new Vector3(PosX, PosY, -1f);
+        obj.transform.localScale = new Vector3(ScalX, ScalY, 1f);
+        AllJackPotValue_pre Scp = obj.GetComponent<AllJackPotValue_pre>();
 
         if (Scp != null)
         {
@@ -399,12 +399,12 @@ public class AllJackPotReward_pre : ViewBase, AlertHandler, EventHandler
 
         string DiaName = m_myMission.AllJackPotDia[Index].ToString();
 
-        GameObject Ojb = (GameObject)Instantiate(AllJackpotDia);
-        Ojb.name = "DiaSon";
-        Ojb.transform.parent = AllJackpotDiaFather.transform;
-        Ojb.transform.localPosition = new Vector3(-400+PosX * 133, 160-PosY * 133, -1f);
-        Ojb.transform.localScale = new Vector3(1f, 1f, 1f);
-        AllJackPotDiamond_pre Scp = Ojb.GetComponent<AllJackPotDiamond_pre>();
+        GameObject obj = (GameObject)Instantiate(AllJackpotDia);
+        obj.name = "DiaSon";
+        obj.transform.parent = AllJackpotDiaFather.transform;
+        obj.transform.localPosition = new Vector3(-400+PosX * 133, 160-PosY * 133, -1f);
+        obj.transform.localScale = new Vector3(1f, 1f, 1f);
+        AllJackPotDiamond_pre Scp = obj.GetComponent<AllJackPotDiamond_pre>();
         if (Scp != null)
         {
             Scp.InitAllJackpotDia(this.gameObject, Index, DiaName);
