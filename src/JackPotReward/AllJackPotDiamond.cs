@@ -40,14 +40,14 @@ public class AllJackPotDiamond_pre : ViewBase {
         m_Father.SendMessage("OnClickDiamond",m_Index,SendMessageOptions.DontRequireReceiver);
     }
 
-    public void DiamondResult(bool Result,int result2)
+    public void DiamondResult(bool Result,int jackpotType)
     {
         if (!m_IfOpen)
         {
             m_IfOpen = true;
             BoxClick.enabled = false;
             Covert.enabled = false;
-            string spriteName = "JackpotDia" + result2.ToString();
+            string spriteName = "JackpotDia" + jackpotType.ToString();
             string NowMission = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
             Texture2D texture = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(NowMission, spriteName);
             if (texture != null)
