@@ -85,10 +85,10 @@ public class UnLockNewMission_pre : ViewBase, AlertHandler, EventHandler
                 else
                 {
                     OnClickClose();
-                    MissionDB.MissionInfo temp = m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoByName(m_ControlMgr.m_DBMgr.m_LvDB.V_LvUpOpenMission);
-                    int TempInt = temp.Index;
-                    m_ControlMgr.m_DBMgr.m_MissionDB.V_GroupScoreIndex = TempInt / 6;
-                    m_ControlMgr.m_DBMgr.m_MissionDB.V_NeedIndexVal = TempInt / 6;
+                    MissionDB.MissionInfo mission = m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoByName(m_ControlMgr.m_DBMgr.m_LvDB.V_LvUpOpenMission);
+                    int missionIndex = mission.Index;
+                    m_ControlMgr.m_DBMgr.m_MissionDB.V_GroupScoreIndex = missionIndex / 6;
+                    m_ControlMgr.m_DBMgr.m_MissionDB.V_NeedIndexVal = missionIndex / 6;
                     m_ControlMgr.m_ResHelper.F_CleanAllLoadResPack();
                     m_ControlMgr.m_DBMgr.F_ChangeScence("Scence", false, true, false, false);
                 }
