@@ -131,8 +131,7 @@ public class UnLockNewMission_pre : ViewBase, AlertHandler, EventHandler
             m_IsCanEnterGame = false;
             if (wantMission != null)
             {
-                System.Collections.Generic.List<int> l_date = new System.Collections.Generic.List<int>();
-                l_date = m_ControlMgr.m_ResHelper.F_GetDateTime();
+                System.Collections.Generic.List<int> l_date = m_ControlMgr.m_ResHelper.F_GetDateTime();
                 m_ControlMgr.m_DBMgr.m_SettingDB.F_SaveMissionRes(wantMission.Id, l_date);
                 m_ControlMgr.m_ResHelper.F_CleanAllLoadResPack();
                 m_ControlMgr.m_DBMgr.F_ChangeScence("Game", false, false, false, false);
