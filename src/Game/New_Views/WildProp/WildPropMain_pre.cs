@@ -166,8 +166,7 @@ public class WildPropMain_pre : ViewBase,EventHandler
         NewWildPropSon.name = "WildPropSon";
         NewWildPropSon.transform.parent = this.transform;
 
-        Vector3 WildPropEndPos = Vector3.zero;
-        WildPropEndPos = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount));//随机数
+        Vector3 WildPropEndPos = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount));//随机数
 
         NewWildPropSon.transform.localPosition = new Vector3(WildPropEndPos.x, WildPropEndPos.y, -1);
         NewWildPropSon.transform.localScale = new Vector3(1, 1, 1);
