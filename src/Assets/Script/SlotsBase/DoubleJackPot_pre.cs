@@ -9,8 +9,8 @@ public class DoubleJackPot_pre :ViewBase , AlertHandler {
 	void Start () {
         string str = "OneJackPotDouble";
         string missionName = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
-        Texture2D temp = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(missionName,str);
-        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(BGUp, str, temp,
+        Texture2D texture = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(missionName,str);
+        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(BGUp, str, texture,
                                                               "AllPngWH", "JackPot");
         BGUp.MakePixelPerfect();
 	}
