@@ -61,13 +61,13 @@ public class DayBonusNew2_pre : ViewBase,
 	{
 		m_PlayerDayBonus = m_ControlMgr.m_DBMgr.m_LvDB.V_PlayerDayPayBonus;
 		int i = 0;
-		int ThisMonth = 0;
+		int DaysInMonth = 0;
 		//获取本月有几天
 		for (int i1=0;i1<m_PlayerDayBonus.DayBonusData.Count;i1++)
 		{
 			if(m_PlayerDayBonus.DayBonusData[i1].ThisMonth == m_PlayerDayBonus.DayBonusMonth)
 			{
-				ThisMonth += 1;
+				DaysInMonth += 1;
 			}
 		}
 		
@@ -91,7 +91,7 @@ public class DayBonusNew2_pre : ViewBase,
 				}
 				else//日期大于5的时候
 				{
-					if(m_PlayerDayBonus.DayBonusDay == ThisMonth)
+					if(m_PlayerDayBonus.DayBonusDay == DaysInMonth)
 					{
 						if(m_PlayerDayBonus.DayBonusData[j].DayLab > (m_PlayerDayBonus.DayBonusDay - 6))
 						{
