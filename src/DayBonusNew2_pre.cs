@@ -274,13 +274,13 @@ public class DayBonusNew2_pre : ViewBase,
 	void CreatDays(int index,int i,bool IfBg)
 	{
 		
-		GameObject InfoTemp = (GameObject)GameObject.Instantiate (DayBtnObj);
-		InfoTemp.name = "Btn" + index;
-		InfoTemp.transform.parent = Father.transform;
-		InfoTemp.transform.localPosition = new Vector3 (-470 + index*188, -51, -1f);
-		InfoTemp.transform.localScale = new Vector3 (1, 1, 1);
+		GameObject DayBtn = (GameObject)GameObject.Instantiate (DayBtnObj);
+		DayBtn.name = "Btn" + index;
+		DayBtn.transform.parent = Father.transform;
+		DayBtn.transform.localPosition = new Vector3 (-470 + index*188, -51, -1f);
+		DayBtn.transform.localScale = new Vector3 (1, 1, 1);
 		
-		DayBonus_Btn_pre BtnCtrl = InfoTemp.GetComponent<DayBonus_Btn_pre> ();
+		DayBonus_Btn_pre BtnCtrl = DayBtn.GetComponent<DayBonus_Btn_pre> ();
 		
 		if (BtnCtrl != null) 
 		{
