@@ -228,8 +228,7 @@ public class DayBonusNew2_pre : ViewBase,
 						m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin,m_PlayerDayBonus.Bonus,true);
 					}
 
-					long gold = m_PlayerDayBonus.gold;
-					if(m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint != gold)//金币道具飞动的，收到金币后额外加
+					if(m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint != m_PlayerDayBonus.gold)//金币道具飞动的，收到金币后额外加
 					{
 						m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly (m_PlayerDayBonus.Bonus);
 					}
@@ -260,8 +259,7 @@ public class DayBonusNew2_pre : ViewBase,
 						}
 					}
 					
-					long gold = m_PlayerDayBonus.gold;
-					if(m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint != gold)//金币道具飞动的，收到金币后额外加
+					if(m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint != m_PlayerDayBonus.gold)//金币道具飞动的，收到金币后额外加
 					{
 						m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPoint (m_PlayerDayBonus.Bonus);
 					}
