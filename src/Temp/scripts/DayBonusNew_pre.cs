@@ -135,17 +135,17 @@ public class DayBonusNew_pre : ViewBase, AlertHandler, EventHandler {
         m_VipWheel = m_ControlMgr.m_DBMgr.m_LvDB.V_VipWheel;
         m_VipWheel2 = m_ControlMgr.m_DBMgr.m_LvDB.V_VipWheel2;
         foreach (string key in m_VipWheel2.Keys) {
-            List<int> temp = m_VipWheel2[key];
-            if (temp.Count == 1) {
-                if (m_ControlMgr.m_DBMgr.m_VipDB.V_VipInfo.Lv <= temp[0] && index == 0) {
+            List<int> vipRange = m_VipWheel2[key];
+            if (vipRange.Count == 1) {
+                if (m_ControlMgr.m_DBMgr.m_VipDB.V_VipInfo.Lv <= vipRange[0] && index == 0) {
                     Effs[index].SetActive(true);
                 }
-                if (m_ControlMgr.m_DBMgr.m_VipDB.V_VipInfo.Lv > temp[0] && index == 5) {
+                if (m_ControlMgr.m_DBMgr.m_VipDB.V_VipInfo.Lv > vipRange[0] && index == 5) {
                     Effs[index].SetActive(true);
                 }
 
-            } else if (temp.Count == 2) {
-                if (m_ControlMgr.m_DBMgr.m_VipDB.V_VipInfo.Lv >= temp[0] && m_ControlMgr.m_DBMgr.m_VipDB.V_VipInfo.Lv <= temp[1]) {
+            } else if (vipRange.Count == 2) {
+                if (m_ControlMgr.m_DBMgr.m_VipDB.V_VipInfo.Lv >= vipRange[0] && m_ControlMgr.m_DBMgr.m_VipDB.V_VipInfo.Lv <= vipRange[1]) {
                     Effs[index].SetActive(true);
                 }
 
