@@ -19,10 +19,8 @@ public class TestMove_pre : MonoBehaviour
     {
         
         m_time = Random.Range(4f, 5f);
-        float randomH = -300;
-        float randomV = 250;
-        this.m_next.x = randomH;
-        this.m_next.y = randomV;
+        this.m_next.x = -300;
+        this.m_next.y = 250;
         Fly();
     }
 
