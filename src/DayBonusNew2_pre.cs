@@ -61,13 +61,13 @@ public class DayBonusNew2_pre : ViewBase,
 	{
 		m_PlayerDayBonus = m_ControlMgr.m_DBMgr.m_LvDB.V_PlayerDayPayBonus;
 		int i = 0;
-		int ThisMonth = 0;
+		int DaysInMonth = 0;
 		//获取本月有几天
 		for (int i1=0;i1<m_PlayerDayBonus.DayBonusData.Count;i1++)
 		{
 			if(m_PlayerDayBonus.DayBonusData[i1].ThisMonth == m_PlayerDayBonus.DayBonusMonth)
 			{
-				ThisMonth += 1;
+				DaysInMonth += 1;
 			}
 		}
 		
@@ -91,7 +91,7 @@ public class DayBonusNew2_pre : ViewBase,
 				}
 				else//日期大于5的时候
 				{
-					if(m_PlayerDayBonus.DayBonusDay == ThisMonth)
+					if(m_PlayerDayBonus.DayBonusDay == DaysInMonth)
 					{
 						if(m_PlayerDayBonus.DayBonusData[j].DayLab > (m_PlayerDayBonus.DayBonusDay - 6))
 						{
@@ -228,8 +228,7 @@ public class DayBonusNew2_pre : ViewBase,
 						m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin,m_PlayerDayBonus.Bonus,true);
 					}
 
-					long gold = m_PlayerDayBonus.gold;
-					if(m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint != gold)//金币道具飞动的，收到金币后额外加
+					if(m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint != m_PlayerDayBonus.gold)//金币道具飞动的，收到金币后额外加
 					{
 						m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly (m_PlayerDayBonus.Bonus);
 					}
@@ -260,8 +259,7 @@ public class DayBonusNew2_pre : ViewBase,
 						}
 					}
 					
-					long gold = m_PlayerDayBonus.gold;
-					if(m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint != gold)//金币道具飞动的，收到金币后额外加
+					if(m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint != m_PlayerDayBonus.gold)//金币道具飞动的，收到金币后额外加
 					{
 						m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPoint (m_PlayerDayBonus.Bonus);
 					}
@@ -274,13 +272,13 @@ public class DayBonusNew2_pre : ViewBase,
 	void CreatDays(int index,int i,bool IfBg)
 	{
 		
-		GameObject InfoTemp = (GameObject)GameObject.Instantiate (DayBtnObj);
-		InfoTemp.name = "Btn" + index;
-		InfoTemp.transform.parent = Father.transform;
-		InfoTemp.transform.localPosition = new Vector3 (-470 + index*188, -51, -1f);
-		InfoTemp.transform.localScale = new Vector3 (1, 1, 1);
+		GameObject DayBtn = (GameObject)GameObject.Instantiate (DayBtnObj);
+		DayBtn.name = "Btn" + index;
+		DayBtn.transform.parent = Father.transform;
+		DayBtn.transform.localPosition = new Vector3 (-470 + index*188, -51, -1f);
+		DayBtn.transform.localScale = new Vector3 (1, 1, 1);
 		
-		DayBonus_Btn_pre BtnCtrl = InfoTemp.GetComponent<DayBonus_Btn_pre> ();
+		DayBonus_Btn_pre BtnCtrl = DayBtn.GetComponent<DayBonus_Btn_pre> ();
 		
 		if (BtnCtrl != null) 
 		{

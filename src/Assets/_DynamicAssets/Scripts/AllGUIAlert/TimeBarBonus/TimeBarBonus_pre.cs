@@ -43,8 +43,8 @@ public class TimeBarBonus_pre : ViewBase, AlertHandler, EventHandler
         string bgRes = "TimeBarBonus";
 
         string slotsRes = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
-        Texture2D luokuangTexTure = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(slotsRes, bgRes);
-        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(MainBG, bgRes, luokuangTexTure, "AllPngWH", string.Empty);
+        Texture2D bgTexture = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(slotsRes, bgRes);
+        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(MainBG, bgRes, bgTexture, "AllPngWH", string.Empty);
         MainBG.MakePixelPerfect();
 
         long c = m_ControlMgr.m_DBMgr.m_slotsDB.V_TimeBarBonusC;
@@ -84,7 +84,7 @@ public class TimeBarBonus_pre : ViewBase, AlertHandler, EventHandler
         m_IfDelay5 = true;
         main.SetActive(false);
         m_ControlMgr.m_AlertMgr.F_SetAlertBackAlpha(0);
-        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, (long)m_ControlMgr.m_DBMgr.m_slotsDB.V_TimeBarBonusAll, false);
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, m_ControlMgr.m_DBMgr.m_slotsDB.V_TimeBarBonusAll, false);
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.TimeBar, 2, null);
     }
     public void HandleEventMsg(EM_GAMEEVENT EventId, object Parameter1, object Parameter2)
