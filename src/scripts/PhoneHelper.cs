@@ -522,7 +522,7 @@ public class PhoneHelper : ViewBase
       {
        	 if(this.m_UUID==string.Empty)
             {
-               m_UUID =m_CheckVerId+"_"+((AndroidJavaObject)findJavaClass).CallStatic<string>("getUUID");
+               m_UUID =m_CheckVerId+"_"+findJavaClass.CallStatic<string>("getUUID");
             }
             Debuger.Log("获得uuid为：" + m_UUID);
             return m_UUID;  
