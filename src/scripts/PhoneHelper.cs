@@ -986,7 +986,7 @@ public class PhoneHelper : ViewBase
         hashCheckVer.Add("v", this.m_gameVer);
         hashCheckVer.Add("gameId", ViewBase.m_ControlMgr.m_PhoneHelper.V_GameId);
         hashCheckVer.Add("acc", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_FBNickName);
-        hashCheckVer.Add("accType", (int)ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_FBState);
+        hashCheckVer.Add("accType", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_FBState);
         hashCheckVer.Add("aid", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_UsedFBId);
         hashCheckVer.Add("icon", ViewBase.m_ControlMgr.m_DBMgr.m_LvDB.V_FBHeadImgAddress);
         UnityEngine.Debug.LogError("测试获取用户FB信息： " + ViewBase.m_ControlMgr.m_DBMgr.m_LvDB.V_FBHeadImgAddress);
@@ -1010,7 +1010,7 @@ public class PhoneHelper : ViewBase
             hashCheckVer.Add("v", this.m_gameVer);
             hashCheckVer.Add("gameId", ViewBase.m_ControlMgr.m_PhoneHelper.V_GameId);
             hashCheckVer.Add("acc", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_FBNickName);
-            hashCheckVer.Add("accType", (int)ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_FBState);
+            hashCheckVer.Add("accType", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_FBState);
             hashCheckVer.Add("aid", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_UsedFBId);
             hashCheckVer.Add("icon", ViewBase.m_ControlMgr.m_DBMgr.m_LvDB.V_FBHeadImgAddress);
             hashCheckVer.Add("dailyTask", "true");
