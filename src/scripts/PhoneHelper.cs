@@ -1542,9 +1542,8 @@ public class PhoneHelper : ViewBase
                 {
                     this.GetEventTrack("Vungle_Play_Start_Scence_None", "AD", "AD", 1L);
                 }
-                Dictionary<string, object> dictionary = new Dictionary<string, object>();
-                dictionary["orientation"] = true;
-                Dictionary<string, object> options = dictionary;
+                Dictionary<string, object> options = new Dictionary<string, object>();
+                options["orientation"] = true;
                 UnityEngine.Debug.Log("点击播放广告");
                 switch (ClickAdType)
                 {
