@@ -1707,8 +1707,7 @@ public class PhoneHelper : ViewBase
     public bool F_IsAppInstalled(string packageName)
     {
         Debuger.Log("Before F_IsAppInstalled");
-        bool isExit = false;
-        return isExit;
+        return false;
     }
     //遍历应用存在多少
     public int F_GetInternalFiles()
