@@ -1712,8 +1712,7 @@ public class PhoneHelper : ViewBase
     //遍历应用存在多少
     public int F_GetInternalFiles()
    {
-		 int appFilenum = 0;
-		return appFilenum;
+		return 0;
    }
 
     private void FacebookBonus_CallBack(string msg)
