@@ -1455,26 +1455,26 @@ public class PhoneHelper : ViewBase
         if (Application.platform == RuntimePlatform.Android)
         {
             m_IfNotEnough = IfNotEnough;
-            bool exitgame = false;
+            bool adReady = false;
             if (this.m_IfVungle == 1)
             {
                 if (!m_IfNotEnough)
                 {
-                    exitgame = Vungle.isAdvertAvailable(VungleScript.placements[0]);
-                    Debuger.LogError("广告isAdvertAvailable：检查主动点击宝箱广告" + exitgame);
+                    adReady = Vungle.isAdvertAvailable(VungleScript.placements[0]);
+                    Debuger.LogError("广告isAdvertAvailable：检查主动点击宝箱广告" + adReady);
                 }
                 else
                 {
-                    exitgame = Vungle.isAdvertAvailable(VungleScript.placements[1]);
-                    Debuger.LogError("广告isAdvertAvailable：检查金币不足广告" + exitgame);
+                    adReady = Vungle.isAdvertAvailable(VungleScript.placements[1]);
+                    Debuger.LogError("广告isAdvertAvailable：检查金币不足广告" + adReady);
                 }
             }
             else if (this.m_IfVungle == 0)
             {
-                exitgame = Advertisement.IsReady(zoneId);
+                adReady = Advertisement.IsReady(zoneId);
             }
 
-            return exitgame;
+            return adReady;
         }
         else
         {
