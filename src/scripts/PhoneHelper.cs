@@ -1002,7 +1002,6 @@ public class PhoneHelper : ViewBase
         Debuger.Log("F_CheckNewVersion()()()");
         if (!this.m_IsCheckVer)
         {
-            NetManager.RequestCallbackStringTable callbackCheckVer = this.NewVersion_CallBack;
 
             Hashtable hashCheckVer = new Hashtable();
             hashCheckVer.Add("id", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_UsedUserId);
@@ -1016,7 +1015,7 @@ public class PhoneHelper : ViewBase
             hashCheckVer.Add("dailyTask", "true");
             hashCheckVer.Add("signMega", "true");
             Debuger.Log("m_CheckVerAdd");
-            ViewBase.m_ControlMgr.m_WebHelper.F_PostInfoGetResultFirst(m_CheckVerAdd, hashCheckVer, callbackCheckVer);
+            ViewBase.m_ControlMgr.m_WebHelper.F_PostInfoGetResultFirst(m_CheckVerAdd, hashCheckVer, this.NewVersion_CallBack);
         }
         else
         {
