@@ -841,11 +841,10 @@ public class PhoneHelper : ViewBase
     {
         if (toWho!=string.Empty)
         {
-            FacebookDelegate callbacksend = this.Send_CallBack;
             FB.AppRequest(msg, toWho.Split(new char[]
                 {
                     ','
-                }), null, null, null, string.Empty, string.Empty, callbacksend);
+                }), null, null, null, string.Empty, string.Empty, this.Send_CallBack);
         }
         else
         {
