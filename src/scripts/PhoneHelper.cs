@@ -1071,12 +1071,12 @@ public class PhoneHelper : ViewBase
                 if (rootNode.Attributes["id"] != null)
                 {
                     Debuger.Log("F_CheckNewVersionF_CheckNewVersion");
-                    int tmppid = 0;
-                    int.TryParse(rootNode.Attributes["id"].Value, out tmppid);
-                    tmppid = 99994;
+                    int errId = 0;
+                    int.TryParse(rootNode.Attributes["id"].Value, out errId);
+                    errId = 99994;
                     this.m_maintainText = rootNode.Attributes["msg"].Value;
                     this.m_manitainBtn = rootNode.Attributes["btn"].Value;
-                    ViewBase.m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.errInfo, tmppid.ToString(), this.gameObject,
+                    ViewBase.m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.errInfo, errId.ToString(), this.gameObject,
                         "F_CheckNewVersion", true);
                     ViewBase.m_ControlMgr.m_PhoneHelper.GetEventTrack("LoadConnectSecond", "LoadConnect","LoadConnect", 1L);
                     ViewBase.m_ControlMgr.m_PhoneHelper.GetExceptionTrack("error_network_start", false);
