@@ -765,9 +765,9 @@ public class PhoneHelper : ViewBase
             }
             if (jsonObj.ContainsKey("to"))//邀请对象的ID列表，多个ID以‘，’分隔。如果这个数组是空(<AccessToken>)，那么用户就拒绝发送该请求。
             {
-                List<System.Object> tmpArr = (List<System.Object>)jsonObj["to"];
+                List<System.Object> toIds = (List<System.Object>)jsonObj["to"];
                 bool fristInvit = true;
-                for (int i=0; i<tmpArr.Count; i++)
+                for (int i=0; i<toIds.Count; i++)
                 {
                     if(fristInvit)
                     {
@@ -778,8 +778,8 @@ public class PhoneHelper : ViewBase
                       strInviteId += ",";
                       strInviteId2 +=",";
                     }
-                    strInviteId += strRequestId+"_"+(string)tmpArr[i];
-                    strInviteId2 +=(string)tmpArr[i];
+                    strInviteId += strRequestId+"_"+(string)toIds[i];
+                    strInviteId2 +=(string)toIds[i];
                 }
                 UnityEngine.Debug.Log("收到好友信息"+strInviteId);
                 UnityEngine.Debug.Log("收到invitFriend好友信息" + strInviteId2);
@@ -819,9 +819,9 @@ public class PhoneHelper : ViewBase
             Dictionary<string, System.Object> jsonObj = (Dictionary<string, System.Object>)Json.Deserialize(strResult);
             if (jsonObj.ContainsKey("to"))//邀请对象的ID列表，多个ID以‘，’分隔。如果这个数组是空(<AccessToken>)，那么用户就拒绝发送该请求。
             {
-                List<System.Object> tmpArr = (List<System.Object>)jsonObj["to"];
+                List<System.Object> toIds = (List<System.Object>)jsonObj["to"];
                 bool fristInvit = true;
-                for (int i=0; i<tmpArr.Count; i++)
+                for (int i=0; i<toIds.Count; i++)
                 {
                     if(fristInvit)
                     {
@@ -831,7 +831,7 @@ public class PhoneHelper : ViewBase
                     {
                       inviteId +=",";
                     }
-                    inviteId +=(string)tmpArr[i];
+                    inviteId +=(string)toIds[i];
                 }
             }
             ViewBase.m_ControlMgr.m_DBMgr.m_FriendGiftDB.F_SendFriendGift(inviteId);
