@@ -1386,7 +1386,7 @@ public class PhoneHelper : ViewBase
   
   public void GetTimingTrack(string category, long timingInterval, string variable, string timingLabel)
     {
-        timingInterval =timingInterval/10000;
+        timingInterval =timingInterval/TimeSpan.TicksPerMillisecond;
         if (Application.platform == RuntimePlatform.Android)
         {
             Debuger.Log("getTimingTrack:" + category + "_" + timingInterval);
