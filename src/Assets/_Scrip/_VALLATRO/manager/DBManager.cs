@@ -200,7 +200,7 @@ public class DBManager : ViewBase
 
                 //不显示进度条BG
                 prog_LoadBG.SetActive(false);
-                SetLoadingPercentage2();
+                HideLoading();
             }
         }
 
@@ -615,8 +615,8 @@ public class DBManager : ViewBase
         StopAllCoroutines();
     }
 
-    //显示2
-    private void SetLoadingPercentage2()
+    //隐藏加载界面
+    private void HideLoading()
     {
         LoadingValue.text = "0%";
         prog_Load.sliderValue = 0f;
