@@ -1300,8 +1300,7 @@ public partial class SlotsMachineDB : DataBase
         XmlNode root = m_xmlDoc.SelectSingleNode("root/result");
         if (root != null && root.Attributes["play"] != null)
         {
-            string ResultB = root.Attributes["play"].Value;
-            string[] BResult = ResultB.Split(':');
+            string[] BResult = root.Attributes["play"].Value.Split(':');
             if (BResult[1] != string.Empty)
             {
                 string[] strChange = BResult[1].Split('_');
