@@ -306,8 +306,7 @@ public class MissionDB : DataBase
      */
     public void F_GetAllSlotsInfo()
     {
-        NetManager.RequestCallbackStringTable tempCallBack = xml => SlotsInfo_CallBack(xml);       
-        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getSlotInfo", null, tempCallBack);
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getSlotInfo", null, xml => SlotsInfo_CallBack(xml));
     }
 
     public void SlotsInfo_CallBack(string xml, bool ifScence = false)
@@ -881,9 +880,7 @@ public class MissionDB : DataBase
     /// </summary>
     public void F_GetRaceInfo()
     {
-        NetManager.RequestCallbackStringTable tempCallBack = Race_CallBack;
-
-        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getTourNotice", null, tempCallBack, true);
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getTourNotice", null, Race_CallBack, true);
     }
     public void Race_CallBack(string xml)
     {
@@ -918,8 +915,7 @@ public class MissionDB : DataBase
     //首次通过消息获取JackPot数据
     public void F_GetJackPotInfo()
     {
-        NetManager.RequestCallbackStringTable tempCallBack = JackPot_CallBack;
-        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getJackpot", null, tempCallBack, false);
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getJackpot", null, JackPot_CallBack, false);
     }
     public void JackPot_CallBack(string xml)
     {
