@@ -608,8 +608,7 @@ public class MissionDB : DataBase
                     for (int j = 0; j < NewPlay.Length; j++)
                     {
                         string[] NewPlayInfo = NewPlay[j].Split(':');
-                        int Type = int.Parse(NewPlayInfo[0]);
-                        switch ((EM_NewPlayType)Type)
+                        switch ((EM_NewPlayType)int.Parse(NewPlayInfo[0]))
                         {
                             case EM_NewPlayType.OnceJackPot:
                                 {
