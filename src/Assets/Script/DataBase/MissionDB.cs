@@ -520,8 +520,7 @@ public class MissionDB : DataBase
                         string[] tempList = tempSlot[3].Split('_');
                         for (int j = 0; j < tempList.Length; j++)
                         {
-                            EM_PlayMovieTrigger tempTri = (EM_PlayMovieTrigger)int.Parse(tempList[j]);
-                            nm.requireMovie.Add(tempTri);
+                            nm.requireMovie.Add((EM_PlayMovieTrigger)int.Parse(tempList[j]));
                         }
                     }
                     if (tempSlot.Length > 4)
