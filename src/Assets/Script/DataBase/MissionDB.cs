@@ -386,19 +386,19 @@ public class MissionDB : DataBase
                 {
                     nm.IfFreeSel = true;
                     string[] temp = nodeslist[i].Attributes["sf"].Value.Split(',');
-                    List<int> tempList1 = new List<int>();
-                    List<Int64> tempList2 = new List<Int64>();
-                    List<int> tempList3 = new List<int>();
+                    List<int> indexList = new List<int>();
+                    List<Int64> bonusList = new List<Int64>();
+                    List<int> numList = new List<int>();
                     for (int j = 0; j < temp.Length; j++)
                     {
                         string[] temPiont = temp[j].Split('_');
-                        tempList1.Add(int.Parse(temPiont[0]));
-                        tempList2.Add(long.Parse(temPiont[1]));
-                        tempList3.Add(int.Parse(temPiont[2]));
+                        indexList.Add(int.Parse(temPiont[0]));
+                        bonusList.Add(long.Parse(temPiont[1]));
+                        numList.Add(int.Parse(temPiont[2]));
                     }
-                    nm.m_SellectFreeSpinIndexOne = tempList1;
-                    nm.m_SellectFreeSpinBonusOne = tempList2;
-                    nm.m_SellectFreeSpinNumOne = tempList3;
+                    nm.m_SellectFreeSpinIndexOne = indexList;
+                    nm.m_SellectFreeSpinBonusOne = bonusList;
+                    nm.m_SellectFreeSpinNumOne = numList;
                 }
                 
                 nm.FreeTime = int.Parse(nodeslist[i].Attributes["f"].Value);
