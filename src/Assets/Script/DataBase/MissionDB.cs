@@ -378,9 +378,7 @@ public class MissionDB : DataBase
 
                 if (nodeslist[i].Attributes["si"] != null)
                 {
-                    string temp = iconUrl + nodeslist[i].Attributes["si"].Value;
-
-                    nm.IconUrl = temp;
+                    nm.IconUrl = iconUrl + nodeslist[i].Attributes["si"].Value;
                 }
                 if (nodeslist[i].Attributes["sf"] != null)
                 {
