@@ -22,7 +22,7 @@ namespace UnityEngine
         public bool isDone { get { return true; } }
         public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
 
-        public WWW(string url) : this(url, (WWWForm)null) { }
+        public WWW(string url) : this(url, null) { }
         public WWW(string url, WWWForm form)
         {
             this.url = url;
