@@ -60,7 +60,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (int i = (int)Math.Ceiling(seconds / 0.05f - 1e-4f); i > 0; i--) Step();
+            for (int i = (int)Math.Ceiling(seconds / Time.deltaTime - 1e-4f); i > 0; i--) Step();
         }
 
         #region 一帧
