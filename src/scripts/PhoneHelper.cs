@@ -522,7 +522,7 @@ public class PhoneHelper : ViewBase
       {
        	 if(this.m_UUID==string.Empty)
             {
-               m_UUID =m_CheckVerId+"_"+((AndroidJavaObject)findJavaClass).CallStatic<string>("getUUID");
+               m_UUID =m_CheckVerId+"_"+findJavaClass.CallStatic<string>("getUUID");
             }
             Debuger.Log("获得uuid为：" + m_UUID);
             return m_UUID;  
@@ -765,9 +765,9 @@ public class PhoneHelper : ViewBase
             }
             if (jsonObj.ContainsKey("to"))//邀请对象的ID列表，多个ID以‘，’分隔。如果这个数组是空(<AccessToken>)，那么用户就拒绝发送该请求。
             {
-                List<System.Object> tmpArr = (List<System.Object>)jsonObj["to"];
+                List<System.Object> toIds = (List<System.Object>)jsonObj["to"];
                 bool fristInvit = true;
-                for (int i=0; i<tmpArr.Count; i++)
+                for (int i=0; i<toIds.Count; i++)
                 {
                     if(fristInvit)
                     {
@@ -778,8 +778,8 @@ public class PhoneHelper : ViewBase
                       strInviteId += ",";
                       strInviteId2 +=",";
                     }
-                    strInviteId += strRequestId+"_"+(string)tmpArr[i];
-                    strInviteId2 +=(string)tmpArr[i];
+                    strInviteId += strRequestId+"_"+(string)toIds[i];
+                    strInviteId2 +=(string)toIds[i];
                 }
                 UnityEngine.Debug.Log("收到好友信息"+strInviteId);
                 UnityEngine.Debug.Log("收到invitFriend好友信息" + strInviteId2);
@@ -819,9 +819,9 @@ public class PhoneHelper : ViewBase
             Dictionary<string, System.Object> jsonObj = (Dictionary<string, System.Object>)Json.Deserialize(strResult);
             if (jsonObj.ContainsKey("to"))//邀请对象的ID列表，多个ID以‘，’分隔。如果这个数组是空(<AccessToken>)，那么用户就拒绝发送该请求。
             {
-                List<System.Object> tmpArr = (List<System.Object>)jsonObj["to"];
+                List<System.Object> toIds = (List<System.Object>)jsonObj["to"];
                 bool fristInvit = true;
-                for (int i=0; i<tmpArr.Count; i++)
+                for (int i=0; i<toIds.Count; i++)
                 {
                     if(fristInvit)
                     {
@@ -831,7 +831,7 @@ public class PhoneHelper : ViewBase
                     {
                       inviteId +=",";
                     }
-                    inviteId +=(string)tmpArr[i];
+                    inviteId +=(string)toIds[i];
                 }
             }
             ViewBase.m_ControlMgr.m_DBMgr.m_FriendGiftDB.F_SendFriendGift(inviteId);
@@ -841,11 +841,10 @@ public class PhoneHelper : ViewBase
     {
         if (toWho!=string.Empty)
         {
-            FacebookDelegate callbacksend = this.Send_CallBack;
             FB.AppRequest(msg, toWho.Split(new char[]
                 {
                     ','
-                }), null, null, null, string.Empty, string.Empty, callbacksend);
+                }), null, null, null, string.Empty, string.Empty, this.Send_CallBack);
         }
         else
         {
@@ -986,7 +985,7 @@ public class PhoneHelper : ViewBase
         hashCheckVer.Add("v", this.m_gameVer);
         hashCheckVer.Add("gameId", ViewBase.m_ControlMgr.m_PhoneHelper.V_GameId);
         hashCheckVer.Add("acc", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_FBNickName);
-        hashCheckVer.Add("accType", (int)ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_FBState);
+        hashCheckVer.Add("accType", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_FBState);
         hashCheckVer.Add("aid", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_UsedFBId);
         hashCheckVer.Add("icon", ViewBase.m_ControlMgr.m_DBMgr.m_LvDB.V_FBHeadImgAddress);
         UnityEngine.Debug.LogError("测试获取用户FB信息： " + ViewBase.m_ControlMgr.m_DBMgr.m_LvDB.V_FBHeadImgAddress);
@@ -1002,7 +1001,6 @@ public class PhoneHelper : ViewBase
         Debuger.Log("F_CheckNewVersion()()()");
         if (!this.m_IsCheckVer)
         {
-            NetManager.RequestCallbackStringTable callbackCheckVer = this.NewVersion_CallBack;
 
             Hashtable hashCheckVer = new Hashtable();
             hashCheckVer.Add("id", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_UsedUserId);
@@ -1010,13 +1008,13 @@ public class PhoneHelper : ViewBase
             hashCheckVer.Add("v", this.m_gameVer);
             hashCheckVer.Add("gameId", ViewBase.m_ControlMgr.m_PhoneHelper.V_GameId);
             hashCheckVer.Add("acc", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_FBNickName);
-            hashCheckVer.Add("accType", (int)ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_FBState);
+            hashCheckVer.Add("accType", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_FBState);
             hashCheckVer.Add("aid", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_UsedFBId);
             hashCheckVer.Add("icon", ViewBase.m_ControlMgr.m_DBMgr.m_LvDB.V_FBHeadImgAddress);
             hashCheckVer.Add("dailyTask", "true");
             hashCheckVer.Add("signMega", "true");
             Debuger.Log("m_CheckVerAdd");
-            ViewBase.m_ControlMgr.m_WebHelper.F_PostInfoGetResultFirst(m_CheckVerAdd, hashCheckVer, callbackCheckVer);
+            ViewBase.m_ControlMgr.m_WebHelper.F_PostInfoGetResultFirst(m_CheckVerAdd, hashCheckVer, this.NewVersion_CallBack);
         }
         else
         {
@@ -1073,12 +1071,12 @@ public class PhoneHelper : ViewBase
                 if (rootNode.Attributes["id"] != null)
                 {
                     Debuger.Log("F_CheckNewVersionF_CheckNewVersion");
-                    int tmppid = 0;
-                    int.TryParse(rootNode.Attributes["id"].Value, out tmppid);
-                    tmppid = 99994;
+                    int errId = 0;
+                    int.TryParse(rootNode.Attributes["id"].Value, out errId);
+                    errId = 99994;
                     this.m_maintainText = rootNode.Attributes["msg"].Value;
                     this.m_manitainBtn = rootNode.Attributes["btn"].Value;
-                    ViewBase.m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.errInfo, tmppid.ToString(), this.gameObject,
+                    ViewBase.m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.errInfo, errId.ToString(), this.gameObject,
                         "F_CheckNewVersion", true);
                     ViewBase.m_ControlMgr.m_PhoneHelper.GetEventTrack("LoadConnectSecond", "LoadConnect","LoadConnect", 1L);
                     ViewBase.m_ControlMgr.m_PhoneHelper.GetExceptionTrack("error_network_start", false);
@@ -1388,7 +1386,7 @@ public class PhoneHelper : ViewBase
   
   public void GetTimingTrack(string category, long timingInterval, string variable, string timingLabel)
     {
-        timingInterval =timingInterval/10000;
+        timingInterval =timingInterval/TimeSpan.TicksPerMillisecond;
         if (Application.platform == RuntimePlatform.Android)
         {
             Debuger.Log("getTimingTrack:" + category + "_" + timingInterval);
@@ -1455,26 +1453,26 @@ public class PhoneHelper : ViewBase
         if (Application.platform == RuntimePlatform.Android)
         {
             m_IfNotEnough = IfNotEnough;
-            bool exitgame = false;
+            bool adReady = false;
             if (this.m_IfVungle == 1)
             {
                 if (!m_IfNotEnough)
                 {
-                    exitgame = Vungle.isAdvertAvailable(VungleScript.placements[0]);
-                    Debuger.LogError("广告isAdvertAvailable：检查主动点击宝箱广告" + exitgame);
+                    adReady = Vungle.isAdvertAvailable(VungleScript.placements[0]);
+                    Debuger.LogError("广告isAdvertAvailable：检查主动点击宝箱广告" + adReady);
                 }
                 else
                 {
-                    exitgame = Vungle.isAdvertAvailable(VungleScript.placements[1]);
-                    Debuger.LogError("广告isAdvertAvailable：检查金币不足广告" + exitgame);
+                    adReady = Vungle.isAdvertAvailable(VungleScript.placements[1]);
+                    Debuger.LogError("广告isAdvertAvailable：检查金币不足广告" + adReady);
                 }
             }
             else if (this.m_IfVungle == 0)
             {
-                exitgame = Advertisement.IsReady(zoneId);
+                adReady = Advertisement.IsReady(zoneId);
             }
 
-            return exitgame;
+            return adReady;
         }
         else
         {
@@ -1542,9 +1540,8 @@ public class PhoneHelper : ViewBase
                 {
                     this.GetEventTrack("Vungle_Play_Start_Scence_None", "AD", "AD", 1L);
                 }
-                Dictionary<string, object> dictionary = new Dictionary<string, object>();
-                dictionary["orientation"] = true;
-                Dictionary<string, object> options = dictionary;
+                Dictionary<string, object> options = new Dictionary<string, object>();
+                options["orientation"] = true;
                 UnityEngine.Debug.Log("点击播放广告");
                 switch (ClickAdType)
                 {
@@ -1708,14 +1705,12 @@ public class PhoneHelper : ViewBase
     public bool F_IsAppInstalled(string packageName)
     {
         Debuger.Log("Before F_IsAppInstalled");
-        bool isExit = false;
-        return isExit;
+        return false;
     }
     //遍历应用存在多少
     public int F_GetInternalFiles()
    {
-		 int appFilenum = 0;
-		return appFilenum;
+		return 0;
    }
 
     private void FacebookBonus_CallBack(string msg)

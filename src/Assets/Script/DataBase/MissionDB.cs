@@ -306,8 +306,7 @@ public class MissionDB : DataBase
      */
     public void F_GetAllSlotsInfo()
     {
-        NetManager.RequestCallbackStringTable tempCallBack = xml => SlotsInfo_CallBack(xml);       
-        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getSlotInfo", null, tempCallBack);
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getSlotInfo", null, xml => SlotsInfo_CallBack(xml));
     }
 
     public void SlotsInfo_CallBack(string xml, bool ifScence = false)
@@ -379,27 +378,25 @@ public class MissionDB : DataBase
 
                 if (nodeslist[i].Attributes["si"] != null)
                 {
-                    string temp = iconUrl + nodeslist[i].Attributes["si"].Value;
-
-                    nm.IconUrl = temp;
+                    nm.IconUrl = iconUrl + nodeslist[i].Attributes["si"].Value;
                 }
                 if (nodeslist[i].Attributes["sf"] != null)
                 {
                     nm.IfFreeSel = true;
                     string[] temp = nodeslist[i].Attributes["sf"].Value.Split(',');
-                    List<int> tempList1 = new List<int>();
-                    List<Int64> tempList2 = new List<Int64>();
-                    List<int> tempList3 = new List<int>();
+                    List<int> indexList = new List<int>();
+                    List<Int64> bonusList = new List<Int64>();
+                    List<int> numList = new List<int>();
                     for (int j = 0; j < temp.Length; j++)
                     {
                         string[] temPiont = temp[j].Split('_');
-                        tempList1.Add(int.Parse(temPiont[0]));
-                        tempList2.Add(long.Parse(temPiont[1]));
-                        tempList3.Add(int.Parse(temPiont[2]));
+                        indexList.Add(int.Parse(temPiont[0]));
+                        bonusList.Add(long.Parse(temPiont[1]));
+                        numList.Add(int.Parse(temPiont[2]));
                     }
-                    nm.m_SellectFreeSpinIndexOne = tempList1;
-                    nm.m_SellectFreeSpinBonusOne = tempList2;
-                    nm.m_SellectFreeSpinNumOne = tempList3;
+                    nm.m_SellectFreeSpinIndexOne = indexList;
+                    nm.m_SellectFreeSpinBonusOne = bonusList;
+                    nm.m_SellectFreeSpinNumOne = numList;
                 }
                 
                 nm.FreeTime = int.Parse(nodeslist[i].Attributes["f"].Value);
@@ -521,8 +518,7 @@ public class MissionDB : DataBase
                         string[] tempList = tempSlot[3].Split('_');
                         for (int j = 0; j < tempList.Length; j++)
                         {
-                            EM_PlayMovieTrigger tempTri = (EM_PlayMovieTrigger)int.Parse(tempList[j]);
-                            nm.requireMovie.Add(tempTri);
+                            nm.requireMovie.Add((EM_PlayMovieTrigger)int.Parse(tempList[j]));
                         }
                     }
                     if (tempSlot.Length > 4)
@@ -609,8 +605,7 @@ public class MissionDB : DataBase
                     for (int j = 0; j < NewPlay.Length; j++)
                     {
                         string[] NewPlayInfo = NewPlay[j].Split(':');
-                        int Type = int.Parse(NewPlayInfo[0]);
-                        switch ((EM_NewPlayType)Type)
+                        switch ((EM_NewPlayType)int.Parse(NewPlayInfo[0]))
                         {
                             case EM_NewPlayType.OnceJackPot:
                                 {
@@ -881,9 +876,7 @@ public class MissionDB : DataBase
     /// </summary>
     public void F_GetRaceInfo()
     {
-        NetManager.RequestCallbackStringTable tempCallBack = Race_CallBack;
-
-        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getTourNotice", null, tempCallBack, true);
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getTourNotice", null, Race_CallBack, true);
     }
     public void Race_CallBack(string xml)
     {
@@ -918,8 +911,7 @@ public class MissionDB : DataBase
     //首次通过消息获取JackPot数据
     public void F_GetJackPotInfo()
     {
-        NetManager.RequestCallbackStringTable tempCallBack = JackPot_CallBack;
-        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getJackpot", null, tempCallBack, false);
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getJackpot", null, JackPot_CallBack, false);
     }
     public void JackPot_CallBack(string xml)
     {
