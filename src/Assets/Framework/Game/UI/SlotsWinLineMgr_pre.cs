@@ -479,7 +479,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
                 case EM_RewardStyle.SpecialReward:
 
                     // FreeSpin选择动画,全部都暂时停止
-                    if ((int)m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinSelectEffType == (int)EM_FreeSpinSelectEffType.hideBg)
+                    if (m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinSelectEffType == (int)EM_FreeSpinSelectEffType.hideBg)
                     {
                         if (this.transform.parent.localPosition.x != 0)
                         {
