@@ -2387,7 +2387,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         if (m_ControlMgr.m_DBMgr.m_slotsDB.V_IsLeftMiniGame)
         {
             m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.errInfo, "20002", this.gameObject, "CloseMiniGame", true);
-            if ((int)m_ControlMgr.m_DBMgr.m_slotsDB.V_RewardStyle == (int)EM_RewardStyle.noReward)
+            if (m_ControlMgr.m_DBMgr.m_slotsDB.V_RewardStyle == EM_RewardStyle.noReward)
             {
                 m_ControlMgr.m_DBMgr.m_slotsDB.V_RewardStyle = EM_RewardStyle.SpecialReward;
             }
