@@ -2142,18 +2142,18 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         }
         else
         {
-            switch ((int)m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.GameType)
+            switch (m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.GameType)
             {
-                case (int)EM_MiniGameType.SecondSame:
+                case EM_MiniGameType.SecondSame:
                     m_ControlMgr.m_DBMgr.F_ChangeScence("SameDouble", false);
                     break;
-                case (int)EM_MiniGameType.SecondRedouble:
+                case EM_MiniGameType.SecondRedouble:
                     m_ControlMgr.m_DBMgr.F_ChangeScence("Redouble", false);
                     break;
-                case (int)EM_MiniGameType.ThirdRedouble:
+                case EM_MiniGameType.ThirdRedouble:
                     m_ControlMgr.m_DBMgr.F_ChangeScence("PicksDouble", false);
                     break;
-                case (int)EM_MiniGameType.ThirdMulti:
+                case EM_MiniGameType.ThirdMulti:
                     m_ControlMgr.m_DBMgr.F_ChangeScence("PicksMutli", false);
                     break;
                 default:
