@@ -533,7 +533,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         }
     }
 
-    void InitLineInfoSpec(int BoxIndex, int LineIndex, string lineIdList)
+    void InitLineInfoSpec(int BoxIndex, int lineId, string lineIdList)
     {
         List<int> _index = new List<int>();
         string[] _tempIndex = lineIdList.Split('_');
@@ -549,17 +549,17 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         }
     }
 
-    void InitLineInfo(int BoxIndex, int LineIndex, string lineIdList, int iconNum)
+    void InitLineInfo(int BoxIndex, int lineId, string lineIdList, int iconNum)
     {
         List<int> _index = new List<int>();
         string[] _tempIndex;
-        if (LineIndex == 0)
+        if (lineId == 0)
         {
             _tempIndex = lineIdList.Split(',');
         }
         else
         {
-            _tempIndex = m_ControlMgr.m_DBMgr.m_RuleConfig.F_GetRuleInfoById(LineIndex).Split(',');
+            _tempIndex = m_ControlMgr.m_DBMgr.m_RuleConfig.F_GetRuleInfoById(lineId).Split(',');
         }
 
         for (int i = 0; i < iconNum; i++)
