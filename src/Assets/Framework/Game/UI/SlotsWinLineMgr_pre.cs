@@ -582,8 +582,8 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         CreateRewardFather();
         if (_needShowLineNum > m_showListNew.Count)
         {
-            int _tempNum = _needShowLineNum - m_showListNew.Count;
-            for (int i = 0; i < _tempNum; i++)
+            int _createNum = _needShowLineNum - m_showListNew.Count;
+            for (int i = 0; i < _createNum; i++)
             {
                 CreateReward();
             }
