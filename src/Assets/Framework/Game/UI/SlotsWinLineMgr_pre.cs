@@ -2202,8 +2202,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
 
         if (m_ControlMgr.m_DBMgr.m_LvDB.V_IfRate != "1")
         {
-            int _tempNum = UnityEngine.Random.Range(0, 99);
-            if (_tempNum < 10 && m_ControlMgr.m_DBMgr.m_LvDB.V_Level > 5)
+            if (UnityEngine.Random.Range(0, 99) < 10 && m_ControlMgr.m_DBMgr.m_LvDB.V_Level > 5)
             {
                 m_ControlMgr.m_DBMgr.m_SettingDB.V_NeedShowRate = true;
             }
