@@ -1486,9 +1486,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         //新的alljackpot
         if (m_ControlMgr.m_DBMgr.m_slotsDB.V_ALLjackPotName == "ALLjackPot" || m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.AllJackPotPanelType != 0)
         {
-            int _type = 0;//0表示没中 1表示alljackpot 2表示onejackpot 3表示消除带优先仅onejackpot
-
-            _type = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.AllJackPotType;
+            int _type = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.AllJackPotType;//0表示没中 1表示alljackpot 2表示onejackpot 3表示消除带优先仅onejackpot
 
             if (_type > 0)
             {
