@@ -113,7 +113,7 @@ public class GoToRate_pre : ViewBase, AlertHandler, EventHandler
     {
         BonusObj.SetActive(false);
         m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly(m_ControlMgr.m_DBMgr.m_SettingDB.V_RateBonus);
-        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, (long)m_ControlMgr.m_DBMgr.m_SettingDB.V_RateBonus, true);
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, m_ControlMgr.m_DBMgr.m_SettingDB.V_RateBonus, true);
 
         m_EndDeLayBonus = true;
         m_ControlMgr.m_DBMgr.m_SettingDB.V_RateCoins = 0;
