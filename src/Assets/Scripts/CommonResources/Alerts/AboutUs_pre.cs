@@ -33,8 +33,7 @@ public class AboutUs_pre : ViewBase, AlertHandler, EventHandler
     {
         safeUseDB();
         RegisterEventHandle(EM_GAMEEVENT.EscCloseAlert, this);
-        string tmpShow = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10037), m_ControlMgr.m_PhoneHelper.V_gameVerSetting, m_ControlMgr.m_DBMgr.F_GetStrById(50017));
-        CopyInfo.text = tmpShow;
+        CopyInfo.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10037), m_ControlMgr.m_PhoneHelper.V_gameVerSetting, m_ControlMgr.m_DBMgr.F_GetStrById(50017));
     }
     private void OnClickClose()
     {
