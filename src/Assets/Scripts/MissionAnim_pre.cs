@@ -34,8 +34,8 @@ public class MissionAnim_pre : ViewBase
         UIAtlas resAtls = m_ControlMgr.m_AtlasMgr.F_IsResInResDic(resName);
         if (resAtls == null)
         {
-            Texture2D AddTex2dTo = m_ControlMgr.m_ResHelper.F_LoadImgFromStreamFile(resName);
-            resAtls = m_ControlMgr.m_AtlasMgr.F_ChangeAnimFromTexture2d(AddTex2dTo, resName, modelAtlas, "line");
+            Texture2D texture = m_ControlMgr.m_ResHelper.F_LoadImgFromStreamFile(resName);
+            resAtls = m_ControlMgr.m_AtlasMgr.F_ChangeAnimFromTexture2d(texture, resName, modelAtlas, "line");
         }
         return resAtls;
     }
@@ -44,8 +44,8 @@ public class MissionAnim_pre : ViewBase
         UIAtlas resAtls = m_ControlMgr.m_AtlasMgr.F_IsResInResDic(resName);
         if (resAtls == null)
         {
-            Texture2D AddTex2dTo = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(resName);
-            resAtls = m_ControlMgr.m_AtlasMgr.F_ChangeAnimFromTexture2d(AddTex2dTo, resName, modelAtlas, "line");
+            Texture2D texture = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(resName);
+            resAtls = m_ControlMgr.m_AtlasMgr.F_ChangeAnimFromTexture2d(texture, resName, modelAtlas, "line");
         }
         return resAtls;
     }
