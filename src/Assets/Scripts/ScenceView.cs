@@ -621,9 +621,9 @@ public class ScenceView : ViewBase, EventHandler
         if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NewInfoNum > 0)
         {
             List<int> timeArr = new List<int>();
-            string[] TimeArr = m_ControlMgr.m_DBMgr.m_SettingDB.V_NewsTime.Split('_');
+            string[] timeParts = m_ControlMgr.m_DBMgr.m_SettingDB.V_NewsTime.Split('_');
             
-            if (TimeArr[0] == "0")
+            if (timeParts[0] == "0")
             {
                 SetNewImg.enabled = true;
                 return;
@@ -631,15 +631,15 @@ public class ScenceView : ViewBase, EventHandler
             else
             {
 
-                foreach (string vStr in TimeArr)
+                foreach (string vStr in timeParts)
                 {
                     timeArr.Add(int.Parse(vStr));
                 }
                 DateTime mineTime = new DateTime(timeArr[0], timeArr[1], timeArr[2], timeArr[3], timeArr[4], timeArr[5]);
 
-                TimeArr = m_ControlMgr.m_DBMgr.m_SettingDB.F_GetNewByIndex(0).NewsTime.Split('_');
+                timeParts = m_ControlMgr.m_DBMgr.m_SettingDB.F_GetNewByIndex(0).NewsTime.Split('_');
                 timeArr.Clear();
-                foreach (string vStr in TimeArr)
+                foreach (string vStr in timeParts)
                 {
                     timeArr.Add(int.Parse(vStr));
                 }
