@@ -1306,7 +1306,7 @@ public class GameConsole_pre : ViewBase, EventHandler
     private long ChangeGoldSpeedByValue(long ChangeNum)
     {
         long result = 0L;
-        long m_RealChangeCount = 0L;
+        long realChangeCount = 0L;
         
         if (ChangeNum < 0)
         {
@@ -1317,38 +1317,38 @@ public class GameConsole_pre : ViewBase, EventHandler
         {
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_MidWinTime != 0)
             {
-                m_RealChangeCount = m_ControlMgr.m_DBMgr.m_slotsDB.V_MidWinTime;
+                realChangeCount = m_ControlMgr.m_DBMgr.m_slotsDB.V_MidWinTime;
             }
             else
             {
-                m_RealChangeCount = 3;
+                realChangeCount = 3;
             }
         }
         else if (m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost < m_ControlMgr.m_DBMgr.m_slotsDB.V_LastWin && m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost * 5 > m_ControlMgr.m_DBMgr.m_slotsDB.V_LastWin)
         {
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_SmallWinTime != 0)
             {
-                m_RealChangeCount = m_ControlMgr.m_DBMgr.m_slotsDB.V_SmallWinTime;
+                realChangeCount = m_ControlMgr.m_DBMgr.m_slotsDB.V_SmallWinTime;
             }
             else
             {
-                m_RealChangeCount = 2;
+                realChangeCount = 2;
             }
         }
         else
         {
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_TinyWinTime != 0)
             {
-                m_RealChangeCount = m_ControlMgr.m_DBMgr.m_slotsDB.V_TinyWinTime;
+                realChangeCount = m_ControlMgr.m_DBMgr.m_slotsDB.V_TinyWinTime;
             }
             else
             {
-                m_RealChangeCount = 1;
+                realChangeCount = 1;
             }
         }
-        if (ChangeNum != 0 && m_RealChangeCount != 0)
+        if (ChangeNum != 0 && realChangeCount != 0)
         {
-            result = ChangeNum / m_RealChangeCount;    
+            result = ChangeNum / realChangeCount;    
         }
         return result;
     }
@@ -2406,11 +2406,11 @@ public class GameConsole_pre : ViewBase, EventHandler
     
     private void PlayChangeBet(bool isAddBet)
     {
-        float m_CurBet = m_ControlMgr.m_DBMgr.m_LvDB.V_UseBet;
+        float curBet = m_ControlMgr.m_DBMgr.m_LvDB.V_UseBet;
         
         if (isAddBet)
         {
-            if (m_CurBet == m_ControlMgr.m_DBMgr.m_LvDB.V_MaxBet)
+            if (curBet == m_ControlMgr.m_DBMgr.m_LvDB.V_MaxBet)
             {
                 m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_MinusBtnAudio, false);        
             }
@@ -2422,7 +2422,7 @@ public class GameConsole_pre : ViewBase, EventHandler
         }
         else
         {
-            if (m_CurBet == m_ControlMgr.m_DBMgr.m_LvDB.V_MinBet)
+            if (curBet == m_ControlMgr.m_DBMgr.m_LvDB.V_MinBet)
             {
                 m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_PlusBtnAudio, false);        
             }
