@@ -1401,7 +1401,6 @@ public class GameConsole_pre : ViewBase, EventHandler
     
     private long ChangeGoldSpeedByValueFloat2(long ChangeNum)
     {
-        long result = 0L;
         
         if (ChangeNum < 0)
         {
@@ -1409,9 +1408,7 @@ public class GameConsole_pre : ViewBase, EventHandler
         }
 
 
-        result = ChangeNum / 2;
-        
-        return result;
+        return ChangeNum / 2;
     }
     
     private void ShowAllInfo()
