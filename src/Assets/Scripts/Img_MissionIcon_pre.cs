@@ -27,14 +27,14 @@ public class Img_MissionIcon_pre : ViewBase {
         MissionIcon.spriteName = missionName;
         MissionIcon.transform.localScale = new Vector3(328, 328, 1);
     }
-    public void SetPicFromStream(string m_MissionIconPath,string m_IconId) {
-        m_MissionTexture = m_ControlMgr.m_ResHelper.F_LoadImgFromStreamFile(m_MissionIconPath);
-        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(MissionIcon, m_MissionIconPath, m_MissionTexture, "AllPngWH", m_IconId);
+    public void SetPicFromStream(string missionIconPath,string iconId) {
+        m_MissionTexture = m_ControlMgr.m_ResHelper.F_LoadImgFromStreamFile(missionIconPath);
+        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(MissionIcon, missionIconPath, m_MissionTexture, "AllPngWH", iconId);
         MissionIcon.transform.localScale = new Vector3(328, 328, 1);
     }
-    public void SetPicFromRes(string m_MissionIconPath, string m_IconId,string Add = "") {
-        m_MissionTexture = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(m_MissionIconPath);
-        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(MissionIcon, Add + m_MissionIconPath, m_MissionTexture, "AllPngWH", m_IconId);
+    public void SetPicFromRes(string missionIconPath, string iconId,string Add = "") {
+        m_MissionTexture = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(missionIconPath);
+        m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(MissionIcon, Add + missionIconPath, m_MissionTexture, "AllPngWH", iconId);
         MissionIcon.transform.localScale = new Vector3(328, 328, 1);
     }
 }
