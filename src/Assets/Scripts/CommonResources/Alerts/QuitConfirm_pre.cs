@@ -21,11 +21,9 @@ public class QuitConfirm_pre : ViewBase, AlertHandler, EventHandler
         string sUrl = "Quit/" + m_ControlMgr.m_DBMgr.m_LvDB.V_Video777.m_Id777 + "_back.png";
         if (m_ControlMgr.m_DBMgr.m_LvDB.V_Video777.m_If777 && m_ControlMgr.m_ResHelper.F_IsExitsFileInRes(sUrl))
         {
-            Texture2D tmp_H2D = null;
-
             //增加切换图集的方法
-            tmp_H2D = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(sUrl);
-            m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(QuitBackImg, sUrl, tmp_H2D, "AllPngWH","Quit");
+            Texture2D texture = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(sUrl);
+            m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(QuitBackImg, sUrl, texture, "AllPngWH","Quit");
             QuitBackImg.MakePixelPerfect();
             NewQuit.SetActive(true);
         }
