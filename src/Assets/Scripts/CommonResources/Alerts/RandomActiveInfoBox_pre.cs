@@ -230,15 +230,15 @@ public class RandomActiveInfoBox_pre : ViewBase, AlertHandler, EventHandler
         m_FinshNum++;
         if (m_FinshNum >= 3)
         {
-            Texture2D tmp_H2D = null;
+            Texture2D texture = null;
 
             //增加切换图集的方法
-            tmp_H2D = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(m_BackImg);
-            m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(backImg, m_BackImg, tmp_H2D, "AllPngWH", "active");
-            tmp_H2D = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(m_GoToImg);
-            m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(BtnImg, m_GoToImg, tmp_H2D, "AllPngWH", "active");
-            tmp_H2D = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(m_CloseImg);
-            m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(CloseImg, m_CloseImg, tmp_H2D, "AllPngWH", "active");
+            texture = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(m_BackImg);
+            m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(backImg, m_BackImg, texture, "AllPngWH", "active");
+            texture = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(m_GoToImg);
+            m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(BtnImg, m_GoToImg, texture, "AllPngWH", "active");
+            texture = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(m_CloseImg);
+            m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(CloseImg, m_CloseImg, texture, "AllPngWH", "active");
             if(loadingAnim == null) return;
             loadingAnim.SetActive(false);
             backImg.enabled = true;
