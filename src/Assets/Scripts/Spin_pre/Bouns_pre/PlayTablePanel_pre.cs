@@ -195,8 +195,7 @@ public class PlayTablePanel_pre : ViewBase, EventHandler {
 	}
 	
 	private void InitPlayTable(int index) {
-		GameObject tempobj = null;
-		tempobj = (GameObject)Instantiate(PlayTablePre) ;
+		GameObject tempobj = (GameObject)Instantiate(PlayTablePre) ;
 		PlayTableSon_pre tempscript = tempobj.GetComponent<PlayTableSon_pre> ();
 		if(tempscript != null) {
 			if(m_PlayTableName.Length == 1){
