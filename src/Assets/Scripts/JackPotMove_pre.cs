@@ -19,7 +19,7 @@ public class JackPotMove_pre : ViewBase , EventHandler{
     private float m_StartMoveTime = 10;
     private bool m_StartMove;
     private bool m_StartMoving;
-    private bool m_startMove;
+    private bool m_NoticeShowing;
 
     private void Start () {
         safeUseDB();
@@ -39,7 +39,7 @@ public class JackPotMove_pre : ViewBase , EventHandler{
                         if (randNum < 1) {
                             m_StartMoveGo = 0;
                             m_JackPotNoticeInfo = m_ControlMgr.m_DBMgr.m_MissionDB.F_GetScenceJackPot(m_ControlMgr.m_DBMgr.m_MissionDB.F_GetScenceJackPotIndex());
-                            if (m_JackPotNoticeInfo != null && !m_startMove && m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoById2(m_JackPotNoticeInfo.sid) != null) {
+                            if (m_JackPotNoticeInfo != null && !m_NoticeShowing && m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoById2(m_JackPotNoticeInfo.sid) != null) {
                                 string nameStr = m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoById2(m_JackPotNoticeInfo.sid).name;
                                 if (nameStr[nameStr.Length - 1] > '/' && nameStr[nameStr.Length - 1] < ':') {
                                     nameStr = nameStr.Substring(0, nameStr.Length - 1);
@@ -47,14 +47,14 @@ public class JackPotMove_pre : ViewBase , EventHandler{
                                 JackPotStr.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10272), m_JackPotNoticeInfo.name, nameStr);
                                 JackPotBonus.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10285),
                                               float.Parse(m_JackPotNoticeInfo.bonus, CultureInfo.InvariantCulture).ToString("n0"));
-                                m_startMove = true;
+                                m_NoticeShowing = true;
                                 m_StartMoving = true;
                                 JackPotTween.Play(true);
                             }
                         } else {
                             m_StartMoveGo = 0;
                             m_JackPotNoticeInfo = m_ControlMgr.m_DBMgr.m_MissionDB.F_GetScenceTournament(m_ControlMgr.m_DBMgr.m_MissionDB.F_GetScenceTournamentIndex());
-                            if (m_JackPotNoticeInfo != null && !m_startMove && m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoById2(m_JackPotNoticeInfo.sid) != null) {
+                            if (m_JackPotNoticeInfo != null && !m_NoticeShowing && m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoById2(m_JackPotNoticeInfo.sid) != null) {
                                 string nameStr = m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoById2(m_JackPotNoticeInfo.sid).name;
                                 if (nameStr.Contains("2") || nameStr.Contains("3") || nameStr.Contains("4") || nameStr.Contains("5") || nameStr.Contains("6")) {
                                     nameStr = nameStr.Substring(0, nameStr.Length - 1);
@@ -66,7 +66,7 @@ public class JackPotMove_pre : ViewBase , EventHandler{
                                 JackPotStr2.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10325), m_JackPotNoticeInfo.name, nameStr2);
                                 JackPotBonus2.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10285),
                                               float.Parse(m_JackPotNoticeInfo.bonus, CultureInfo.InvariantCulture).ToString("n0"));
-                                m_startMove = true;
+                                m_NoticeShowing = true;
                                 m_StartMoving = true;
                                 JackPotTween2.Play(true);
                             }
@@ -74,7 +74,7 @@ public class JackPotMove_pre : ViewBase , EventHandler{
                     } else if (m_ControlMgr.m_DBMgr.m_MissionDB.F_IfScenceJackPotIndex()) {
                         m_StartMoveGo = 0;
                         m_JackPotNoticeInfo = m_ControlMgr.m_DBMgr.m_MissionDB.F_GetScenceJackPot(m_ControlMgr.m_DBMgr.m_MissionDB.F_GetScenceJackPotIndex());
-                        if (m_JackPotNoticeInfo != null && !m_startMove && m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoById2(m_JackPotNoticeInfo.sid) != null) {
+                        if (m_JackPotNoticeInfo != null && !m_NoticeShowing && m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoById2(m_JackPotNoticeInfo.sid) != null) {
                             string nameStr = m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoById2(m_JackPotNoticeInfo.sid).name;
                             if (nameStr[nameStr.Length - 1] > '/' && nameStr[nameStr.Length - 1] < ':') {
                                 nameStr = nameStr.Substring(0, nameStr.Length - 1);
@@ -82,14 +82,14 @@ public class JackPotMove_pre : ViewBase , EventHandler{
                             JackPotStr.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10272), m_JackPotNoticeInfo.name, nameStr);
                             JackPotBonus.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10285),
                                           float.Parse(m_JackPotNoticeInfo.bonus, CultureInfo.InvariantCulture).ToString("n0"));
-                            m_startMove = true;
+                            m_NoticeShowing = true;
                             m_StartMoving = true;
                             JackPotTween.Play(true);
                         }
                     } else if (m_ControlMgr.m_DBMgr.m_MissionDB.F_IfScenceTournamentIndex()) {
                         m_StartMoveGo = 0;
                         m_JackPotNoticeInfo = m_ControlMgr.m_DBMgr.m_MissionDB.F_GetScenceTournament(m_ControlMgr.m_DBMgr.m_MissionDB.F_GetScenceTournamentIndex());
-                        if (m_JackPotNoticeInfo != null && !m_startMove && m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoById2(m_JackPotNoticeInfo.sid) != null) {
+                        if (m_JackPotNoticeInfo != null && !m_NoticeShowing && m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoById2(m_JackPotNoticeInfo.sid) != null) {
                             string nameStr = m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoById2(m_JackPotNoticeInfo.sid).name;
                             if (nameStr.Contains("2") || nameStr.Contains("3") || nameStr.Contains("4") || nameStr.Contains("5") || nameStr.Contains("6")) {
                                 nameStr = nameStr.Substring(0, nameStr.Length - 1);
@@ -101,7 +101,7 @@ public class JackPotMove_pre : ViewBase , EventHandler{
                             JackPotStr2.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10325), m_JackPotNoticeInfo.name,nameStr2);
                             JackPotBonus2.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10285),
                                           float.Parse(m_JackPotNoticeInfo.bonus, CultureInfo.InvariantCulture).ToString("n0"));
-                            m_startMove = true;
+                            m_NoticeShowing = true;
                             m_StartMoving = true;
                             JackPotTween2.Play(true);
                         }
@@ -132,7 +132,7 @@ public class JackPotMove_pre : ViewBase , EventHandler{
             JackPotTween.Play(false);
             m_StartMoving = false;
         } else {
-            m_startMove = false;
+            m_NoticeShowing = false;
         }
     }
     private void RaceMoveEnd() {
@@ -140,7 +140,7 @@ public class JackPotMove_pre : ViewBase , EventHandler{
             JackPotTween2.Play(false);
             m_StartMoving = false;
         } else {
-            m_startMove = false;
+            m_NoticeShowing = false;
         }
     }
 }
