@@ -50,8 +50,8 @@ public class ScenceView : ViewBase, EventHandler
     private float m_JackPotPassTime = 35f;
     private float m_JackPotReUpdate = 45f;
 
-    private float m_JackPotPassTime2 = 0f;
-    private float m_JackPotReUpdate2 = 20f; 
+    private float m_RacePassTime = 0f;
+    private float m_RaceReUpdate = 20f; 
 
     private int startGameBagNum;
     private bool ifBag = false;
@@ -384,10 +384,10 @@ public class ScenceView : ViewBase, EventHandler
 
         if (m_IfCheck)
         {
-            m_JackPotPassTime2 = m_JackPotPassTime2 + Time.deltaTime;
-            if (m_JackPotPassTime2 >= m_JackPotReUpdate2)
+            m_RacePassTime = m_RacePassTime + Time.deltaTime;
+            if (m_RacePassTime >= m_RaceReUpdate)
             {
-                m_JackPotPassTime2 = 0;
+                m_RacePassTime = 0;
                 SyncRaceReward();
             }
         }
@@ -844,7 +844,7 @@ public class ScenceView : ViewBase, EventHandler
         }
 
         m_IfCheck = true;
-        m_JackPotPassTime2 = 0;
+        m_RacePassTime = 0;
 
         if (m_NeedShowDayBonus)
         {
