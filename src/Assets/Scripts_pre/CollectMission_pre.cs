@@ -15,7 +15,7 @@ public class CollectMission_pre : ViewBase , AlertHandler, EventHandler
     private int m_CanDragMaxNum = 4;
     private int m_NeedShowNum = 0;
 
-    private List<CollectMissionInfo_pre> m_BagInfoList = new List<CollectMissionInfo_pre>();
+    private List<CollectMissionInfo_pre> m_InfoList = new List<CollectMissionInfo_pre>();
 
 
 
@@ -192,7 +192,7 @@ public class CollectMission_pre : ViewBase , AlertHandler, EventHandler
         {
             rankObjScript.F_InitCollectMisInfo(gameObject, index);
 
-            m_BagInfoList.Add(rankObjScript);
+            m_InfoList.Add(rankObjScript);
 
         }
 
@@ -228,14 +228,14 @@ public class CollectMission_pre : ViewBase , AlertHandler, EventHandler
     private void CleanAllObjAndRes()
     {
 
-        int cnt = m_BagInfoList.Count;
+        int cnt = m_InfoList.Count;
 
         for (int i = 0; i < cnt; i++)
         {
-            Destroy(m_BagInfoList[i].gameObject);
+            Destroy(m_InfoList[i].gameObject);
         }
 
-        m_BagInfoList.Clear();
+        m_InfoList.Clear();
 
 
 
