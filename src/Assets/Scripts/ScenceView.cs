@@ -50,8 +50,8 @@ public class ScenceView : ViewBase, EventHandler
     private float m_JackPotPassTime = 35f;
     private float m_JackPotReUpdate = 45f;
 
-    private float m_JackPotPassTime2 = 0f;
-    private float m_JackPotReUpdate2 = 20f; 
+    private float m_RacePassTime = 0f;
+    private float m_RaceReUpdate = 20f; 
 
     private int startGameBagNum;
     private bool ifBag = false;
@@ -384,10 +384,10 @@ public class ScenceView : ViewBase, EventHandler
 
         if (m_IfCheck)
         {
-            m_JackPotPassTime2 = m_JackPotPassTime2 + Time.deltaTime;
-            if (m_JackPotPassTime2 >= m_JackPotReUpdate2)
+            m_RacePassTime = m_RacePassTime + Time.deltaTime;
+            if (m_RacePassTime >= m_RaceReUpdate)
             {
-                m_JackPotPassTime2 = 0;
+                m_RacePassTime = 0;
                 SyncRaceReward();
             }
         }
@@ -621,9 +621,9 @@ public class ScenceView : ViewBase, EventHandler
         if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NewInfoNum > 0)
         {
             List<int> timeArr = new List<int>();
-            string[] TimeArr = m_ControlMgr.m_DBMgr.m_SettingDB.V_NewsTime.Split('_');
+            string[] timeParts = m_ControlMgr.m_DBMgr.m_SettingDB.V_NewsTime.Split('_');
             
-            if (TimeArr[0] == "0")
+            if (timeParts[0] == "0")
             {
                 SetNewImg.enabled = true;
                 return;
@@ -631,15 +631,15 @@ public class ScenceView : ViewBase, EventHandler
             else
             {
 
-                foreach (string vStr in TimeArr)
+                foreach (string vStr in timeParts)
                 {
                     timeArr.Add(int.Parse(vStr));
                 }
                 DateTime mineTime = new DateTime(timeArr[0], timeArr[1], timeArr[2], timeArr[3], timeArr[4], timeArr[5]);
 
-                TimeArr = m_ControlMgr.m_DBMgr.m_SettingDB.F_GetNewByIndex(0).NewsTime.Split('_');
+                timeParts = m_ControlMgr.m_DBMgr.m_SettingDB.F_GetNewByIndex(0).NewsTime.Split('_');
                 timeArr.Clear();
-                foreach (string vStr in TimeArr)
+                foreach (string vStr in timeParts)
                 {
                     timeArr.Add(int.Parse(vStr));
                 }
@@ -844,7 +844,7 @@ public class ScenceView : ViewBase, EventHandler
         }
 
         m_IfCheck = true;
-        m_JackPotPassTime2 = 0;
+        m_RacePassTime = 0;
 
         if (m_NeedShowDayBonus)
         {

@@ -479,7 +479,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
                 case EM_RewardStyle.SpecialReward:
 
                     // FreeSpin选择动画,全部都暂时停止
-                    if ((int)m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinSelectEffType == (int)EM_FreeSpinSelectEffType.hideBg)
+                    if (m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinSelectEffType == (int)EM_FreeSpinSelectEffType.hideBg)
                     {
                         if (this.transform.parent.localPosition.x != 0)
                         {
@@ -533,7 +533,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         }
     }
 
-    void InitLineInfoSpec(int BoxIndex, int LineIndex, string lineIdList)
+    void InitLineInfoSpec(int BoxIndex, int lineId, string lineIdList)
     {
         List<int> _index = new List<int>();
         string[] _tempIndex = lineIdList.Split('_');
@@ -549,17 +549,17 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         }
     }
 
-    void InitLineInfo(int BoxIndex, int LineIndex, string lineIdList, int iconNum)
+    void InitLineInfo(int BoxIndex, int lineId, string lineIdList, int iconNum)
     {
         List<int> _index = new List<int>();
         string[] _tempIndex;
-        if (LineIndex == 0)
+        if (lineId == 0)
         {
             _tempIndex = lineIdList.Split(',');
         }
         else
         {
-            _tempIndex = m_ControlMgr.m_DBMgr.m_RuleConfig.F_GetRuleInfoById(LineIndex).Split(',');
+            _tempIndex = m_ControlMgr.m_DBMgr.m_RuleConfig.F_GetRuleInfoById(lineId).Split(',');
         }
 
         for (int i = 0; i < iconNum; i++)
@@ -582,8 +582,8 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         CreateRewardFather();
         if (_needShowLineNum > m_showListNew.Count)
         {
-            int _tempNum = _needShowLineNum - m_showListNew.Count;
-            for (int i = 0; i < _tempNum; i++)
+            int _createNum = _needShowLineNum - m_showListNew.Count;
+            for (int i = 0; i < _createNum; i++)
             {
                 CreateReward();
             }
@@ -1486,9 +1486,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         //新的alljackpot
         if (m_ControlMgr.m_DBMgr.m_slotsDB.V_ALLjackPotName == "ALLjackPot" || m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.AllJackPotPanelType != 0)
         {
-            int _type = 0;//0表示没中 1表示alljackpot 2表示onejackpot 3表示消除带优先仅onejackpot
-
-            _type = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.AllJackPotType;
+            int _type = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.AllJackPotType;//0表示没中 1表示alljackpot 2表示onejackpot 3表示消除带优先仅onejackpot
 
             if (_type > 0)
             {
@@ -2142,18 +2140,18 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         }
         else
         {
-            switch ((int)m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.GameType)
+            switch (m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.GameType)
             {
-                case (int)EM_MiniGameType.SecondSame:
+                case EM_MiniGameType.SecondSame:
                     m_ControlMgr.m_DBMgr.F_ChangeScence("SameDouble", false);
                     break;
-                case (int)EM_MiniGameType.SecondRedouble:
+                case EM_MiniGameType.SecondRedouble:
                     m_ControlMgr.m_DBMgr.F_ChangeScence("Redouble", false);
                     break;
-                case (int)EM_MiniGameType.ThirdRedouble:
+                case EM_MiniGameType.ThirdRedouble:
                     m_ControlMgr.m_DBMgr.F_ChangeScence("PicksDouble", false);
                     break;
-                case (int)EM_MiniGameType.ThirdMulti:
+                case EM_MiniGameType.ThirdMulti:
                     m_ControlMgr.m_DBMgr.F_ChangeScence("PicksMutli", false);
                     break;
                 default:
@@ -2202,8 +2200,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
 
         if (m_ControlMgr.m_DBMgr.m_LvDB.V_IfRate != "1")
         {
-            int _tempNum = UnityEngine.Random.Range(0, 99);
-            if (_tempNum < 10 && m_ControlMgr.m_DBMgr.m_LvDB.V_Level > 5)
+            if (UnityEngine.Random.Range(0, 99) < 10 && m_ControlMgr.m_DBMgr.m_LvDB.V_Level > 5)
             {
                 m_ControlMgr.m_DBMgr.m_SettingDB.V_NeedShowRate = true;
             }
@@ -2387,7 +2384,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
         if (m_ControlMgr.m_DBMgr.m_slotsDB.V_IsLeftMiniGame)
         {
             m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.errInfo, "20002", this.gameObject, "CloseMiniGame", true);
-            if ((int)m_ControlMgr.m_DBMgr.m_slotsDB.V_RewardStyle == (int)EM_RewardStyle.noReward)
+            if (m_ControlMgr.m_DBMgr.m_slotsDB.V_RewardStyle == EM_RewardStyle.noReward)
             {
                 m_ControlMgr.m_DBMgr.m_slotsDB.V_RewardStyle = EM_RewardStyle.SpecialReward;
             }
