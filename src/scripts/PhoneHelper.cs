@@ -1001,7 +1001,6 @@ public class PhoneHelper : ViewBase
         Debuger.Log("F_CheckNewVersion()()()");
         if (!this.m_IsCheckVer)
         {
-
             Hashtable hashCheckVer = new Hashtable();
             hashCheckVer.Add("id", ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_UsedUserId);
             hashCheckVer.Add("uuid", ViewBase.m_ControlMgr.m_PhoneHelper.F_GetUUID());

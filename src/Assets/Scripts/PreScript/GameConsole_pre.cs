@@ -1401,7 +1401,6 @@ public class GameConsole_pre : ViewBase, EventHandler
     
     private long ChangeGoldSpeedByValueFloat2(long ChangeNum)
     {
-        
         if (ChangeNum < 0)
         {
             ChangeNum = -ChangeNum;
