@@ -57,7 +57,7 @@ public class DailyTurntable_pre : ViewBase,
 
 	void PlayBGSound()
 	{
-		if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+		if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
 		{
 			if (m_BGSound != null && m_BGSound.isPlaying) 
 			{
@@ -97,7 +97,7 @@ public class DailyTurntable_pre : ViewBase,
 					m_wheelSound.Stop();
 				}
 
-				if(m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+				if(m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
 				{
 					m_EndWheelSound = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(EndWheelSound,false);
 				}
@@ -185,7 +185,7 @@ public class DailyTurntable_pre : ViewBase,
 
 						AllBonusText.text = (m_BonusTurnTable * (long)(m_ControlMgr.m_DBMgr.m_LvDB.V_DailyTurntableVip*100)/100).ToString("n0");
 
-						if(m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+						if(m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
 						{
 							m_wheelSound = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(WheelSound,false);
 						}

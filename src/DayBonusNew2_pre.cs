@@ -292,7 +292,7 @@ public class DayBonusNew2_pre : ViewBase,
 	
 	void OnClickClose()
 	{
-		if(m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+		if(m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
 		{
 			m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(CloseSound,false);
 		}

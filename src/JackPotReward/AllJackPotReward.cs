@@ -203,7 +203,7 @@ public class AllJackPotReward_pre : ViewBase, AlertHandler, EventHandler
                     break;
             }
         }
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
         {
             m_EffSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(WinSoundEff[0], false);
         }

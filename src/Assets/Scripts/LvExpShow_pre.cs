@@ -252,7 +252,7 @@ public class LvExpShow_pre : ViewBase,EventHandler {
         }
     }
     private void PlayDiamondStartEffWait() {
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0) {
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close) {
             if (m_SourceWait == null) {
                 m_SourceWait = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_AudioWait,false);
             } else if (!m_SourceWait.isPlaying) {

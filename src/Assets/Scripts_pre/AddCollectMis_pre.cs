@@ -98,7 +98,7 @@ public class AddCollectMis_pre : ViewBase , AlertHandler, EventHandler
     {
 
 
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
         {
 
             m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(CloseSound, false);

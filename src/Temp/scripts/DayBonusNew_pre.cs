@@ -77,7 +77,7 @@ public class DayBonusNew_pre : ViewBase, AlertHandler, EventHandler {
                 if (m_wheelSound != null && m_wheelSound.isPlaying) {
                     m_wheelSound.Stop();
                 }
-                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0) {
+                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close) {
                     m_EndWheelSound = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(EndWheelSound, false);
                 }
             }
@@ -96,14 +96,14 @@ public class DayBonusNew_pre : ViewBase, AlertHandler, EventHandler {
                 if (m_wheelSound != null && m_wheelSound.isPlaying) {
                     m_wheelSound.Stop();
                 }
-                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0) {
+                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close) {
                     m_EndWheelSound = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(EndWheelSound, false);
                 }
             }
         }
     }
     void PlayBGSound() {
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0) {
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close) {
             if (m_BGSound != null && m_BGSound.isPlaying) {
                 m_BGSound.Stop();
             }
@@ -204,7 +204,7 @@ public class DayBonusNew_pre : ViewBase, AlertHandler, EventHandler {
                         VipBonusText.text = ((int)m_PlayerDayBonus.VipBonus).ToString("n0");
                     }
                     AllBonusText.text = (m_PlayerDayBonus.Bonus * (long)(m_PlayerDayBonus.VipBonus * 100) / 100L).ToString("n0");
-                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0) {
+                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close) {
                         m_wheelSound = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(WheelSound, false);
                     }
                 }
@@ -234,7 +234,7 @@ public class DayBonusNew_pre : ViewBase, AlertHandler, EventHandler {
                     BonusText2.text = ads.ToString("n0");
                     VipBonusText2.text = m_ControlMgr.m_DBMgr.m_ShopDB.V_VipBonus.ToString("n0");
                     AllBonusText2.text = m_ControlMgr.m_DBMgr.m_ShopDB.V_GetGold.ToString("n0");
-                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0) {
+                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close) {
                         m_wheelSound = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(WheelSound, false);
                     } 
                 }

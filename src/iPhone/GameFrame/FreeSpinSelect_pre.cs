@@ -432,7 +432,7 @@ void initSoundEff()
 
 void PlayDiamondStartEff(){
  
-	if(m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect !=0)
+	if(m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect !=EM_EffType.Close)
      	{
 	     m_Source = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_Audio,false);
 	    }
@@ -444,7 +444,7 @@ void PlayDiamondStartEff(){
 
 void StopDiamondStartEff() {
  
- 	if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect !=0 )
+ 	if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect !=EM_EffType.Close )
    	{ 
  	 if( m_Source.isPlaying )
 		{

@@ -88,7 +88,7 @@ public class DiamondBonus_Pre : ViewBase , AlertHandler {
             m_SoundTime -= Time.deltaTime;
             if(m_SoundTime<0){
                 m_IfSound = true;
-                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
                 {
                     m_EffSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_CollectBonus, false);
                 }

@@ -1691,7 +1691,7 @@ public class GameConsole_pre : ViewBase, EventHandler
                         else
                         {
                             AutoSpinPlane.SetActive(true);
-                            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+                            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
                             {
                                 m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_AutoSpinAudioEff, false);    
                             }
@@ -2117,7 +2117,7 @@ public class GameConsole_pre : ViewBase, EventHandler
             m_IsWinChange = true;
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_UseDoubleCoinResult > 0)
             {
-                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
                 {
                     m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_SpinAudioEff, false);    
                 }
@@ -2200,7 +2200,7 @@ public class GameConsole_pre : ViewBase, EventHandler
             return;
         }
         
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
         {
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinNum > 0 || m_ControlMgr.m_DBMgr.m_slotsDB.V_FirstEndFreeSpin)
             {
@@ -2241,7 +2241,7 @@ public class GameConsole_pre : ViewBase, EventHandler
     
     private void PlaySpinEff()
     {
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
         {
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinNum > 0 && m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
             {

@@ -219,7 +219,7 @@ public class WildPropMain_pre : ViewBase,EventHandler
 
     void PlayDiamondStartEff(int index)
     {
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
         {
             m_Source = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_Audios[index], false);
         }
@@ -235,7 +235,7 @@ public class WildPropMain_pre : ViewBase,EventHandler
 
     void PlayDiamondStartEffWait()
     {
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
         {
             m_SourceWait = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_AudioWait, false);
         }

@@ -273,7 +273,7 @@ public class PlayerLevelUp_pre : ViewBase, AlertHandler, EventHandler
     }
     private void DelayClose()
     {
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
         {
             m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(this.CloseSound, false);
         }

@@ -28,7 +28,7 @@ public class ReSpinStart_pre : ViewBase,AlertHandler, EventHandler
         if (!m_Ifdelay2)
         {
             FreeSpinNum.text = (m_ControlMgr.m_DBMgr.m_slotsDB.V_RespinAll - 1).ToString();
-            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
             {
                 m_EffSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(SoundEff, false);
             }
@@ -178,7 +178,7 @@ public class ReSpinStart_pre : ViewBase,AlertHandler, EventHandler
             FirstObj.SetActive(false);
             SecondObj.SetActive(true);
             FreeSpinNum2.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10283), (m_ControlMgr.m_DBMgr.m_slotsDB.V_RespinAll - m_ControlMgr.m_DBMgr.m_slotsDB.V_RespinNum).ToString(), (m_ControlMgr.m_DBMgr.m_slotsDB.V_RespinAll - 1).ToString());
-            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
             {
                 m_EffSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(SoundEff, false);
             }

@@ -224,7 +224,7 @@ public class TurntableScattar_pre : ViewBase, AlertHandler, EventHandler
         m_IfStartRotation = true;
         m_dCurveOffset = Mathf.Atan(-m_dCurveMid / m_dCurveParam);
         m_dCurveScale = m_dRotateAngle / (Mathf.Atan((m_dwRotateTime -m_dCurveMid) / m_dCurveParam) - m_dCurveOffset);
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
         {
             m_wheelSound = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(WheelSound, false);
         }
@@ -243,7 +243,7 @@ public class TurntableScattar_pre : ViewBase, AlertHandler, EventHandler
     }
     void PlayIconSound()
     {
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
         {
             m_IconSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_IconAudio, false);
         }

@@ -320,14 +320,14 @@ public class MoveBar_pre : ViewBase, EventHandler
 
     private void PlayDiamondFinishEff()
     {
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect == 0 || m_IsPlayedDiamondFinishEff) return;
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect == EM_EffType.Close || m_IsPlayedDiamondFinishEff) return;
         m_IsPlayedDiamondFinishEff = true;
         m_DiamondFinishSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_DiamondFinishAudio, false);
     }
     private void PlayDiamondStartEff()
     {
 
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect == 0 || m_IsPlayedDiamondStartEff) return;
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect == EM_EffType.Close || m_IsPlayedDiamondStartEff) return;
         m_IsPlayedDiamondStartEff = true;
         m_DiamondStartSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_DiamondStartAudio, false);
     }

@@ -286,7 +286,7 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
 				}
 				MissionIcon.transform.localScale = new Vector3( 250, 250, 1);
 			}
-			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
 			{
 				m_EffSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(SoundEff, false);
 			}
@@ -423,7 +423,7 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
 	{
 		if( m_Audio != null)	
 		{
-			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
 			{
 				if( m_Source == null)
 				{
@@ -437,7 +437,7 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
         }
         else
 		{
-			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
 			{
 				m_Source = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(SoundEff, false);
 			}
@@ -448,7 +448,7 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
 	{
 		if( m_Source != null)
 		{
-			if ( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0 && m_Source.isPlaying)
+			if ( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close && m_Source.isPlaying)
 				m_Source.Stop();
 		}
 	}
@@ -470,7 +470,7 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
 	{
 		if( m_RestingerAudio != null)	
 		{
-			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
 			{
 				if( m_RestingerSource == null)
 				{
@@ -484,7 +484,7 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
         }
         else
 		{
-			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
 			{
 				m_RestingerSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(SoundEff2, false);
 			}
@@ -493,7 +493,7 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
 	
 	private void StopRestingerEff()
 	{
-		if ( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0 && m_RestingerSource.isPlaying)
+		if ( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close && m_RestingerSource.isPlaying)
 			m_RestingerSource.Stop();
 			
 	}
@@ -515,7 +515,7 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
 	{
 		if( m_FreeSpinAddAudio != null)	
 		{
-			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
 			{
 				if( m_FreeSpinAddSource == null)
 				{
@@ -529,7 +529,7 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
         }
         else
 		{
-			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+			if( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
 			{
 				m_FreeSpinAddSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(SoundEff, false);
 			}
@@ -538,7 +538,7 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler, EventHandler
 	
 	private void StopFreeSpinAddEff()
 	{
-		if ( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0 && m_FreeSpinAddSource.isPlaying)
+		if ( m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close && m_FreeSpinAddSource.isPlaying)
 			m_FreeSpinAddSource.Stop();
 			
 	}
