@@ -1368,7 +1368,7 @@ public partial class SlotsMachineDB : DataBase
     {
         InitSlotsLine();
 
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
         {
             string sp = "<root><result  icons=\"5,2,3,4,5,1,5,4,3,4,3,2,5,1,1\"  win=\"" + ((int)m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost).ToString() + "\"  line=\"5,7,2,75|13,7,2,75|15,7,3,625\"  special=\"\"  plg=\"2000\"  exp=\"0\"  cutexp=\"0\"  /> </root>";
             m_IfSpinOnce = true;

@@ -1120,11 +1120,11 @@ public class PhoneHelper : ViewBase
                 {
                     if (int.Parse(rootNode.Attributes["guide"].Value) == 1)
                     {
-                        ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips = 1;
+                        ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips = (int)SettingDB.EM_CloseNoviceTipsStyle.Show;
                     }
                     else
                     {
-                        ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips = 1;
+                        ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips = (int)SettingDB.EM_CloseNoviceTipsStyle.Show;
                     }
                 }
                 if (rootNode.Attributes["desc"] != null)

@@ -121,7 +121,7 @@ public class LvExpShow_pre : ViewBase,EventHandler {
             }
         } else if (EventId == EM_GAMEEVENT.slotsResultOk) {
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinNum > 0 || m_ControlMgr.m_DBMgr.m_slotsDB.V_FirstEndFreeSpin) {
-                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1) {
+                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show) {
                     if (m_ControlMgr.m_DBMgr.m_slotsDB.V_NewFreeSpin == (m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinNum + 1) || m_ControlMgr.m_DBMgr.m_slotsDB.V_IsSellectFreeSpin) {
                         m_NeedUpInfo = (float)m_ControlMgr.m_DBMgr.m_LvDB.V_CutExpNum / (float)m_ControlMgr.m_DBMgr.m_LvDB.V_NowNeedExpNum;
                         if (m_NeedUpInfo > 1) {

@@ -216,7 +216,7 @@ public class ScenceView : ViewBase, EventHandler
         }
 
         //引导提示
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
         {
             m_ControlMgr.m_DBMgr.m_SettingDB.SaveNoviceTipsInfo();
         }
@@ -686,7 +686,7 @@ public class ScenceView : ViewBase, EventHandler
 
     private bool CheckNoviceTips()
     {
-        if(m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0 || m_ControlMgr.m_DBMgr.m_SettingDB.V_IfNoviceTipsThird == 0)
+        if(m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close || m_ControlMgr.m_DBMgr.m_SettingDB.V_IfNoviceTipsThird == 0)
         {
             NoviceTips.SetActive(true);
             return false;
@@ -850,7 +850,7 @@ public class ScenceView : ViewBase, EventHandler
         {
             m_NeedShowDayBonus = false;
             //引导提示
-            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
             {
                 ShowPlayerDayBonusNew();
             }

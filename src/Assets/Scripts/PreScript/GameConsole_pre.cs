@@ -167,7 +167,7 @@ public class GameConsole_pre : ViewBase, EventHandler
     {
         safeUseDB();
         
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
         {
             NoviceTipsActiveObj.SetActive(true);
             NoviceTipsObj.F_Init();
@@ -363,7 +363,7 @@ public class GameConsole_pre : ViewBase, EventHandler
         case EM_GAMEEVENT.CanSpin:
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinNum > 0)
             {
-                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
                 {
                     m_isSpinRoll = false;        
                 }
@@ -380,7 +380,7 @@ public class GameConsole_pre : ViewBase, EventHandler
                 {
                     if (m_ControlMgr.m_DBMgr.m_slotsDB.V_RespinNum > 0)
                     {
-                        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+                        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
                         {
                             m_isSpinRoll = false;        
                         }
@@ -393,7 +393,7 @@ public class GameConsole_pre : ViewBase, EventHandler
                     else
                     {
                         m_isSpinRoll = false;
-                        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+                        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
                         {
                             if (m_ControlMgr.m_DBMgr.m_SettingDB.V_InfoNotice == 0)
                             {
@@ -418,7 +418,7 @@ public class GameConsole_pre : ViewBase, EventHandler
                     }
 
                     m_isSpinRoll = false;
-                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
                     {
                         if (m_ControlMgr.m_DBMgr.m_SettingDB.V_InfoNotice == 0)
                         {
@@ -432,7 +432,7 @@ public class GameConsole_pre : ViewBase, EventHandler
                 }
                 
             }
-            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0 && m_ifNoviceTips)
+            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close && m_ifNoviceTips)
             {
                 m_onSpinOK = true;
                 StartGoldChange(m_ControlMgr.m_DBMgr.m_slotsDB.V_LastWin);
@@ -1087,7 +1087,7 @@ public class GameConsole_pre : ViewBase, EventHandler
         
         if (m_onSpinOK)
         {
-            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
             {
                 m_onSpinOKTimeGo += Time.deltaTime;
                 if (m_onSpinOKTimeGo > m_onSpinOKTime)
@@ -1506,7 +1506,7 @@ public class GameConsole_pre : ViewBase, EventHandler
         }
         
         
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
         {
             NoviceTipScr.OnMinusOK();        
         }
@@ -1531,7 +1531,7 @@ public class GameConsole_pre : ViewBase, EventHandler
             }
         }
 
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
         {
             NoviceTipScr.OnAddOK();        
         }
@@ -1659,13 +1659,13 @@ public class GameConsole_pre : ViewBase, EventHandler
                             m_IfFreeSpinClickSpin = false;
                             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_RewardStyle == EM_RewardStyle.goldReward ||
                                 m_ControlMgr.m_DBMgr.m_slotsDB.V_RewardStyle == EM_RewardStyle.multiGoldReward ||
-                                m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+                                m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
                             {
                                 m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.FreeSpinClickSpin, null);    
                             }
                             
                         }
-                        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+                        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
                         {
                             m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.FreeSpinClickSpin, null);    
                         }             
@@ -1683,7 +1683,7 @@ public class GameConsole_pre : ViewBase, EventHandler
                 {
                     if (m_IfAutoSpin)
                     {
-                        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+                        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
                         {
                             ShortPressSpin();    
                             HideAutoSpin();
@@ -1763,7 +1763,7 @@ public class GameConsole_pre : ViewBase, EventHandler
         if (!m_isSpinRoll)
         {
             Debuger.Log("EM_GAMEEVENT.CanSpinSpin");
-            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
             {
                 if (m_IfAutoSpinGoing || m_IfAutoSpinLastTime)
                 {
@@ -1780,7 +1780,7 @@ public class GameConsole_pre : ViewBase, EventHandler
             }
             
             
-            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
             {
                 NoviceTipScr.OnSpin();
                 m_ifNoviceTips = true;
@@ -1799,12 +1799,12 @@ public class GameConsole_pre : ViewBase, EventHandler
                         
             ShowGoldChange();
             
-            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
             {
                 m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPoint(-m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost);    
             }
             
-            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+            if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
             {
                 m_ifSpining = true;    
             }
@@ -1904,7 +1904,7 @@ public class GameConsole_pre : ViewBase, EventHandler
         }
         
         Debuger.Log("EM_GAMEEVENT.CanSpinFree");
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
         {
             m_CanStop = true;    
         }
@@ -1913,7 +1913,7 @@ public class GameConsole_pre : ViewBase, EventHandler
             m_CanStop = false;
         }
         
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
         {
             NoviceTipScr.OnSpin();
             m_ifNoviceTips = true;
@@ -1979,7 +1979,7 @@ public class GameConsole_pre : ViewBase, EventHandler
         }
         
         SlotPropPanel.StartSpin();
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
         {
             m_ifSpining = true;    
         }
@@ -2205,7 +2205,7 @@ public class GameConsole_pre : ViewBase, EventHandler
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinNum > 0 || m_ControlMgr.m_DBMgr.m_slotsDB.V_FirstEndFreeSpin)
             {
                 
-                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
                 {
                     if (m_ControlMgr.m_DBMgr.m_slotsDB.V_BGFreeSound != string.Empty)
                     {
@@ -2243,7 +2243,7 @@ public class GameConsole_pre : ViewBase, EventHandler
     {
         if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != EM_EffType.Close)
         {
-            if (m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinNum > 0 && m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+            if (m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinNum > 0 && m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
             {
                 if (m_ControlMgr.m_DBMgr.m_slotsDB.V_BGFreeSound != string.Empty)
                 {

@@ -19,7 +19,7 @@ public class ShowFreeSpin_pre : ViewBase,EventHandler
         RegisterEventHandle(EM_GAMEEVENT.FreeSpin, this);
         RegisterEventHandle(EM_GAMEEVENT.EndFreeSpin, this);
 		RegisterEventHandle(EM_GAMEEVENT.EndFreeSpinStart, this);
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1 && !m_ControlMgr.m_DBMgr.m_slotsDB.V_IsNewFreeSpin2)
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show && !m_ControlMgr.m_DBMgr.m_slotsDB.V_IsNewFreeSpin2)
         {
             CheckNeedShow();
 		}
@@ -30,20 +30,20 @@ public class ShowFreeSpin_pre : ViewBase,EventHandler
         switch (EventId)
         {
             case EM_GAMEEVENT.CanSpin:
-                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
                 {
                     CheckNeedShow();
                     ShowFreeNumRestart();
                 }
                 break;
             case EM_GAMEEVENT.StartSpin:
-                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
                 {
                     ShowFreeNum();
                 }
                 break;
             case EM_GAMEEVENT.FreeSpin:
-                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+                if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
                 {
                     ShowFreeNumRestart();
                 }
@@ -51,7 +51,7 @@ public class ShowFreeSpin_pre : ViewBase,EventHandler
             case EM_GAMEEVENT.EndFreeSpin:
                 if ((int)Parameter1 == 1)
                 {
-                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
                     {
                         CheckNeedClose();
                     }

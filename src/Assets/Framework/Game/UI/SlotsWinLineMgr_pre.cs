@@ -424,7 +424,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler
                     m_IsStartShowReward = true;
                     m_NeedShowAllLine = true;
 
-                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 0)
+                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Close)
                     {
                         Debuger.Log("EM_GAMEEVENT.CanSpin3");
                         if (m_ControlMgr.m_DBMgr.m_slotsDB.StartRewardTopCollectNum == (int)EM_StartRewardTopCollectType.Continue)

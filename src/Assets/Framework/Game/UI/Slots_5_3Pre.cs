@@ -67,7 +67,7 @@ public class Slots_5_3Pre : ViewBase, EventHandler
                 if (m_ControlMgr.m_DBMgr.m_slotsDB.V_NotEnoughMoney)
                 {
                     m_StopAtOnce = true;
-                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == 1)
+                    if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NoviceTips == (int)SettingDB.EM_CloseNoviceTipsStyle.Show)
                     {
                         m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPoint(m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost);
                     }
