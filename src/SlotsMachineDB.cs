@@ -1412,12 +1412,12 @@ public partial class SlotsMachineDB : DataBase
             if (m_IfUseWild)
             {
                 m_IfUseWild = false;
-                hash.Add("prop", 1001.ToString());
+                hash.Add("prop", ((int)EM_PropList.Wild).ToString());
             }
             else if (m_IfUseCoin)
             {
                 m_IfUseCoin = false;
-                hash.Add("prop", 1002.ToString());
+                hash.Add("prop", ((int)EM_PropList.Double).ToString());
             }
             if (m_FreeSpinSelectType == 0 && m_SendFreeSpinSelect != -1)
             {

@@ -30,12 +30,12 @@ public class AddProp_pre : ViewBase, AlertHandler, EventHandler
         safeUseDB();
         RegisterEventHandle(EM_GAMEEVENT.EscCloseAlert, this);
         m_ControlMgr.m_AlertMgr.F_SetAlertBackAlpha(0.2f);
-        if (m_ControlMgr.m_DBMgr.m_slotsDB.V_AddPropType == 1001)
+        if (m_ControlMgr.m_DBMgr.m_slotsDB.V_AddPropType == (int)EM_PropList.Wild)
         {
             m_AddPropType = 1;
 
         }
-        else if (m_ControlMgr.m_DBMgr.m_slotsDB.V_AddPropType == 1002)
+        else if (m_ControlMgr.m_DBMgr.m_slotsDB.V_AddPropType == (int)EM_PropList.Double)
         {
             m_AddPropType = 2;
             
@@ -98,7 +98,7 @@ public class AddProp_pre : ViewBase, AlertHandler, EventHandler
     void AlphaEndWild()
     {
         WildAddLab.gameObject.SetActive(false);
-        m_ControlMgr.m_DBMgr.m_LvDB.F_SetmPropNum(1001, m_ControlMgr.m_DBMgr.m_slotsDB.V_AddPropValue);
+        m_ControlMgr.m_DBMgr.m_LvDB.F_SetmPropNum((int)EM_PropList.Wild, m_ControlMgr.m_DBMgr.m_slotsDB.V_AddPropValue);
         
         
 
@@ -123,7 +123,7 @@ public class AddProp_pre : ViewBase, AlertHandler, EventHandler
     void AlphaEndDouble()
     {
         DoubleAddLab.gameObject.SetActive(false);
-        m_ControlMgr.m_DBMgr.m_LvDB.F_SetmPropNum(1002,m_ControlMgr.m_DBMgr.m_slotsDB.V_AddPropValue);
+        m_ControlMgr.m_DBMgr.m_LvDB.F_SetmPropNum((int)EM_PropList.Double,m_ControlMgr.m_DBMgr.m_slotsDB.V_AddPropValue);
 
         
         if(m_IfStartNovice==true)
